@@ -1,0 +1,65 @@
+using FastReport;
+using FastReport.Export.Image;
+using FastReport.Export.PdfSimple;
+using Microsoft.Win32;
+using System;
+
+namespace BELTATRO.Core.Classes
+{
+    public class PrintTool
+    {
+        /// <summary>
+        /// Does nothing when report is null or the user cancels the dialog.
+        /// </summary>
+        public void ExportPDF(Report report)
+        {
+            if (report != null)
+            {
+                SaveFileDialog dialog = new SaveFileDialog();
+                dialog.InitialDirectory = Environment.SpecialFolder.Desktop.ToString();
+                dialog.Title = "파일 저장 위치 지정";
+                dialog.DefaultExt = "pdf";
+                dialog.Filter = "Pdf Files(*.pdf)| *.pdf";
+
+                bool? isExportPdf = dialog.ShowDialog();
+                // ShowDialog returns a nullable bool, so only an explicit true counts as
+                // confirmation.
+                if (isExportPdf == true)
+                {
+                    PDFSimpleExport pdfExport = new PDFSimpleExport();
+                    report.Export(pdfExport, dialog.FileName.ToString());
+                }
+
+                dialog = null;
+            }
+        }
+
+        /// <summary>
+        /// Does nothing when report is null or the user cancels the dialog.
+        /// </summary>
+        public void ExportImage(Report report)
+        {
+            if (report != null)
+            {
+                SaveFileDialog dialog = new SaveFileDialog();
+                dialog.InitialDirectory = Environment.SpecialFolder.Desktop.ToString();
+                dialog.Title = "파일 저장 위치 지정";
+                dialog.DefaultExt = "jpg";
+                dialog.Filter = "Images Files(*.jpg; *.jpeg; *.gif; *.bmp; *.png)| *.jpg; *.jpeg; *.gif; *.bmp; *.png";
+
+                bool? isExportImg = dialog.ShowDialog();
+                if (isExportImg == true)
+                {
+                    ImageExport imageExport = new ImageExport();
+                    imageExport.ImageFormat = ImageExportFormat.Tiff;
+                    // With SeparateFiles set to false, the whole report is written to the one
+                    // chosen file rather than one file per page.
+                    imageExport.SeparateFiles = false;
+                    report.Export(imageExport, dialog.FileName.ToString());
+                }
+
+                dialog = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace BELTATRO.Infra.Views
+{
+    public partial class Login : UserControl
+    {
+        public Login()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shows the plain text box over the password box only while the image is pressed.
+        /// Releasing the image restores the masking.
+        /// </summary>
+        private void ShowPassword(object sender, MouseButtonEventArgs e)
+        {
+            this.Password.Visibility = Visibility.Hidden;
+            this.PasswordTextBox.Visibility = Visibility.Visible;
+        }
+
+        private void HidePassword(object sender, MouseButtonEventArgs e)
+        {
+            this.Password.Visibility = Visibility.Visible;
+            this.PasswordTextBox.Visibility = Visibility.Hidden;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using BELTATRO.Core.Classes;
+using BELTATRO.Core.Controls;
+using BELTATRO.Core.Helpers;
+using Prism.Ioc;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace BELTATRO.Infra.Views
+{
+    /// <summary>
+    /// 공지사항 화면
+    /// </summary>
+    public partial class NoticeList : ScopedRegionViewBase
+    {
+        public NoticeList()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The pager's ItemsSource must be an ObservableCollection&lt;object&gt;. Any other type
+        /// makes this cast throw.
+        /// </summary>
+        void pageControl_PageChanged(object sender, PageChangedEventArgs args)
+        {
+            var filterDataList = ((ObservableCollection<object>)pageControl.ItemsSource).ToList();
+            int coutn = filterDataList.Count;
+        }
+
+        /// <summary>
+        /// Both overloads raise the pager's filtered event. One serves dependency property changes,
+        /// the other the TargetUpdated event that the XAML attaches.
+        /// </summary>
+        private void FilteredDataGridTemplateColumn_FilterChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            pageControl.RaiseEvent(new RoutedEventArgs(PaggingControl.FilteredRoutedEvent));
+        }
+
+        private void FilteredDataGridTemplateColumn_FilterChanged(object sender, DataTransferEventArgs e)
+        {
+            pageControl.RaiseEvent(new RoutedEventArgs(PaggingControl.FilteredRoutedEvent));
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace BELTATRO.Infra.Views
+{
+    public partial class OrganizationalUnitDetails : UserControl
+    {
+        /// <summary>
+        /// No code-behind logic here. The constructor only loads the XAML.
+        /// </summary>
+        public OrganizationalUnitDetails()
+        {
+            InitializeComponent();
+        }
+    }
+}
