@@ -1,0 +1,231 @@
+CREATE TABLE dbo.organizational_unit (
+    organizational_unit_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    organizational_unit_name nvarchar(50) NOT NULL,
+    organizational_unit_description nvarchar(1000) NULL,
+    organization_type_id int NOT NULL DEFAULT 1,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.app_user (
+    app_user_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    user_account nvarchar(50) NOT NULL UNIQUE,
+    password nvarchar(50) NOT NULL,
+    salt nvarchar(50) NOT NULL,
+    name nvarchar(100) NOT NULL,
+    email nvarchar(100) NULL,
+    employee_number nvarchar(50) NULL,
+    organizational_unit_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.role (
+    role_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    role_name nvarchar(50) NOT NULL,
+    role_description nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.privilege (
+    privilege_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    privilege_name nvarchar(50) NOT NULL,
+    view_name nvarchar(200) NULL,
+    privilege_description nvarchar(1000) NULL,
+    is_used_for_field_also bit NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.user_to_role (
+    app_user_id int NOT NULL,
+    role_id int NOT NULL,
+    PRIMARY KEY (app_user_id, role_id)
+);
+GO
+CREATE TABLE dbo.role_to_privilege (
+    role_id int NOT NULL,
+    privilege_id int NOT NULL,
+    PRIMARY KEY (role_id, privilege_id)
+);
+GO
+CREATE TABLE dbo.code_type (
+    code_type_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    code_type_name nvarchar(50) NOT NULL UNIQUE,
+    code_type_description nvarchar(1000) NULL,
+    is_primary bit NOT NULL DEFAULT 1,
+    is_editable bit NOT NULL DEFAULT 1,
+    parent_code_type_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.code (
+    code_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    code_name nvarchar(50) NOT NULL,
+    code_description nvarchar(1000) NULL,
+    code_type_id int NOT NULL,
+    code_sub_type_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.code_translation (
+    code_translation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    code_id int NOT NULL,
+    culture_id int NOT NULL,
+    code_translation nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.menu (
+    menu_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    menu_level_id int NOT NULL,
+    menu_title nvarchar(50) NOT NULL,
+    menu_description nvarchar(1000) NULL,
+    privilege_id int NULL,
+    parent_menu_id int NULL,
+    display_order int NOT NULL DEFAULT 0,
+    icon_path nvarchar(200) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.menu_translation (
+    menu_translation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    menu_id int NOT NULL,
+    culture_id int NOT NULL,
+    menu_translation nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.notice (
+    notice_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    notice_title nvarchar(200) NOT NULL,
+    notice_body nvarchar(max) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.dashboard (
+    dashboard_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    dashboard_name nvarchar(50) NOT NULL,
+    view_name nvarchar(200) NOT NULL,
+    sort_order int NOT NULL DEFAULT 0,
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.my_dashboard (
+    app_user_id int NOT NULL,
+    dashboard_id int NOT NULL,
+    sort_order int NOT NULL DEFAULT 0,
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY (app_user_id, dashboard_id)
+);
+GO
+CREATE TABLE dbo.currency (
+    currency_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    currency_code nvarchar(10) NOT NULL,
+    currency_name nvarchar(50) NOT NULL,
+    currency_symbol nvarchar(10) NULL,
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.location (
+    location_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    location_name nvarchar(50) NOT NULL,
+    location_description nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.app_config (
+    app_config_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    currency_id int NULL,
+    sales_picking_list bit NOT NULL DEFAULT 0,
+    one_step_production_order bit NOT NULL DEFAULT 0,
+    auto_invent_trans_production bit NOT NULL DEFAULT 0,
+    production_negative bit NOT NULL DEFAULT 0,
+    sales_order_negative bit NOT NULL DEFAULT 0,
+    purchase_order_negative bit NOT NULL DEFAULT 0,
+    customer_order_folder nvarchar(100) NULL,
+    product_image_folder nvarchar(100) NULL,
+    print_image_folder nvarchar(100) NULL,
+    sales_issue_report_folder nvarchar(100) NULL,
+    vision_image_folder nvarchar(100) NULL,
+    production_order_folder nvarchar(100) NULL,
+    default_location_production int NULL,
+    default_location_receipt int NULL,
+    is_dev_environement bit NOT NULL DEFAULT 0,
+    link_id nvarchar(50) NULL,
+    secret_key nvarchar(100) NULL,
+    user_id nvarchar(50) NULL,
+    test_email nvarchar(50) NULL,
+    corporate_registration_number nvarchar(50) NULL,
+    minor_business_identification_number nvarchar(50) NULL,
+    corporate_name nvarchar(50) NULL,
+    representative_name nvarchar(50) NULL,
+    address nvarchar(200) NULL,
+    type_of_business nvarchar(50) NULL,
+    business_condition nvarchar(50) NULL,
+    contact_name nvarchar(50) NULL,
+    contact_email nvarchar(50) NULL,
+    contact_phone_number nvarchar(20) NULL,
+    contact_mobile_number nvarchar(20) NULL,
+    environment_id int NULL,
+    active bit NOT NULL DEFAULT 1,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.file_attach (
+    file_attach_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    reference_id int NOT NULL,
+    reference_table nvarchar(50) NOT NULL,
+    file_attach_type_id int NULL,
+    file_path nvarchar(500) NULL,
+    file_name nvarchar(200) NULL,
+    extension nvarchar(20) NULL,
+    file_size decimal(18,0) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1,0 +1,4 @@
+CREATE TYPE dbo.Codes AS TABLE (
+    ID int NOT NULL
+);
+GO
