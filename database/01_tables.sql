@@ -229,3 +229,56 @@ CREATE TABLE dbo.file_attach (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.notics (
+    notics_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    notics_date datetime NULL,
+    notics_title nvarchar(100) NULL,
+    notics_body nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.quotation_option (
+    quotation_option_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    quotation_option_kind_id int NOT NULL,
+    currency_id int NOT NULL,
+    price decimal(18,4) NOT NULL DEFAULT 0,
+    apply_date datetime NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.laminating_price (
+    laminating_price_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    currency_id int NOT NULL,
+    base_price decimal(18,4) NOT NULL DEFAULT 0,
+    material_price decimal(18,4) NOT NULL DEFAULT 0,
+    apply_date datetime NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.base_calculation (
+    base_calculation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    material_kind_id int NOT NULL,
+    backsheet_type_id int NULL,
+    adhesive_type_id int NULL,
+    cmyk_id int NOT NULL,
+    currency_id int NOT NULL,
+    price_by_area1 decimal(18,4) NOT NULL DEFAULT 0,
+    price_by_area2 decimal(18,4) NOT NULL DEFAULT 0,
+    price_by_area3 decimal(18,4) NOT NULL DEFAULT 0,
+    apply_date datetime NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1,0 +1,293 @@
+CREATE PROCEDURE dbo.USP_Distribution_GetNotics
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT notics_id, notics_title, notics_body, ISNULL(notics_date, created_date) AS notics_date, modified_by
+    FROM dbo.notics WHERE deleted_flag = 0 ORDER BY notics_date DESC, notics_id DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetNoticsByID
+    @notics_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT notics_id, notics_title, notics_body, ISNULL(notics_date, created_date) AS notics_date, modified_by, modified_date
+    FROM dbo.notics WHERE notics_id = @notics_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertNotics
+    @notics_date datetime,
+    @notics_title nvarchar(100),
+    @notics_body nvarchar(1000),
+    @app_user_id nvarchar(40),
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.notics (notics_date, notics_title, notics_body, created_by, modified_by)
+    VALUES (ISNULL(@notics_date, GETDATE()), @notics_title, @notics_body, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateNotics
+    @notics_id int,
+    @notics_date datetime,
+    @notics_title nvarchar(100),
+    @notics_body nvarchar(1000),
+    @app_user_id nvarchar(40)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.notics
+    SET notics_date = ISNULL(@notics_date, notics_date), notics_title = @notics_title, notics_body = @notics_body,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE notics_id = @notics_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteNotics
+    @notics_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.notics SET deleted_flag = 1, modified_date = GETDATE() WHERE notics_id = @notics_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetQuotationOption
+    @visible_record bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT q.quotation_option_id, q.quotation_option_kind_id, q.currency_id, q.price, q.apply_date
+    FROM dbo.quotation_option q
+    WHERE @visible_record = 1
+       OR q.apply_date = (SELECT MAX(x.apply_date) FROM dbo.quotation_option x
+                          WHERE x.quotation_option_kind_id = q.quotation_option_kind_id AND x.currency_id = q.currency_id)
+    ORDER BY q.quotation_option_kind_id, q.currency_id, q.apply_date DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertQuotationOption
+    @quotation_option_kind_id int,
+    @currency_id int,
+    @price decimal(18,4),
+    @apply_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.quotation_option (quotation_option_kind_id, currency_id, price, apply_date, created_by, modified_by)
+    VALUES (@quotation_option_kind_id, @currency_id, @price, @apply_date, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateQuotationOption
+    @quotation_option_id int,
+    @quotation_option_kind_id int,
+    @currency_id int,
+    @price decimal(18,4),
+    @apply_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.quotation_option
+    SET quotation_option_kind_id = @quotation_option_kind_id, currency_id = @currency_id, price = @price, apply_date = @apply_date,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE quotation_option_id = @quotation_option_id;
+    SET @output_id = @quotation_option_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteQuotationOption
+    @quotation_option_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.quotation_option WHERE quotation_option_id = @quotation_option_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLaminatingPricesByFilter
+    @page_number int,
+    @page_row_count int,
+    @apply_date datetime,
+    @currency_id int,
+    @visible_record bit,
+    @sort_by_apply_date bit,
+    @sort_by_base_price bit,
+    @sort_by_material_price bit,
+    @sort_by_currency bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT l.* INTO #rows FROM dbo.laminating_price l
+    WHERE (@currency_id IS NULL OR l.currency_id = @currency_id)
+      AND (@apply_date IS NULL OR l.apply_date <= @apply_date)
+      AND (@visible_record = 1 OR l.apply_date = (SELECT MAX(x.apply_date) FROM dbo.laminating_price x
+                                                  WHERE x.currency_id = l.currency_id AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+    SELECT laminating_price_id, currency_id, base_price, material_price, apply_date FROM #rows
+    ORDER BY CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, CASE WHEN @sort_by_base_price = 1 THEN base_price END DESC,
+             CASE WHEN @sort_by_material_price = 1 THEN material_price END DESC, CASE WHEN @sort_by_currency = 1 THEN currency_id END,
+             apply_date DESC, laminating_price_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.laminating_price) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertLaminatingPrice
+    @currency_id int,
+    @base_price decimal(18,4),
+    @material_price decimal(18,4),
+    @apply_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.laminating_price (currency_id, base_price, material_price, apply_date, created_by, modified_by)
+    VALUES (@currency_id, @base_price, @material_price, ISNULL(@apply_date, CAST(GETDATE() AS date)), @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateLaminatingPrice
+    @laminating_price_id int,
+    @currency_id int,
+    @base_price decimal(18,4),
+    @material_price decimal(18,4),
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.laminating_price
+    SET currency_id = @currency_id, base_price = @base_price, material_price = @material_price,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE laminating_price_id = @laminating_price_id;
+    SET @output_id = @laminating_price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteLaminatingPrice
+    @laminating_price_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.laminating_price WHERE laminating_price_id = @laminating_price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetBaseCalculationsByFilter
+    @page_number int,
+    @page_row_count int,
+    @material_kind_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @cmyk_id int,
+    @currency_id int,
+    @apply_date datetime,
+    @visible_record bit,
+    @sort_by_material_kind bit,
+    @sort_by_backsheet_type bit,
+    @sort_by_adhesive_type bit,
+    @sort_by_cmyk bit,
+    @sort_by_currency bit,
+    @sort_by_price_by_area1 bit,
+    @sort_by_price_by_area2 bit,
+    @sort_by_price_by_area3 bit,
+    @sort_by_apply_date bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT b.* INTO #rows FROM dbo.base_calculation b
+    WHERE (@material_kind_id IS NULL OR b.material_kind_id = @material_kind_id)
+      AND (@backsheet_type_id IS NULL OR b.backsheet_type_id = @backsheet_type_id)
+      AND (@adhesive_type_id IS NULL OR b.adhesive_type_id = @adhesive_type_id)
+      AND (@cmyk_id IS NULL OR b.cmyk_id = @cmyk_id)
+      AND (@currency_id IS NULL OR b.currency_id = @currency_id)
+      AND (@apply_date IS NULL OR b.apply_date <= @apply_date)
+      AND (@visible_record = 1 OR b.apply_date = (SELECT MAX(x.apply_date) FROM dbo.base_calculation x
+              WHERE x.material_kind_id = b.material_kind_id AND x.cmyk_id = b.cmyk_id AND x.currency_id = b.currency_id
+                AND ISNULL(x.backsheet_type_id, 0) = ISNULL(b.backsheet_type_id, 0) AND ISNULL(x.adhesive_type_id, 0) = ISNULL(b.adhesive_type_id, 0)
+                AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+    SELECT base_calculation_id, material_kind_id, backsheet_type_id, adhesive_type_id, cmyk_id, currency_id,
+           price_by_area1, price_by_area2, price_by_area3, apply_date
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_material_kind = 1 THEN material_kind_id END, CASE WHEN @sort_by_backsheet_type = 1 THEN backsheet_type_id END,
+             CASE WHEN @sort_by_adhesive_type = 1 THEN adhesive_type_id END, CASE WHEN @sort_by_cmyk = 1 THEN cmyk_id END,
+             CASE WHEN @sort_by_currency = 1 THEN currency_id END, CASE WHEN @sort_by_price_by_area1 = 1 THEN price_by_area1 END DESC,
+             CASE WHEN @sort_by_price_by_area2 = 1 THEN price_by_area2 END DESC, CASE WHEN @sort_by_price_by_area3 = 1 THEN price_by_area3 END DESC,
+             CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, apply_date DESC, base_calculation_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.base_calculation) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetBaseCalculations
+    @material_kind_id int,
+    @cmyk_id int,
+    @apply_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT b.base_calculation_id, b.material_kind_id, b.backsheet_type_id, b.adhesive_type_id, b.cmyk_id, b.currency_id,
+           b.price_by_area1, b.price_by_area2, b.price_by_area3, b.apply_date
+    FROM dbo.base_calculation b
+    WHERE (@material_kind_id IS NULL OR b.material_kind_id = @material_kind_id) AND (@cmyk_id IS NULL OR b.cmyk_id = @cmyk_id)
+      AND b.apply_date = (SELECT MAX(x.apply_date) FROM dbo.base_calculation x
+                          WHERE x.material_kind_id = b.material_kind_id AND x.cmyk_id = b.cmyk_id
+                            AND x.apply_date <= ISNULL(@apply_date, GETDATE()));
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertBaseCalculation
+    @material_kind_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @cmyk_id int,
+    @currency_id int,
+    @price_by_area1 int,
+    @price_by_area2 int,
+    @price_by_area3 int,
+    @apply_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.base_calculation (material_kind_id, backsheet_type_id, adhesive_type_id, cmyk_id, currency_id,
+                                      price_by_area1, price_by_area2, price_by_area3, apply_date, created_by, modified_by)
+    VALUES (@material_kind_id, @backsheet_type_id, @adhesive_type_id, @cmyk_id, @currency_id,
+            @price_by_area1, @price_by_area2, @price_by_area3, ISNULL(@apply_date, CAST(GETDATE() AS date)), @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateBaseCalculation
+    @base_calculation_id int,
+    @material_kind_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @currency_id int,
+    @cmyk_id int,
+    @price_by_area1 int,
+    @price_by_area2 int,
+    @price_by_area3 int,
+    @app_user_id int,
+    @output_id int OUTPUT,
+    @apply_date datetime = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.base_calculation
+    SET material_kind_id = @material_kind_id, backsheet_type_id = @backsheet_type_id, adhesive_type_id = @adhesive_type_id,
+        currency_id = @currency_id, cmyk_id = @cmyk_id, price_by_area1 = @price_by_area1, price_by_area2 = @price_by_area2,
+        price_by_area3 = @price_by_area3, apply_date = ISNULL(@apply_date, apply_date), modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE base_calculation_id = @base_calculation_id;
+    SET @output_id = @base_calculation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteBaseCalculation
+    @base_calculation_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.base_calculation WHERE base_calculation_id = @base_calculation_id;
+END
+GO
