@@ -282,3 +282,55 @@ CREATE TABLE dbo.base_calculation (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.number_sequence (
+    number_type_name nvarchar(50) NOT NULL PRIMARY KEY,
+    prefix nvarchar(10) NOT NULL,
+    last_number int NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.customer (
+    customer_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    customer_account nvarchar(20) NULL,
+    customer_name nvarchar(100) NOT NULL,
+    customer_description nvarchar(200) NULL,
+    customer_type_id int NULL,
+    invoicee_type_id int NULL,
+    payment_terms_id int NULL,
+    payment_method_id int NULL,
+    product_prefix nvarchar(10) NULL,
+    bussiness_number nvarchar(20) NULL,
+    minor_business_identification_number nvarchar(50) NULL,
+    bussiness_condition nvarchar(50) NULL,
+    bussiness_type nvarchar(50) NULL,
+    representative_name nvarchar(50) NULL,
+    zipcode nvarchar(10) NULL,
+    address1 nvarchar(100) NULL,
+    address2 nvarchar(100) NULL,
+    phone nvarchar(40) NULL,
+    fax nvarchar(40) NULL,
+    email nvarchar(100) NULL,
+    manager nvarchar(40) NULL,
+    position nvarchar(40) NULL,
+    manager_phone nvarchar(100) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.customer_contactor (
+    contactor_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    customer_id int NOT NULL,
+    contactor_name nvarchar(30) NULL,
+    position nvarchar(30) NULL,
+    contactor_phone nvarchar(50) NULL,
+    contact_point_type_id int NULL,
+    tel nvarchar(50) NULL,
+    fax nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

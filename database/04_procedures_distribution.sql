@@ -291,3 +291,190 @@ BEGIN
     DELETE FROM dbo.base_calculation WHERE base_calculation_id = @base_calculation_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GenerateNewNumber
+    @number_type_name nvarchar(50),
+    @o_sequence_number nvarchar(50) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @n int, @prefix nvarchar(10);
+    IF NOT EXISTS (SELECT 1 FROM dbo.number_sequence WITH (UPDLOCK, HOLDLOCK) WHERE number_type_name = @number_type_name)
+        INSERT INTO dbo.number_sequence (number_type_name, prefix, last_number) VALUES (@number_type_name, UPPER(LEFT(@number_type_name, 2)), 0);
+    UPDATE dbo.number_sequence SET @n = last_number = last_number + 1, @prefix = prefix WHERE number_type_name = @number_type_name;
+    SET @o_sequence_number = @prefix + N'-' + RIGHT(N'000000' + CAST(@n AS nvarchar(10)), 6);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetCustomers
+    @customer_name nvarchar(50),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag
+    FROM dbo.customer
+    WHERE (customer_name LIKE N'%' + ISNULL(@customer_name, N'') + N'%' OR customer_account LIKE N'%' + ISNULL(@customer_name, N'') + N'%')
+      AND (@deleted_flag = 1 OR deleted_flag = 0)
+    ORDER BY customer_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetCustomerByID
+    @customer_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag, created_date, modified_date
+    FROM dbo.customer WHERE customer_id = @customer_id;
+    SELECT u.app_user_id, u.user_account, u.name, u.email, u.employee_number, u.deleted_flag
+    FROM dbo.app_user u JOIN dbo.customer c ON c.modified_by = u.app_user_id WHERE c.customer_id = @customer_id;
+    SELECT contactor_id, customer_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax
+    FROM dbo.customer_contactor WHERE customer_id = @customer_id ORDER BY contactor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertCustomer
+    @customer_account nvarchar(20),
+    @customer_name nvarchar(100),
+    @customer_description nvarchar(200),
+    @customer_type_id int,
+    @invoicee_type_id int,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @product_prefix nvarchar(10),
+    @bussiness_number nvarchar(20),
+    @minor_business_identification_number nvarchar(50),
+    @bussiness_condition nvarchar(50),
+    @bussiness_type nvarchar(50),
+    @representative_name nvarchar(50),
+    @zipcode nvarchar(10),
+    @address1 nvarchar(100),
+    @address2 nvarchar(100),
+    @phone nvarchar(40),
+    @fax nvarchar(40),
+    @email nvarchar(100),
+    @manager nvarchar(40),
+    @position nvarchar(40),
+    @manager_phone nvarchar(100),
+    @deleted_flag bit,
+    @app_user_id int,
+    @out_customer_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.customer (customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag, created_by, modified_by)
+    VALUES (@customer_account, @customer_name, @customer_description, @customer_type_id, @invoicee_type_id, @payment_terms_id, @payment_method_id, @product_prefix, @bussiness_number, @minor_business_identification_number, @bussiness_condition, @bussiness_type, @representative_name, @zipcode, @address1, @address2, @phone, @fax, @email, @manager, @position, @manager_phone, @deleted_flag, @app_user_id, @app_user_id);
+    SET @out_customer_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateCustomer
+    @customer_id int,
+    @customer_account nvarchar(20),
+    @customer_name nvarchar(100),
+    @customer_description nvarchar(200),
+    @customer_type_id int,
+    @invoicee_type_id int,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @product_prefix nvarchar(10),
+    @bussiness_number nvarchar(20),
+    @minor_business_identification_number nvarchar(50),
+    @bussiness_condition nvarchar(50),
+    @bussiness_type nvarchar(50),
+    @representative_name nvarchar(50),
+    @zipcode nvarchar(10),
+    @address1 nvarchar(100),
+    @address2 nvarchar(100),
+    @phone nvarchar(40),
+    @fax nvarchar(40),
+    @email nvarchar(100),
+    @manager nvarchar(40),
+    @position nvarchar(40),
+    @manager_phone nvarchar(100),
+    @deleted_flag bit,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.customer
+    SET customer_account = @customer_account, customer_name = @customer_name, customer_description = @customer_description, customer_type_id = @customer_type_id, invoicee_type_id = @invoicee_type_id, payment_terms_id = @payment_terms_id, payment_method_id = @payment_method_id, product_prefix = @product_prefix, bussiness_number = @bussiness_number, minor_business_identification_number = @minor_business_identification_number, bussiness_condition = @bussiness_condition, bussiness_type = @bussiness_type, representative_name = @representative_name, zipcode = @zipcode, address1 = @address1, address2 = @address2, phone = @phone, fax = @fax, email = @email, manager = @manager, position = @position, manager_phone = @manager_phone, deleted_flag = @deleted_flag,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE customer_id = @customer_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteCustomer
+    @customer_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.customer SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE customer_id = @customer_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetCustomersBySearchText
+    @page_number int,
+    @page_row_count int,
+    @search_text nvarchar(50),
+    @culture nvarchar(5) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag INTO #rows
+    FROM dbo.customer
+    WHERE deleted_flag = 0
+      AND (customer_name LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR customer_account LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR bussiness_number LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag FROM #rows ORDER BY customer_name OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.customer WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetCustomerToContactorByCustomerID
+    @customer_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT contactor_id, customer_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax
+    FROM dbo.customer_contactor WHERE customer_id = @customer_id ORDER BY contactor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertCustomerToContactor
+    @customer_id int,
+    @contactor_name nvarchar(30),
+    @position nvarchar(30),
+    @contactor_phone nvarchar(50),
+    @contact_point_type_id int,
+    @contactor_tel nvarchar(50),
+    @contactor_fax nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.customer_contactor (customer_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax, created_by, modified_by)
+    VALUES (@customer_id, @contactor_name, @position, @contactor_phone, @contact_point_type_id, @contactor_tel, @contactor_fax, @app_user_id, @app_user_id);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateCustomerToContactor
+    @contactor_id int,
+    @contactor_name nvarchar(30),
+    @position nvarchar(30),
+    @contactor_phone nvarchar(50),
+    @contact_point_type_id int,
+    @contactor_tel nvarchar(50),
+    @contactor_fax nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.customer_contactor
+    SET contactor_name = @contactor_name, position = @position, contactor_phone = @contactor_phone, contact_point_type_id = @contact_point_type_id,
+        tel = @contactor_tel, fax = @contactor_fax, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE contactor_id = @contactor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteCustomerToContactor
+    @contactor_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.customer_contactor WHERE contactor_id = @contactor_id;
+END
+GO

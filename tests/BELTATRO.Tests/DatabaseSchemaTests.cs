@@ -23,7 +23,7 @@ namespace BELTATRO.Tests
             "DashboardDAL.cs",                    // calls privilege procedures with no parameters; will call USP_Infra_GetMyDashboard/UpdateMyDashboard
             "USP_Infra_DeleteMenuTranslation",    // MenuDAL binds @role_id; will bind @menu_translation_id
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "CustomerDAL.cs", "ExtraAttributeDAL.cs", "InventTransDAL.cs", "InventoryDAL.cs",
+            "ExtraAttributeDAL.cs", "InventTransDAL.cs", "InventoryDAL.cs",
             "ProductDAL.cs", "PurchaseOrderDAL.cs", "PurchaseReceiptDAL.cs",
             "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
