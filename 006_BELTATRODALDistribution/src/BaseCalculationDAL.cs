@@ -8,7 +8,7 @@ using BELTATRO.Core.Interfaces;
 
 namespace BELTATRO.DAL.Distribution
 {
-    public class BaseCalculationDAL : DALBase, IBaseCalculationDAL
+    public class BaseCalculationDAL : DALBase.DALBase, IBaseCalculationDAL
     {
         /// <summary>
         /// Saves a new base price row through the stored procedure. MaterialKind, BackSheetType and

@@ -10,7 +10,7 @@ namespace BELTATRO.DAL.Distribution
     /// Customer and contact-person access. Every method maps one-to-one onto a stored procedure,
     /// and the NVarChar sizes given here set the parameter sizes for text sent to the database.
     /// </summary>
-    public class CustomerDAL : DALBase, ICustomerDAL
+    public class CustomerDAL : DALBase.DALBase, ICustomerDAL
     {
         /// <summary>
         /// The search text is sent with a fixed size of 50, so that is the length sent for the name

@@ -11,7 +11,7 @@ namespace BELTATRO.DAL.Distribution
     /// Each method wraps exactly one stored procedure, and the parameter names must match that
     /// procedure's parameter names exactly.
     /// </summary>
-    public class ExtraAttributeDAL : DALBase, IExtraAttributeDAL
+    public class ExtraAttributeDAL : DALBase.DALBase, IExtraAttributeDAL
     {
         public DataSet GetExtraAttributes(bool? deletedFlag)
         {

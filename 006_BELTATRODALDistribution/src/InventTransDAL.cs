@@ -13,7 +13,7 @@ namespace BELTATRO.DAL.Distribution
     /// <summary>
     /// DAL Class for Inventory Transaction (Issue To Sales Order) Data Handling
     /// </summary>
-    public class InventTransDAL : DALBase, IInventTransDAL
+    public class InventTransDAL : DALBase.DALBase, IInventTransDAL
     {
              
         #region DAL

@@ -12,7 +12,7 @@ namespace BELTATRO.DAL.Distribution
     /// Data access for stock records, which are keyed by product, lot and location. Read methods
     /// return either a DataSet or the first DataTable of the result.
     /// </summary>
-    public class InventoryDAL : DALBase, IInventoryDAL
+    public class InventoryDAL : DALBase.DALBase, IInventoryDAL
     {
         /// <summary>
         /// The ref arguments numberOfTotalRows and numberOfFilteredRows are never assigned here, so

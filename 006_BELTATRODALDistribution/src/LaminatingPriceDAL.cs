@@ -15,7 +15,7 @@ namespace BELTATRO.DAL.Distribution
     /// <summary>
     /// Manage the data access of Laminating Price.
     /// </summary>
-    public class LaminatingPriceDAL : DALBase, ILaminatingPriceDAL
+    public class LaminatingPriceDAL : DALBase.DALBase, ILaminatingPriceDAL
     {
         /// <summary>
         /// Get Laminating Price List by Filter
@@ -41,9 +41,7 @@ namespace BELTATRO.DAL.Distribution
                     AddSqlParameter(command, "@page_number", SqlDbType.Int, 4, pageNumber);
                     AddSqlParameter(command, "@page_row_count", SqlDbType.Int, 4, pageRowCount);
                     AddSqlParameter(command, "@apply_date", SqlDbType.DateTime, applyDate);
-                    // The Currency value itself is passed as the currency ID, so its numeric value
-                    // must match the stored currency IDs.
-                    AddSqlParameter(command, "@currency_id", SqlDbType.Int, currency);
+                    AddSqlParameter(command, "@currency_id", SqlDbType.Int, currency?.CurrencyID);
                     AddSqlParameter(command, "@visible_record", SqlDbType.Bit, visibleRecord);
                     AddSqlParameter(command, "@sort_by_apply_date", SqlDbType.Bit, sortApplyDate);
                     AddSqlParameter(command, "@sort_by_base_price", SqlDbType.Bit, sortBasePrice);

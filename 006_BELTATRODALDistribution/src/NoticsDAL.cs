@@ -7,7 +7,7 @@ using BELTATRO.Core.Distribution.Interfaces;
 
 namespace BELTATRO.DAL.Distribution
 {
-    public class NoticsDAL : DALBase, INoticsDAL
+    public class NoticsDAL : DALBase.DALBase, INoticsDAL
     {
         // GET LIST.
         public DataSet GetNotics(string searchText)

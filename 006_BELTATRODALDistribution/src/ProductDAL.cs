@@ -19,7 +19,7 @@ namespace BELTATRO.DAL.Distribution
     /// the DALBase helpers and runs it once. Parameter names, types and sizes must match the
     /// procedure signatures exactly.
     /// </summary>
-    public class ProductDAL : DALBase, IProductDAL
+    public class ProductDAL : DALBase.DALBase, IProductDAL
     {
         /// <summary>
         /// Name search. chkDelete is sent as the deleted_flag bit and decides whether deleted

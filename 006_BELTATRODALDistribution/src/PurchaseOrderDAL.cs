@@ -11,7 +11,7 @@ namespace BELTATRO.DAL.Distribution
     /// Data access for purchase orders, their contacts and their lines. Every call maps one stored
     /// procedure, and parameter names must match that procedure exactly.
     /// </summary>
-    public class PurchaseOrderDAL : DALBase, IPurchaseOrderDAL
+    public class PurchaseOrderDAL : DALBase.DALBase, IPurchaseOrderDAL
     {
         #region "Default constructor"
         public PurchaseOrderDAL() { }

@@ -11,7 +11,7 @@ namespace BELTATRO.DAL.Distribution
     /// Data access for goods receipts, which are stored as inventory transactions and lines against
     /// purchase orders.
     /// </summary>
-    public class PurchaseReceiptDAL : DALBase, IPurchaseReceiptDAL
+    public class PurchaseReceiptDAL : DALBase.DALBase, IPurchaseReceiptDAL
     {
         #region "Constructor"
         public PurchaseReceiptDAL() : base() { }

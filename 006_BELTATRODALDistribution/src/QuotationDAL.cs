@@ -11,7 +11,7 @@ namespace BELTATRO.DAL.Distribution
     /// Data access for quotations and their lines. Every operation runs a stored procedure, and the
     /// shared command and parameter helpers come from DALBase.
     /// </summary>
-    public class QuotationDAL : DALBase, IQuotationDAL
+    public class QuotationDAL : DALBase.DALBase, IQuotationDAL
     {
         /// <summary>
         /// Returns one page of quotations filtered and sorted by the procedure. Null filters and

@@ -10,7 +10,7 @@ namespace BELTATRO.DAL.Distribution
     /// <summary>
     /// Data access for dated quotation price options.
     /// </summary>
-    public class QuotationOptionDAL : DALBase, IQuotationOptionDAL
+    public class QuotationOptionDAL : DALBase.DALBase, IQuotationOptionDAL
     {
         #region "Constructor"
         public QuotationOptionDAL() : base() { }

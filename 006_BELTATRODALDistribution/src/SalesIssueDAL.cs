@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace BELTATRO.DAL.Distribution
 {
-    public class SalesIssueDAL : DALBase, ISalesIssueDAL
+    public class SalesIssueDAL : DALBase.DALBase, ISalesIssueDAL
     {
         /// <summary>
         /// Returns the whole DataSet, so callers get every result set the procedure produces,

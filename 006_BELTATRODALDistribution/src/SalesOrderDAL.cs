@@ -13,7 +13,7 @@ namespace BELTATRO.DAL.Distribution
     /// and runs it. Parameters are matched by name, not position, so their order in each method
     /// does not affect the call, but every name must match the procedure's parameter exactly.
     /// </summary>
-    public class SalesOrderDAL : DALBase, ISalesOrderDAL
+    public class SalesOrderDAL : DALBase.DALBase, ISalesOrderDAL
     {
         /// <summary>
         /// Returns a DataSet with one page of sales orders. The sales type and status filters are

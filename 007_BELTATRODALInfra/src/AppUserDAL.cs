@@ -87,6 +87,18 @@ namespace BELTATRO.DAL.Infra
             ExecuteNonQuery(sqlCommand);
         }
 
+        /// <summary>
+        /// Stores the password hash the caller made with the user's existing salt.
+        /// </summary>
+        public void UpdatePasssword(int appUserID, string pwd, int loginUserID)
+        {
+            SqlCommand sqlCommand = GetSqlCommand("USP_Infra_UpdatePassword", CommandType.StoredProcedure);
+            AddSqlParameter(sqlCommand, "@user_id", SqlDbType.Int, 4, appUserID);
+            AddSqlParameter(sqlCommand, "@password", SqlDbType.NVarChar, 50, pwd);
+            AddSqlParameter(sqlCommand, "@app_user_id", SqlDbType.Int, 4, loginUserID);
+            ExecuteNonQuery(sqlCommand);
+        }
+
         public void DeleteUser(int userID, int appUserID)
         {
             SqlCommand sqlCommand = GetSqlCommand("USP_Infra_DeleteUser", CommandType.StoredProcedure);

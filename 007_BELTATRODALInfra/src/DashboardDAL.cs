@@ -6,24 +6,28 @@ using System.Data.SqlClient;
 namespace BELTATRO.DAL.Infra
 {
     /// <summary>
-    /// Wraps dashboard reads and writes.
+    /// Wraps dashboard reads and writes. USP_Infra_GetMyDashboards returns one table of every
+    /// dashboard for the user: is_selected, dashboard_id, dashboard_name, view_name, sort_order
+    /// (999 marks a dashboard that is not enabled).
     /// </summary>
     public class DashboardDAL : DALBase.DALBase, IDashboardDAL
     {
         //Datasets
-        public DataSet GetDashboardByUserID(int appUserID)
+        public DataSet GetMyDashboard(int appUserID)
         {
-            // Calls the privilege search procedure with no parameters; appUserID is not passed.
-            SqlCommand command = this.GetSqlCommand("USP_Infra_GetPrivilegesByName", CommandType.StoredProcedure);
+            SqlCommand command = this.GetSqlCommand("USP_Infra_GetMyDashboards", CommandType.StoredProcedure);
+            this.AddSqlParameter(command, "@user_id", SqlDbType.Int, 4, appUserID);
             DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
             return ds;
         }
         
         //Dashboard
-        public void UpdateDashboard(int dashboardID, string dashboardName, string viewName, bool deletedFlag, int appUserID)
+        public void UpdateMyDashboard(int appUserID, string dashboardString, int modifiedBy)
         {
-            // None of the method's arguments are bound to the command.
-            SqlCommand command = this.GetSqlCommand("USP_Infra_DeletePrivilege", CommandType.StoredProcedure);
+            SqlCommand command = this.GetSqlCommand("USP_Infra_UpdateMyDashboard", CommandType.StoredProcedure);
+            this.AddSqlParameter(command, "@user_id", SqlDbType.Int, 4, appUserID);
+            this.AddSqlParameter(command, "@dashboard_string", SqlDbType.NVarChar, 1000, dashboardString);
+            this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, modifiedBy);
             this.ExecuteNonQuery(command);
         }
     }

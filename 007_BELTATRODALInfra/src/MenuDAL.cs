@@ -127,9 +127,7 @@ namespace BELTATRO.DAL.Infra
         public void DeleteMenuTranslation(int menuTranslationID)
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_DeleteMenuTranslation", CommandType.StoredProcedure);
-            // The translation id is bound to a parameter named "@role_id", so the procedure must
-            // declare that name for the call to bind.
-            this.AddSqlParameter(command, "@role_id", SqlDbType.Int, 4, menuTranslationID);
+            this.AddSqlParameter(command, "@menu_translation_id", SqlDbType.Int, 4, menuTranslationID);
             this.ExecuteNonQuery(command);
         }
     }

@@ -33,13 +33,14 @@ namespace BELTATRO.DAL.Infra
         }
 
         //Privilege
-        public int InsertPrivilege(string privilegeName, string privilegeDescription, string viewName, bool deletedFlag, int appUserID)
+        public int InsertPrivilege(string privilegeName, string privilegeDescription, string viewName, bool isUsedForFieldAlso, bool deletedFlag, int appUserID)
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_InsertPrivilege", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@privilege_name", SqlDbType.NVarChar, 50, privilegeName);
             this.AddSqlParameter(command, "@privilege_description", SqlDbType.NVarChar, 1000, privilegeDescription);
             // view_name is nvarchar(200); longer view names must be shortened before the call.
             this.AddSqlParameter(command, "@view_name", SqlDbType.NVarChar, 200, viewName);
+            this.AddSqlParameter(command, "@is_used_for_field_also", SqlDbType.Bit, 1, isUsedForFieldAlso);
             this.AddSqlParameter(command, "@deleted_flag", SqlDbType.Bit, 1, deletedFlag);
             this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, appUserID);
             // The new privilege id comes back through this output parameter after ExecuteNonQuery.
@@ -50,13 +51,14 @@ namespace BELTATRO.DAL.Infra
             return privilegeID;
         }
 
-        public void UpdatePrivilege(int privilegeID, string privilegeName, string privilegeDescription, string viewName, bool deletedFlag, int appUserID)
+        public void UpdatePrivilege(int privilegeID, string privilegeName, string privilegeDescription, string viewName, bool isUsedForFieldAlso, bool deletedFlag, int appUserID)
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_UpdatePrivilege", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@privilege_id", SqlDbType.Int, 4, privilegeID);
             this.AddSqlParameter(command, "@privilege_name", SqlDbType.NVarChar, 50, privilegeName);
             this.AddSqlParameter(command, "@privilege_description", SqlDbType.NVarChar, 1000, privilegeDescription);
             this.AddSqlParameter(command, "@view_name", SqlDbType.NVarChar, 200, viewName);
+            this.AddSqlParameter(command, "@is_used_for_field_also", SqlDbType.Bit, 1, isUsedForFieldAlso);
             this.AddSqlParameter(command, "@deleted_flag", SqlDbType.Bit, 1, deletedFlag);
             this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, appUserID);
             this.ExecuteNonQuery(command);

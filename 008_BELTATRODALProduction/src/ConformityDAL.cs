@@ -14,7 +14,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for nonconformity records; every call goes through a stored procedure built by
     /// the shared base helpers.
     /// </summary>
-    public class ConformityDAL : DALBase, IConformityDAL
+    public class ConformityDAL : DALBase.DALBase, IConformityDAL
     {
         /// <summary>
         /// Returns every nonconformity row linked to one sales production record, as a DataSet for

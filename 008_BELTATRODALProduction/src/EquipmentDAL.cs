@@ -9,7 +9,7 @@ namespace BELTATRO.DAL.Production
     /// <summary>
     /// Data access for equipment records through stored procedures.
     /// </summary>
-    public class EquipmentDAL : DALBase, IEquipmentDAL
+    public class EquipmentDAL : DALBase.DALBase, IEquipmentDAL
     {
         /// <summary>
         /// Searches equipment by code, name and status; chkDelete is passed as the deleted flag

@@ -11,7 +11,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for manufacturing processes and their attribute and quality-check attribute
     /// links.
     /// </summary>
-    public class ManufacturingProcessDAL : DALBase, IManufacturingProcessDAL
+    public class ManufacturingProcessDAL : DALBase.DALBase, IManufacturingProcessDAL
     {
         /// <summary>
         /// Loads one process; the current culture is sent so the procedure can return

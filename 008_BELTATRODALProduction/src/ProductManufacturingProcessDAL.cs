@@ -8,7 +8,7 @@ namespace BELTATRO.DAL.Production
     /// Product routing data: process steps for a product, their attributes, and the material
     /// consumed by each step, all through stored procedures.
     /// </summary>
-    public class ProductManufacturingProcessDAL : DALBase, Core.Production.Interfaces.IProductManufacturingProcessDAL
+    public class ProductManufacturingProcessDAL : DALBase.DALBase, Core.Production.Interfaces.IProductManufacturingProcessDAL
     {
         /// <summary>
         /// Returns every result set the procedure produces for the product's process steps.

@@ -7,7 +7,7 @@ namespace BELTATRO.DAL.Production
     /// Links products to the quality check list used for each check type; a link is keyed by
     /// product and check type, not by its own ID.
     /// </summary>
-    public class ProductQualityCheckListDAL : DALBase, Core.Production.Interfaces.IProductQualityCheckListDAL
+    public class ProductQualityCheckListDAL : DALBase.DALBase, Core.Production.Interfaces.IProductQualityCheckListDAL
     {
         /// <summary>
         /// Filters by the check type's name, sent as nvarchar(50), rather than its ID.

@@ -10,7 +10,7 @@ namespace BELTATRO.DAL.Production
     /// DALBase and runs it, so the parameter names and types here must match the procedure
     /// signatures exactly.
     /// </summary>
-    public class ProductionOrderDAL : DALBase, IProductionOrderDAL
+    public class ProductionOrderDAL : DALBase.DALBase, IProductionOrderDAL
     {
         public DataSet GetProductionOrderByID(int productionOrderID)
         {

@@ -6,7 +6,7 @@ namespace BELTATRO.DAL.Production
     /// <summary>
     /// Declares no members of its own, so everything it offers comes from DALBase.
     /// </summary>
-    public class ProductionOrderResultDAL : DALBase, IProductionOrderResultDAL
+    public class ProductionOrderResultDAL : DALBase.DALBase, IProductionOrderResultDAL
     {
         
     }

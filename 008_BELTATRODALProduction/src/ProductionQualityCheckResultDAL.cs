@@ -9,7 +9,7 @@ namespace BELTATRO.DAL.Production
     /// <summary>
     /// Summary description for ProductionQualityCheckResult
     /// </summary>
-    public class ProductionQualityCheckResultDAL : DALBase, Core.Production.Interfaces.IProductionQualityCheckResultDAL
+    public class ProductionQualityCheckResultDAL : DALBase.DALBase, Core.Production.Interfaces.IProductionQualityCheckResultDAL
     {
         /// <summary>
         /// Reads results for one production order, filtered by the check type's name, not its ID;

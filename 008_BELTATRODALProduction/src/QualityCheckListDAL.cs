@@ -10,7 +10,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for quality checklists and their link to checkpoints; every method runs one
     /// stored procedure through the DALBase helpers and returns its raw DataSet or output value.
     /// </summary>
-    public class QualityCheckListDAL : DALBase, IQualityCheckListDAL
+    public class QualityCheckListDAL : DALBase.DALBase, IQualityCheckListDAL
     {
         public DataSet GetQualityCheckListByID(int qualityCheckListID)
         {

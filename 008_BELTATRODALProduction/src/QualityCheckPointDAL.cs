@@ -9,7 +9,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for quality checkpoints, including their result type, value type and tolerance
     /// range.
     /// </summary>
-    public class QualityCheckPointDAL : DALBase, IQualityCheckPointDAL
+    public class QualityCheckPointDAL : DALBase.DALBase, IQualityCheckPointDAL
     {
         /// <summary>
         /// Same paging contract as the checklist page query: uint page values sent as SQL Int with

@@ -8,7 +8,7 @@ namespace BELTATRO.DAL.Production
     /// <summary>
     /// Data access for quality values, their value types and their per-culture translations.
     /// </summary>
-    public class QualityValueDAL : DALBase, IQualityValueDAL
+    public class QualityValueDAL : DALBase.DALBase, IQualityValueDAL
     {
         /// <summary>
         /// Deletes one translation row by its own ID, not by quality value or culture.

@@ -9,7 +9,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for per-sales-line production attributes: wood pattern, changeable label text
     /// and special notes.
     /// </summary>
-    public class SalesLineProcessAttributeDAL : DALBase,ISalesLineProcessAttributeDAL
+    public class SalesLineProcessAttributeDAL : DALBase.DALBase,ISalesLineProcessAttributeDAL
     {
         /// <summary>
         /// The ID is nullable, so a null can reach the procedure as the row identifier; what it

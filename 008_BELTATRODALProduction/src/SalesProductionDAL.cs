@@ -9,7 +9,7 @@ namespace BELTATRO.DAL.Production
     /// Data access for sales lines and production jobs. Every method calls one stored procedure, so
     /// parameter names, SQL types and sizes here must match that procedure's signature.
     /// </summary>
-    public class SalesProductionDAL : DALBase, ISalesProductionDAL
+    public class SalesProductionDAL : DALBase.DALBase, ISalesProductionDAL
     {
         /// <summary>
         /// Gets the sales line list.

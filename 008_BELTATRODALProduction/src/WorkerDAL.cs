@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace BELTATRO.DAL.Production
 {
-    public class WorkerDAL : DALBase,IWorkerDAL
+    public class WorkerDAL : DALBase.DALBase,IWorkerDAL
     {
         #region "Selects"
         public DataSet GetWorkers(string searchText, string workerType = "")
