@@ -29,14 +29,15 @@ namespace BELTATRO.DAL.Distribution
         }
 
         /// <summary>
-        /// Returns the id of the deleted pattern.
+        /// Returns the number of rows the procedure deleted (@out_val).
         /// </summary>
         public int DeleteWoodPattern(int woodPatternID)
         {
             SqlCommand command = GetSqlCommand("USP_Distribution_DeleteWoodPattern", CommandType.StoredProcedure);
             AddSqlParameter(command, "@wood_pattern_id", SqlDbType.Int, 4, woodPatternID);
+            AddSqlParameter(command, "@out_val", SqlDbType.Int, 4, 0, ParameterDirection.Output);
             ExecuteNonQuery(command);
-            return woodPatternID;
+            return Convert.ToInt32(command.Parameters["@out_val"].Value);
         }
 
         public void UpdateWoodPattern(WoodPattern woodPattern, int appUserID)

@@ -36,7 +36,7 @@ namespace BELTATRO.DAL.Infra
         public int InsertNotice(string noticeTitle, string noticeBody, int appUserID)
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_InsertNotice", CommandType.StoredProcedure);
-            this.AddSqlParameter(command, "@notice_title", SqlDbType.NVarChar, 100, noticeTitle);
+            this.AddSqlParameter(command, "@notice_title", SqlDbType.NVarChar, 200, noticeTitle);
             this.AddSqlParameter(command, "@notice_body", SqlDbType.NVarChar, -1, noticeBody);
             this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, appUserID);
             this.AddSqlParameter(command, "@o_notice_id", SqlDbType.Int, 4, 0, ParameterDirection.Output);
@@ -48,7 +48,7 @@ namespace BELTATRO.DAL.Infra
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_UpdateNotice", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@notice_id", SqlDbType.Int, 4, noticeID);
-            this.AddSqlParameter(command, "@notice_title", SqlDbType.NVarChar, 100, noticeTitle);
+            this.AddSqlParameter(command, "@notice_title", SqlDbType.NVarChar, 200, noticeTitle);
             this.AddSqlParameter(command, "@notice_body", SqlDbType.NVarChar, -1, noticeBody);
             this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, appUserID);
             this.ExecuteNonQuery(command);
