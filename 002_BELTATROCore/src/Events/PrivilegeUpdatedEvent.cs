@@ -1,0 +1,9 @@
+using Prism.Events;
+
+namespace BELTATRO.Core.Events
+{
+    /// <summary>
+    /// Published when a privilege record is created or saved, so the list that opened it can reload.
+    /// </summary>
+    public class PrivilegeUpdatedEvent : PubSubEvent<EventArgsStrInt> { }
+}
