@@ -1,4 +1,3 @@
-using BELTATRO.Core.Entities;
 using Prism.Commands;
 
 namespace BELTATRO.Core.Classes
