@@ -19,9 +19,7 @@ namespace BELTATRO.Tests
         /// </summary>
         private static readonly string[] NotYetCovered =
         {
-            // 007: calls still in the form that is being mended in the DAL (the procedures are in the mended form).
-            "DashboardDAL.cs",                    // calls privilege procedures with no parameters; will call USP_Infra_GetMyDashboard/UpdateMyDashboard
-            "USP_Infra_DeleteMenuTranslation",    // MenuDAL binds @role_id; will bind @menu_translation_id
+            
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
             "ExtraAttributeDAL.cs", "InventTransDAL.cs", "InventoryDAL.cs",
             "ProductDAL.cs", "PurchaseOrderDAL.cs", "PurchaseReceiptDAL.cs",
