@@ -334,3 +334,67 @@ CREATE TABLE dbo.customer_contactor (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.extra_attribute (
+    extra_attribute_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    extra_attribute_name nvarchar(50) NOT NULL,
+    extra_attribute_description nvarchar(1000) NULL,
+    extra_attribute_group_id int NULL,
+    extra_attribute_value_type_id int NOT NULL,
+    number_of_lines int NULL,
+    decimal_position int NULL,
+    unit_text nvarchar(50) NULL,
+    checkbox_default_value bit NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.extra_attribute_translation (
+    extra_attribute_translation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    extra_attribute_id int NOT NULL,
+    culture_id int NOT NULL,
+    extra_attribute_translation nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.extra_attribute_value (
+    extra_attribute_value_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    extra_attribute_id int NOT NULL,
+    extra_attribute_value_name nvarchar(50) NOT NULL,
+    extra_attribute_value_description nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.extra_attribute_value_translation (
+    extra_attribute_value_translation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    extra_attribute_value_id int NOT NULL,
+    culture_id int NOT NULL,
+    extra_attribute_value_translation nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.sales_line_process_attribute (
+    sales_line_process_attribute_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_id int NOT NULL,
+    sales_line_id int NOT NULL,
+    wood_pattern_id int NULL,
+    changeable_label_text nvarchar(1000) NULL,
+    special_notes nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

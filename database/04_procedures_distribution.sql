@@ -478,3 +478,239 @@ BEGIN
     DELETE FROM dbo.customer_contactor WHERE contactor_id = @contactor_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetExtraAttributes
+    @culture nvarchar(50),
+    @deleted_flag nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @culture_id int = (SELECT TOP 1 c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                               WHERE t.code_type_name = N'Culture' AND c.code_name = @culture);
+    SELECT a.extra_attribute_id, a.extra_attribute_name, a.extra_attribute_description, a.extra_attribute_group_id, a.extra_attribute_value_type_id,
+           a.number_of_lines, a.decimal_position, a.unit_text, a.checkbox_default_value,
+           ISNULL(t.extra_attribute_translation, a.extra_attribute_name) AS translation, a.modified_date, a.deleted_flag
+    FROM dbo.extra_attribute a
+    LEFT JOIN dbo.extra_attribute_translation t ON t.extra_attribute_id = a.extra_attribute_id AND t.culture_id = @culture_id
+    WHERE TRY_CAST(@deleted_flag AS bit) = 1 OR a.deleted_flag = 0
+    ORDER BY a.extra_attribute_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetExtraAttributeByID
+    @extra_attribute_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT a.extra_attribute_id, a.extra_attribute_name, a.extra_attribute_description, a.extra_attribute_group_id, a.extra_attribute_value_type_id,
+           a.number_of_lines, a.decimal_position, a.unit_text, a.checkbox_default_value, a.created_date, a.modified_date, a.deleted_flag
+    FROM dbo.extra_attribute a WHERE a.extra_attribute_id = @extra_attribute_id;
+    SELECT u.app_user_id, u.user_account, u.name, u.email, u.employee_number, u.deleted_flag
+    FROM dbo.app_user u JOIN dbo.extra_attribute x ON x.modified_by = u.app_user_id WHERE x.extra_attribute_id = @extra_attribute_id;
+    SELECT extra_attribute_translation_id, extra_attribute_id, culture_id, extra_attribute_translation AS translation
+    FROM dbo.extra_attribute_translation WHERE extra_attribute_id = @extra_attribute_id ORDER BY extra_attribute_translation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertExtraAttribute
+    @extra_attribute_name nvarchar(50),
+    @extra_attribute_description nvarchar(1000),
+    @extra_attribute_group_id int,
+    @extra_attribute_value_type_id int,
+    @number_of_lines int,
+    @decimal_position int,
+    @unit_text nvarchar(50),
+    @checkbox_default_value bit,
+    @app_user_id int,
+    @o_extra_attribute_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.extra_attribute (extra_attribute_name, extra_attribute_description, extra_attribute_group_id, extra_attribute_value_type_id, number_of_lines, decimal_position, unit_text, checkbox_default_value, created_by, modified_by)
+    VALUES (@extra_attribute_name, @extra_attribute_description, @extra_attribute_group_id, @extra_attribute_value_type_id, @number_of_lines, @decimal_position, @unit_text, @checkbox_default_value, @app_user_id, @app_user_id);
+    SET @o_extra_attribute_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateExtraAttribute
+    @extra_attribute_id int,
+    @extra_attribute_name nvarchar(50),
+    @extra_attribute_description nvarchar(1000),
+    @extra_attribute_group_id int,
+    @extra_attribute_value_type_id int,
+    @number_of_lines int,
+    @decimal_position int,
+    @unit_text nvarchar(50),
+    @checkbox_default_value bit,
+    @deleted_flag bit,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute
+    SET extra_attribute_name = @extra_attribute_name, extra_attribute_description = @extra_attribute_description, extra_attribute_group_id = @extra_attribute_group_id, extra_attribute_value_type_id = @extra_attribute_value_type_id, number_of_lines = @number_of_lines, decimal_position = @decimal_position, unit_text = @unit_text, checkbox_default_value = @checkbox_default_value,
+        deleted_flag = @deleted_flag, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE extra_attribute_id = @extra_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteExtraAttribute
+    @extra_attribute_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE extra_attribute_id = @extra_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertExtraAttributeTranslation
+    @extra_attribute_id int,
+    @culture_id int,
+    @extra_attribute_translation nvarchar(1000),
+    @app_user_id int,
+    @o_extra_attribute_translation_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.extra_attribute_translation (extra_attribute_id, culture_id, extra_attribute_translation, created_by, modified_by) VALUES (@extra_attribute_id, @culture_id, @extra_attribute_translation, @app_user_id, @app_user_id);
+    SET @o_extra_attribute_translation_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateExtraAttributeTranslation
+    @extra_attribute_translation_id int,
+    @extra_attribute_id int,
+    @culture_id int,
+    @extra_attribute_translation nvarchar(1000),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute_translation SET extra_attribute_id = @extra_attribute_id, culture_id = @culture_id, extra_attribute_translation = @extra_attribute_translation, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE extra_attribute_translation_id = @extra_attribute_translation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteExtraAttributeTranslation
+    @extra_attribute_translation_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.extra_attribute_translation WHERE extra_attribute_translation_id = @extra_attribute_translation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetExtraAttributeValuesByExtraAttributeAndSearchText
+    @extra_attribute_id int,
+    @search_text nvarchar(50),
+    @culture nvarchar(50),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @culture_id int = (SELECT TOP 1 c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                               WHERE t.code_type_name = N'Culture' AND c.code_name = @culture);
+    SELECT v.extra_attribute_value_id, v.extra_attribute_id, v.extra_attribute_value_name, v.extra_attribute_value_description,
+           ISNULL(t.extra_attribute_value_translation, v.extra_attribute_value_name) AS extra_attribute_value_translation, v.modified_date, v.deleted_flag
+    FROM dbo.extra_attribute_value v
+    LEFT JOIN dbo.extra_attribute_value_translation t ON t.extra_attribute_value_id = v.extra_attribute_value_id AND t.culture_id = @culture_id
+    WHERE v.extra_attribute_id = @extra_attribute_id
+      AND (v.extra_attribute_value_name LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR v.extra_attribute_value_description LIKE N'%' + ISNULL(@search_text, N'') + N'%')
+      AND (@deleted_flag = 1 OR v.deleted_flag = 0)
+    ORDER BY v.extra_attribute_value_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetAllExtraAttributeValues
+    @culture nvarchar(50),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @culture_id int = (SELECT TOP 1 c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                               WHERE t.code_type_name = N'Culture' AND c.code_name = @culture);
+    SELECT v.extra_attribute_value_id, v.extra_attribute_id, v.extra_attribute_value_name, v.extra_attribute_value_description,
+           ISNULL(t.extra_attribute_value_translation, v.extra_attribute_value_name) AS extra_attribute_value_translation, v.modified_date, v.deleted_flag
+    FROM dbo.extra_attribute_value v
+    LEFT JOIN dbo.extra_attribute_value_translation t ON t.extra_attribute_value_id = v.extra_attribute_value_id AND t.culture_id = @culture_id
+    WHERE @deleted_flag = 1 OR v.deleted_flag = 0
+    ORDER BY v.extra_attribute_id, v.extra_attribute_value_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetExtraAttributeValueByID
+    @extra_attribute_value_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT v.extra_attribute_value_id, v.extra_attribute_id, v.extra_attribute_value_name, v.extra_attribute_value_description, v.created_date, v.modified_date, v.deleted_flag
+    FROM dbo.extra_attribute_value v WHERE v.extra_attribute_value_id = @extra_attribute_value_id;
+    SELECT u.app_user_id, u.user_account, u.name, u.email, u.employee_number, u.deleted_flag
+    FROM dbo.app_user u JOIN dbo.extra_attribute_value x ON x.modified_by = u.app_user_id WHERE x.extra_attribute_value_id = @extra_attribute_value_id;
+    SELECT extra_attribute_value_translation_id, extra_attribute_value_id, culture_id, extra_attribute_value_translation AS translation
+    FROM dbo.extra_attribute_value_translation WHERE extra_attribute_value_id = @extra_attribute_value_id ORDER BY extra_attribute_value_translation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertExtraAttributeValue
+    @extra_attribute_value_name nvarchar(50),
+    @extra_attribute_value_description nvarchar(1000),
+    @extra_attribute_id int,
+    @app_user_id int,
+    @o_extra_attribute_value_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.extra_attribute_value (extra_attribute_value_name, extra_attribute_value_description, extra_attribute_id, created_by, modified_by)
+    VALUES (@extra_attribute_value_name, @extra_attribute_value_description, @extra_attribute_id, @app_user_id, @app_user_id);
+    SET @o_extra_attribute_value_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateExtraAttributeValue
+    @extra_attribute_value_id int,
+    @extra_attribute_value_name nvarchar(50),
+    @extra_attribute_value_description nvarchar(1000),
+    @extra_attribute_id int,
+    @deleted_flag bit,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute_value
+    SET extra_attribute_value_name = @extra_attribute_value_name, extra_attribute_value_description = @extra_attribute_value_description, extra_attribute_id = @extra_attribute_id,
+        deleted_flag = @deleted_flag, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE extra_attribute_value_id = @extra_attribute_value_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteExtraAttributeValue
+    @extra_attribute_value_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute_value SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE extra_attribute_value_id = @extra_attribute_value_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertExtraAttributeValueTranslation
+    @extra_attribute_value_id int,
+    @culture_id int,
+    @extra_attribute_value_translation nvarchar(1000),
+    @app_user_id int,
+    @o_extra_attribute_value_translation_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.extra_attribute_value_translation (extra_attribute_value_id, culture_id, extra_attribute_value_translation, created_by, modified_by) VALUES (@extra_attribute_value_id, @culture_id, @extra_attribute_value_translation, @app_user_id, @app_user_id);
+    SET @o_extra_attribute_value_translation_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateExtraAttributeValueTranslation
+    @extra_attribute_value_translation_id int,
+    @extra_attribute_value_id int,
+    @culture_id int,
+    @extra_attribute_value_translation nvarchar(1000),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.extra_attribute_value_translation SET extra_attribute_value_id = @extra_attribute_value_id, culture_id = @culture_id, extra_attribute_value_translation = @extra_attribute_value_translation, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE extra_attribute_value_translation_id = @extra_attribute_value_translation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteExtraAttributeValueTranslation
+    @extra_attribute_value_translation_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.extra_attribute_value_translation WHERE extra_attribute_value_translation_id = @extra_attribute_value_translation_id;
+END
+GO

@@ -21,7 +21,7 @@ namespace BELTATRO.Tests
         {
             
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "ExtraAttributeDAL.cs", "InventTransDAL.cs", "InventoryDAL.cs",
+            "InventTransDAL.cs", "InventoryDAL.cs",
             "ProductDAL.cs", "PurchaseOrderDAL.cs", "PurchaseReceiptDAL.cs",
             "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
@@ -32,7 +32,7 @@ namespace BELTATRO.Tests
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
             "ProductQualityCheckListDAL.cs", "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
             "ProductionQualityCheckResultDAL.cs", "QualityCheckListDAL.cs", "QualityCheckPointDAL.cs", "QualityValueDAL.cs",
-            "SalesLineProcessAttributeDAL.cs", "SalesProductionDAL.cs", "WorkerDAL.cs",
+            "SalesProductionDAL.cs", "WorkerDAL.cs",
         };
 
         private sealed class Procedure
