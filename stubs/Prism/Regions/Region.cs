@@ -47,10 +47,10 @@ namespace Prism.Regions
     }
 
     /// <summary>
-    /// A region whose views are activated one by one. A view added gets its view model by convention when
-    /// it has none, and the region manager (this region's, or a new scope) as its attached RegionManager.
-    /// A deactivated view whose IRegionMemberLifetime/RegionMemberLifetimeAttribute says KeepAlive=false
-    /// is removed.
+    /// A region whose views are active only when activated, any number at a time. A view added gets its
+    /// view model by convention when it has none, and the region manager (this region's, or a new scope)
+    /// as its attached RegionManager. A deactivated view whose IRegionMemberLifetime or
+    /// RegionMemberLifetimeAttribute says KeepAlive=false is removed.
     /// </summary>
     public class Region : IRegion
     {

@@ -19,7 +19,7 @@ namespace Prism.Regions
         /// <summary>A new, empty region manager (a scope).</summary>
         IRegionManager CreateRegionManager();
 
-        /// <summary>The view type, resolved from the container, is added to the region now and to each region of that name created later.</summary>
+        /// <summary>The view type, resolved from the container, is added to this manager's region of that name now (if it exists) and whenever such a region is created.</summary>
         IRegionManager RegisterViewWithRegion(string regionName, Type viewType);
 
         IRegionManager RegisterViewWithRegion(string regionName, Func<object> getContentDelegate);

@@ -23,8 +23,9 @@ namespace Prism.Services.Dialogs
 
     /// <summary>
     /// Resolves the content registered under the dialog name (RegisterDialog), gives it its view model by
-    /// the naming convention when it has none, puts it in the window registered under the window name
-    /// (RegisterDialogWindow; the default window without a name) and shows it. The view model's
+    /// the naming convention when it has none, calls OnDialogOpened, puts it in the window registered under
+    /// the window name (RegisterDialogWindow; the default window without a name), owned by the active
+    /// window, and shows it (modal for ShowDialog). The view model's
     /// RequestClose closes the window, CanCloseDialog may keep it open, and on close OnDialogClosed is
     /// called and the callback gets the result (ButtonResult.None when closed otherwise).
     /// </summary>
@@ -51,8 +52,6 @@ namespace Prism.Services.Dialogs
 
         private void Open(string name, IDialogParameters parameters, Action<IDialogResult> callback, string windowName, bool modal)
         {
-            IDialogWindow window = CreateWindow(windowName);
-
             if (!_container.IsRegistered(typeof(object), name))
                 throw new InvalidOperationException($"No dialog is registered under the name '{name}'.");
             var content = _container.Resolve(typeof(object), name) as FrameworkElement
@@ -60,7 +59,10 @@ namespace Prism.Services.Dialogs
             ViewModelLocator.WireIfNone(content);
             var viewModel = content.DataContext as IDialogAware
                 ?? throw new InvalidOperationException($"The view model of dialog '{name}' does not implement IDialogAware.");
+            viewModel.OnDialogOpened(parameters ?? new DialogParameters());
 
+            // The window is created last: a window created but never shown would keep the application open.
+            IDialogWindow window = CreateWindow(windowName);
             Action<IDialogResult> requestClose = result =>
             {
                 window.Result = result;
@@ -92,7 +94,6 @@ namespace Prism.Services.Dialogs
             window.DataContext = viewModel;
             if (window.Owner == null)
                 window.Owner = Application.Current?.Windows.OfType<Window>().FirstOrDefault(w => w.IsActive);
-            viewModel.OnDialogOpened(parameters ?? new DialogParameters());
 
             if (modal)
                 window.ShowDialog();
