@@ -3,16 +3,22 @@ using Prism.Modularity;
 using Prism.Unity;
 using System.Windows;
 using System.Windows.Threading;
-using Unity;
-using Unity.Lifetime;
 using Prism.Regions;
 using System;
-using Prism.Mvvm;
-using Unity.Resolution;
 using System.Windows.Controls;
 using BELTATRO.Infra.Views;
 using BELTATRO.App.Views;
 using BELTATRO.Core.Classes;
+using BELTATRO.Core.Codes;
+using BELTATRO.Core.Distribution.Interfaces;
+using BELTATRO.Core.Distribution.Models;
+using BELTATRO.Core.Infra.Interfaces;
+using BELTATRO.Core.Infra.Model;
+using BELTATRO.Core.Interfaces;
+using BELTATRO.DAL.Distribution;
+using BELTATRO.DAL.Infra;
+using BELTATRO.Infra.Models;
+using BELTATRO.Infra.Services;
 
 
 
@@ -30,6 +36,30 @@ namespace BELTATRO.App
             // keeps running instead of terminating.
             this.Dispatcher.UnhandledException += OnDispatcherUnhandledException;
 
+        }
+
+        /// <summary>
+        /// What the shell and the login need before the modules load: the login user, its user and
+        /// configuration services, the lists they fill themselves, and the two dialog windows.
+        /// </summary>
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterSingleton<ILoginUser, LoginUser>();
+            containerRegistry.Register<IAppUserDAL, AppUserDAL>();
+            containerRegistry.Register<IAppUserService, AppUserService>();
+            containerRegistry.Register<IOrganizationalUnitDAL, OrganizationalUnitDAL>();
+            containerRegistry.Register<IAppConfigDAL, AppConfigDAL>();
+            containerRegistry.Register<IAppConfigService, AppConfigService>();
+            containerRegistry.Register<ICodeDAL, CodeDAL>();
+            containerRegistry.Register<ICurrencyDAL, CurrencyDAL>();
+            containerRegistry.Register<ILocationDAL, LocationDAL>();
+            containerRegistry.RegisterSingleton<AppConfig>();
+            containerRegistry.RegisterSingleton<OrganizationalUnits>();
+            containerRegistry.RegisterSingleton<Currencies>();
+            containerRegistry.RegisterSingleton<Locations>();
+            containerRegistry.RegisterSingleton<EnvironmentTypeCodes>();
+            containerRegistry.RegisterDialogWindow<CustomDialogWindow>("CustomDialogWindow");
+            containerRegistry.RegisterDialogWindow<InformDialogWindow>("InformDialogWindow");
         }
 
         protected override Window CreateShell()
