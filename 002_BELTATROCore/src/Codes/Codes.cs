@@ -37,10 +37,10 @@ namespace BELTATRO.Core.Codes
             {
                 ListOfCodes.Add(new Code
                 {
-                    CodeID = dataRow.Field<int>("code_id"),
-                    CodeName = dataRow.Field<string>("code_name"),
-                    CodeDescription = dataRow.Field<string>("code_description"),
-                    CodeTranslation = dataRow.Field<string>("code_translation")
+                    CodeID = (int)dataRow["code_id"],
+                    CodeName = dataRow["code_name"] as string,
+                    CodeDescription = dataRow["code_description"] as string,
+                    CodeTranslation = dataRow["code_translation"] as string
                 });
             }
         }

@@ -19,10 +19,10 @@ namespace BELTATRO.Core.Codes
             {
                 ListOfOrganizationalUnits.Add(new OrganizationalUnit
                 {
-                    OrganizationalUnitID = dataRow.Field<int>(0),
-                    OrganizationalUnitName = dataRow.Field<string>(1),
-                    OrganizationalUnitDescription = dataRow.Field<string>(2),
-                    DeletedFlag = dataRow.Field<bool>(5)
+                    OrganizationalUnitID = (int)dataRow[0],
+                    OrganizationalUnitName = dataRow[1] as string,
+                    OrganizationalUnitDescription = dataRow[2] as string,
+                    DeletedFlag = (bool)dataRow[5]
                 });
             }
         }
