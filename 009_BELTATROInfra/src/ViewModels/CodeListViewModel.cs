@@ -1,7 +1,7 @@
 using BELTATRO.Core.Codes;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Infra.Classes;
+using BELTATRO.Core.Events;
 using BELTATRO.Infra.Views;
 using Prism.Commands;
 using Prism.Events;
@@ -45,6 +45,15 @@ namespace BELTATRO.Infra.ViewModels
         {
             get { return _selectedCodeType; }
             set { SetProperty(ref _selectedCodeType, value); }
+        }
+
+        public CodeListViewModel(IEventAggregator eventAggregator, ICodeService codeService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+            : base(eventAggregator, codeService, regionManager, loginUser)
+        {
+            _dialogService = dialogService;
+            CodeTypeChangedCommand = new DelegateCommand(OnCodeTypeChanged);
+            eventAggregator.GetEvent<CodeUpdatedEvent>().Subscribe(OnUpdate);
+            _title = (string)Application.Current.Resources["Title.Code"];
         }
 
 

@@ -1,4 +1,5 @@
 using BELTATRO.Core.Classes;
+using BELTATRO.Core.Events;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 using BELTATRO.Infra.Views;
@@ -29,6 +30,15 @@ namespace BELTATRO.Infra.ViewModels
 		{
 			get => _chkDelete;
 			set => SetProperty(ref _chkDelete, value);
+		}
+
+		public OrganizationalUnitListViewModel(IEventAggregator eventAggregator, IOrganizationalUnitService organizationalUnitService,
+												IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+			: base(eventAggregator, organizationalUnitService, regionManager, loginUser)
+		{
+			_dialogService = dialogService;
+			eventAggregator.GetEvent<OrganizationalUnitUpdatedEvent>().Subscribe(OnUpdate);
+			_title = (string)Application.Current.Resources["Title.OrganizationalUnit"];
 		}
 
 		protected sealed override void OnLoad()

@@ -1,8 +1,9 @@
 using Prism.Commands;
+using Prism.Events;
 using Prism.Regions;
 using Prism.Services.Dialogs;
 using BELTATRO.Core.Classes;
-using BELTATRO.Core.Codes;
+using BELTATRO.Core.Events;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 using BELTATRO.Infra.Views;
@@ -24,6 +25,14 @@ namespace BELTATRO.Infra.ViewModels
         {
             get { return this._chkDelete; }
             set { SetProperty(ref this._chkDelete, value); }
+        }
+
+        public RoleListViewModel(IEventAggregator eventAggregator, IRoleService roleService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+            : base(eventAggregator, roleService, regionManager, loginUser)
+        {
+            _dialogService = dialogService;
+            eventAggregator.GetEvent<RoleUpdatedEvent>().Subscribe(OnUpdate);
+            _title = (string)Application.Current.Resources["Title.Roles"];
         }
 
         protected sealed override void OnLoad()

@@ -3,11 +3,13 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using Prism.Commands;
+using Prism.Events;
 using Prism.Services.Dialogs;
 using Prism.Regions;
 using Prism.Ioc;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Classes;
+using BELTATRO.Core.Events;
 using BELTATRO.Core.Models;
 using System.Collections.ObjectModel;
 using BELTATRO.Infra.Views;
@@ -28,6 +30,14 @@ namespace BELTATRO.Infra.ViewModels
 		{
 			get { return _chkDelete; }
 			set { SetProperty(ref _chkDelete, value); }
+		}
+
+		public UserListViewModel(IEventAggregator eventAggregator, IAppUserService userService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+			: base(eventAggregator, userService, regionManager, loginUser)
+		{
+			_dialogService = dialogService;
+			eventAggregator.GetEvent<UserUpdatedEvent>().Subscribe(OnUpdate);
+			_title = (string)Application.Current.Resources["Title.User"];
 		}
 
 		protected sealed override void OnLoad()

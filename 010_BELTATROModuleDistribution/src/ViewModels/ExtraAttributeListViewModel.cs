@@ -3,6 +3,7 @@ using BELTATRO.Core.Classes;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Events;
+using BELTATRO.Core.Interfaces;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
@@ -35,6 +36,20 @@ namespace BELTATRO.Module.Distribution.ViewModels
         public DelegateCommand NewExtraAttributeCommand { get; private set; }
         public DelegateCommand<object> ModifyExtraAttributeCommand { get; private set; }
         public DelegateCommand<object> DeleteExtraAttributeCommand { get; private set; }
+        #endregion
+
+        #region "Constructor"
+        public ExtraAttributeListViewModel(IEventAggregator eventAggregator, IExtraAttributeService extraAttributeService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+            : base(eventAggregator, extraAttributeService, regionManager, loginUser)
+        {
+            _dialogService = dialogService;
+            ExtraAttributeChangedCommand = new DelegateCommand<object>(OnExtraAttributeChanged);
+            NewExtraAttributeCommand = new DelegateCommand(OnNewExtraAttribute);
+            ModifyExtraAttributeCommand = new DelegateCommand<object>(OnModifyExtraAttribute);
+            DeleteExtraAttributeCommand = new DelegateCommand<object>(OnDeleteExtraAttribute);
+            eventAggregator.GetEvent<ExtraAttributeValueUpdatedEvent>().Subscribe(OnUpdate);
+            _title = (string)Application.Current.Resources["Title.ExtraAttribute"];
+        }
         #endregion
 
         #region "Properties"

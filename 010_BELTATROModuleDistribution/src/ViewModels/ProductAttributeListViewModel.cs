@@ -28,6 +28,17 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
         public DelegateCommand CodeTypeChangedCommand { get; private set; }
         public DelegateCommand NewSubCodeTypeCommand { get; private set; }
+
+        public ProductAttributeListViewModel(IEventAggregator eventAggregator, ICodeService codeService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+            : base(eventAggregator, codeService, regionManager, loginUser)
+        {
+            _dialogService = dialogService;
+            CodeTypeChangedCommand = new DelegateCommand(OnCodeTypeChanged);
+            NewSubCodeTypeCommand = new DelegateCommand(OnNewSubCodeType);
+            eventAggregator.GetEvent<ProcessAttributeUpdatedEvent>().Subscribe(OnUpdate);
+            _title = (string)Application.Current.Resources["Title.ProductAttribute"];
+        }
+
         public CodeType CodeType
         {
             get

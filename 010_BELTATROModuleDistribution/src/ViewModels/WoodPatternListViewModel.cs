@@ -36,6 +36,26 @@ namespace BELTATRO.Module.Distribution.ViewModels
         public DelegateCommand GetEntitiesCommand { get; private set; }
 
         #endregion
+
+        #region Constructor
+        public WoodPatternListViewModel(IEventAggregator eventAggregator, IWoodPatternService woodPatternService, IRegionManager regionManager, ILoginUser loginUser, IDialogService dialogService)
+            : base(eventAggregator, woodPatternService, regionManager, loginUser)
+        {
+            _woodPatternService = woodPatternService;
+            _dialogService = dialogService;
+
+            ProductLookupCommand = new DelegateCommand<object>(OnProductLookup);
+            ProductLookupWithTextCommand = new DelegateCommand<object>(OnProductLookupWithText);
+            SaveCommand = new DelegateCommand(OnSave);
+            GetEntitiesCommand = new DelegateCommand(GetEntitiesByName);
+
+            _pageNumber = 1;
+            // Two rows per page until the pager calls GetRecordsBy with its own row count.
+            _pageRowCount = 2;
+
+            _title = (string)Application.Current.Resources["Title.WoodPattern"];
+        }
+        #endregion
       
         #region Event Handler
         
