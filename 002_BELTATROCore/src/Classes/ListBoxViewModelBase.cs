@@ -149,10 +149,10 @@ namespace BELTATRO.Core.Classes
 
         #region 이벤트 핸들러
         /// <summary>
-        /// Handles the details' update event. Only the list whose hash was sent reacts: "CANCEL"
-        /// shows its selection again; "NEW"/"Update" reload the list and select the record with
-        /// args.ID without navigating again (the details already show it). Any other list just
-        /// marks itself as changed.
+        /// Handles the details' update event. Only the list whose hash was sent reacts: "NEW" and
+        /// "Update" reload the list and select the record with args.ID without navigating again
+        /// (the details already show it); "CANCEL" (a new record given up) changes nothing. Any
+        /// other list just marks itself as changed.
         /// </summary>
         protected virtual void OnUpdate(EventArgsStrInt args)
         {
@@ -164,10 +164,7 @@ namespace BELTATRO.Core.Classes
             }
 
             if (args.Type == "CANCEL")
-            {
-                OnCancel();
                 return;
-            }
 
             _status = args.Type;
             _updatedID = args.ID;
