@@ -1,0 +1,10 @@
+// 제조 공정
+namespace BELTATRO.Core.Production.Models
+{
+    /// <summary>
+    /// 제조 공정
+    /// </summary>
+    public class ManufacturingProcess : Classes.DomainObject
+    {
+    }
+}
