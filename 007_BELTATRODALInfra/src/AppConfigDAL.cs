@@ -33,7 +33,7 @@ namespace BELTATRO.DAL.Infra
                                     string visionImageFolder, string productionOrderFolder, Location defaultLocationProduction, Location defaultLocationReceipt, bool isDevEnvironment, string linkID,
                                     string secretKey, string userID, string testEmail, string corporateRegistrationNumber, string minorBusinessIdentificationNumber, string corporateName, 
                                     string representativeName, string address, string typeOfBusiness, string businessCondition, string contactName, string contactEmail, string contactPhoneNumber, string contactMobileNumber,
-                                    bool active, int appUserID)
+                                    int environmentID, bool active, int appUserID)
         {
             // Parameter names must match the procedure's declared names exactly; the C# parameter
             // spelling differs in places and does not matter, but the SQL names do.
@@ -78,6 +78,7 @@ namespace BELTATRO.DAL.Infra
             AddSqlParameter(sqlCommand, "@contact_email", SqlDbType.NVarChar, 50, contactEmail);
             AddSqlParameter(sqlCommand, "@contact_phone_number", SqlDbType.NVarChar, 20, contactPhoneNumber);
             AddSqlParameter(sqlCommand, "@contact_mobile_number", SqlDbType.NVarChar, 20, contactMobileNumber);
+            AddSqlParameter(sqlCommand, "@environment_id", SqlDbType.Int, 4, environmentID);
             AddSqlParameter(sqlCommand, "@active", SqlDbType.Bit, 1, active);
             // The acting user's ID, passed on every write so the procedure can record who made the
             // change.

@@ -22,9 +22,9 @@ namespace BELTATRO.Core.Distribution.Models
         private Code _adhesiveType;
         public Code AdhesiveType { get => _adhesiveType; set { _adhesiveType = value; OnPropertyChanged("AdhesiveType"); } }
 
-        private Code _cMYK;
+        private Code _cmyk;
         [Required]
-        public Code CMYK { get => _cMYK; set { _cMYK = value; OnPropertyChanged("CMYK"); } }
+        public Code CMYK { get => _cmyk; set { _cmyk = value; OnPropertyChanged("CMYK"); } }
 
         private Currency _currency;
         [Required]

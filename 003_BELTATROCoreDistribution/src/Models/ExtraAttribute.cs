@@ -1,6 +1,5 @@
 using BELTATRO.Core.Codes;
 using System.Collections.ObjectModel;
-using System.ComponentModel.DataAnnotations;
 
 // 추가 속성
 namespace BELTATRO.Core.Distribution.Models
@@ -14,7 +13,6 @@ namespace BELTATRO.Core.Distribution.Models
         public int ExtraAttributeID { get => _extraAttributeID; set { _extraAttributeID = value; OnPropertyChanged("ExtraAttributeID"); } }
 
         private string _extraAttributeName;
-        [Required]
         public string ExtraAttributeName { get => _extraAttributeName; set { _extraAttributeName = value; OnPropertyChanged("ExtraAttributeName"); } }
 
         private string _extraAttributeDescription;

@@ -1,7 +1,6 @@
 using System;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Models;
-using BELTATRO.Core.NamesValue.Models;
 
 
 namespace BELTATRO.Core.Distribution.Models

@@ -1,7 +1,5 @@
 using BELTATRO.Core.Classes;
-using BELTATRO.Core.Common.Utils;
 using BELTATRO.Core.Codes;
-using BELTATRO.Core.Common.Enums;
 using BELTATRO.Core.Models;
 using System;
 using System.ComponentModel.DataAnnotations;

@@ -38,7 +38,7 @@ namespace BELTATRO.Core.Distribution.Models
         /// </summary>
         public bool Filter(object item)
         {
-            return item is Code code && SubCodeType != null && code.SubCodeType?.CodeTypeID == SubCodeType.CodeTypeID;
+            return item is Code code && SubCodeType != null && code.SubCodeTypeID == SubCodeType.CodeTypeID;
         }
     }
 }

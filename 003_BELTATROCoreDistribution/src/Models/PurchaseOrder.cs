@@ -22,14 +22,13 @@ namespace BELTATRO.Core.Distribution.Models
         public Vendor Vendor { get => _vendor; set { _vendor = value; OnPropertyChanged("Vendor"); } }
 
         private Code _purchaseType;
-        [Required]
         public Code PurchaseType { get => _purchaseType; set { _purchaseType = value; OnPropertyChanged("PurchaseType"); } }
 
         private Code _purchaseStatus;
-        [Required]
         public Code PurchaseStatus { get => _purchaseStatus; set { _purchaseStatus = value; OnPropertyChanged("PurchaseStatus"); } }
 
         private DateTime? _orderedDate;
+        [Required]
         public DateTime? OrderedDate { get => _orderedDate; set { _orderedDate = value; OnPropertyChanged("OrderedDate"); } }
 
         private Code _paymentTerms;
@@ -48,7 +47,6 @@ namespace BELTATRO.Core.Distribution.Models
         public string Depositor { get => _depositor; set { _depositor = value; OnPropertyChanged("Depositor"); } }
 
         private Currency _currency;
-        [Required]
         public Currency Currency { get => _currency; set { _currency = value; OnPropertyChanged("Currency"); } }
 
         private double _totalSupplyPrice;

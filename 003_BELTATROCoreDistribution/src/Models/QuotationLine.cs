@@ -33,8 +33,8 @@ namespace BELTATRO.Core.Distribution.Models
         private string _backProcessName;
         public string BackProcessName { get => _backProcessName; set { _backProcessName = value; OnPropertyChanged("BackProcessName"); } }
 
-        private Code _cMYK;
-        public Code CMYK { get => _cMYK; set { _cMYK = value; OnPropertyChanged("CMYK"); } }
+        private Code _cmyk;
+        public Code CMYK { get => _cmyk; set { _cmyk = value; OnPropertyChanged("CMYK"); } }
 
         private double _width;
         public double Width { get => _width; set { _width = value; OnPropertyChanged("Width"); } }

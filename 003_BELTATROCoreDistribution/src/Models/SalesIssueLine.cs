@@ -14,8 +14,8 @@ namespace BELTATRO.Core.Distribution.Models
         private Product _product;
         public Product Product { get => _product; set { _product = value; OnPropertyChanged("Product"); } }
 
-        private Code _uOM;
-        public Code UOM { get => _uOM; set { _uOM = value; OnPropertyChanged("UOM"); } }
+        private Code _uom;
+        public Code UOM { get => _uom; set { _uom = value; OnPropertyChanged("UOM"); } }
 
         private Code _itemType;
         public Code ItemType { get => _itemType; set { _itemType = value; OnPropertyChanged("ItemType"); } }

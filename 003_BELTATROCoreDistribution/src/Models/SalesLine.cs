@@ -11,5 +11,8 @@ namespace BELTATRO.Core.Distribution.Models
 
         private Product _item;
         public Product Item { get => _item; set { _item = value; OnPropertyChanged("Item"); } }
+
+        private double _backOrderQty;
+        public double BackOrderQty { get => _backOrderQty; set { _backOrderQty = value; OnPropertyChanged("BackOrderQty"); } }
     }
 }

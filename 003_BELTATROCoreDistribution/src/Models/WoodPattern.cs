@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.DataAnnotations;
 
 // 목형
 namespace BELTATRO.Core.Distribution.Models
@@ -13,7 +12,6 @@ namespace BELTATRO.Core.Distribution.Models
         public int WoodPatternID { get => _woodPatternID; set { _woodPatternID = value; OnPropertyChanged("WoodPatternID"); } }
 
         private string _woodPatternCode;
-        [Required]
         public string WoodPatternCode { get => _woodPatternCode; set { _woodPatternCode = value; OnPropertyChanged("WoodPatternCode"); } }
 
         private string _woodPatternDescription;

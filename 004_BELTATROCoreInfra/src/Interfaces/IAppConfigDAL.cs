@@ -20,6 +20,6 @@ namespace BELTATRO.Core.Infra.Interfaces
             , Location defaultLocationProduction, Location defaultLocationReceipt, bool isDevEnvironment
             , string linkID, string secretKey, string userID, string testEmail, string corporateRegistrationNumber, string minorBusinessIdentificationNumber
             , string corporateName, string representativeName, string address, string typeOfBusiness, string businessCondition
-            , string contactName, string contactEmail, string contactPhoneNumber, string contactMobileNumber, bool active, int appUserID);
+            , string contactName, string contactEmail, string contactPhoneNumber, string contactMobileNumber, int environmentID, bool active, int appUserID);
     }
 }

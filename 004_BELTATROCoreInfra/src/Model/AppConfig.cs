@@ -387,6 +387,16 @@ namespace BELTATRO.Core.Infra.Model
                 OnPropertyChanged("ContactMobileNumber");
             }
         }
+        private Code _environment;
+        public Code Environment
+        {
+            get => _environment;
+            set
+            {
+                _environment = value;
+                OnPropertyChanged("Environment");
+            }
+        }
 
         private IAppConfigService _appConfigService;
 
