@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
-using BELTATRO.Core.Distribution.Properties;
+using BELTATRO.Core.Common.Utils;
 
 namespace BELTATRO.Core.Distribution.Models
 {
