@@ -1,4 +1,3 @@
-using BELTATRO.Core;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Interfaces;

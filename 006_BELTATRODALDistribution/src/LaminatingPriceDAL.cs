@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BELTATRO.Core;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Codes;
 using System.Data;

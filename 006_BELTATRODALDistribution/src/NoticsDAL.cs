@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using BELTATRO.DALBase;
 using BELTATRO.Core.Distribution.Interfaces;
 
 namespace BELTATRO.DAL.Distribution

@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 
-using BELTATRO.Core;
-using BELTATRO.DALBase;
 using BELTATRO.Core.Models;
 using System.Data.SqlTypes;
 using BELTATRO.Core.Codes;

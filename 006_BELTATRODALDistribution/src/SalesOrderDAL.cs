@@ -1,7 +1,6 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Models;
-using BELTATRO.Core.Requests;
 using System;
 using System.Data;
 using System.Data.SqlClient;

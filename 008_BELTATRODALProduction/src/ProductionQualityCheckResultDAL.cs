@@ -1,4 +1,3 @@
-using BELTATRO.Core.Production;
 using System;
 using System.Data;
 using System.Data.SqlClient;
