@@ -202,6 +202,7 @@ namespace BELTATRO.Module.Distribution.Services
             {
                 salesOrder.SalesOrderNumber = _salesOrderDAL.GenerateSalesOrderNumber();
                 salesOrder.SalesStatus = _salesStatusCodes.ListOfCodes.First(c => c.CodeName == "Open");
+                SumTotals(salesOrder);
 
                 salesOrder.SalesOrderID = _salesOrderDAL.InsertSalesOrder(salesOrder.SalesOrderNumber, salesOrder.CustomerOrderNumber, salesOrder.OriginalOrderID,
                     salesOrder.Customer.CustomerID, salesOrder.OrderedDate, salesOrder.RequestedDeliveryDate, salesOrder.SalesType.CodeID, salesOrder.SalesStatus.CodeID,
@@ -222,6 +223,7 @@ namespace BELTATRO.Module.Distribution.Services
         {
             using (TransactionScope ts = new TransactionScope())
             {
+                SumTotals(salesOrder);
                 _salesOrderDAL.UpdateSalesOrder(salesOrder.SalesOrderID, salesOrder.SalesOrderNumber, salesOrder.CustomerOrderNumber, salesOrder.OriginalOrderID,
                     salesOrder.Customer.CustomerID, salesOrder.OrderedDate, salesOrder.RequestedDeliveryDate, salesOrder.SalesType.CodeID, salesOrder.SalesStatus.CodeID,
                     salesOrder.CancelReason?.CodeID, salesOrder.PaymentTerms?.CodeID, salesOrder.PaymentMethod?.CodeID, salesOrder.TotalPrice, salesOrder.TotalTax,
@@ -233,9 +235,20 @@ namespace BELTATRO.Module.Distribution.Services
         }
 
         /// <summary>
+        /// The order's totals are those of its lines that are kept.
+        /// </summary>
+        private static void SumTotals(SalesOrder salesOrder)
+        {
+            var lines = salesOrder.SalesLines.Where(l => l.Action != ListAction.Delete).ToList();
+            salesOrder.TotalPrice = lines.Sum(l => l.TotalPrice);
+            salesOrder.TotalTax = lines.Sum(l => l.TotalTax);
+        }
+
+        /// <summary>
         /// Shipping infos are written before the lines that point to them, and lines before their
-        /// process attributes. A new line without a status takes the order's, and "NotInvoiced".
-        /// Afterwards the written records are unchanged again and the deleted ones are gone.
+        /// process attributes. A new line has its whole quantity on back order and, without a
+        /// status of its own, takes the order's and "NotInvoiced". Afterwards the written records
+        /// are unchanged again and the deleted ones are gone.
         /// </summary>
         private void SaveChildren(SalesOrder salesOrder, ObservableCollection<SalesLineProcessAttribute> salesLineProcessAttributes, ILoginUser loginUser)
         {
@@ -266,6 +279,7 @@ namespace BELTATRO.Module.Distribution.Services
 
                 if (line.Action == ListAction.Add)
                 {
+                    line.BackOrderQty = line.Qty;
                     if (line.SalesStatus == null) line.SalesStatus = salesOrder.SalesStatus;
                     if (line.InvoiceStatus == null) line.InvoiceStatus = _invoiceStatusCodes.ListOfCodes.First(c => c.CodeName == "NotInvoiced");
                     line.SalesLineID = _salesOrderDAL.InsertSalesLine(salesOrder.SalesOrderID, line.SalesStatus.CodeID, line.Item.ProductID, line.ItemType.CodeID, line.Qty, line.UOM.CodeID, line.BackOrderQty,
@@ -275,15 +289,19 @@ namespace BELTATRO.Module.Distribution.Services
                     _salesOrderDAL.UpdateSalesLine(line.SalesLineID, line.SalesStatus.CodeID, line.Item.ProductID, line.ItemType.CodeID, line.Qty, line.UOM.CodeID, line.BackOrderQty,
                         line.UnitPrice, line.Currency.CurrencyID, line.TotalTax, line.TotalPrice, shippingInfoID, line.InvoiceStatus.CodeID, line.ExpectedShippingDate, loginUser.AppUserID);
                 else if (line.Action == ListAction.Delete)
-                    _salesOrderDAL.DeleteSalesLine(line.SalesLineID); // the procedure deletes the line's process attributes too
+                    _salesOrderDAL.DeleteSalesLine(line.SalesLineID);
             }
 
             if (salesLineProcessAttributes != null)
             {
                 foreach (var attribute in salesLineProcessAttributes)
                 {
+                    // The procedure deleting a line deletes its attribute.
                     if (attribute.SalesLine.Action == ListAction.Delete)
+                    {
+                        attribute.Action = ListAction.Delete;
                         continue;
+                    }
 
                     if (attribute.Action == ListAction.Add)
                         attribute.SalesLineProcessAttributeID = _salesLineProcessAttributeDAL.InsertSalesLineProcessAttribute(salesOrder.SalesOrderID, attribute.SalesLine.SalesLineID,
