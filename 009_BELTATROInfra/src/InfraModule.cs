@@ -1,5 +1,4 @@
 using BELTATRO.Core.Models;
-using BELTATRO.Core.Services;
 using BELTATRO.Infra.ViewModels;
 using BELTATRO.Infra.Views;
 using Prism.Modularity;
@@ -27,6 +26,9 @@ namespace BELTATRO.Infra
                 throw new ArgumentNullException("_regionManager");
             }
          }
+        public void RegisterTypes(Prism.Ioc.IContainerRegistry containerRegistry)
+        {
+        }
         void dispatcherTimer_Tick(object sender, EventArgs e)
         {
         }

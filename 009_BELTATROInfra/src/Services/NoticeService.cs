@@ -7,7 +7,6 @@ using System.Transactions;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
 using BELTATRO.Core.Common.Services;
-using BELTATRO.Core.Exceptions;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 

@@ -13,9 +13,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BELTATRO.Core.Models;
-using BELTATRO.Core.ValidationRules;
-using BELTATRO.Core.Distribution.Data;
-using Microsoft.Web.WebView2.Core;
 
 
 namespace BELTATRO.Infra.ViewModels

@@ -2,7 +2,6 @@ using BELTATRO.Core.Classes;
 using BELTATRO.Core.Events;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
-using BELTATRO.Core.ViewModels;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Services.Dialogs;

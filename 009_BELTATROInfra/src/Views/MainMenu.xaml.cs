@@ -1,5 +1,4 @@
 using BELTATRO.Core.Models;
-using BELTATRO.Core.Services;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,5 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Helpers;
 using Prism.Ioc;
 using System.Collections.ObjectModel;
 using System.Linq;
