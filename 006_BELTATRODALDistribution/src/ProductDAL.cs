@@ -459,7 +459,7 @@ namespace BELTATRO.DAL.Distribution
         /// Stores the printing-process specification, covering cylinder sizes, spacing, roll and
         /// cutting settings, engraving, resolution and dot density. Returns the new key.
         /// </summary>
-        public int InsertProductProcessAttribute(int productID, int? salesLineID, int? equipmentTypeID, double? cylinderPhi, double? cylinderSize1, double? cylinderSize2, double? cylinderSize3, double? scaleDownRate, double? spaceVertical, double? spaceHorizental, int? rollTypeID, int? cuttingTypeID, int? sheetPerSet, string arrangement, string backsheetNumbering, int? engravingTypeID, int? printingResolutionID, int? dotDensityID, int appUserID)
+        public int InsertProductProcessAttribute(int productID, int? salesLineID, int? equipmentTypeID, double? cylinderPhi, double? cylinderSize1, double? cylinderSize2, double? cylinderSize3, double? scaleDownRate, double? spaceVertical, double? spaceHorizental, int? rollTypeID, int? cuttingTypeID, double? printWidth, int? sheetPerSet, string arrangement, string backsheetNumbering, int? engravingTypeID, int? printingResolutionID, int? dotDensityID, int appUserID)
         {
             SqlCommand sqlCommand;
             int productProcessAttributeID;
@@ -479,6 +479,7 @@ namespace BELTATRO.DAL.Distribution
             base.AddSqlParameter(sqlCommand, "@space_horizontal", SqlDbType.Decimal, 18, 4, spaceHorizental, ParameterDirection.Input);
             base.AddSqlParameter(sqlCommand, "@roll_type_id", SqlDbType.Int, 4, rollTypeID);
             base.AddSqlParameter(sqlCommand, "@cutting_type_id", SqlDbType.Int, 4, cuttingTypeID);
+            base.AddSqlParameter(sqlCommand, "@print_width", SqlDbType.Decimal, 18, 4, printWidth, ParameterDirection.Input);
             base.AddSqlParameter(sqlCommand, "@sheet_per_set", SqlDbType.Int, 4, sheetPerSet);
             base.AddSqlParameter(sqlCommand, "@arrangement", SqlDbType.NVarChar, 50, arrangement);
             base.AddSqlParameter(sqlCommand, "@backsheet_numbering", SqlDbType.NVarChar, 50, backsheetNumbering);
@@ -495,7 +496,7 @@ namespace BELTATRO.DAL.Distribution
         /// Rewrites the process specification identified by productProcessAttributeID with every
         /// value given.
         /// </summary>
-        public void UpdateProductProcessAttribute(int productProcessAttributeID, int productID, int? salesLineID, int? equipmentTypeID, double? cylinderPhi, double? cylinderSize1, double? cylinderSize2, double? cylinderSize3, double? scaleDownRate, double? spaceVertical, double? spaceHorizental, int? rollTypeID, int? cuttingTypeID, int? sheetPerSet, string arrangement, string backsheetNumbering, int? engravingTypeID, int? printingResolutionID, int? dotDensityID, int appUserID)
+        public void UpdateProductProcessAttribute(int productProcessAttributeID, int productID, int? salesLineID, int? equipmentTypeID, double? cylinderPhi, double? cylinderSize1, double? cylinderSize2, double? cylinderSize3, double? scaleDownRate, double? spaceVertical, double? spaceHorizental, int? rollTypeID, int? cuttingTypeID, double? printWidth, int? sheetPerSet, string arrangement, string backsheetNumbering, int? engravingTypeID, int? printingResolutionID, int? dotDensityID, int appUserID)
         {
             SqlCommand sqlCommand;
             sqlCommand = base.GetSqlCommand("USP_Distribution_UpdateProductProcessAttribute", CommandType.StoredProcedure);
@@ -512,6 +513,7 @@ namespace BELTATRO.DAL.Distribution
             base.AddSqlParameter(sqlCommand, "@space_horizontal", SqlDbType.Decimal, 18, 4, spaceHorizental, ParameterDirection.Input);
             base.AddSqlParameter(sqlCommand, "@roll_type_id", SqlDbType.Int, 4, rollTypeID);
             base.AddSqlParameter(sqlCommand, "@cutting_type_id", SqlDbType.Int, 4, cuttingTypeID);
+            base.AddSqlParameter(sqlCommand, "@print_width", SqlDbType.Decimal, 18, 4, printWidth, ParameterDirection.Input);
             base.AddSqlParameter(sqlCommand, "@sheet_per_set", SqlDbType.Int, 4, sheetPerSet);
             base.AddSqlParameter(sqlCommand, "@arrangement", SqlDbType.NVarChar, 50, arrangement);
             base.AddSqlParameter(sqlCommand, "@backsheet_numbering", SqlDbType.NVarChar, 50, backsheetNumbering);

@@ -13,12 +13,10 @@ namespace BELTATRO.DAL.Distribution
     /// </summary>
     public class WeeklyWorkReportDAL : DALBase.DALBase, IWeeklyWorkReportDAL
     {
-        public DataSet GetWeeklyWorkReport(string searchText, DateTime startDate, DateTime endDate)
+        public DataSet GetWeeklyWorkReport(string searchText)
         {
             SqlCommand oCommand = GetSqlCommand("USP_Distribution_GetWeeklyWorkReports", CommandType.StoredProcedure);
             AddSqlParameter(oCommand, "@search_text", SqlDbType.NVarChar, 100, searchText);
-            AddSqlParameter(oCommand, "@start_date", SqlDbType.DateTime, startDate);
-            AddSqlParameter(oCommand, "@end_date", SqlDbType.DateTime, endDate);
             return ExecuteDataSet(oCommand);
         }
 

@@ -18,11 +18,10 @@ namespace BELTATRO.DAL.Distribution
     /// </summary>
     public class WoodPatternDAL : DALBase.DALBase, IWoodPatternDAL
     {
-        public DataSet GetWoodPatternsBySearchText(string searchText, bool disposedFlag, uint pageNumber, uint pageRowCount)
+        public DataSet GetWoodPatternsBySearchText(string searchText, uint pageNumber, uint pageRowCount)
         {
             SqlCommand command = GetSqlCommand("USP_Distribution_GetWoodPatternsBySearchText", CommandType.StoredProcedure);
             AddSqlParameter(command, "@search_text", SqlDbType.NVarChar, 50, searchText);
-            AddSqlParameter(command, "@disposed_flag", SqlDbType.Bit, disposedFlag);
             AddSqlParameter(command, "@page_number", SqlDbType.Int, 4, pageNumber);
             AddSqlParameter(command, "@page_row_count", SqlDbType.Int, 4, pageRowCount);
             return ExecuteDataSet(command);

@@ -25,7 +25,24 @@ namespace BELTATRO.Core.Distribution.Interfaces
             bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
             bool chkDelete,
             ref uint numberOfTotalRows, ref uint numberOfFilteredRows);
+        /// <summary>
+        /// The SYBEVAN list's form: adds customer, vendor and location filters with their sort
+        /// flags, and a search text.
+        /// </summary>
+        ObservableCollection<Product> GetProductsByFilter(uint pageNumber, uint pageRowCount,
+            String productNumberFilter, String productNameFilter,
+            ObservableCollection<Code> productType1Filter, ObservableCollection<Code> productType2Filter,
+            String productDescriptionFilter, String standardFilter,
+            String productCustomerFilter, String productVendorFilter, String productLocationFilter,
+            bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
+            bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation,
+            String searchText, bool chkDelete,
+            ref uint numberOfTotalRows, ref uint numberOfFilteredRows);
         Product GetProductByID(int productID);
+        /// <summary>
+        /// True when another product with the same specification exists.
+        /// </summary>
+        bool ChkProduct(Product product, ILoginUser loginUser);
         int AddProduct(Product product, ILoginUser LoginUser);
         void UpdateProduct(Product product, ILoginUser loginUser);
 
@@ -38,6 +55,7 @@ namespace BELTATRO.Core.Distribution.Interfaces
            uint pageNumber, uint pageRowCount, string searchText,
            string productType2Code, ref uint numberOfTotalRows, ref uint numberOfFilteredRows);
         int SaveProductImage(Product product, FileAttach fileAttach, ILoginUser loginUser);
+        int SaveProductImage(Product product, byte[] image, ILoginUser loginUser);
         byte[] LoadProductImage(Product product);
         ObservableCollection<FileAttach> GetProductImageListByProductID(int productID);
         /// <summary>

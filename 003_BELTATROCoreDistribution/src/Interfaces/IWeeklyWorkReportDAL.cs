@@ -9,7 +9,7 @@ namespace BELTATRO.Core.Distribution.Interfaces
     /// </summary>
     public interface IWeeklyWorkReportDAL
     {
-        DataSet GetWeeklyWorkReport(string searchText, DateTime startDate, DateTime endDate);
+        DataSet GetWeeklyWorkReport(string searchText);
         DataSet GetWeeklyWorkReportByID(int reportID);
 
         /// <summary>

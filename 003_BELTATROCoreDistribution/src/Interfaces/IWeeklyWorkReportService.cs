@@ -17,10 +17,8 @@ namespace BELTATRO.Core.Distribution.Interfaces
         ///  주간업무 가져오기
         /// </summary>
         /// <param name="searchText"></param>
-        /// <param name="startDate"></param>
-        /// <param name="endDate"></param>
         /// <returns></returns>
-        ObservableCollection<WeeklyWorkReport> GetWeeklyWorkReports(string searchText, DateTime startDate, DateTime endDate);
+        ObservableCollection<WeeklyWorkReport> GetWeeklyWorkReports(string searchText);
 
         /// <summary>
         ///  주간업무 기록 선택하기

@@ -10,7 +10,7 @@ namespace BELTATRO.Core.Distribution.Interfaces
     /// </summary>
     public interface IWoodPatternDAL
     {
-        DataSet GetWoodPatternsBySearchText(string searchText, bool disposedFlag, uint pageNumber, uint pageRowCount);
+        DataSet GetWoodPatternsBySearchText(string searchText, uint pageNumber, uint pageRowCount);
         int DeleteWoodPattern(int woodPatternID);
         void UpdateWoodPattern(WoodPattern woodPattern, int appUserID);
         /// <summary>

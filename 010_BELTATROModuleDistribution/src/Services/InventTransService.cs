@@ -10,7 +10,6 @@ using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 using BELTATRO.Infra.Models;
 using System.Dynamic;
-using Prism.Logging;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Common.Exceptions;
 using System.Transactions;

@@ -3,7 +3,6 @@ using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
-using BELTATRO.Infra.Common.Data;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -65,9 +64,9 @@ namespace BELTATRO.Module.Distribution.Services
             ObservableCollection<AppUser> users = new ObservableCollection<AppUser>();
 
             // 전체 목록 조회
-            users = _appUserService.GetUsers(override_IsActive: true);
-            locations = _locationService.GetLocations(override_IsActive: true);
-            lots = _lotService.GetLots();
+            users = _appUserService.GetUsers("", true);
+            locations = _locationService.GetLocations("", true);
+            lots = _lotService.GetLots("");
 
             DataSet ds = _inventoryDAL.GetInventoriesByFilter(
                 pageNumber,
@@ -219,9 +218,9 @@ namespace BELTATRO.Module.Distribution.Services
             ObservableCollection<AppUser> users = new ObservableCollection<AppUser>();
 
             // 전체 목록 조회
-            users = _appUserService.GetUsers(override_IsActive: true);
-            locations = _locationService.GetLocations(override_IsActive: true);
-            lots = _lotService.GetLots();
+            users = _appUserService.GetUsers("", true);
+            locations = _locationService.GetLocations("", true);
+            lots = _lotService.GetLots("");
 
             DataTable table = _inventoryDAL.GetInventoriesByLocation(locationID, productNumber, productName, lotNumber);
 
@@ -431,8 +430,8 @@ namespace BELTATRO.Module.Distribution.Services
             ObservableCollection<Lot> lots = new ObservableCollection<Lot>();
 
             // 전체 목록 조회
-            locations = _locationService.GetLocations(override_IsActive: true);
-            lots = _lotService.GetLots();
+            locations = _locationService.GetLocations("", true);
+            lots = _lotService.GetLots("");
             DataTable table = _inventoryDAL.GetInventoriesByProductID(productID, lotNumber);
 
             foreach (DataRow row in table.Rows)
@@ -466,8 +465,8 @@ namespace BELTATRO.Module.Distribution.Services
             ObservableCollection<Lot> lots = new ObservableCollection<Lot>();
 
             // 전체 목록 조회
-            locations = _locationService.GetLocations(override_IsActive: true);
-            lots = _lotService.GetLots();
+            locations = _locationService.GetLocations("", true);
+            lots = _lotService.GetLots("");
             DataTable table = _inventoryDAL.GetInventoriesByLotNumber(productID, lotNumber);
 
             foreach (DataRow row in table.Rows)
@@ -498,8 +497,8 @@ namespace BELTATRO.Module.Distribution.Services
             ObservableCollection<Lot> lots = new ObservableCollection<Lot>();
 
             // 전체 목록 조회
-            locations = _locationService.GetLocations(override_IsActive: true);
-            lots = _lotService.GetLots();
+            locations = _locationService.GetLocations("", true);
+            lots = _lotService.GetLots("");
             DataTable table = _inventoryDAL.GetPossibleSalesIssueReturn(salesOrderID, productID, lotNumber);
 
             foreach (DataRow row in table.Rows)

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
-using BELTATRO.Core.Inventory.Models;
 using BELTATRO.Core.Classes;
 using System.Data;
 using BELTATRO.Core.Production.Models;

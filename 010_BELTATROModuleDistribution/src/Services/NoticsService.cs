@@ -1,6 +1,5 @@
 using BELTATRO.Core;
 using BELTATRO.Core.Common.Services;
-using BELTATRO.Core.Distribution.DTO;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Interfaces;

@@ -250,6 +250,33 @@ namespace BELTATRO.Module.Distribution.Services
             return productList;
         }
 
+        #region SYBEVAN 화면 (issue 10 writes these)
+        // Declared so the SYBEVAN view models compile; the products issue writes their bodies
+        // and DAL calls.
+        public ObservableCollection<Product> GetProductsByFilter(uint pageNumber, uint pageRowCount,
+            String productNumberFilter, String productNameFilter,
+            ObservableCollection<Code> productType1Filter, ObservableCollection<Code> productType2Filter,
+            String productDescriptionFilter, String standardFilter,
+            String productCustomerFilter, String productVendorFilter, String productLocationFilter,
+            bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
+            bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation,
+            String searchText, bool chkDelete,
+            ref uint numberOfTotalRows, ref uint numberOfFilteredRows)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool ChkProduct(Product product, ILoginUser loginUser)
+        {
+            throw new NotImplementedException();
+        }
+
+        public int SaveProductImage(Product product, byte[] image, ILoginUser loginUser)
+        {
+            throw new NotImplementedException();
+        }
+        #endregion
+
         /// <summary>
         /// Loads one product from a multi-table DataSet. Table 0 is the product, 1 the last
         /// modifying user, 2 the customer, 3 the attached files, 4 the material attributes, 5 the
@@ -603,6 +630,7 @@ namespace BELTATRO.Module.Distribution.Services
                   product.Width,
                   product.Depth,
                   product.Weight,
+                  product.EndProduct?.ProductID,
                   loginUser.AppUserID
                   );
 
@@ -834,6 +862,7 @@ namespace BELTATRO.Module.Distribution.Services
                       product.Width,
                       product.Depth,
                       product.Weight,
+                      product.EndProduct?.ProductID,
                       loginUser.AppUserID
                       );
                 }

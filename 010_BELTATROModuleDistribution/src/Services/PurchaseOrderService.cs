@@ -2,7 +2,6 @@ using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
-using BELTATRO.Core.Enums;
 using BELTATRO.Core.Interfaces;
 using System;
 using System.Collections.Generic;

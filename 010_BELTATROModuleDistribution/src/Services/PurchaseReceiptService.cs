@@ -1,10 +1,8 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
-using BELTATRO.Core.Common.Models;
 using BELTATRO.Core.Common.Services;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
-using BELTATRO.Core.Distribution.ViewModels;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Production.Interfaces;
 using System;

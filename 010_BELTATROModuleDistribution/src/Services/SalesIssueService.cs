@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight.Messaging;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
 using BELTATRO.Core.Common.Services;
-using BELTATRO.Core.Distribution.Enums;
-using BELTATRO.Core.Distribution.Events;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Interfaces;

@@ -1,5 +1,4 @@
 using BELTATRO.Core.Common.Services;
-using BELTATRO.Core.Distribution.DTO;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Interfaces;

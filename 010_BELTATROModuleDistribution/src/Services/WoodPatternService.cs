@@ -136,8 +136,7 @@ namespace BELTATRO.Module.Distribution.Services
                 {
                     if (wP.Action == ListAction.Add)
                     {
-                        int result = _woodPatternDAL.InsertWoodPattern(wP.WoodPatternCode, wP.WoodPatternDescription, wP.Product?.ProductID, 
-                            wP.PurchaseDate, wP.DisposedDate, loginUser.AppUserID);
+                        int result = _woodPatternDAL.InsertWoodPattern(wP, loginUser.AppUserID);
 
                         // A zero return leaves the existing WoodPatternID untouched. Ids assigned
                         // here stay on the objects even if a later row throws and the scope rolls
@@ -147,8 +146,7 @@ namespace BELTATRO.Module.Distribution.Services
                     }
                     else if (wP.Action == ListAction.Update)
                     {
-                        _woodPatternDAL.UpdateWoodPattern(wP.WoodPatternID, wP.WoodPatternCode, wP.WoodPatternDescription, wP.Product?.ProductID,
-                            wP.PurchaseDate, wP.DisposedDate, loginUser.AppUserID);
+                        _woodPatternDAL.UpdateWoodPattern(wP, loginUser.AppUserID);
                     }
                 }
 

@@ -314,7 +314,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         /// </summary>
         public void GetExtraAttributes()
         {
-            ObservableCollection<ExtraAttribute> extraAttribute = _service.GetExtraAttributes();
+            ObservableCollection<ExtraAttribute> extraAttribute = _service.GetExtraAttributes(false);
 
             // Editing data is no synced with server data, therefore new item is added or deleted items are removed
             foreach (ExtraAttribute ea in extraAttribute)
@@ -370,7 +370,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         {
             if (_selectedExtraAttribute != null)
             {
-                this.EntityList = new ObservableCollection<ExtraAttributeValue>(_service.GetExtraAttributeValues(_selectedExtraAttribute, _searchText));
+                this.EntityList = new ObservableCollection<ExtraAttributeValue>(_service.GetExtraAttributeValues(_selectedExtraAttribute, _searchText, false));
                 NumberOfRows = "(" + _entityList.Count.ToString() + ")";
 
                 // The selection is reset only when nothing is selected or the selection differs

@@ -633,13 +633,13 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 }
 
                 // The service receives the one-based page number and page size held in the fields,
-                // which the pager sets through GetRecordsBy. Its two out values fill the total and
+                // which the pager sets through GetRecordsBy. Its two ref values fill the total and
                 // filtered row counts.
                 EntityList = new ObservableCollection<InventTrans>(_service.GetInventoryReceiptsByFilter(_pageNumber, _pageRowCount,
                     SelectedTransactionType.CodeID,
                     CustomerName, VendorName, LocationFrom, LocationTo, TransactionDateFrom, TransactionDateTo, SortByDescTransactionType,
                     SortByDescCustomerName, SortByDescVendorName, SortByDescTransactionDate, SortByDescLocationFrom, SortByDescLocationTo,
-                    out _numberOfTotalRows, out _numberOfFilteredRows));
+                    ref _numberOfTotalRows, ref _numberOfFilteredRows));
 
                 // For example, 125 total rows are shown as "(125)".
                 NumberOfRows = "(" + _numberOfTotalRows.ToString() + ")";

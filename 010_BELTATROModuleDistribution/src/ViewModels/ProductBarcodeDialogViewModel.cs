@@ -1,7 +1,6 @@
 using FastReport;
 using FastReport.Export.Html;
 using FastReport.Export.Image;
-using FastReport.Utils;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;

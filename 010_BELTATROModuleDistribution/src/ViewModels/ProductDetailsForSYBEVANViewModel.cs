@@ -267,7 +267,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     
                     // Raises a change notification for "DetailList", a name no property in this
                     // class carries.
-                    OnPropertyChanged("DetailList");
+                    RaisePropertyChanged("DetailList");
                 }
             });
         }

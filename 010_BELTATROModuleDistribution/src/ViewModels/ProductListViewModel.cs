@@ -703,7 +703,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         protected sealed override void GetEntitiesByFilter()
         {
             // Passes the current page, filters and sort flags. The service fills both the total
-            // and the filtered row counts through the out parameters.
+            // and the filtered row counts through the ref parameters.
             EntityList = new ObservableCollection<Product>(_service.GetProductsByFilter(_pageNumber, _pageRowCount,
                                                                                          _productNumberFilter, _productNameFilter,
                                                                                          ProductType1Filter, ProductType2Filter,
@@ -711,7 +711,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                                                                                          _descOrderProductNumber, _descOrderProductName,
                                                                                          _descOrderProductType1, _descOrderProductType2,
                                                                                          _descOrderProductDescription, _descOrderStandard, ChkDelete, 
-                                                                                         out _numberOfTotalRows, out _numberOfFilteredRows));
+                                                                                         ref _numberOfTotalRows, ref _numberOfFilteredRows));
             // Shows the total count, while the pager uses the filtered count from GetTotalCount.
             NumberOfRows = "(" + _numberOfTotalRows.ToString() + ")";
             if (_entityList.Count >= 1 && _selectedEntity == null)

@@ -279,7 +279,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     // before a vendor is chosen.
                     Price res = _priceService.GetPurchasePrice(r.Parameters.GetValue<Product>("SelectedProduct").ProductID
                                                       , Entity.Vendor.VendorID
-                                                      , Entity.OrderedDate
+                                                      , (DateTime)Entity.OrderedDate
                                                     );
                     // A PriceID of 0 means no purchase price was found for this product, vendor
                     // and order date. The unit price is set back to 0 so ChkSave stops the save

@@ -634,7 +634,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 OrderedDateFrom, OrderedDateTo,
                 SortByDescPurchaseOrderNumber, SortByDescVendorName,
                 SortByDescPurchaseType, SortByDescPurchaseStatus, SortByDescOrderedDate,
-                out _numberOfTotalRows, out _numberOfFilteredRows));
+                ref _numberOfTotalRows, ref _numberOfFilteredRows));
             // This shows the unfiltered total, for example "(42)", while GetTotalCount reports the
             // filtered count used for paging.
             base.NumberOfRows = "(" + _numberOfTotalRows.ToString() + ")";

@@ -1,7 +1,5 @@
 using FastReport;
-using FastReport.Export;
 using FastReport.Export.Image;
-using FastReport.Utils;
 using BELTATRO.Core.Classes;
 using Prism.Commands;
 using BELTATRO.Core.Distribution.Interfaces;

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Infra;
-using BELTATRO.Infra.Reports;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Services.Dialogs;

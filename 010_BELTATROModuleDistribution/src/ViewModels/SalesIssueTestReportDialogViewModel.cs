@@ -11,7 +11,6 @@ using System.Data;
 using System.IO;
 using System.Windows.Media.Imaging;
 using FastReport.Export.Image;
-using FastReport.Utils;
 
 namespace BELTATRO.Module.Distribution.ViewModels
 {

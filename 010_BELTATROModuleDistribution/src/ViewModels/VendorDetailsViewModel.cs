@@ -14,11 +14,9 @@ using BELTATRO.Infra.Views;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Production.Models;
 using BELTATRO.Core.Production.Interfaces;
-using BELTATRO.Core.Model;
 using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Distribution.Interfaces;
 using BELTATRO.Module.Distribution.Views;
-using BELTATRO.Core.Domain;
 
 namespace BELTATRO.Module.Distribution.ViewModels
 {

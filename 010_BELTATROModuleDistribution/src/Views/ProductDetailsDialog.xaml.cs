@@ -1,13 +1,6 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.DAL.Distribution.Models;
-using BELTATRO.Module.Distribution.Interfaces;
-using BELTATRO.Module.Distribution.Models;
-using BELTATRO.Module.Distribution.Validation;
-using BELTATRO.Module.Distribution.Views.CustomerScreen;
 using Microsoft.Win32;
 using Prism.Events;
 using System.Windows;

@@ -1,24 +1,15 @@
 using BELTATRO.Core.Classes;
-using BELTATRO.Core.Commands;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
 using BELTATRO.Infra;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using BELTATRO.DAL.Distribution.Models;
-using BELTATRO.Module.Distribution.Interfaces;
-using BELTATRO.Module.Distribution.ProductCategoryEntity.ViewModel;
 using System.Collections.Generic;
 using BELTATRO.DAL.Distribution;
 using System.Windows.Data;
 using BELTATRO.Core.Infra;
-using BELTATRO.Module.Distribution.Models;
 using Microsoft.Web.WebView2.Core;
-using BELTATRO.Module.Distribution.Enums;
 using System.Collections.ObjectModel;
 
 namespace BELTATRO.Module.Distribution.Views

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Extensions;
 
 
 

@@ -1,16 +1,9 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Infra;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
 using BELTATRO.DAL.Distribution;
-using BELTATRO.DAL.Distribution.Models;
 using BELTATRO.Infra;
-using BELTATRO.Module.Distribution.Enums;
-using BELTATRO.Module.Distribution.Interfaces;
-using BELTATRO.Module.Distribution.Models;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Windows.Data;

@@ -1,19 +1,13 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
 using BELTATRO.DAL.Distribution;
 using BELTATRO.Infra;
-using BELTATRO.Module.Distribution.Models;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using BELTATRO.Core.Infra;
-using BELTATRO.DAL.Distribution.Models;
 using GalaSoft.MvvmLight.Command;
-using BELTATRO.Core.Commands;
 
 
 namespace BELTATRO.Module.Distribution.Views

@@ -1,12 +1,6 @@
 using BELTATRO.Core.Classes;
-using BELTATRO.Core.Commands;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
-using BELTATRO.DAL.Distribution.Models;
-using BELTATRO.Module.Distribution.Models;
 using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,12 +1,8 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Infra;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
 using BELTATRO.DAL.Distribution;
-using BELTATRO.Module.Distribution.Models;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,11 +1,6 @@
 using BELTATRO.Core.Classes;
-using BELTATRO.Core.Commands;
 using BELTATRO.Core.Controls;
-using BELTATRO.Core.Controls.Interfaces;
 using BELTATRO.Core.Interfaces;
-using BELTATRO.Core.Management;
-using BELTATRO.Core.Utility;
-using BELTATRO.Module.Distribution.Models;
 using System.Windows.Data;
 using System.Linq;
 using System.Windows;
