@@ -27,7 +27,7 @@ namespace BELTATRO.Infra.Models
         public int AppUserID
         {
             get { return _appUserId; }
-            set { if (value != _appUserId) { _appUserId = value; if (PropertyChanged != null) { PropertyChanged(this, new PropertyChangedEventArgs("UserID")); } } }
+            set { if (value != _appUserId) { _appUserId = value; if (PropertyChanged != null) { PropertyChanged(this, new PropertyChangedEventArgs(nameof(AppUserID))); } } }
         }
 
         public string UserAccount { get; set; }

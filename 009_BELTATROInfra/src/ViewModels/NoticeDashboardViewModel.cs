@@ -48,7 +48,7 @@ namespace BELTATRO.Infra.ViewModels
 
             // Clears the search text first so the first load returns unfiltered notices starting
             // at page 1.
-            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, out _numberOfTotalRows, out _numberOfFilteredRows));
+            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, ref _numberOfTotalRows, ref _numberOfFilteredRows));
             // The header shows the total count, not the filtered count, e.g. "(42)".
             NumberOfRows = $"({_numberOfTotalRows.ToString()})";
         }
@@ -84,7 +84,7 @@ namespace BELTATRO.Infra.ViewModels
         #region private functions 
         private void GetNoticeByFilter()
         {
-            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, out _numberOfTotalRows, out _numberOfFilteredRows));
+            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, ref _numberOfTotalRows, ref _numberOfFilteredRows));
             NumberOfRows = $"({_numberOfTotalRows.ToString()})";
         }
 

@@ -60,7 +60,7 @@ namespace BELTATRO.Infra.ViewModels
 			// Notice events drive OnChange, which can open the dialog or reload the list.
 			ea.GetEvent<NoticeUpdatedEvent>().Subscribe(OnChange);
 
-			_title = (string)App.Current.Resources["Title.Notice"];
+			_title = (string)System.Windows.Application.Current.Resources["Title.Notice"];
 
 			SearchTextCommand     = new DelegateCommand(OnSearchText);
 			// Changing either date reruns the same search as the text box, so all three filters
@@ -81,7 +81,7 @@ namespace BELTATRO.Infra.ViewModels
 			_pageNumber = pageNumber;
 			_pageRowCount = numberOfRecords;
 
-			GetEntitiesByFilter();
+			OnSearchText();
 
 			System.Collections.Generic.List<Notice> roomEntities = EntityList.ToList();
 
@@ -97,12 +97,12 @@ namespace BELTATRO.Infra.ViewModels
 			StartDate = DateTime.Today.AddDays(-30);
             EndDate = DateTime.Today;
 
-            // Both row counts come back as out parameters; GetTotalCount reports the filtered
+            // Both row counts come back as ref parameters; GetTotalCount reports the filtered
             // count.
             EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount,
 																							_searchText, _startDate, _endDate,
-																							out _numberOfTotalRows,
-																							out _numberOfFilteredRows));
+																							ref _numberOfTotalRows,
+																							ref _numberOfFilteredRows));
         }
 
 		protected sealed override void OnSelectItem()
@@ -131,7 +131,7 @@ namespace BELTATRO.Infra.ViewModels
 			if (_entityList.Where(e => e.IsSelected).Count() < 1)
 			{
 				DialogParameters parameter = new DialogParameters();
-				string message = (string)App.Current.Resources["Information.NotSelected"];
+				string message = (string)System.Windows.Application.Current.Resources["Information.NotSelected"];
 
 				parameter.Add("Message", message);
 
@@ -142,12 +142,12 @@ namespace BELTATRO.Infra.ViewModels
 				bool isCorrect = false;
 				DialogParameters parameter2 = new DialogParameters();
 
-				parameter2.Add("Message", (string)App.Current.Resources["Question.DeletionConfirmationForSelections"]);
+				parameter2.Add("Message", (string)System.Windows.Application.Current.Resources["Question.DeletionConfirmationForSelections"]);
 
-				// The callback sets isCorrect only when the answer is No.
+				// The callback sets isCorrect only when the answer is OK.
 				this._dialogService.ShowDialog("ConfirmationDialog", parameter2, r =>
 				{
-					if (r.Result == ButtonResult.No)
+					if (r.Result == ButtonResult.OK)
 					{
 						isCorrect = true;
 					}
@@ -155,6 +155,9 @@ namespace BELTATRO.Infra.ViewModels
 
 				if (isCorrect == true)
 				{
+					foreach (Notice notice in _entityList.Where(e => e.IsSelected).ToList())
+						_service.DeleteNotice(notice.NoticeID, _loginUser);
+					OnSearchText();
 				}
 			}
 		}
@@ -163,8 +166,8 @@ namespace BELTATRO.Infra.ViewModels
 		{
 			EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount,
 																							_searchText, _startDate, _endDate,
-																							out _numberOfTotalRows,
-																							out _numberOfFilteredRows));
+																							ref _numberOfTotalRows,
+																							ref _numberOfFilteredRows));
 		}
 
 		protected sealed override void OnCancel()

@@ -33,7 +33,7 @@ namespace BELTATRO.Infra.ViewModels
 			{
 				DialogParameters parameter = new DialogParameters();
 
-				parameter.Add("Message", (string)App.Current.Resources["Question.ProceedEvenDataChanged"]);
+				parameter.Add("Message", (string)System.Windows.Application.Current.Resources["Question.ProceedEvenDataChanged"]);
 
 				_dialogService.ShowDialog("ConfirmationDialog", parameter, r =>
 				{

@@ -176,7 +176,7 @@ namespace BELTATRO.Infra.ViewModels
 
 			// The selected unit's name is put into the confirmation text, so a selection is
 			// required.
-			string message = string.Format((string)App.Current.Resources["Question.DeletionConfirmation"],
+			string message = string.Format((string)Application.Current.Resources["Question.DeletionConfirmation"],
 											_selectedEntity.OrganizationalUnitName);
 
 			parameter.Add("Message", message);

@@ -54,7 +54,7 @@ namespace BELTATRO.Infra.ViewModels
             {
                 result = ButtonResult.OK;
                 List<Privilege> list = EntityList.ToList();
-                selectedPrivileges = list.Where(p => p.IsSelected).ToList();
+                selectedPrivileges = list.Where(s => s.IsSelected).ToList();
                 // Selection flags are cleared on the returned objects so a reopened dialog does
                 // not start with them ticked.
                 selectedPrivileges.ForEach(s => s.IsSelected = false);

@@ -143,9 +143,7 @@ namespace BELTATRO.Infra.ViewModels
                         _entityService.UpdateRole(_entity, _loginUser);
                         IsReadOnly = true;
                         IsChanged = false;
-                        // Updates publish on PrivilegeUpdatedEvent, while new roles publish on
-                        // RoleUpdatedEvent.
-                        _eventAggregator.GetEvent<PrivilegeUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.RoleID, hashCode));
+                        _eventAggregator.GetEvent<RoleUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.RoleID, hashCode));
                     }
 
                     PrivilegeCollection = CollectionViewSource.GetDefaultView(_entity.PrivilegeList);

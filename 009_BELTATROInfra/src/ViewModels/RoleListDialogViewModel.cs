@@ -53,7 +53,7 @@ namespace BELTATRO.Infra.ViewModels
             {
                 result = ButtonResult.OK;
                 List<Role> list = EntityList.ToList();
-                selectedRoles = list.Where(p => p.IsSelected).ToList();
+                selectedRoles = list.Where(s => s.IsSelected).ToList();
                 // Selection flags are cleared so the next opening starts unticked.
                 selectedRoles.ForEach(s => s.IsSelected = false);
             }

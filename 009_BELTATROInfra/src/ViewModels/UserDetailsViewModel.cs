@@ -188,7 +188,7 @@ namespace BELTATRO.Infra.ViewModels
                         IsChanged = false;
                         SetInitialization();
 
-                        _eventAggregator.GetEvent<PrivilegeUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.AppUserID, hashCode));
+                        _eventAggregator.GetEvent<UserUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.AppUserID, hashCode));
 					}
 					RoleCollection = CollectionViewSource.GetDefaultView(Entity.RoleList);
 					break;

@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -13,6 +15,14 @@ namespace BELTATRO.Infra.Views
         public Dashboard()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The chosen widgets are put into "DashboardRegion" each time the tab is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((DashboardViewModel)DataContext).LoadedCommand.Execute();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -9,6 +10,19 @@ namespace BELTATRO.Infra.Views
         public Login()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model keeps the typed password (SetPasswordCommand); Enter in the box logs in.
+        /// </summary>
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((LoginViewModel)DataContext).SetPasswordCommand.Execute(Password);
+        }
+
+        private void OnPasswordKeyDown(object sender, KeyEventArgs e)
+        {
+            ((LoginViewModel)DataContext).OnPasswordTxtKeyDown(sender, e);
         }
 
         /// <summary>

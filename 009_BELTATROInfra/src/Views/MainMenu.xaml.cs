@@ -1,4 +1,5 @@
 using BELTATRO.Core.Models;
+using BELTATRO.Infra.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -9,6 +10,11 @@ namespace BELTATRO.Infra.Views
         public MainMenu()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((MainMenuViewModel)DataContext).LoadedCommand.Execute();
         }
 
         /// <summary>
@@ -42,6 +48,9 @@ namespace BELTATRO.Infra.Views
             item.IsExpanded = !(item.IsExpanded);
 
             e.Handled = true;
+
+            // The chosen menu opens its view; DeselectMenu then clears the choice again.
+            ((MainMenuViewModel)DataContext).SelectedCommand.Execute(item.DataContext);
         }
     }
 }

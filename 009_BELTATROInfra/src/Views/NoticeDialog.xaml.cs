@@ -1,4 +1,6 @@
+using System.Windows;
 using System.Windows.Controls;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -13,6 +15,14 @@ namespace BELTATRO.Infra.Views
         public NoticeDialog()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Loads the notice of the mode the dialog was opened with.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((NoticeDialogViewModel)DataContext).LoadedCommand.Execute();
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -20,6 +21,14 @@ namespace BELTATRO.Infra.Views
         }
 
         /// <summary>
+        /// Sets the default date range and loads the first notices.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((NoticeListViewModel)DataContext).LoadedCommand.Execute();
+        }
+
+        /// <summary>
         /// The pager's ItemsSource must be an ObservableCollection&lt;object&gt;. Any other type
         /// makes this cast throw.
         /// </summary>
@@ -31,7 +40,8 @@ namespace BELTATRO.Infra.Views
 
         /// <summary>
         /// Both overloads raise the pager's filtered event. One serves dependency property changes,
-        /// the other the TargetUpdated event that the XAML attaches.
+        /// the other the filter bindings' TargetUpdated and SourceUpdated events that the XAML
+        /// attaches.
         /// </summary>
         private void FilteredDataGridTemplateColumn_FilterChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
