@@ -1,4 +1,6 @@
+using System.Windows;
 using BELTATRO.Core.Classes;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -11,6 +13,16 @@ namespace BELTATRO.Infra.Views
         public OrganizationalUnitList()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((OrganizationalUnitListViewModel)DataContext).LoadedCommand.Execute();
+        }
+
+        private void OnChecked(object sender, RoutedEventArgs e)
+        {
+            ((OrganizationalUnitListViewModel)DataContext).OnChecked(sender, e);
         }
     }
 }
