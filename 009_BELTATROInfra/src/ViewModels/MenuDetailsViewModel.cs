@@ -46,6 +46,8 @@ namespace BELTATRO.Infra.ViewModels
             set
             {
                 SetProperty(ref _selectedPrivilege, value);
+                // The chosen privilege is the one the menu is saved with.
+                if (_entity != null) _entity.Privilege = value;
                 IsEditingPrivilege = false;
             }
         }

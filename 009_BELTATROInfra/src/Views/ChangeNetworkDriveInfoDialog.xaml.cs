@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -9,6 +10,11 @@ namespace BELTATRO.Infra.Views
         public ChangeNetworkDriveInfoDialog()
         {
             InitializeComponent();
+        }
+
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangeNetworkDriveInfoDialogViewModel)DataContext).Password = Password.Password;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -9,6 +10,19 @@ namespace BELTATRO.Infra.Views
         public ChangePasswordDialog()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Both passwords go to the view model as they are typed.
+        /// </summary>
+        private void OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangePasswordDialogViewModel)DataContext).Password = Password.Password;
+        }
+
+        private void OnNewPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((ChangePasswordDialogViewModel)DataContext).NewPassword = NewPassword.Password;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using BELTATRO.Core.Classes;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using BELTATRO.Infra.ViewModels;
 
 namespace BELTATRO.Infra.Views
 {
@@ -10,6 +11,19 @@ namespace BELTATRO.Infra.Views
         public MenuList()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((MenuListViewModel)DataContext).LoadedCommand.Execute();
+        }
+
+        /// <summary>
+        /// The chosen menu is shown in the "MenuDetails" region (SelectedCommand).
+        /// </summary>
+        private void OnSelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            ((MenuListViewModel)DataContext).SelectedCommand.Execute(e.NewValue);
         }
 
         private void OnSortUpdate(object sender, DataTransferEventArgs e)
