@@ -398,3 +398,49 @@ CREATE TABLE dbo.sales_line_process_attribute (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.vendor (
+    vendor_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    vendor_account nvarchar(20) NULL,
+    vendor_name nvarchar(100) NOT NULL,
+    vendor_description nvarchar(200) NULL,
+    payment_terms_id int NULL,
+    payment_method_id int NULL,
+    bussiness_number nvarchar(20) NULL,
+    minor_business_identification_number nvarchar(50) NULL,
+    bussiness_condition nvarchar(50) NULL,
+    bussiness_type nvarchar(50) NULL,
+    representative_name nvarchar(50) NULL,
+    zipcode nvarchar(10) NULL,
+    address1 nvarchar(100) NULL,
+    address2 nvarchar(100) NULL,
+    phone nvarchar(40) NULL,
+    fax nvarchar(40) NULL,
+    email nvarchar(100) NULL,
+    manager nvarchar(40) NULL,
+    position nvarchar(40) NULL,
+    manager_phone nvarchar(100) NULL,
+    bank_name nvarchar(50) NULL,
+    bank_account nvarchar(50) NULL,
+    depositor nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.vendor_contactor (
+    contactor_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    vendor_id int NOT NULL,
+    contactor_name nvarchar(30) NULL,
+    position nvarchar(30) NULL,
+    contactor_phone nvarchar(50) NULL,
+    contact_point_type_id int NULL,
+    tel nvarchar(50) NULL,
+    fax nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -714,3 +714,56 @@ BEGIN
     DELETE FROM dbo.extra_attribute_value_translation WHERE extra_attribute_value_translation_id = @extra_attribute_value_translation_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLocations
+    @location_name nvarchar(50),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT location_id, location_name, deleted_flag FROM dbo.location
+    WHERE location_name LIKE N'%' + ISNULL(@location_name, N'') + N'%' AND (@deleted_flag = 1 OR deleted_flag = 0)
+    ORDER BY location_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLocationByID
+    @location_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT l.location_id, l.location_name, l.deleted_flag, ISNULL(l.modified_by, 0) AS modified_by, u.name
+    FROM dbo.location l LEFT JOIN dbo.app_user u ON u.app_user_id = l.modified_by WHERE l.location_id = @location_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertLocation
+    @location_name nvarchar(50),
+    @deleted_flag bit,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.location (location_name, deleted_flag, created_by, modified_by) VALUES (@location_name, @deleted_flag, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateLocation
+    @location_id int,
+    @location_name nvarchar(50),
+    @deleted_flag bit,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.location SET location_name = @location_name, deleted_flag = @deleted_flag, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE location_id = @location_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteLocation
+    @location_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.location SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE location_id = @location_id;
+END
+GO

@@ -26,7 +26,7 @@ namespace BELTATRO.Tests
             "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            "VendorDAL.cs", "LocationDAL.cs", "WoodPatternDAL.cs", "MaterialPriceDAL.cs", "PriceDAL.cs",
+            "VendorDAL.cs", "WoodPatternDAL.cs", "MaterialPriceDAL.cs", "PriceDAL.cs",
             "WeeklyWorkReportDAL.cs", "LotDAL.cs", "PickingListDAL.cs", "EstimateDAL.cs",
             // 008: production DALs that no Distribution job calls.
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
