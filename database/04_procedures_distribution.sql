@@ -767,3 +767,166 @@ BEGIN
     UPDATE dbo.location SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE location_id = @location_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetVendors
+    @vendor_name nvarchar(50),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT vendor_id, vendor_account, vendor_name, vendor_description, payment_terms_id, payment_method_id, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, bank_name, bank_account, depositor, deleted_flag
+    FROM dbo.vendor
+    WHERE (vendor_name LIKE N'%' + ISNULL(@vendor_name, N'') + N'%' OR vendor_account LIKE N'%' + ISNULL(@vendor_name, N'') + N'%')
+      AND (@deleted_flag = 1 OR deleted_flag = 0)
+    ORDER BY vendor_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetVendorByID
+    @vendor_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT vendor_id, vendor_account, vendor_name, vendor_description, payment_terms_id, payment_method_id, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, bank_name, bank_account, depositor, deleted_flag, created_date, modified_date
+    FROM dbo.vendor WHERE vendor_id = @vendor_id;
+    SELECT u.app_user_id, u.name FROM dbo.app_user u JOIN dbo.vendor v ON v.modified_by = u.app_user_id WHERE v.vendor_id = @vendor_id;
+    SELECT contactor_id, vendor_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax
+    FROM dbo.vendor_contactor WHERE vendor_id = @vendor_id ORDER BY contactor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertVendor
+    @vendor_account nvarchar(20),
+    @vendor_name nvarchar(100),
+    @vendor_description nvarchar(200),
+    @payment_terms_id int,
+    @payment_method_id int,
+    @bussiness_number nvarchar(20),
+    @minor_business_identification_number nvarchar(50),
+    @bussiness_condition nvarchar(50),
+    @bussiness_type nvarchar(50),
+    @representative_name nvarchar(50),
+    @zipcode nvarchar(10),
+    @address1 nvarchar(100),
+    @address2 nvarchar(100),
+    @phone nvarchar(40),
+    @fax nvarchar(40),
+    @email nvarchar(100),
+    @manager nvarchar(40),
+    @position nvarchar(40),
+    @manager_phone nvarchar(100),
+    @bank_name nvarchar(50),
+    @depositor nvarchar(50),
+    @bank_account nvarchar(50),
+    @deleted_flag bit,
+    @app_user_id int,
+    @out_vendor_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.vendor (vendor_account, vendor_name, vendor_description, payment_terms_id, payment_method_id, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, bank_name, depositor, bank_account, deleted_flag, created_by, modified_by)
+    VALUES (@vendor_account, @vendor_name, @vendor_description, @payment_terms_id, @payment_method_id, @bussiness_number, @minor_business_identification_number, @bussiness_condition, @bussiness_type, @representative_name, @zipcode, @address1, @address2, @phone, @fax, @email, @manager, @position, @manager_phone, @bank_name, @depositor, @bank_account, @deleted_flag, @app_user_id, @app_user_id);
+    SET @out_vendor_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateVendor
+    @vendor_id int,
+    @vendor_account nvarchar(20),
+    @vendor_name nvarchar(100),
+    @vendor_description nvarchar(200),
+    @payment_terms_id int,
+    @payment_method_id int,
+    @bussiness_number nvarchar(20),
+    @minor_business_identification_number nvarchar(50),
+    @bussiness_condition nvarchar(50),
+    @bussiness_type nvarchar(50),
+    @representative_name nvarchar(50),
+    @zipcode nvarchar(10),
+    @address1 nvarchar(100),
+    @address2 nvarchar(100),
+    @phone nvarchar(40),
+    @fax nvarchar(40),
+    @email nvarchar(100),
+    @manager nvarchar(40),
+    @position nvarchar(40),
+    @manager_phone nvarchar(100),
+    @bank_name nvarchar(50),
+    @depositor nvarchar(50),
+    @bank_account nvarchar(50),
+    @deleted_flag bit,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.vendor
+    SET vendor_account = @vendor_account, vendor_name = @vendor_name, vendor_description = @vendor_description, payment_terms_id = @payment_terms_id, payment_method_id = @payment_method_id, bussiness_number = @bussiness_number, minor_business_identification_number = @minor_business_identification_number, bussiness_condition = @bussiness_condition, bussiness_type = @bussiness_type, representative_name = @representative_name, zipcode = @zipcode, address1 = @address1, address2 = @address2, phone = @phone, fax = @fax, email = @email, manager = @manager, position = @position, manager_phone = @manager_phone, bank_name = @bank_name, depositor = @depositor, bank_account = @bank_account, deleted_flag = @deleted_flag,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE vendor_id = @vendor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteVendor
+    @vendor_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.vendor SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE vendor_id = @vendor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetVendorsBySearchText
+    @page_number int,
+    @page_row_count int,
+    @search_text nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT vendor_id, vendor_name, vendor_description, bussiness_number, bussiness_condition, bussiness_type, representative_name, phone, fax, email, manager, position, manager_phone, bank_name, bank_account, depositor, deleted_flag INTO #rows
+    FROM dbo.vendor
+    WHERE deleted_flag = 0
+      AND (vendor_name LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR vendor_account LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR bussiness_number LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT vendor_id, vendor_name, vendor_description, bussiness_number, bussiness_condition, bussiness_type, representative_name, phone, fax, email, manager, position, manager_phone, bank_name, bank_account, depositor, deleted_flag FROM #rows ORDER BY vendor_name OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.vendor WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertVendorToContactor
+    @vendor_id int,
+    @contactor_name nvarchar(30),
+    @position nvarchar(30),
+    @contactor_phone nvarchar(50),
+    @contact_point_type_id int,
+    @contactor_tel nvarchar(50),
+    @contactor_fax nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.vendor_contactor (vendor_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax, created_by, modified_by)
+    VALUES (@vendor_id, @contactor_name, @position, @contactor_phone, @contact_point_type_id, @contactor_tel, @contactor_fax, @app_user_id, @app_user_id);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateVendorToContactor
+    @contactor_id int,
+    @contactor_name nvarchar(30),
+    @position nvarchar(30),
+    @contactor_phone nvarchar(50),
+    @contact_point_type_id int,
+    @contactor_tel nvarchar(50),
+    @contactor_fax nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.vendor_contactor
+    SET contactor_name = @contactor_name, position = @position, contactor_phone = @contactor_phone, contact_point_type_id = @contact_point_type_id,
+        tel = @contactor_tel, fax = @contactor_fax, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE contactor_id = @contactor_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteVendorToContactor
+    @contactor_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.vendor_contactor WHERE contactor_id = @contactor_id;
+END
+GO

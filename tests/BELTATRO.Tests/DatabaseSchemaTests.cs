@@ -26,7 +26,7 @@ namespace BELTATRO.Tests
             "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            "VendorDAL.cs", "WoodPatternDAL.cs", "MaterialPriceDAL.cs", "PriceDAL.cs",
+            "WoodPatternDAL.cs", "MaterialPriceDAL.cs", "PriceDAL.cs",
             "WeeklyWorkReportDAL.cs", "LotDAL.cs", "PickingListDAL.cs", "EstimateDAL.cs",
             // 008: production DALs that no Distribution job calls.
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
@@ -90,16 +90,35 @@ namespace BELTATRO.Tests
                 if (NotYetCovered.Contains(name))
                     continue;
                 string text = Regex.Replace(File.ReadAllText(file), @"/\*.*?\*/|//[^\n]*", "", RegexOptions.Singleline);
+                // Helper methods that bind parameters to a SqlCommand argument: a call adds them to the caller's command.
+                var helpers = new Dictionary<string, List<(string, bool)>>();
+                var helperSpans = new List<(int Start, int End)>();
+                foreach (Match h in Regex.Matches(text, @"void\s+(\w+)\(\s*SqlCommand\s+(\w+)"))
+                {
+                    int end = text.IndexOf('{', h.Index), depth = 0;
+                    do depth += text[end] == '{' ? 1 : text[end] == '}' ? -1 : 0; while (depth > 0 && ++end < text.Length);
+                    helpers[h.Groups[1].Value] = parameter.Matches(text.Substring(h.Index, end - h.Index)).Cast<Match>()
+                        .Where(p => p.Groups[1].Value == h.Groups[2].Value)
+                        .Select(p => (p.Groups[2].Value, p.Groups[3].Value.Contains("ParameterDirection.Output"))).ToList();
+                    helperSpans.Add((h.Index, end));
+                }
+                var helperCall = new Regex(@"\b(" + string.Join("|", helpers.Keys.DefaultIfEmpty("(?!)")) + @")\(\s*(\w+)\s*,");
                 // Each call: the procedure a command variable was last given, and the parameters bound to it until then.
                 var calls = new List<(string Proc, List<(string Name, bool Output)> Sent)>();
                 var current = new Dictionary<string, List<(string, bool)>>();
-                foreach (Match m in command.Matches(text).Cast<Match>().Concat(parameter.Matches(text).Cast<Match>()).OrderBy(m => m.Index))
+                foreach (Match m in command.Matches(text).Cast<Match>().Concat(parameter.Matches(text).Cast<Match>()).Concat(helperCall.Matches(text).Cast<Match>())
+                    .Where(m => !helperSpans.Any(h => m.Index >= h.Start && m.Index < h.End)).OrderBy(m => m.Index))
                 {
                     if (m.Value.Contains("GetSqlCommand"))
                     {
                         var sent = new List<(string, bool)>();
                         calls.Add((m.Groups[2].Value, sent));
                         current[m.Groups[1].Value] = sent;
+                    }
+                    else if (helpers.TryGetValue(m.Groups[1].Value, out var bound))
+                    {
+                        if (current.TryGetValue(m.Groups[2].Value, out var sent))
+                            sent.AddRange(bound);
                     }
                     else if (current.TryGetValue(m.Groups[1].Value, out var sent))
                         sent.Add((m.Groups[2].Value, m.Groups[3].Value.Contains("ParameterDirection.Output")));
