@@ -930,3 +930,487 @@ BEGIN
     DELETE FROM dbo.vendor_contactor WHERE contactor_id = @contactor_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductsByName
+    @product_name nvarchar(60),
+    @deleted_flag bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard, p.inventory_controlled, p.serial_tracked, p.deleted_flag
+    FROM dbo.product p
+    WHERE (p.product_name LIKE N'%' + ISNULL(@product_name, N'') + N'%' OR p.product_number LIKE N'%' + ISNULL(@product_name, N'') + N'%')
+      AND (@deleted_flag = 1 OR p.deleted_flag = 0)
+    ORDER BY p.product_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductsByFiltersAndSortOrder
+    @page_number int,
+    @page_row_count int,
+    @product_number_filter nvarchar(20),
+    @product_name_filter nvarchar(60),
+    @product_type1_filter dbo.Codes READONLY,
+    @product_type2_filter dbo.Codes READONLY,
+    @product_description_filter nvarchar(1000),
+    @standard_filter nvarchar(100),
+    @sort_by_product_number bit,
+    @sort_by_product_name bit,
+    @sort_by_product_type1 bit,
+    @sort_by_product_type2 bit,
+    @sort_by_product_description bit,
+    @sort_by_standard bit,
+    @deleted_flag bit,
+    @culture nvarchar(5)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard, t1.code_name AS type1_name, t2.code_name AS type2_name INTO #rows
+    FROM dbo.product p LEFT JOIN dbo.code t1 ON t1.code_id = p.product_type1_id LEFT JOIN dbo.code t2 ON t2.code_id = p.product_type2_id
+    WHERE (@deleted_flag = 1 OR p.deleted_flag = 0)
+      AND p.product_number LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND p.product_name LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
+      AND ISNULL(p.product_description, N'') LIKE N'%' + ISNULL(@product_description_filter, N'') + N'%' AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard_filter, N'') + N'%'
+      AND (NOT EXISTS (SELECT 1 FROM @product_type1_filter) OR p.product_type1_id IN (SELECT ID FROM @product_type1_filter))
+      AND (NOT EXISTS (SELECT 1 FROM @product_type2_filter) OR p.product_type2_id IN (SELECT ID FROM @product_type2_filter));
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard
+    FROM #rows p
+    ORDER BY CASE WHEN @sort_by_product_number = 0 THEN p.product_number END, CASE WHEN @sort_by_product_number = 1 THEN p.product_number END DESC,
+             CASE WHEN @sort_by_product_name = 0 THEN p.product_name END, CASE WHEN @sort_by_product_name = 1 THEN p.product_name END DESC,
+             CASE WHEN @sort_by_product_type1 = 0 THEN p.type1_name END, CASE WHEN @sort_by_product_type1 = 1 THEN p.type1_name END DESC,
+             CASE WHEN @sort_by_product_type2 = 0 THEN p.type2_name END, CASE WHEN @sort_by_product_type2 = 1 THEN p.type2_name END DESC,
+             CASE WHEN @sort_by_product_description = 0 THEN p.product_description END, CASE WHEN @sort_by_product_description = 1 THEN p.product_description END DESC,
+             CASE WHEN @sort_by_standard = 0 THEN p.standard END, CASE WHEN @sort_by_standard = 1 THEN p.standard END DESC,
+             p.product_number
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.product WHERE @deleted_flag = 1 OR deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductByID
+    @product_id_input int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard,
+           p.inventory_controlled, p.serial_tracked, p.list_price, p.current_cost, ISNULL(p.currency_id, (SELECT TOP 1 a.currency_id FROM dbo.app_config a WHERE a.active = 1 ORDER BY a.app_config_id DESC)) AS currency_id,
+           p.taxable, p.product_category1_id, p.product_category2_id, p.product_category3_id, p.product_category4_id, p.height, p.width, p.depth, p.weight,
+           p.barcode, p.barcode_type_id, p.manufacturer_barcode, p.manufacturer_barcode_type_id, p.customer_id, p.vendor_id, p.end_product_id,
+           p.serial_barcode_size_from, p.serial_barcode_size_to, p.lot_managed, p.created_date, p.modified_date, p.deleted_flag
+    FROM dbo.product p WHERE p.product_id = @product_id_input;
+    SELECT u.app_user_id, u.name FROM dbo.app_user u JOIN dbo.product p ON p.modified_by = u.app_user_id WHERE p.product_id = @product_id_input;
+    SELECT c.customer_id, c.customer_name, c.customer_description, c.product_prefix FROM dbo.customer c JOIN dbo.product p ON p.customer_id = c.customer_id WHERE p.product_id = @product_id_input;
+    SELECT f.file_attach_id, f.reference_table, f.reference_id AS product_id, f.file_attach_type_id, c.code_name, c.code_description, f.file_path, f.file_name, f.file_size, f.extension
+    FROM dbo.file_attach f JOIN dbo.code c ON c.code_id = f.file_attach_type_id
+    WHERE f.reference_table = N'Product' AND f.reference_id = @product_id_input ORDER BY f.file_attach_id;
+    SELECT TOP 1 product_product_attribute_id, product_id, sales_line_id, material1_type_id, material1_backsheet_type_id, material1_adhesive_type_id, material1_vendor_id, material1_width, material1_height, material1_number_of_colors, material1_material_width, material1_cmyk, material1_color1, material1_color2, material1_color3, material1_color4, material1_color5, material1_color6, material1_color7, material1_color8, material1_color9, material1_color10, material2_type_id, material2_backsheet_type_id, material2_adhesive_type_id, material2_vendor_id, material2_width, material2_height, material2_number_of_colors, material2_material_width, material2_cmyk, material2_color1, material2_color2, material2_color3, material2_color4, material2_color5, material2_color6, material2_color7, material2_color8, material2_color9, material2_color10, partial_adhesive_standard, coating_type_id, coating_others, paper_tube_type_id, foil_standard, number_of_foil
+    FROM dbo.product_product_attribute WHERE product_id = @product_id_input AND sales_line_id IS NULL ORDER BY product_product_attribute_id DESC;
+    SELECT TOP 1 product_process_attribute_id, product_id, sales_line_id, equipment_type_id, cylinder_phi, cylinder_size1, cylinder_size2, cylinder_size3, scale_down_rate, space_vertical, space_horizontal, roll_type_id, cutting_type_id, sheet_per_set, arrangement, backsheet_numbering, engraving_type_id, printing_resolution_id, dot_density_id, print_width
+    FROM dbo.product_process_attribute WHERE product_id = @product_id_input AND sales_line_id IS NULL ORDER BY product_process_attribute_id DESC;
+    SELECT vendor_id, vendor_name, vendor_description FROM dbo.vendor ORDER BY vendor_name;
+    SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM dbo.product WHERE end_product_id = @product_id_input AND deleted_flag = 0 ORDER BY product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertProduct
+    @product_number nvarchar(20),
+    @product_name nvarchar(60),
+    @product_type1_id int,
+    @product_type2_id int,
+    @product_description nvarchar(1000),
+    @uom_id int,
+    @unit_decimal_point int,
+    @standard nvarchar(50),
+    @inventory_controlled bit,
+    @serial_tracked bit,
+    @taxable bit,
+    @list_price decimal(18,4),
+    @current_cost decimal(18,4),
+    @barcode nvarchar(200),
+    @barcode_type_id int,
+    @manufacturer_barcode nvarchar(200),
+    @manufacturer_barcode_type_id int,
+    @customer_id int,
+    @vendor_id int,
+    @product_category1_id int,
+    @product_category2_id int,
+    @product_category3_id int,
+    @product_category4_id int,
+    @height decimal(18,4),
+    @width decimal(18,4),
+    @depth decimal(18,4),
+    @weight decimal(18,4),
+    @end_product_id int,
+    @app_user_id int,
+    @o_product_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.product (product_number, product_name, product_type1_id, product_type2_id, product_description, uom_id, unit_decimal_point, standard, inventory_controlled, serial_tracked, taxable, list_price, current_cost, barcode, barcode_type_id, manufacturer_barcode, manufacturer_barcode_type_id, customer_id, vendor_id, product_category1_id, product_category2_id, product_category3_id, product_category4_id, height, width, depth, weight, end_product_id, currency_id, created_by, modified_by)
+    VALUES (@product_number, @product_name, ISNULL(@product_type1_id, 0), @product_type2_id, @product_description, ISNULL(@uom_id, 0), @unit_decimal_point, @standard, @inventory_controlled, @serial_tracked, @taxable, @list_price, @current_cost, @barcode, @barcode_type_id, @manufacturer_barcode, @manufacturer_barcode_type_id, @customer_id, @vendor_id, @product_category1_id, @product_category2_id, @product_category3_id, @product_category4_id, @height, @width, @depth, @weight, @end_product_id, (SELECT TOP 1 a.currency_id FROM dbo.app_config a WHERE a.active = 1 ORDER BY a.app_config_id DESC), @app_user_id, @app_user_id);
+    SET @o_product_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProduct
+    @product_id int,
+    @product_number nvarchar(20),
+    @product_name nvarchar(60),
+    @product_type1_id int,
+    @product_type2_id int,
+    @product_description nvarchar(1000),
+    @uom_id int,
+    @unit_decimal_point int,
+    @standard nvarchar(50),
+    @inventory_controlled bit,
+    @serial_tracked bit,
+    @taxable bit,
+    @list_price decimal(18,4),
+    @current_cost decimal(18,4),
+    @barcode nvarchar(200),
+    @barcode_type_id int,
+    @manufacturer_barcode nvarchar(200),
+    @manufacturer_barcode_type_id int,
+    @customer_id int,
+    @vendor_id int,
+    @product_category1_id int,
+    @product_category2_id int,
+    @product_category3_id int,
+    @product_category4_id int,
+    @height decimal(18,4),
+    @width decimal(18,4),
+    @depth decimal(18,4),
+    @weight decimal(18,4),
+    @end_product_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product
+    SET product_number = @product_number, product_name = @product_name, product_type1_id = ISNULL(@product_type1_id, 0), product_type2_id = @product_type2_id, product_description = @product_description, uom_id = ISNULL(@uom_id, 0), unit_decimal_point = @unit_decimal_point, standard = @standard, inventory_controlled = @inventory_controlled, serial_tracked = @serial_tracked, taxable = @taxable, list_price = @list_price, current_cost = @current_cost, barcode = @barcode, barcode_type_id = @barcode_type_id, manufacturer_barcode = @manufacturer_barcode, manufacturer_barcode_type_id = @manufacturer_barcode_type_id, customer_id = @customer_id, vendor_id = @vendor_id, product_category1_id = @product_category1_id, product_category2_id = @product_category2_id, product_category3_id = @product_category3_id, product_category4_id = @product_category4_id, height = @height, width = @width, depth = @depth, weight = @weight, end_product_id = @end_product_id,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteProduct
+    @product_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductsBySearchText
+    @page_number int,
+    @page_row_count int,
+    @search_text nvarchar(50),
+    @product_type2_code nvarchar(100),
+    @culture nvarchar(5)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.standard, p.uom_id, p.unit_decimal_point, p.inventory_controlled, p.serial_tracked, p.list_price, p.current_cost, p.taxable, p.modified_date INTO #rows
+    FROM dbo.product p
+    WHERE p.deleted_flag = 0
+      AND (ISNULL(@product_type2_code, N'') = N'' OR p.product_type2_id IN (SELECT c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                                                                          WHERE t.code_type_name = N'ProductType2' AND c.code_name = @product_type2_code))
+      AND (p.product_number LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR p.product_name LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM #rows ORDER BY product_name OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.product WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertProductAttribute
+    @product_id int,
+    @extra_attribute_id int,
+    @product_attribute_value_id int,
+    @product_attribute_text_value nvarchar(450),
+    @product_attribute_numeric_value nvarchar(450),
+    @app_user_id int,
+    @o_product_attribute_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.product_attribute (product_id, extra_attribute_id, product_attribute_value_id, product_attribute_text_value, product_attribute_numeric_value, created_by, modified_by)
+    VALUES (@product_id, @extra_attribute_id, @product_attribute_value_id, @product_attribute_text_value, @product_attribute_numeric_value, @app_user_id, @app_user_id);
+    SET @o_product_attribute_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductAttribute
+    @product_attribute_id int,
+    @product_id int,
+    @extra_attribute_id int,
+    @product_attribute_value_id int,
+    @product_attribute_text_value nvarchar(450),
+    @product_attribute_numeric_value nvarchar(450),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product_attribute SET product_id = @product_id, extra_attribute_id = @extra_attribute_id, product_attribute_value_id = @product_attribute_value_id, product_attribute_text_value = @product_attribute_text_value, product_attribute_numeric_value = @product_attribute_numeric_value, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE product_attribute_id = @product_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteProductAttribute
+    @product_attribute_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product_attribute SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE product_attribute_id = @product_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductImage
+    @product_id int,
+    @o_product_image varbinary(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT @o_product_image = product_image FROM dbo.product WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductImageListByProductID
+    @product_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT file_attach_id, reference_id, reference_table, file_attach_type_id, file_path, file_name, file_size, extension
+    FROM dbo.file_attach WHERE reference_table = N'Product' AND reference_id = @product_id ORDER BY file_attach_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertProductProductAttribute
+    @product_id int,
+    @sales_line_id int,
+    @material1_type_id int,
+    @material1_backsheet_type_id int,
+    @material1_adhesive_type_id int,
+    @material1_vendor_id int,
+    @material1_width decimal(18,4),
+    @material1_height decimal(18,4),
+    @material1_number_of_colors int,
+    @material1_material_width decimal(18,4),
+    @material1_cmyk bit,
+    @material1_color1 nvarchar(50),
+    @material1_color2 nvarchar(50),
+    @material1_color3 nvarchar(50),
+    @material1_color4 nvarchar(50),
+    @material1_color5 nvarchar(50),
+    @material1_color6 nvarchar(50),
+    @material1_color7 nvarchar(50),
+    @material1_color8 nvarchar(50),
+    @material1_color9 nvarchar(50),
+    @material1_color10 nvarchar(50),
+    @material2_type_id int,
+    @material2_backsheet_type_id int,
+    @material2_adhesive_type_id int,
+    @material2_vendor_id int,
+    @material2_width decimal(18,4),
+    @material2_height decimal(18,4),
+    @material2_number_of_colors int,
+    @material2_material_width decimal(18,4),
+    @material2_cmyk bit,
+    @material2_color1 nvarchar(50),
+    @material2_color2 nvarchar(50),
+    @material2_color3 nvarchar(50),
+    @material2_color4 nvarchar(50),
+    @material2_color5 nvarchar(50),
+    @material2_color6 nvarchar(50),
+    @material2_color7 nvarchar(50),
+    @material2_color8 nvarchar(50),
+    @material2_color9 nvarchar(50),
+    @material2_color10 nvarchar(50),
+    @partial_adhesive_standard nvarchar(50),
+    @coating_type_id int,
+    @coating_others nvarchar(50),
+    @paper_tube_type_id int,
+    @foil_standard nvarchar(50),
+    @number_of_foil int,
+    @app_user_id int,
+    @o_product_product_attribute_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.product_product_attribute (product_id, sales_line_id, material1_type_id, material1_backsheet_type_id, material1_adhesive_type_id, material1_vendor_id, material1_width, material1_height, material1_number_of_colors, material1_material_width, material1_cmyk, material1_color1, material1_color2, material1_color3, material1_color4, material1_color5, material1_color6, material1_color7, material1_color8, material1_color9, material1_color10, material2_type_id, material2_backsheet_type_id, material2_adhesive_type_id, material2_vendor_id, material2_width, material2_height, material2_number_of_colors, material2_material_width, material2_cmyk, material2_color1, material2_color2, material2_color3, material2_color4, material2_color5, material2_color6, material2_color7, material2_color8, material2_color9, material2_color10, partial_adhesive_standard, coating_type_id, coating_others, paper_tube_type_id, foil_standard, number_of_foil, created_by, modified_by)
+    VALUES (@product_id, @sales_line_id, @material1_type_id, @material1_backsheet_type_id, @material1_adhesive_type_id, @material1_vendor_id, @material1_width, @material1_height, @material1_number_of_colors, @material1_material_width, @material1_cmyk, @material1_color1, @material1_color2, @material1_color3, @material1_color4, @material1_color5, @material1_color6, @material1_color7, @material1_color8, @material1_color9, @material1_color10, @material2_type_id, @material2_backsheet_type_id, @material2_adhesive_type_id, @material2_vendor_id, @material2_width, @material2_height, @material2_number_of_colors, @material2_material_width, @material2_cmyk, @material2_color1, @material2_color2, @material2_color3, @material2_color4, @material2_color5, @material2_color6, @material2_color7, @material2_color8, @material2_color9, @material2_color10, @partial_adhesive_standard, @coating_type_id, @coating_others, @paper_tube_type_id, @foil_standard, @number_of_foil, @app_user_id, @app_user_id);
+    SET @o_product_product_attribute_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductProductAttribute
+    @product_product_attribute_id int,
+    @product_id int,
+    @sales_line_id int,
+    @material1_type_id int,
+    @material1_backsheet_type_id int,
+    @material1_adhesive_type_id int,
+    @material1_vendor_id int,
+    @material1_width decimal(18,4),
+    @material1_height decimal(18,4),
+    @material1_number_of_colors int,
+    @material1_material_width decimal(18,4),
+    @material1_cmyk bit,
+    @material1_color1 nvarchar(50),
+    @material1_color2 nvarchar(50),
+    @material1_color3 nvarchar(50),
+    @material1_color4 nvarchar(50),
+    @material1_color5 nvarchar(50),
+    @material1_color6 nvarchar(50),
+    @material1_color7 nvarchar(50),
+    @material1_color8 nvarchar(50),
+    @material1_color9 nvarchar(50),
+    @material1_color10 nvarchar(50),
+    @material2_type_id int,
+    @material2_backsheet_type_id int,
+    @material2_adhesive_type_id int,
+    @material2_vendor_id int,
+    @material2_width decimal(18,4),
+    @material2_height decimal(18,4),
+    @material2_number_of_colors int,
+    @material2_material_width decimal(18,4),
+    @material2_cmyk bit,
+    @material2_color1 nvarchar(50),
+    @material2_color2 nvarchar(50),
+    @material2_color3 nvarchar(50),
+    @material2_color4 nvarchar(50),
+    @material2_color5 nvarchar(50),
+    @material2_color6 nvarchar(50),
+    @material2_color7 nvarchar(50),
+    @material2_color8 nvarchar(50),
+    @material2_color9 nvarchar(50),
+    @material2_color10 nvarchar(50),
+    @partial_adhesive_standard nvarchar(50),
+    @coating_type_id int,
+    @coating_others nvarchar(50),
+    @paper_tube_type_id int,
+    @foil_standard nvarchar(50),
+    @number_of_foil int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product_product_attribute
+    SET product_id = @product_id, sales_line_id = @sales_line_id, material1_type_id = @material1_type_id, material1_backsheet_type_id = @material1_backsheet_type_id, material1_adhesive_type_id = @material1_adhesive_type_id, material1_vendor_id = @material1_vendor_id, material1_width = @material1_width, material1_height = @material1_height, material1_number_of_colors = @material1_number_of_colors, material1_material_width = @material1_material_width, material1_cmyk = @material1_cmyk, material1_color1 = @material1_color1, material1_color2 = @material1_color2, material1_color3 = @material1_color3, material1_color4 = @material1_color4, material1_color5 = @material1_color5, material1_color6 = @material1_color6, material1_color7 = @material1_color7, material1_color8 = @material1_color8, material1_color9 = @material1_color9, material1_color10 = @material1_color10, material2_type_id = @material2_type_id, material2_backsheet_type_id = @material2_backsheet_type_id, material2_adhesive_type_id = @material2_adhesive_type_id, material2_vendor_id = @material2_vendor_id, material2_width = @material2_width, material2_height = @material2_height, material2_number_of_colors = @material2_number_of_colors, material2_material_width = @material2_material_width, material2_cmyk = @material2_cmyk, material2_color1 = @material2_color1, material2_color2 = @material2_color2, material2_color3 = @material2_color3, material2_color4 = @material2_color4, material2_color5 = @material2_color5, material2_color6 = @material2_color6, material2_color7 = @material2_color7, material2_color8 = @material2_color8, material2_color9 = @material2_color9, material2_color10 = @material2_color10, partial_adhesive_standard = @partial_adhesive_standard, coating_type_id = @coating_type_id, coating_others = @coating_others, paper_tube_type_id = @paper_tube_type_id, foil_standard = @foil_standard, number_of_foil = @number_of_foil,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE product_product_attribute_id = @product_product_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertProductProcessAttribute
+    @product_id int,
+    @sales_line_id int,
+    @equipment_type_id int,
+    @cylinder_phi decimal(18,4),
+    @cylinder_size1 decimal(18,4),
+    @cylinder_size2 decimal(18,4),
+    @cylinder_size3 decimal(18,4),
+    @scale_down_rate decimal(18,4),
+    @space_vertical decimal(18,4),
+    @space_horizontal decimal(18,4),
+    @roll_type_id int,
+    @cutting_type_id int,
+    @sheet_per_set int,
+    @arrangement nvarchar(50),
+    @backsheet_numbering nvarchar(50),
+    @engraving_type_id int,
+    @printing_resolution_id int,
+    @dot_density_id int,
+    @app_user_id int,
+    @o_product_process_attribute_id int OUTPUT,
+    @print_width decimal(18,4) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.product_process_attribute (product_id, sales_line_id, equipment_type_id, cylinder_phi, cylinder_size1, cylinder_size2, cylinder_size3, scale_down_rate, space_vertical, space_horizontal, roll_type_id, cutting_type_id, sheet_per_set, arrangement, backsheet_numbering, engraving_type_id, printing_resolution_id, dot_density_id, print_width, created_by, modified_by)
+    VALUES (@product_id, @sales_line_id, @equipment_type_id, @cylinder_phi, @cylinder_size1, @cylinder_size2, @cylinder_size3, @scale_down_rate, @space_vertical, @space_horizontal, @roll_type_id, @cutting_type_id, @sheet_per_set, @arrangement, @backsheet_numbering, @engraving_type_id, @printing_resolution_id, @dot_density_id, @print_width, @app_user_id, @app_user_id);
+    SET @o_product_process_attribute_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductProcessAttribute
+    @product_process_attribute_id int,
+    @product_id int,
+    @sales_line_id int,
+    @equipment_type_id int,
+    @cylinder_phi decimal(18,4),
+    @cylinder_size1 decimal(18,4),
+    @cylinder_size2 decimal(18,4),
+    @cylinder_size3 decimal(18,4),
+    @scale_down_rate decimal(18,4),
+    @space_vertical decimal(18,4),
+    @space_horizontal decimal(18,4),
+    @roll_type_id int,
+    @cutting_type_id int,
+    @sheet_per_set int,
+    @arrangement nvarchar(50),
+    @backsheet_numbering nvarchar(50),
+    @engraving_type_id int,
+    @printing_resolution_id int,
+    @dot_density_id int,
+    @app_user_id int,
+    @print_width decimal(18,4) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product_process_attribute
+    SET product_id = @product_id, sales_line_id = @sales_line_id, equipment_type_id = @equipment_type_id, cylinder_phi = @cylinder_phi, cylinder_size1 = @cylinder_size1, cylinder_size2 = @cylinder_size2, cylinder_size3 = @cylinder_size3, scale_down_rate = @scale_down_rate, space_vertical = @space_vertical, space_horizontal = @space_horizontal, roll_type_id = @roll_type_id, cutting_type_id = @cutting_type_id, sheet_per_set = @sheet_per_set, arrangement = @arrangement, backsheet_numbering = @backsheet_numbering, engraving_type_id = @engraving_type_id, printing_resolution_id = @printing_resolution_id, dot_density_id = @dot_density_id, print_width = @print_width,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE product_process_attribute_id = @product_process_attribute_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductForProductProductAttribute
+    @product_id int,
+    @product_product_attribute_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product SET product_product_attribute_id = @product_product_attribute_id, modified_by = @app_user_id, modified_date = GETDATE() WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductForProductProcessAttribute
+    @product_id int,
+    @product_process_attribute_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product SET product_process_attribute_id = @product_process_attribute_id, modified_by = @app_user_id, modified_date = GETDATE() WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductProductAttributeByProductID
+    @product_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT product_product_attribute_id, product_id, sales_line_id, material1_type_id, material1_backsheet_type_id, material1_adhesive_type_id, material1_vendor_id, material1_width, material1_height, material1_number_of_colors, material1_material_width, material1_cmyk, material1_color1, material1_color2, material1_color3, material1_color4, material1_color5, material1_color6, material1_color7, material1_color8, material1_color9, material1_color10, material2_type_id, material2_backsheet_type_id, material2_adhesive_type_id, material2_vendor_id, material2_width, material2_height, material2_number_of_colors, material2_material_width, material2_cmyk, material2_color1, material2_color2, material2_color3, material2_color4, material2_color5, material2_color6, material2_color7, material2_color8, material2_color9, material2_color10, partial_adhesive_standard, coating_type_id, coating_others, paper_tube_type_id, foil_standard, number_of_foil
+    FROM dbo.product_product_attribute WHERE product_id = @product_id AND sales_line_id IS NULL ORDER BY product_product_attribute_id;
+    SELECT vendor_id, vendor_name, vendor_description FROM dbo.vendor ORDER BY vendor_name;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetProductProcessAttributeByProductID
+    @product_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT product_process_attribute_id, product_id, sales_line_id, equipment_type_id, cylinder_phi, cylinder_size1, cylinder_size2, cylinder_size3, scale_down_rate, space_vertical, space_horizontal, roll_type_id, cutting_type_id, sheet_per_set, arrangement, backsheet_numbering, engraving_type_id, printing_resolution_id, dot_density_id, print_width
+    FROM dbo.product_process_attribute WHERE product_id = @product_id AND sales_line_id IS NULL ORDER BY product_process_attribute_id DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GenerateNewProductNumberByCustomer
+    @customer_id int,
+    @o_sequence_number nvarchar(50) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @type nvarchar(50) = N'CustomerProduct' + CAST(@customer_id AS nvarchar(10)), @n int;
+    DECLARE @prefix nvarchar(10) = (SELECT product_prefix FROM dbo.customer WHERE customer_id = @customer_id);
+    IF NOT EXISTS (SELECT 1 FROM dbo.number_sequence WITH (UPDLOCK, HOLDLOCK) WHERE number_type_name = @type)
+        INSERT INTO dbo.number_sequence (number_type_name, prefix, last_number) VALUES (@type, @prefix, 0);
+    UPDATE dbo.number_sequence SET @n = last_number = last_number + 1 WHERE number_type_name = @type;
+    SET @o_sequence_number = @prefix + N'-' + RIGHT(N'000000' + CAST(@n AS nvarchar(10)), 6);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetIntermediateProduct
+    @product_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM dbo.product WHERE end_product_id = @product_id AND deleted_flag = 0 ORDER BY product_id;
+END
+GO

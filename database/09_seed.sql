@@ -86,7 +86,8 @@ FROM (VALUES
     (N'ProductType1', N'Raw', N'Raw material'),
     (N'ProductType2', N'Product', N'Product'),
     (N'ProductType2', N'Material', N'Material'),
-    (N'ProductType2', N'Intermediate', N'Intermediate product'),
+    (N'ProductType2', N'IntermediateProduct', N'Intermediate product'),
+    (N'ProductType2', N'SubsidiaryMaterials', N'Subsidiary materials'),
     (N'ProductCategory1', N'Film', N'Film'),
     (N'ProductCategory1', N'Sheet', N'Sheet'),
     (N'ProductCategory1', N'Label', N'Label'),
@@ -333,4 +334,10 @@ SELECT (SELECT currency_id FROM dbo.currency WHERE currency_code = N'KRW'),
        (SELECT c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
         WHERE t.code_type_name = N'EnvironmentType' AND c.code_name = N'Production'),
        N'BELTATRO', 1;
+GO
+INSERT INTO dbo.number_sequence (number_type_name, prefix, last_number) VALUES
+    (N'Product', N'P', 0),
+    (N'IntermediateProduct', N'IP', 0),
+    (N'SubsidiaryMaterials', N'SM', 0),
+    (N'Cost', N'C', 0);
 GO
