@@ -583,3 +583,16 @@ CREATE TABLE dbo.product_process_attribute (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.wood_pattern (
+    wood_pattern_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    wood_pattern_code nvarchar(50) NOT NULL,
+    wood_pattern_description nvarchar(200) NULL,
+    product_id int NULL,
+    purchase_date datetime NULL,
+    disposed_date datetime NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

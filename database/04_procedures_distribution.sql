@@ -1414,3 +1414,80 @@ BEGIN
     SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM dbo.product WHERE end_product_id = @product_id AND deleted_flag = 0 ORDER BY product_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetWoodPatternsBySearchText
+    @search_text nvarchar(50),
+    @disposed_flag bit,
+    @page_number int,
+    @page_row_count int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT w.wood_pattern_id, w.wood_pattern_code, w.wood_pattern_description, w.product_id, w.purchase_date, w.disposed_date, w.created_by, w.modified_by, w.created_date, w.modified_date INTO #rows
+    FROM dbo.wood_pattern w LEFT JOIN dbo.product p ON p.product_id = w.product_id
+    WHERE (ISNULL(@disposed_flag, 0) = 1 OR w.disposed_date IS NULL)
+      AND (w.wood_pattern_code LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(w.wood_pattern_description, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT wood_pattern_id, wood_pattern_code, wood_pattern_description, product_id, purchase_date, disposed_date, created_date, modified_date
+    FROM #rows ORDER BY wood_pattern_code OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.wood_pattern) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+    SELECT u.app_user_id, u.user_account, u.name, u.email, u.employee_number, u.organizational_unit_id, u.deleted_flag
+    FROM dbo.app_user u WHERE u.app_user_id IN (SELECT created_by FROM #rows UNION SELECT modified_by FROM #rows);
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.unit_decimal_point, p.uom_id, p.inventory_controlled
+    FROM dbo.product p WHERE p.product_id IN (SELECT product_id FROM #rows);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertWoodPattern
+    @wood_pattern_code nvarchar(50),
+    @wood_pattern_description nvarchar(200),
+    @product_id int,
+    @purchase_date datetime,
+    @disposed_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.wood_pattern (wood_pattern_code, wood_pattern_description, product_id, purchase_date, disposed_date, created_by, modified_by)
+    VALUES (@wood_pattern_code, @wood_pattern_description, @product_id, @purchase_date, @disposed_date, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateWoodPattern
+    @wood_pattern_id int,
+    @wood_pattern_code nvarchar(50),
+    @wood_pattern_description nvarchar(200),
+    @product_id int,
+    @purchase_date datetime,
+    @disposed_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.wood_pattern
+    SET wood_pattern_code = @wood_pattern_code, wood_pattern_description = @wood_pattern_description, product_id = @product_id,
+        purchase_date = @purchase_date, disposed_date = @disposed_date, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE wood_pattern_id = @wood_pattern_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteWoodPattern
+    @wood_pattern_id int,
+    @out_val int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.wood_pattern WHERE wood_pattern_id = @wood_pattern_id;
+    SET @out_val = @@ROWCOUNT;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_ChkWoodPatternForDuplication
+    @wood_pattern_id int,
+    @wood_pattern_code nvarchar(50),
+    @o_result bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @o_result = CASE WHEN EXISTS (SELECT 1 FROM dbo.wood_pattern WHERE wood_pattern_code = @wood_pattern_code AND wood_pattern_id <> ISNULL(@wood_pattern_id, 0)) THEN 1 ELSE 0 END;
+END
+GO
