@@ -596,3 +596,18 @@ CREATE TABLE dbo.wood_pattern (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.material_price (
+    material_price_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    material_type_id int NULL,
+    backsheet_type_id int NULL,
+    adhesive_type_id int NULL,
+    currency_id int NULL,
+    price decimal(18,4) NOT NULL DEFAULT 0,
+    default_price decimal(18,4) NOT NULL DEFAULT 0,
+    apply_date datetime NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1491,3 +1491,90 @@ BEGIN
     SET @o_result = CASE WHEN EXISTS (SELECT 1 FROM dbo.wood_pattern WHERE wood_pattern_code = @wood_pattern_code AND wood_pattern_id <> ISNULL(@wood_pattern_id, 0)) THEN 1 ELSE 0 END;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetMaterialPricesByFilter
+    @page_number int,
+    @page_row_count int,
+    @material_type_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @currency_id int,
+    @apply_date datetime,
+    @visible_history bit,
+    @sort_by_material_type bit,
+    @sort_by_backsheet_type bit,
+    @sort_by_adhesive_type bit,
+    @sort_by_currency bit,
+    @sort_by_price bit,
+    @sort_by_default_price bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT m.* INTO #rows FROM dbo.material_price m
+    WHERE (@material_type_id IS NULL OR m.material_type_id = @material_type_id)
+      AND (@backsheet_type_id IS NULL OR m.backsheet_type_id = @backsheet_type_id)
+      AND (@adhesive_type_id IS NULL OR m.adhesive_type_id = @adhesive_type_id)
+      AND (@currency_id IS NULL OR m.currency_id = @currency_id)
+      AND (@apply_date IS NULL OR m.apply_date <= @apply_date)
+      AND (@visible_history = 1 OR m.apply_date = (SELECT MAX(x.apply_date) FROM dbo.material_price x
+              WHERE ISNULL(x.material_type_id, 0) = ISNULL(m.material_type_id, 0) AND ISNULL(x.backsheet_type_id, 0) = ISNULL(m.backsheet_type_id, 0)
+                AND ISNULL(x.adhesive_type_id, 0) = ISNULL(m.adhesive_type_id, 0) AND ISNULL(x.currency_id, 0) = ISNULL(m.currency_id, 0)
+                AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+    SELECT material_price_id, ISNULL(material_type_id, 0) AS material_type_id, ISNULL(backsheet_type_id, 0) AS backsheet_type_id,
+           ISNULL(adhesive_type_id, 0) AS adhesive_type_id, ISNULL(currency_id, 0) AS currency_id, price, default_price, apply_date
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_material_type = 0 THEN material_type_id END, CASE WHEN @sort_by_material_type = 1 THEN material_type_id END DESC,
+             CASE WHEN @sort_by_backsheet_type = 0 THEN backsheet_type_id END, CASE WHEN @sort_by_backsheet_type = 1 THEN backsheet_type_id END DESC,
+             CASE WHEN @sort_by_adhesive_type = 0 THEN adhesive_type_id END, CASE WHEN @sort_by_adhesive_type = 1 THEN adhesive_type_id END DESC,
+             CASE WHEN @sort_by_currency = 0 THEN currency_id END, CASE WHEN @sort_by_currency = 1 THEN currency_id END DESC,
+             CASE WHEN @sort_by_price = 0 THEN price END, CASE WHEN @sort_by_price = 1 THEN price END DESC,
+             CASE WHEN @sort_by_default_price = 0 THEN default_price END, CASE WHEN @sort_by_default_price = 1 THEN default_price END DESC,
+             apply_date DESC, material_price_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.material_price) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertMaterialPrice
+    @material_type_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @currency_id int,
+    @price decimal(18,4),
+    @default_price decimal(18,4),
+    @apply_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.material_price (material_type_id, backsheet_type_id, adhesive_type_id, currency_id, price, default_price, apply_date, created_by, modified_by)
+    VALUES (@material_type_id, @backsheet_type_id, @adhesive_type_id, @currency_id, ISNULL(@price, 0), ISNULL(@default_price, 0), ISNULL(@apply_date, CAST(GETDATE() AS date)), @app_user_id, @app_user_id);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateMaterialPrice
+    @material_price_id int,
+    @material_type_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @currency_id int,
+    @price decimal(18,4),
+    @default_price decimal(18,4),
+    @apply_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.material_price
+    SET material_type_id = @material_type_id, backsheet_type_id = @backsheet_type_id, adhesive_type_id = @adhesive_type_id, currency_id = @currency_id,
+        price = ISNULL(@price, 0), default_price = ISNULL(@default_price, 0), apply_date = ISNULL(@apply_date, apply_date), modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE material_price_id = @material_price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteMaterialPrice
+    @material_price_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.material_price WHERE material_price_id = @material_price_id;
+END
+GO
