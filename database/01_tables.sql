@@ -611,3 +611,19 @@ CREATE TABLE dbo.material_price (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.price (
+    price_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    product_id int NULL,
+    vendor_id int NULL,
+    customer_id int NULL,
+    price_type_id int NOT NULL,
+    currency_id int NOT NULL,
+    unit_price float NOT NULL DEFAULT 0,
+    from_date datetime NOT NULL,
+    to_date datetime NOT NULL DEFAULT '99991231',
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NOT NULL DEFAULT 0,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1578,3 +1578,150 @@ BEGIN
     DELETE FROM dbo.material_price WHERE material_price_id = @material_price_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPrices
+    @product_name nvarchar(100),
+    @vendor_name nvarchar(100),
+    @customer_name nvarchar(100),
+    @from_date nvarchar(30),
+    @to_date nvarchar(30),
+    @price_type_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT r.price_id, r.product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
+           r.unit_price, r.from_date, r.to_date, r.modified_by, r.modified_date
+    FROM dbo.price r
+    LEFT JOIN dbo.product p ON p.product_id = r.product_id
+    LEFT JOIN dbo.vendor v ON v.vendor_id = r.vendor_id
+    LEFT JOIN dbo.customer c ON c.customer_id = r.customer_id
+    WHERE r.price_type_id = @price_type_id
+      AND ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@product_name, N'') + N'%'
+      AND (ISNULL(@vendor_name, N'') = N'' OR v.vendor_name LIKE N'%' + @vendor_name + N'%')
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (TRY_CONVERT(datetime, @to_date) IS NULL OR r.from_date <= TRY_CONVERT(datetime, @to_date))
+      AND (TRY_CONVERT(datetime, @from_date) IS NULL OR r.to_date >= TRY_CONVERT(datetime, @from_date))
+    ORDER BY p.product_name, r.from_date DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPricesByFilter
+    @page_number int,
+    @page_row_count int,
+    @product_name nvarchar(100),
+    @customer_name nvarchar(100),
+    @vendor_name nvarchar(100),
+    @from_date datetime,
+    @to_date datetime,
+    @price_type_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT r.price_id, r.product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
+           r.unit_price, r.from_date, r.to_date, r.modified_by, r.modified_date INTO #rows
+    FROM dbo.price r
+    LEFT JOIN dbo.product p ON p.product_id = r.product_id
+    LEFT JOIN dbo.vendor v ON v.vendor_id = r.vendor_id
+    LEFT JOIN dbo.customer c ON c.customer_id = r.customer_id
+    WHERE r.price_type_id = @price_type_id
+      AND ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@product_name, N'') + N'%'
+      AND (ISNULL(@vendor_name, N'') = N'' OR v.vendor_name LIKE N'%' + @vendor_name + N'%')
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (@to_date IS NULL OR r.from_date <= @to_date) AND (@from_date IS NULL OR r.to_date >= @from_date);
+    SELECT price_id, product_id, product_number, product_name, uom_id, vendor_id, customer_id, price_type_id, currency_id, unit_price, from_date, to_date, modified_by, modified_date
+    FROM #rows ORDER BY product_name, from_date DESC, price_id DESC OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.price WHERE price_type_id = @price_type_id) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPrice
+    @product_id int,
+    @vendor_id int,
+    @customer_id int,
+    @price_type_id int,
+    @currency_id int,
+    @unit_price float,
+    @from_date datetime,
+    @to_date datetime,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.price (product_id, vendor_id, customer_id, price_type_id, currency_id, unit_price, from_date, to_date, created_by, modified_by)
+    VALUES (@product_id, @vendor_id, @customer_id, @price_type_id, @currency_id, ISNULL(@unit_price, 0), ISNULL(@from_date, CAST(GETDATE() AS date)), ISNULL(@to_date, '99991231'), @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePrice
+    @price_id int,
+    @product_id int,
+    @vendor_id int,
+    @customer_id int,
+    @price_type_id int,
+    @currency_id int,
+    @unit_price float,
+    @from_date datetime,
+    @to_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.price
+    SET product_id = @product_id, vendor_id = @vendor_id, customer_id = @customer_id, price_type_id = @price_type_id, currency_id = @currency_id,
+        unit_price = ISNULL(@unit_price, 0), from_date = ISNULL(@from_date, from_date), to_date = ISNULL(@to_date, '99991231'),
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE price_id = @price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeletePrice
+    @price_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.price WHERE price_id = @price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_ChkPriceDuplicate
+    @price_id int,
+    @product_id int,
+    @vendor_id int,
+    @customer_id int,
+    @price_type_id int,
+    @currency_id int,
+    @from_date datetime,
+    @o_result bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @o_result = CASE WHEN EXISTS (SELECT 1 FROM dbo.price
+        WHERE price_id <> ISNULL(@price_id, 0) AND ISNULL(product_id, 0) = ISNULL(@product_id, 0) AND ISNULL(vendor_id, 0) = ISNULL(@vendor_id, 0)
+          AND ISNULL(customer_id, 0) = ISNULL(@customer_id, 0) AND price_type_id = @price_type_id AND currency_id = @currency_id
+          AND CAST(from_date AS date) = CAST(@from_date AS date)) THEN 0 ELSE 1 END;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchasePrice
+    @product_id int,
+    @vendor_id int,
+    @apply_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT r.price_id, r.product_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id, r.unit_price, r.from_date, r.to_date
+    FROM dbo.price r JOIN dbo.code t ON t.code_id = r.price_type_id AND t.code_name = N'Purchase'
+    WHERE r.product_id = @product_id AND r.vendor_id = @vendor_id AND r.from_date <= @apply_date AND r.to_date >= @apply_date
+    ORDER BY r.from_date, r.price_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesPrice
+    @product_id int,
+    @customer_id int,
+    @apply_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT r.price_id, r.product_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id, r.unit_price, r.from_date, r.to_date
+    FROM dbo.price r JOIN dbo.code t ON t.code_id = r.price_type_id AND t.code_name = N'Sales'
+    WHERE r.product_id = @product_id AND r.customer_id = @customer_id AND r.from_date <= @apply_date AND r.to_date >= @apply_date
+    ORDER BY r.from_date, r.price_id;
+END
+GO
