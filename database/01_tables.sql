@@ -627,3 +627,15 @@ CREATE TABLE dbo.price (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.weekly_work_report (
+    weekly_work_report_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    weekly_work_report_date datetime NULL,
+    weekly_work_report_title nvarchar(100) NULL,
+    weekly_work_report_body nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO

@@ -1725,3 +1725,66 @@ BEGIN
     ORDER BY r.from_date, r.price_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetWeeklyWorkReports
+    @search_text nvarchar(100),
+    @start_date datetime,
+    @end_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT weekly_work_report_id, weekly_work_report_title, weekly_work_report_body, ISNULL(weekly_work_report_date, created_date) AS weekly_work_report_date, modified_by
+    FROM dbo.weekly_work_report
+    WHERE deleted_flag = 0
+      AND (ISNULL(weekly_work_report_title, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(weekly_work_report_body, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%')
+      AND (@start_date IS NULL OR ISNULL(weekly_work_report_date, created_date) >= @start_date)
+      AND (@end_date IS NULL OR ISNULL(weekly_work_report_date, created_date) < DATEADD(day, 1, @end_date))
+    ORDER BY weekly_work_report_date DESC, weekly_work_report_id DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetWeeklyWorkReportByID
+    @weekly_work_report_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT weekly_work_report_id, weekly_work_report_title, weekly_work_report_body, ISNULL(weekly_work_report_date, created_date) AS weekly_work_report_date, modified_by, modified_date
+    FROM dbo.weekly_work_report WHERE weekly_work_report_id = @weekly_work_report_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertWeeklyWorkReport
+    @weekly_work_report_date datetime,
+    @weekly_work_report_title nvarchar(100),
+    @weekly_work_report_body nvarchar(1000),
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.weekly_work_report (weekly_work_report_date, weekly_work_report_title, weekly_work_report_body, created_by, modified_by)
+    VALUES (ISNULL(@weekly_work_report_date, GETDATE()), @weekly_work_report_title, @weekly_work_report_body, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateWeeklyWorkReport
+    @weekly_work_report_id int,
+    @weekly_work_report_date datetime,
+    @weekly_work_report_title nvarchar(100),
+    @weekly_work_report_body nvarchar(1000),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.weekly_work_report
+    SET weekly_work_report_date = ISNULL(@weekly_work_report_date, weekly_work_report_date), weekly_work_report_title = @weekly_work_report_title,
+        weekly_work_report_body = @weekly_work_report_body, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE weekly_work_report_id = @weekly_work_report_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteWeeklyWorkReport
+    @weekly_work_report_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.weekly_work_report SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE weekly_work_report_id = @weekly_work_report_id;
+END
+GO
