@@ -639,3 +639,14 @@ CREATE TABLE dbo.weekly_work_report (
     deleted_flag bit NOT NULL DEFAULT 0
 );
 GO
+CREATE TABLE dbo.lot (
+    lot_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    lot_number nvarchar(50) NOT NULL,
+    lot_type_id int NOT NULL DEFAULT 0,
+    lot_description nvarchar(200) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1788,3 +1788,67 @@ BEGIN
     UPDATE dbo.weekly_work_report SET deleted_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE weekly_work_report_id = @weekly_work_report_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLots
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT l.lot_id, l.lot_number, l.lot_type_id, l.lot_description, ISNULL(l.modified_by, 0) AS modified_by, u.name
+    FROM dbo.lot l LEFT JOIN dbo.app_user u ON u.app_user_id = l.modified_by
+    WHERE l.lot_number LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
+    ORDER BY l.lot_number;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLotByID
+    @lot_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT l.lot_id, l.lot_number, l.lot_type_id, l.lot_description, ISNULL(l.modified_by, 0) AS modified_by, u.name
+    FROM dbo.lot l LEFT JOIN dbo.app_user u ON u.app_user_id = l.modified_by WHERE l.lot_id = @lot_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLotByNumber
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT lot_id, lot_number, lot_type_id, lot_description FROM dbo.lot WHERE lot_number = @lot_number ORDER BY lot_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertLot
+    @lot_number nvarchar(50),
+    @lot_type_id int,
+    @lot_description nvarchar(200),
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.lot (lot_number, lot_type_id, lot_description, created_by, modified_by)
+    VALUES (@lot_number, ISNULL(@lot_type_id, 0), @lot_description, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateLot
+    @lot_id int,
+    @lot_number nvarchar(50),
+    @lot_type_id int,
+    @lot_description nvarchar(200),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.lot SET lot_number = @lot_number, lot_type_id = ISNULL(@lot_type_id, 0), lot_description = @lot_description,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE lot_id = @lot_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteLot
+    @lot_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.lot WHERE lot_id = @lot_id;
+END
+GO

@@ -26,7 +26,7 @@ namespace BELTATRO.Tests
             "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            "LotDAL.cs", "PickingListDAL.cs", "EstimateDAL.cs",
+            "PickingListDAL.cs", "EstimateDAL.cs",
             // Procedures of covered DALs that no service calls (the README names them).
             "USP_Distribution_DeleteProductProductAttribute", "USP_Distribution_UpdateProductProductAttributeForNewSalesProduction",
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
