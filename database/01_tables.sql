@@ -650,3 +650,58 @@ CREATE TABLE dbo.lot (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.purchase_order (
+    purchase_order_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    purchase_order_number nvarchar(20) NOT NULL,
+    vendor_id int NOT NULL,
+    purchase_type_id int NOT NULL,
+    ordered_date datetime NOT NULL,
+    payment_terms_id int NULL,
+    payment_method_id int NULL,
+    bank_name nvarchar(50) NULL,
+    depositor nvarchar(50) NULL,
+    bank_account nvarchar(50) NULL,
+    total_supply_price decimal(18,4) NOT NULL DEFAULT 0,
+    total_vat decimal(18,4) NOT NULL DEFAULT 0,
+    purchase_status_id int NOT NULL,
+    currency_id int NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.purchase_order_line (
+    purchase_order_line_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    purchase_order_id int NOT NULL,
+    purchase_status_id int NOT NULL,
+    product_id int NOT NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    back_order_qty decimal(18,4) NOT NULL DEFAULT 0,
+    uom_id int NOT NULL,
+    unit_price decimal(18,4) NOT NULL DEFAULT 0,
+    currency_id int NOT NULL,
+    supply_price decimal(18,4) NOT NULL DEFAULT 0,
+    vat decimal(18,4) NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.purchase_contact (
+    purchase_contact_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    purchase_order_id int NOT NULL,
+    contact_person_name nvarchar(50) NULL,
+    title nvarchar(20) NULL,
+    phone_number nvarchar(50) NULL,
+    mobile_number nvarchar(50) NULL,
+    fax_number nvarchar(50) NULL,
+    email nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -1852,3 +1852,226 @@ BEGIN
     DELETE FROM dbo.lot WHERE lot_id = @lot_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchaseOrdersByFiltersAndSortOrder
+    @page_number int,
+    @page_row_count int,
+    @purchase_order_number nvarchar(20),
+    @vendor_name nvarchar(60),
+    @purchase_type dbo.Codes READONLY,
+    @purchase_status dbo.Codes READONLY,
+    @ordered_date_from datetime,
+    @ordered_date_to datetime,
+    @sort_by_purchase_order_number bit,
+    @sort_by_vendor_name bit,
+    @sort_by_purchase_type bit,
+    @sort_by_purchase_status bit,
+    @sort_by_ordered_date bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT o.*, v.vendor_name, t.code_name AS type_name, s.code_name AS status_name INTO #rows
+    FROM dbo.purchase_order o JOIN dbo.vendor v ON v.vendor_id = o.vendor_id
+    LEFT JOIN dbo.code t ON t.code_id = o.purchase_type_id LEFT JOIN dbo.code s ON s.code_id = o.purchase_status_id
+    WHERE o.deleted_flag = 0
+      AND o.purchase_order_number LIKE N'%' + ISNULL(@purchase_order_number, N'') + N'%' AND v.vendor_name LIKE N'%' + ISNULL(@vendor_name, N'') + N'%'
+      AND (NOT EXISTS (SELECT 1 FROM @purchase_type) OR o.purchase_type_id IN (SELECT ID FROM @purchase_type))
+      AND (NOT EXISTS (SELECT 1 FROM @purchase_status) OR o.purchase_status_id IN (SELECT ID FROM @purchase_status))
+      AND (@ordered_date_from IS NULL OR o.ordered_date >= CAST(@ordered_date_from AS date))
+      AND (@ordered_date_to IS NULL OR o.ordered_date < DATEADD(day, 1, CAST(@ordered_date_to AS date)));
+    SELECT vendor_id, vendor_name, vendor_description FROM dbo.vendor WHERE vendor_id IN (SELECT vendor_id FROM #rows);
+    SELECT purchase_order_id, purchase_order_number, vendor_id, ordered_date, purchase_type_id, purchase_status_id, payment_terms_id, payment_method_id,
+           total_supply_price, total_vat, currency_id, modified_date
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_purchase_order_number = 0 THEN purchase_order_number END, CASE WHEN @sort_by_purchase_order_number = 1 THEN purchase_order_number END DESC,
+             CASE WHEN @sort_by_vendor_name = 0 THEN vendor_name END, CASE WHEN @sort_by_vendor_name = 1 THEN vendor_name END DESC,
+             CASE WHEN @sort_by_purchase_type = 0 THEN type_name END, CASE WHEN @sort_by_purchase_type = 1 THEN type_name END DESC,
+             CASE WHEN @sort_by_purchase_status = 0 THEN status_name END, CASE WHEN @sort_by_purchase_status = 1 THEN status_name END DESC,
+             CASE WHEN @sort_by_ordered_date = 0 THEN ordered_date END, CASE WHEN @sort_by_ordered_date = 1 THEN ordered_date END DESC,
+             purchase_order_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.purchase_order WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchaseOrderByID
+    @purchase_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT purchase_order_id, purchase_order_number, vendor_id, purchase_type_id, ordered_date, payment_terms_id, payment_method_id, bank_name, depositor, bank_account,
+           currency_id, total_supply_price, total_vat, purchase_status_id, modified_date
+    FROM dbo.purchase_order WHERE purchase_order_id = @purchase_order_id;
+    SELECT l.purchase_order_line_id, l.purchase_order_id, l.product_id, p.product_name, p.product_number, p.standard, l.qty, l.back_order_qty, l.uom_id, l.unit_price,
+           l.currency_id, l.supply_price, l.vat, l.purchase_status_id
+    FROM dbo.purchase_order_line l JOIN dbo.product p ON p.product_id = l.product_id
+    WHERE l.purchase_order_id = @purchase_order_id ORDER BY l.purchase_order_line_id;
+    SELECT purchase_contact_id, purchase_order_id, contact_person_name, title, phone_number, mobile_number, fax_number, email
+    FROM dbo.purchase_contact WHERE purchase_order_id = @purchase_order_id ORDER BY purchase_contact_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPurchaseOrder
+    @purchase_order_number nvarchar(20),
+    @vendor_id int,
+    @purchase_type_id int,
+    @ordered_date datetime,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @bank_name nvarchar(50),
+    @depositor nvarchar(50),
+    @bank_account nvarchar(50),
+    @total_supply_price decimal(18,4),
+    @total_vat decimal(18,4),
+    @purchase_status_id int,
+    @currency_id int,
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.purchase_order (purchase_order_number, vendor_id, purchase_type_id, ordered_date, payment_terms_id, payment_method_id, bank_name, depositor, bank_account,
+                                    total_supply_price, total_vat, purchase_status_id, currency_id, created_by, modified_by)
+    VALUES (@purchase_order_number, @vendor_id, @purchase_type_id, @ordered_date, @payment_terms_id, @payment_method_id, @bank_name, @depositor, @bank_account,
+            ISNULL(@total_supply_price, 0), ISNULL(@total_vat, 0), @purchase_status_id, @currency_id, @app_user, @app_user);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePurchaseOrder
+    @purchase_order_id int,
+    @purchase_order_number nvarchar(20),
+    @vendor_id int,
+    @purchase_type_id int,
+    @ordered_date datetime,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @bank_name nvarchar(50),
+    @depositor nvarchar(50),
+    @bank_account nvarchar(50),
+    @total_supply_price decimal(18,4),
+    @total_vat decimal(18,4),
+    @purchase_status_id int,
+    @currency_id int,
+    @app_user_id int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.purchase_order
+    SET purchase_order_number = @purchase_order_number, vendor_id = @vendor_id, purchase_type_id = @purchase_type_id, ordered_date = @ordered_date,
+        payment_terms_id = @payment_terms_id, payment_method_id = @payment_method_id, bank_name = @bank_name, depositor = @depositor, bank_account = @bank_account,
+        total_supply_price = ISNULL(@total_supply_price, 0), total_vat = ISNULL(@total_vat, 0), purchase_status_id = @purchase_status_id, currency_id = @currency_id,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE purchase_order_id = @purchase_order_id;
+    SET @out_id = CASE WHEN @@ROWCOUNT > 0 THEN @purchase_order_id ELSE 0 END;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeletePurchaseOrder
+    @purchase_order_id int,
+    @out_val int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @out_val = 0;
+    IF EXISTS (SELECT 1 FROM dbo.invent_trans WHERE purchase_order_id = @purchase_order_id) RETURN;
+    UPDATE dbo.purchase_order SET deleted_flag = 1, modified_date = GETDATE() WHERE purchase_order_id = @purchase_order_id AND deleted_flag = 0;
+    SET @out_val = @@ROWCOUNT;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPurchaseContact
+    @purchase_order_id int,
+    @contact_person_name nvarchar(50),
+    @title nvarchar(20),
+    @phone_number nvarchar(50),
+    @mobile_number nvarchar(50),
+    @fax_number nvarchar(50),
+    @email nvarchar(50),
+    @app_user_id int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.purchase_contact (purchase_order_id, contact_person_name, title, phone_number, mobile_number, fax_number, email, created_by, modified_by)
+    VALUES (@purchase_order_id, @contact_person_name, @title, @phone_number, @mobile_number, @fax_number, @email, @app_user_id, @app_user_id);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePurchaseContact
+    @purchase_contact_id int,
+    @contact_person_name nvarchar(50),
+    @title nvarchar(20),
+    @phone_number nvarchar(50),
+    @mobile_number nvarchar(50),
+    @fax_number nvarchar(50),
+    @email nvarchar(50),
+    @app_user_id int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.purchase_contact
+    SET contact_person_name = @contact_person_name, title = @title, phone_number = @phone_number, mobile_number = @mobile_number, fax_number = @fax_number, email = @email,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE purchase_contact_id = @purchase_contact_id;
+    SET @out_id = CASE WHEN @@ROWCOUNT > 0 THEN @purchase_contact_id ELSE 0 END;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeletePurchaseContact
+    @purchase_contact_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.purchase_contact WHERE purchase_contact_id = @purchase_contact_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPurchaseOrderLine
+    @purchase_order_id int,
+    @purchase_status_id int,
+    @product_id int,
+    @qty decimal(18,4),
+    @uom_id int,
+    @unit_price decimal(18,4),
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @app_user_id int,
+    @out_line_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.purchase_order_line (purchase_order_id, purchase_status_id, product_id, qty, back_order_qty, uom_id, unit_price, currency_id, supply_price, vat, created_by, modified_by)
+    VALUES (@purchase_order_id, @purchase_status_id, @product_id, ISNULL(@qty, 0), ISNULL(@qty, 0), @uom_id, ISNULL(@unit_price, 0), @currency_id,
+            ISNULL(@supply_price, 0), ISNULL(@vat, 0), @app_user_id, @app_user_id);
+    SET @out_line_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePurchaseOrderLine
+    @purchase_order_line_id int,
+    @purchase_status_id int,
+    @product_id int,
+    @qty decimal(18,4),
+    @uom_id int,
+    @unit_price decimal(18,4),
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @app_user_id int,
+    @out_line_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.purchase_order_line
+    SET purchase_status_id = @purchase_status_id, product_id = @product_id, back_order_qty = back_order_qty + ISNULL(@qty, 0) - qty, qty = ISNULL(@qty, 0),
+        uom_id = @uom_id, unit_price = ISNULL(@unit_price, 0), currency_id = @currency_id, supply_price = ISNULL(@supply_price, 0), vat = ISNULL(@vat, 0),
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE purchase_order_line_id = @purchase_order_line_id;
+    SET @out_line_id = CASE WHEN @@ROWCOUNT > 0 THEN @purchase_order_line_id ELSE 0 END;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeletePurchaseOrderLine
+    @purchase_order_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.purchase_order_line WHERE purchase_order_line_id = @purchase_order_line_id;
+END
+GO
