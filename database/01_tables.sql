@@ -705,3 +705,110 @@ CREATE TABLE dbo.purchase_contact (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.sales_order (
+    sales_order_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_number nvarchar(50) NOT NULL,
+    customer_order_number nvarchar(50) NULL,
+    original_order_id int NULL,
+    customer_id int NOT NULL,
+    ordered_date datetime NOT NULL,
+    requested_delivery_date datetime NULL,
+    sales_type_id int NOT NULL,
+    sales_status_id int NOT NULL,
+    cancel_reason_id int NULL,
+    payment_terms_id int NULL,
+    payment_method_id int NULL,
+    taxable bit NOT NULL DEFAULT 0,
+    total_price decimal(18,4) NOT NULL DEFAULT 0,
+    total_tax decimal(18,4) NOT NULL DEFAULT 0,
+    currency_id int NOT NULL,
+    delivery_method_id int NULL,
+    expected_shipping_date datetime NULL,
+    delivered_date datetime NULL,
+    invoice_type nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.sales_line (
+    sales_line_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_id int NOT NULL,
+    sales_status_id int NOT NULL,
+    product_id int NOT NULL,
+    item_type_id int NOT NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    uom_id int NOT NULL,
+    back_order_qty decimal(18,4) NOT NULL DEFAULT 0,
+    unit_price decimal(18,4) NOT NULL DEFAULT 0,
+    currency_id int NOT NULL,
+    total_tax decimal(18,4) NOT NULL DEFAULT 0,
+    total_price decimal(18,4) NOT NULL DEFAULT 0,
+    shipping_info_id int NULL,
+    invoice_status_id int NOT NULL,
+    invoice_type nvarchar(50) NULL,
+    expected_shipping_date datetime NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.sales_contact (
+    sales_contact_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_id int NOT NULL,
+    contact_person_name nvarchar(50) NULL,
+    title nvarchar(20) NULL,
+    phone_number nvarchar(50) NULL,
+    mobile_number nvarchar(50) NULL,
+    fax_number nvarchar(50) NULL,
+    email nvarchar(50) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.shipping_info (
+    shipping_info_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_id int NOT NULL,
+    consignee_name nvarchar(50) NULL,
+    postal_code nvarchar(20) NULL,
+    shipping_address nvarchar(200) NULL,
+    phone_number nvarchar(20) NULL,
+    shipping_instruction nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.invoice (
+    invoice_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    invoice_type_id int NOT NULL,
+    customer_id int NOT NULL,
+    currency_id int NOT NULL,
+    document_number nvarchar(50) NULL,
+    confirm_number nvarchar(50) NULL,
+    reason_for_modification_id int NULL,
+    issued_date datetime NOT NULL,
+    total_price decimal(18,4) NOT NULL DEFAULT 0,
+    total_tax decimal(18,4) NOT NULL DEFAULT 0,
+    total_amount decimal(18,4) NOT NULL DEFAULT 0,
+    cancelled_flag bit NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.invoice_line (
+    invoice_id int NOT NULL,
+    sales_line_id int NOT NULL,
+    invent_trans_line_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -2075,3 +2075,468 @@ BEGIN
     DELETE FROM dbo.purchase_order_line WHERE purchase_order_line_id = @purchase_order_line_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesOrdersByFiltersAndSortOrder
+    @page_number int,
+    @page_row_count int,
+    @sales_order_number_filter nvarchar(20),
+    @customer_name_filter nvarchar(60),
+    @sales_type_filter dbo.Codes READONLY,
+    @sales_status_filter dbo.Codes READONLY,
+    @ordered_date_from_filter datetime,
+    @ordered_date_to_filter datetime,
+    @sort_by_sales_order_number bit,
+    @sort_by_customer_name bit,
+    @sort_by_sales_type bit,
+    @sort_by_sales_status bit,
+    @sort_by_ordered_date bit,
+    @culture nvarchar(5)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT o.*, c.customer_name, t.code_name AS type_name, s.code_name AS status_name INTO #rows
+    FROM dbo.sales_order o JOIN dbo.customer c ON c.customer_id = o.customer_id
+    LEFT JOIN dbo.code t ON t.code_id = o.sales_type_id LEFT JOIN dbo.code s ON s.code_id = o.sales_status_id
+    WHERE o.deleted_flag = 0
+      AND o.sales_order_number LIKE N'%' + ISNULL(@sales_order_number_filter, N'') + N'%' AND c.customer_name LIKE N'%' + ISNULL(@customer_name_filter, N'') + N'%'
+      AND (NOT EXISTS (SELECT 1 FROM @sales_type_filter) OR o.sales_type_id IN (SELECT ID FROM @sales_type_filter))
+      AND (NOT EXISTS (SELECT 1 FROM @sales_status_filter) OR o.sales_status_id IN (SELECT ID FROM @sales_status_filter))
+      AND (@ordered_date_from_filter IS NULL OR o.ordered_date >= CAST(@ordered_date_from_filter AS date))
+      AND (@ordered_date_to_filter IS NULL OR o.ordered_date < DATEADD(day, 1, CAST(@ordered_date_to_filter AS date)));
+    SELECT customer_id, customer_name, customer_description FROM dbo.customer WHERE customer_id IN (SELECT customer_id FROM #rows);
+    SELECT sales_order_id, sales_order_number, customer_order_number, original_order_id, customer_id, ordered_date, requested_delivery_date, sales_type_id, sales_status_id,
+           cancel_reason_id, payment_terms_id, payment_method_id, taxable, total_price, total_tax, currency_id, delivery_method_id, expected_shipping_date, delivered_date, modified_date
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_sales_order_number = 0 THEN sales_order_number END, CASE WHEN @sort_by_sales_order_number = 1 THEN sales_order_number END DESC,
+             CASE WHEN @sort_by_customer_name = 0 THEN customer_name END, CASE WHEN @sort_by_customer_name = 1 THEN customer_name END DESC,
+             CASE WHEN @sort_by_sales_type = 0 THEN type_name END, CASE WHEN @sort_by_sales_type = 1 THEN type_name END DESC,
+             CASE WHEN @sort_by_sales_status = 0 THEN status_name END, CASE WHEN @sort_by_sales_status = 1 THEN status_name END DESC,
+             CASE WHEN @sort_by_ordered_date = 0 THEN ordered_date END, CASE WHEN @sort_by_ordered_date = 1 THEN ordered_date END DESC,
+             sales_order_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.sales_order WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesOrderByID
+    @sales_order_id_input int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT sales_order_id, sales_order_number, customer_order_number, original_order_id, customer_id, ordered_date, requested_delivery_date, sales_type_id, sales_status_id,
+           cancel_reason_id, payment_terms_id, payment_method_id, taxable, total_price, total_tax, currency_id, delivery_method_id, expected_shipping_date, delivered_date,
+           invoice_type, created_date, modified_date
+    FROM dbo.sales_order WHERE sales_order_id = @sales_order_id_input;
+    SELECT u.app_user_id, u.user_account, u.name FROM dbo.app_user u JOIN dbo.sales_order o ON o.modified_by = u.app_user_id WHERE o.sales_order_id = @sales_order_id_input;
+    SELECT c.customer_id, c.customer_account, c.customer_name, c.customer_description, c.product_prefix
+    FROM dbo.customer c JOIN dbo.sales_order o ON o.customer_id = c.customer_id WHERE o.sales_order_id = @sales_order_id_input;
+    SELECT l.sales_line_id, l.sales_order_id, l.sales_status_id, l.product_id, p.product_number, p.product_name, p.standard, p.inventory_controlled, p.serial_tracked,
+           l.item_type_id, l.qty, l.uom_id, l.back_order_qty, l.unit_price, l.currency_id, l.total_tax, l.total_price, l.shipping_info_id, l.invoice_status_id,
+           l.expected_shipping_date
+    FROM dbo.sales_line l JOIN dbo.product p ON p.product_id = l.product_id WHERE l.sales_order_id = @sales_order_id_input ORDER BY l.sales_line_id;
+    SELECT sales_contact_id, sales_order_id, contact_person_name, title, phone_number, mobile_number, fax_number, email
+    FROM dbo.sales_contact WHERE sales_order_id = @sales_order_id_input ORDER BY sales_contact_id;
+    SELECT shipping_info_id, sales_order_id, consignee_name, postal_code, shipping_address, phone_number, shipping_instruction
+    FROM dbo.shipping_info WHERE sales_order_id = @sales_order_id_input ORDER BY shipping_info_id;
+    SELECT file_attach_id, reference_table, reference_id, file_attach_type_id, file_path, file_name, file_size, extension
+    FROM dbo.file_attach WHERE reference_table = N'SalesOrder' AND reference_id = @sales_order_id_input ORDER BY file_attach_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteSalesOrder
+    @sales_order_id int,
+    @out_val int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @out_val = 0;
+    IF EXISTS (SELECT 1 FROM dbo.invent_trans WHERE sales_order_id = @sales_order_id) RETURN;
+    UPDATE dbo.sales_order SET deleted_flag = 1, modified_date = GETDATE() WHERE sales_order_id = @sales_order_id AND deleted_flag = 0;
+    SET @out_val = @@ROWCOUNT;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteFileAttach
+    @file_attach_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.file_attach WHERE file_attach_id = @file_attach_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertSalesOrder
+    @sales_order_number nvarchar(50),
+    @customer_order_number nvarchar(50),
+    @original_order_id int,
+    @customer_id int,
+    @ordered_date datetime,
+    @requested_delivery_date datetime,
+    @sales_type_id int,
+    @sales_status_id int,
+    @cancel_reason_id int,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @taxable bit,
+    @total_price decimal(18,4),
+    @total_tax decimal(18,4),
+    @currency_id int,
+    @delivery_method_id int,
+    @expected_shipping_date datetime,
+    @app_user_id int,
+    @o_sales_order_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.sales_order (sales_order_number, customer_order_number, original_order_id, customer_id, ordered_date, requested_delivery_date, sales_type_id, sales_status_id,
+                                 cancel_reason_id, payment_terms_id, payment_method_id, taxable, total_price, total_tax, currency_id, delivery_method_id, expected_shipping_date,
+                                 created_by, modified_by)
+    VALUES (@sales_order_number, @customer_order_number, @original_order_id, @customer_id, @ordered_date, @requested_delivery_date, @sales_type_id, @sales_status_id,
+            @cancel_reason_id, @payment_terms_id, @payment_method_id, @taxable, @total_price, @total_tax, @currency_id, @delivery_method_id, @expected_shipping_date,
+            @app_user_id, @app_user_id);
+    SET @o_sales_order_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesOrder
+    @sales_order_id int,
+    @sales_order_number nvarchar(50),
+    @customer_order_number nvarchar(50),
+    @original_order_id int,
+    @customer_id int,
+    @ordered_date datetime,
+    @requested_delivery_date datetime,
+    @sales_type_id int,
+    @sales_status_id int,
+    @cancel_reason_id int,
+    @payment_terms_id int,
+    @payment_method_id int,
+    @taxable bit,
+    @total_price decimal(18,4),
+    @total_tax decimal(18,4),
+    @currency_id int,
+    @delivery_method_id int,
+    @expected_shipping_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_order
+    SET sales_order_number = @sales_order_number, customer_order_number = @customer_order_number, original_order_id = @original_order_id, customer_id = @customer_id,
+        ordered_date = @ordered_date, requested_delivery_date = @requested_delivery_date, sales_type_id = @sales_type_id, sales_status_id = @sales_status_id,
+        cancel_reason_id = @cancel_reason_id, payment_terms_id = @payment_terms_id, payment_method_id = @payment_method_id, taxable = @taxable,
+        total_price = @total_price, total_tax = @total_tax, currency_id = @currency_id, delivery_method_id = @delivery_method_id,
+        expected_shipping_date = @expected_shipping_date, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_order_id = @sales_order_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertSalesContact
+    @sales_order_id int,
+    @contact_person_name nvarchar(50),
+    @title nvarchar(20),
+    @phone_number nvarchar(50),
+    @mobile_number nvarchar(50),
+    @fax_number nvarchar(50),
+    @email nvarchar(50),
+    @app_user_id int,
+    @o_sales_contact_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.sales_contact (sales_order_id, contact_person_name, title, phone_number, mobile_number, fax_number, email, created_by, modified_by)
+    VALUES (@sales_order_id, @contact_person_name, @title, @phone_number, @mobile_number, @fax_number, @email, @app_user_id, @app_user_id);
+    SET @o_sales_contact_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesContact
+    @sales_contact_id int,
+    @contact_person_name nvarchar(50),
+    @title nvarchar(20),
+    @phone_number nvarchar(50),
+    @mobile_number nvarchar(50),
+    @fax_number nvarchar(50),
+    @email nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_contact
+    SET contact_person_name = @contact_person_name, title = @title, phone_number = @phone_number, mobile_number = @mobile_number, fax_number = @fax_number, email = @email,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_contact_id = @sales_contact_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteSalesContact
+    @sales_contact_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.sales_contact WHERE sales_contact_id = @sales_contact_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertShippingInfo
+    @sales_order_id int,
+    @consignee_name nvarchar(50),
+    @postal_code nvarchar(20),
+    @shipping_address nvarchar(200),
+    @phone_number nvarchar(20),
+    @shipping_instruction nvarchar(1000),
+    @app_user_id int,
+    @o_shipping_info_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.shipping_info (sales_order_id, consignee_name, postal_code, shipping_address, phone_number, shipping_instruction, created_by, modified_by)
+    VALUES (@sales_order_id, @consignee_name, @postal_code, @shipping_address, @phone_number, @shipping_instruction, @app_user_id, @app_user_id);
+    SET @o_shipping_info_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateShippingInfo
+    @shipping_info_id int,
+    @consignee_name nvarchar(50),
+    @postal_code nvarchar(20),
+    @shipping_address nvarchar(200),
+    @phone_number nvarchar(20),
+    @shipping_instruction nvarchar(1000),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.shipping_info
+    SET consignee_name = @consignee_name, postal_code = @postal_code, shipping_address = @shipping_address, phone_number = @phone_number,
+        shipping_instruction = @shipping_instruction, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE shipping_info_id = @shipping_info_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteShippingInfo
+    @shipping_info_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_line SET shipping_info_id = NULL WHERE shipping_info_id = @shipping_info_id;
+    DELETE FROM dbo.shipping_info WHERE shipping_info_id = @shipping_info_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertSalesLine
+    @sales_order_id int,
+    @sales_status_id int,
+    @product_id int,
+    @item_type_id int,
+    @qty decimal(18,4),
+    @uom_id int,
+    @back_order_qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @currency_id int,
+    @total_tax decimal(18,4),
+    @total_price decimal(18,4),
+    @shipping_info_id int,
+    @invoice_status_id int,
+    @expected_shipping_date datetime,
+    @app_user_id int,
+    @o_sales_line_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.sales_line (sales_order_id, sales_status_id, product_id, item_type_id, qty, uom_id, back_order_qty, unit_price, currency_id, total_tax, total_price,
+                                shipping_info_id, invoice_status_id, expected_shipping_date, created_by, modified_by)
+    VALUES (@sales_order_id, @sales_status_id, @product_id, @item_type_id, @qty, @uom_id, @back_order_qty, @unit_price, @currency_id, @total_tax, @total_price,
+            @shipping_info_id, @invoice_status_id, @expected_shipping_date, @app_user_id, @app_user_id);
+    SET @o_sales_line_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesLine
+    @sales_line_id int,
+    @sales_status_id int,
+    @product_id int,
+    @item_type_id int,
+    @qty decimal(18,4),
+    @uom_id int,
+    @back_order_qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @currency_id int,
+    @total_tax decimal(18,4),
+    @total_price decimal(18,4),
+    @invoice_status_id int,
+    @expected_shipping_date datetime,
+    @shipping_info_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_line
+    SET sales_status_id = @sales_status_id, product_id = @product_id, item_type_id = @item_type_id, qty = @qty, uom_id = @uom_id, back_order_qty = @back_order_qty,
+        unit_price = @unit_price, currency_id = @currency_id, total_tax = @total_tax, total_price = @total_price, invoice_status_id = @invoice_status_id,
+        expected_shipping_date = @expected_shipping_date, shipping_info_id = @shipping_info_id, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_line_id = @sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteSalesLine
+    @sales_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.sales_line_process_attribute WHERE sales_line_id = @sales_line_id;
+    DELETE FROM dbo.sales_line WHERE sales_line_id = @sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesOrdersBySearchText
+    @page_number int,
+    @page_row_count int,
+    @search_text nvarchar(50),
+    @culture nvarchar(5)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT o.sales_order_id, o.sales_order_number, o.customer_order_number, o.customer_id, c.customer_name, o.ordered_date, o.sales_type_id, o.sales_status_id,
+           o.total_price, o.total_tax, o.currency_id, o.expected_shipping_date, o.modified_date INTO #rows
+    FROM dbo.sales_order o JOIN dbo.customer c ON c.customer_id = o.customer_id
+    WHERE o.deleted_flag = 0
+      AND (o.sales_order_number LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(o.customer_order_number, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR c.customer_name LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT * FROM #rows ORDER BY ordered_date DESC, sales_order_id DESC OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.sales_order WHERE deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_CancelSalesOrder
+    @sales_order_id int,
+    @app_user_id int,
+    @o_result int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @o_result = 1;
+    IF EXISTS (SELECT 1 FROM dbo.invent_trans WHERE sales_order_id = @sales_order_id) RETURN;
+    UPDATE dbo.sales_order
+    SET sales_status_id = ISNULL((SELECT TOP 1 c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                                  WHERE t.code_type_name = N'SalesStatus' AND c.code_name = N'Cancelled'), sales_status_id),
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_order_id = @sales_order_id AND deleted_flag = 0;
+    IF @@ROWCOUNT > 0 SET @o_result = 0;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesLinesBySalesOrderIDs
+    @sales_order_string nvarchar(1000)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT l.sales_line_id, l.sales_order_id, o.sales_order_number, o.customer_id, l.sales_status_id, l.product_id, p.product_number, p.product_name, p.standard,
+           l.item_type_id, l.qty, l.uom_id, l.back_order_qty, l.unit_price, l.currency_id, l.total_tax, l.total_price, l.invoice_status_id, l.invoice_type,
+           (SELECT MAX(il.invent_trans_line_id) FROM dbo.invent_trans_line il WHERE il.sales_line_id = l.sales_line_id) AS invent_trans_line_id
+    FROM dbo.sales_line l JOIN dbo.sales_order o ON o.sales_order_id = l.sales_order_id JOIN dbo.product p ON p.product_id = l.product_id
+    WHERE l.sales_order_id IN (SELECT TRY_CAST(value AS int) FROM STRING_SPLIT(@sales_order_string, N','))
+    ORDER BY l.sales_order_id, l.sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertInvoice
+    @invoice_type_id int,
+    @customer_id int,
+    @currency_id int,
+    @document_number nvarchar(50),
+    @confirm_number nvarchar(50),
+    @reason_for_modification_id int,
+    @issued_date datetime,
+    @total_price decimal(18,4),
+    @total_tax decimal(18,4),
+    @total_amount decimal(18,4),
+    @app_user_id int,
+    @o_invoice_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.invoice (invoice_type_id, customer_id, currency_id, document_number, confirm_number, reason_for_modification_id, issued_date,
+                             total_price, total_tax, total_amount, created_by, modified_by)
+    VALUES (@invoice_type_id, @customer_id, @currency_id, @document_number, @confirm_number, @reason_for_modification_id, @issued_date,
+            @total_price, @total_tax, @total_amount, @app_user_id, @app_user_id);
+    SET @o_invoice_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesLineForInvoice
+    @invoice_id int,
+    @sales_line_id int,
+    @invent_trans_line_id int,
+    @sales_status_id int,
+    @invoice_type nvarchar(50),
+    @invoice_status_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.invoice_line (invoice_id, sales_line_id, invent_trans_line_id, created_by) VALUES (@invoice_id, @sales_line_id, @invent_trans_line_id, @app_user_id);
+    UPDATE dbo.sales_line SET sales_status_id = @sales_status_id, invoice_type = @invoice_type, invoice_status_id = @invoice_status_id,
+        modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_line_id = @sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesOrderForInvoice
+    @sales_order_id int,
+    @sales_status_id int,
+    @invoice_type nvarchar(50),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_order SET sales_status_id = @sales_status_id, invoice_type = @invoice_type, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE sales_order_id = @sales_order_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInvoicesBySalesOrderIDs
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT i.invoice_id, i.invoice_type_id, i.customer_id, i.currency_id, i.document_number, i.confirm_number, i.reason_for_modification_id, i.issued_date,
+           i.total_price, i.total_tax, i.total_amount, i.cancelled_flag, i.modified_date
+    FROM dbo.invoice i
+    WHERE i.invoice_id IN (SELECT il.invoice_id FROM dbo.invoice_line il JOIN dbo.sales_line l ON l.sales_line_id = il.sales_line_id WHERE l.sales_order_id = @sales_order_id)
+    ORDER BY i.issued_date, i.invoice_id;
+    SELECT il.invoice_id, il.sales_line_id, il.invent_trans_line_id
+    FROM dbo.invoice_line il JOIN dbo.sales_line l ON l.sales_line_id = il.sales_line_id WHERE l.sales_order_id = @sales_order_id ORDER BY il.invoice_id, il.sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateOriginalInvoiceCancelled
+    @invoice_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.invoice SET cancelled_flag = 1, modified_by = @app_user_id, modified_date = GETDATE() WHERE invoice_id = @invoice_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesLinesByExpectedShippingDate
+    @expected_shipping_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT l.sales_line_id, l.sales_order_id, o.sales_order_number, o.customer_id, c.customer_name, l.product_id, p.product_number, p.product_name, p.standard,
+           l.qty, l.back_order_qty, l.uom_id, l.expected_shipping_date, s.consignee_name, s.shipping_address, s.phone_number
+    FROM dbo.sales_line l JOIN dbo.sales_order o ON o.sales_order_id = l.sales_order_id JOIN dbo.customer c ON c.customer_id = o.customer_id
+    JOIN dbo.product p ON p.product_id = l.product_id LEFT JOIN dbo.shipping_info s ON s.shipping_info_id = l.shipping_info_id
+    WHERE o.deleted_flag = 0 AND l.back_order_qty > 0
+      AND CAST(ISNULL(l.expected_shipping_date, o.expected_shipping_date) AS date) = CAST(@expected_shipping_date AS date)
+    ORDER BY o.sales_order_number, l.sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetMonthlySalesResults
+    @base_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT YEAR(o.ordered_date) AS sales_year, MONTH(o.ordered_date) AS sales_month, SUM(l.total_price) AS total_price
+    FROM dbo.sales_order o JOIN dbo.sales_line l ON l.sales_order_id = o.sales_order_id
+    WHERE o.deleted_flag = 0 AND o.ordered_date >= DATEFROMPARTS(YEAR(@base_date), 1, 1) AND o.ordered_date < DATEADD(month, 1, DATEFROMPARTS(YEAR(@base_date), MONTH(@base_date), 1))
+    GROUP BY YEAR(o.ordered_date), MONTH(o.ordered_date)
+    ORDER BY sales_year, sales_month;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesByCustomerType
+    @base_date datetime,
+    @customer_type_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT c.customer_id, c.customer_name, SUM(l.total_price) AS total_price
+    FROM dbo.sales_order o JOIN dbo.sales_line l ON l.sales_order_id = o.sales_order_id JOIN dbo.customer c ON c.customer_id = o.customer_id
+    WHERE o.deleted_flag = 0 AND c.customer_type_id = @customer_type_id
+      AND o.ordered_date >= DATEFROMPARTS(YEAR(@base_date), 1, 1) AND o.ordered_date < DATEADD(month, 1, DATEFROMPARTS(YEAR(@base_date), MONTH(@base_date), 1))
+    GROUP BY c.customer_id, c.customer_name
+    ORDER BY total_price DESC;
+END
+GO

@@ -23,7 +23,7 @@ namespace BELTATRO.Tests
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
             "InventTransDAL.cs", "InventoryDAL.cs",
             "PurchaseReceiptDAL.cs",
-            "QuotationDAL.cs", "SalesIssueDAL.cs", "SalesOrderDAL.cs",
+            "QuotationDAL.cs", "SalesIssueDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
             "PickingListDAL.cs", "EstimateDAL.cs",
