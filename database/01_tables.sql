@@ -812,3 +812,26 @@ CREATE TABLE dbo.invoice_line (
     created_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.picking_list (
+    picking_list_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    sales_order_id int NOT NULL,
+    transaction_date datetime NOT NULL,
+    status_id int NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.picking_list_line (
+    picking_list_line_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    picking_list_id int NOT NULL,
+    sales_line_id int NOT NULL,
+    requested_qty float NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -2540,3 +2540,97 @@ BEGIN
     ORDER BY total_price DESC;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetLatestPickingList
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @picking_list_id int = (SELECT TOP 1 picking_list_id FROM dbo.picking_list WHERE sales_order_id = @sales_order_id AND deleted_flag = 0 ORDER BY picking_list_id DESC);
+    SELECT picking_list_id, sales_order_id, transaction_date, status_id, modified_by, modified_date FROM dbo.picking_list WHERE picking_list_id = @picking_list_id;
+    SELECT u.app_user_id, u.user_account, u.name AS Name FROM dbo.app_user u JOIN dbo.picking_list p ON p.modified_by = u.app_user_id WHERE p.picking_list_id = @picking_list_id;
+    SELECT picking_list_line_id, picking_list_id, sales_line_id, requested_qty, modified_by, modified_date
+    FROM dbo.picking_list_line WHERE picking_list_id = @picking_list_id ORDER BY picking_list_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPickingLists
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT u.app_user_id, u.user_account, u.name AS Name FROM dbo.app_user u
+    WHERE u.app_user_id IN (SELECT modified_by FROM dbo.picking_list WHERE sales_order_id = @sales_order_id AND deleted_flag = 0);
+    SELECT picking_list_id, sales_order_id, transaction_date, status_id, ISNULL(modified_by, 0) AS modified_by, modified_date
+    FROM dbo.picking_list WHERE sales_order_id = @sales_order_id AND deleted_flag = 0 ORDER BY picking_list_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPickingList
+    @sales_order_id int,
+    @transaction_date datetime,
+    @status_id int,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.picking_list (sales_order_id, transaction_date, status_id, created_by, modified_by)
+    VALUES (@sales_order_id, @transaction_date, @status_id, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertPickingListLine
+    @picking_list_id int,
+    @sales_line_id int,
+    @requested_qty float,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.picking_list_line (picking_list_id, sales_line_id, requested_qty, created_by, modified_by)
+    VALUES (@picking_list_id, @sales_line_id, @requested_qty, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePickingList
+    @picking_list_id int,
+    @transaction_date datetime,
+    @status_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.picking_list SET transaction_date = @transaction_date, status_id = @status_id, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE picking_list_id = @picking_list_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdatePickingListLine
+    @picking_list_line_id int,
+    @requested_qty float,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.picking_list_line SET requested_qty = @requested_qty, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE picking_list_line_id = @picking_list_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeletePickingListLine
+    @picking_list_line_id int,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.picking_list_line WHERE picking_list_line_id = @picking_list_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPickingListLines
+    @picking_list_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT u.app_user_id, u.user_account, u.name AS Name FROM dbo.app_user u
+    WHERE u.app_user_id IN (SELECT modified_by FROM dbo.picking_list_line WHERE picking_list_id = @picking_list_id);
+    SELECT picking_list_line_id, picking_list_id, sales_line_id, requested_qty, ISNULL(modified_by, 0) AS modified_by, modified_date
+    FROM dbo.picking_list_line WHERE picking_list_id = @picking_list_id ORDER BY picking_list_line_id;
+END
+GO

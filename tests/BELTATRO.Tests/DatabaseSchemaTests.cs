@@ -26,11 +26,12 @@ namespace BELTATRO.Tests
             "QuotationDAL.cs", "SalesIssueDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            "PickingListDAL.cs", "EstimateDAL.cs",
+            "EstimateDAL.cs",
             // Procedures of covered DALs that no service calls (the README names them).
             "USP_Distribution_DeleteProductProductAttribute", "USP_Distribution_UpdateProductProductAttributeForNewSalesProduction",
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
             "USP_Distribution_GetPurchaseReceiptToWoodPattern", "USP_Distribution_GetWoodPatternsByWoodPatternTypeID",
+            "USP_Distribution_DeletePickingList",
             // 008: production DALs that no Distribution job calls.
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
             "ProductQualityCheckListDAL.cs", "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
