@@ -835,3 +835,51 @@ CREATE TABLE dbo.picking_list_line (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.inventory (
+    inventory_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    product_id int NOT NULL,
+    lot_id int NULL,
+    location_id int NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.invent_trans (
+    invent_trans_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    transaction_type_id int NOT NULL,
+    transaction_date datetime NOT NULL,
+    customer_id int NULL,
+    vendor_id int NULL,
+    reason_id int NULL,
+    description nvarchar(1000) NULL,
+    sales_order_id int NULL,
+    picking_list_id int NULL,
+    purchase_order_id int NULL,
+    production_order_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.invent_trans_line (
+    invent_trans_line_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    invent_trans_id int NOT NULL,
+    product_id int NOT NULL,
+    location_from int NULL,
+    location_to int NULL,
+    lot_id int NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    reason_id int NULL,
+    sales_line_id int NULL,
+    picking_list_line_id int NULL,
+    purchase_order_line_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

@@ -2634,3 +2634,186 @@ BEGIN
     FROM dbo.picking_list_line WHERE picking_list_id = @picking_list_id ORDER BY picking_list_line_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesByFilter
+    @page_number int,
+    @page_row_count int,
+    @product_name nvarchar(40),
+    @product_number nvarchar(40),
+    @product_type2_id int,
+    @location_name nvarchar(100),
+    @lot_number nvarchar(100),
+    @standard nvarchar(100),
+    @sort_by_product_name bit,
+    @sort_by_product_number bit,
+    @sort_by_product_type2 bit,
+    @sort_by_location_name bit,
+    @sort_by_lot_number bit,
+    @sort_by_qty bit,
+    @sort_by_standard bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT i.inventory_id, i.product_id, p.product_name, p.product_number, p.product_type2_id, t.code_name AS type2_name, p.standard, p.uom_id,
+           i.lot_id, l.lot_number, i.location_id, c.location_name, i.qty INTO #rows
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id LEFT JOIN dbo.code t ON t.code_id = p.product_type2_id
+    LEFT JOIN dbo.lot l ON l.lot_id = i.lot_id LEFT JOIN dbo.location c ON c.location_id = i.location_id
+    WHERE i.qty <> 0
+      AND p.product_name LIKE N'%' + ISNULL(@product_name, N'') + N'%' AND p.product_number LIKE N'%' + ISNULL(@product_number, N'') + N'%'
+      AND (@product_type2_id IS NULL OR p.product_type2_id = @product_type2_id)
+      AND ISNULL(c.location_name, N'') LIKE N'%' + ISNULL(@location_name, N'') + N'%' AND ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
+      AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard, N'') + N'%';
+    SELECT inventory_id, product_id, product_name, product_number, product_type2_id, standard, uom_id, lot_id, location_id, qty
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_product_name = 0 THEN product_name END, CASE WHEN @sort_by_product_name = 1 THEN product_name END DESC,
+             CASE WHEN @sort_by_product_number = 0 THEN product_number END, CASE WHEN @sort_by_product_number = 1 THEN product_number END DESC,
+             CASE WHEN @sort_by_product_type2 = 0 THEN type2_name END, CASE WHEN @sort_by_product_type2 = 1 THEN type2_name END DESC,
+             CASE WHEN @sort_by_location_name = 0 THEN location_name END, CASE WHEN @sort_by_location_name = 1 THEN location_name END DESC,
+             CASE WHEN @sort_by_lot_number = 0 THEN lot_number END, CASE WHEN @sort_by_lot_number = 1 THEN lot_number END DESC,
+             CASE WHEN @sort_by_qty = 0 THEN qty END, CASE WHEN @sort_by_qty = 1 THEN qty END DESC,
+             CASE WHEN @sort_by_standard = 0 THEN standard END, CASE WHEN @sort_by_standard = 1 THEN standard END DESC,
+             product_number, inventory_id
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.inventory WHERE qty <> 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesByLocation
+    @product_number nvarchar(40),
+    @product_name nvarchar(60),
+    @location_id int,
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT i.inventory_id, i.product_id, p.product_name, p.product_number, p.product_type2_id, p.standard, p.uom_id, i.lot_id, i.location_id, i.qty
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id LEFT JOIN dbo.lot l ON l.lot_id = i.lot_id
+    WHERE i.location_id = @location_id AND i.qty <> 0
+      AND p.product_number LIKE N'%' + ISNULL(@product_number, N'') + N'%' AND p.product_name LIKE N'%' + ISNULL(@product_name, N'') + N'%'
+      AND ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
+    ORDER BY p.product_number, l.lot_number;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesBySalesOrder
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT i.inventory_id, i.product_id, ISNULL(i.lot_id, 0) AS lot_id, i.location_id, i.qty INTO #rows
+    FROM dbo.inventory i
+    WHERE i.qty > 0 AND i.location_id IS NOT NULL AND i.product_id IN (SELECT product_id FROM dbo.sales_line WHERE sales_order_id = @sales_order_id);
+    SELECT inventory_id, product_id, lot_id, location_id, qty FROM #rows ORDER BY product_id, location_id, lot_id;
+    SELECT product_id, product_number, product_name, product_description FROM dbo.product WHERE product_id IN (SELECT product_id FROM #rows);
+    SELECT location_id, location_name, deleted_flag FROM dbo.location WHERE location_id IN (SELECT location_id FROM #rows);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesByProduct
+    @product_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT inventory_id, product_id, ISNULL(lot_id, 0) AS lot_id, location_id, qty INTO #rows
+    FROM dbo.inventory WHERE product_id = @product_id AND qty <> 0 AND location_id IS NOT NULL;
+    SELECT inventory_id, product_id, lot_id, location_id, qty FROM #rows ORDER BY location_id, lot_id;
+    SELECT location_id, location_name, deleted_flag FROM dbo.location WHERE location_id IN (SELECT location_id FROM #rows);
+    SELECT lot_id, lot_number FROM dbo.lot WHERE lot_id IN (SELECT lot_id FROM #rows);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateInventory
+    @product_id int,
+    @lot_id int,
+    @location_id int,
+    @qty decimal(18,4),
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @output_id = NULL;
+    SELECT @output_id = inventory_id FROM dbo.inventory WITH (UPDLOCK, HOLDLOCK)
+    WHERE product_id = @product_id AND ISNULL(lot_id, 0) = ISNULL(@lot_id, 0) AND ISNULL(location_id, 0) = ISNULL(@location_id, 0);
+    IF @output_id IS NULL
+    BEGIN
+        INSERT INTO dbo.inventory (product_id, lot_id, location_id, qty, created_by, modified_by) VALUES (@product_id, @lot_id, @location_id, ISNULL(@qty, 0), @app_user_id, @app_user_id);
+        SET @output_id = SCOPE_IDENTITY();
+    END
+    ELSE
+        UPDATE dbo.inventory SET qty = qty + ISNULL(@qty, 0), modified_by = @app_user_id, modified_date = GETDATE() WHERE inventory_id = @output_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesBySearchText
+    @page_number int,
+    @page_row_count int,
+    @search_text nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT i.inventory_id, i.product_id, i.lot_id, i.location_id, i.qty, p.product_number INTO #rows
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id LEFT JOIN dbo.lot l ON l.lot_id = i.lot_id LEFT JOIN dbo.location c ON c.location_id = i.location_id
+    WHERE i.qty <> 0
+      AND (p.product_number LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR p.product_name LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+           OR ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(c.location_name, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%');
+    SELECT inventory_id, product_id, lot_id, location_id, qty, product_number INTO #page FROM #rows ORDER BY product_number, inventory_id OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT inventory_id, product_id, lot_id, location_id, qty FROM #page ORDER BY product_number, inventory_id;
+    SELECT (SELECT COUNT(*) FROM dbo.inventory WHERE qty <> 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+    SELECT location_id, location_name, deleted_flag FROM dbo.location WHERE location_id IN (SELECT location_id FROM #page);
+    SELECT lot_id, lot_number FROM dbo.lot WHERE lot_id IN (SELECT lot_id FROM #page);
+    SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, unit_decimal_point, uom_id
+    FROM dbo.product WHERE product_id IN (SELECT product_id FROM #page);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventory
+    @product_id int,
+    @lot_id int,
+    @location_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT p.product_id, p.product_name, p.product_number, i.qty
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id
+    WHERE i.product_id = @product_id AND ISNULL(i.lot_id, 0) = ISNULL(@lot_id, 0) AND ISNULL(i.location_id, 0) = ISNULL(@location_id, 0);
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoryiesByProductID
+    @product_id int,
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT i.inventory_id, i.product_id, p.product_number, p.product_name, p.uom_id, i.lot_id, i.location_id, i.qty
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id LEFT JOIN dbo.lot l ON l.lot_id = i.lot_id
+    WHERE i.product_id = @product_id AND i.qty > 0 AND i.location_id IS NOT NULL AND ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
+    ORDER BY l.lot_number, i.location_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoryiesByLotNumber
+    @product_id int,
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT i.product_id, p.product_number, p.product_name, p.uom_id, i.lot_id, i.location_id, i.qty
+    FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id JOIN dbo.lot l ON l.lot_id = i.lot_id
+    WHERE i.product_id = @product_id AND l.lot_number = @lot_number AND i.qty <> 0 AND i.location_id IS NOT NULL
+    ORDER BY i.location_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPossibleSalesIssueReturn
+    @sales_order_id int,
+    @product_id int,
+    @lot_number nvarchar(50)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT x.product_id, p.product_number, p.product_name, p.uom_id, x.lot_id, x.location_from AS location_id, SUM(x.qty) AS qty
+    FROM dbo.invent_trans_line x JOIN dbo.invent_trans t ON t.invent_trans_id = x.invent_trans_id JOIN dbo.product p ON p.product_id = x.product_id
+    LEFT JOIN dbo.lot l ON l.lot_id = x.lot_id
+    WHERE t.sales_order_id = @sales_order_id AND x.product_id = @product_id AND x.location_from IS NOT NULL
+      AND ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
+    GROUP BY x.product_id, p.product_number, p.product_name, p.uom_id, x.lot_id, x.location_from
+    HAVING SUM(x.qty) > 0
+    ORDER BY x.lot_id, x.location_from;
+END
+GO

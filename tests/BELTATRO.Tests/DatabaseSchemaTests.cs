@@ -21,7 +21,7 @@ namespace BELTATRO.Tests
         {
             
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "InventTransDAL.cs", "InventoryDAL.cs",
+            "InventTransDAL.cs",
             "PurchaseReceiptDAL.cs",
             "QuotationDAL.cs", "SalesIssueDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
@@ -31,7 +31,7 @@ namespace BELTATRO.Tests
             "USP_Distribution_DeleteProductProductAttribute", "USP_Distribution_UpdateProductProductAttributeForNewSalesProduction",
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
             "USP_Distribution_GetPurchaseReceiptToWoodPattern", "USP_Distribution_GetWoodPatternsByWoodPatternTypeID",
-            "USP_Distribution_DeletePickingList",
+            "USP_Distribution_DeletePickingList", "USP_Distribution_GetInventoriesForIntermediateProduct",
             // 008: production DALs that no Distribution job calls.
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
             "ProductQualityCheckListDAL.cs", "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
