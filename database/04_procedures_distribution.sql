@@ -2817,3 +2817,316 @@ BEGIN
     ORDER BY x.lot_id, x.location_from;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_PostInventTrans
+    @transaction_type varchar(50),
+    @transaction_date datetime,
+    @customer_id int = NULL,
+    @sales_order_id int = NULL,
+    @picking_list_id int = NULL,
+    @vendor_id int = NULL,
+    @purchase_order_id int = NULL,
+    @production_order_id int = NULL,
+    @app_user_id int,
+    @o_invent_trans_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.invent_trans (transaction_type_id, transaction_date, customer_id, vendor_id, sales_order_id, picking_list_id, purchase_order_id, production_order_id,
+                                  created_by, modified_by)
+    SELECT c.code_id, ISNULL(@transaction_date, GETDATE()), @customer_id, @vendor_id, @sales_order_id, @picking_list_id, @purchase_order_id, @production_order_id,
+           @app_user_id, @app_user_id
+    FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+    WHERE t.code_type_name = N'InventTransType' AND c.code_name = @transaction_type;
+    SET @o_invent_trans_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_PostInventTransLine
+    @invent_trans_id int,
+    @product_id int,
+    @location_from_id int = NULL,
+    @location_to_id int = NULL,
+    @lot_id int = NULL,
+    @sales_line_id int = NULL,
+    @picking_list_line_id int = NULL,
+    @purchase_order_line_id int = NULL,
+    @qty decimal(18,4),
+    @app_user_id int,
+    @o_result int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @type nvarchar(50) = (SELECT c.code_name FROM dbo.invent_trans t JOIN dbo.code c ON c.code_id = t.transaction_type_id WHERE t.invent_trans_id = @invent_trans_id);
+    DECLARE @controlled bit = (SELECT inventory_controlled FROM dbo.product WHERE product_id = @product_id);
+    DECLARE @post TABLE (location_id int NULL, qty decimal(18,4) NOT NULL);
+    IF @controlled = 1
+    BEGIN
+        IF @type IN (N'SalesIssue', N'InventoryIssue') INSERT INTO @post VALUES (@location_from_id, -@qty);
+        ELSE IF @type = N'InventoryMovement' INSERT INTO @post VALUES (@location_from_id, -@qty), (@location_to_id, @qty);
+        ELSE INSERT INTO @post VALUES (@location_to_id, @qty);
+    END
+    IF EXISTS (SELECT 1 FROM @post p WHERE p.qty < 0
+                 AND ISNULL((SELECT TOP 1 a.sales_order_negative FROM dbo.app_config a WHERE a.active = 1 ORDER BY a.app_config_id DESC), 0) = 0
+                 AND -p.qty > ISNULL((SELECT i.qty FROM dbo.inventory i WHERE i.product_id = @product_id AND ISNULL(i.lot_id, 0) = ISNULL(@lot_id, 0)
+                                                                          AND ISNULL(i.location_id, 0) = ISNULL(p.location_id, 0)), 0))
+    BEGIN
+        SET @o_result = 1;
+        RETURN;
+    END
+    INSERT INTO dbo.invent_trans_line (invent_trans_id, product_id, location_from, location_to, lot_id, qty, sales_line_id, picking_list_line_id, purchase_order_line_id,
+                                       created_by, modified_by)
+    VALUES (@invent_trans_id, @product_id, @location_from_id, @location_to_id, @lot_id, @qty, @sales_line_id, @picking_list_line_id, @purchase_order_line_id,
+            @app_user_id, @app_user_id);
+    MERGE dbo.inventory AS i
+    USING @post AS p ON i.product_id = @product_id AND ISNULL(i.lot_id, 0) = ISNULL(@lot_id, 0) AND ISNULL(i.location_id, 0) = ISNULL(p.location_id, 0)
+    WHEN MATCHED THEN UPDATE SET qty = i.qty + p.qty, modified_by = @app_user_id, modified_date = GETDATE()
+    WHEN NOT MATCHED THEN INSERT (product_id, lot_id, location_id, qty, created_by, modified_by) VALUES (@product_id, @lot_id, p.location_id, p.qty, @app_user_id, @app_user_id);
+    UPDATE dbo.sales_line SET back_order_qty = back_order_qty - @qty, modified_by = @app_user_id, modified_date = GETDATE() WHERE sales_line_id = @sales_line_id;
+    UPDATE dbo.purchase_order_line SET back_order_qty = back_order_qty - @qty, modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE purchase_order_line_id = @purchase_order_line_id;
+    SET @o_result = 0;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventTransLineByInventTransID
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT x.invent_trans_id, x.invent_trans_line_id, x.product_id, p.product_name, p.product_number, p.standard, ISNULL(p.product_type2_id, 0) AS product_type2_id, p.uom_id,
+           x.location_from, x.location_to, x.reason_id, x.lot_id, x.qty,
+           ISNULL((SELECT SUM(i.qty) FROM dbo.inventory i WHERE i.product_id = x.product_id AND ISNULL(i.lot_id, 0) = ISNULL(x.lot_id, 0) AND i.location_id = x.location_from), 0) AS inventory_qty_from,
+           ISNULL((SELECT SUM(i.qty) FROM dbo.inventory i WHERE i.product_id = x.product_id AND ISNULL(i.lot_id, 0) = ISNULL(x.lot_id, 0) AND i.location_id = x.location_to), 0) AS inventory_qty_to
+    FROM dbo.invent_trans_line x JOIN dbo.product p ON p.product_id = x.product_id
+    WHERE x.invent_trans_id = @invent_trans_id ORDER BY x.invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventTransByID
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT t.invent_trans_id, t.transaction_type_id, t.transaction_date, f.location_from, f.location_to, t.customer_id, t.vendor_id, t.reason_id, t.description,
+           t.sales_order_id, t.purchase_order_id, t.modified_date
+    FROM dbo.invent_trans t
+    OUTER APPLY (SELECT TOP 1 x.location_from, x.location_to FROM dbo.invent_trans_line x WHERE x.invent_trans_id = t.invent_trans_id ORDER BY x.invent_trans_line_id) f
+    WHERE t.invent_trans_id = @invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertInventTrans
+    @transaction_type_id int,
+    @transaction_date datetime,
+    @customer_id int,
+    @vendor_id int,
+    @reason_id int,
+    @description nvarchar(1000),
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.invent_trans (transaction_type_id, transaction_date, customer_id, vendor_id, reason_id, description, created_by, modified_by)
+    VALUES (@transaction_type_id, ISNULL(@transaction_date, GETDATE()), @customer_id, @vendor_id, @reason_id, @description, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateInventTrans
+    @invent_trans_id int,
+    @transaction_type_id int,
+    @transaction_date datetime,
+    @customer_id int = NULL,
+    @vendor_id int,
+    @reason_id int = NULL,
+    @description nvarchar(1000) = NULL,
+    @ref_po_id int = NULL,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.invent_trans
+    SET transaction_type_id = ISNULL(@transaction_type_id, transaction_type_id), transaction_date = ISNULL(@transaction_date, transaction_date),
+        customer_id = ISNULL(@customer_id, customer_id), vendor_id = @vendor_id, reason_id = ISNULL(@reason_id, reason_id), description = ISNULL(@description, description),
+        purchase_order_id = ISNULL(@ref_po_id, purchase_order_id), modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE invent_trans_id = @invent_trans_id;
+    SET @output_id = @invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertInventTransLine
+    @invent_trans_id int,
+    @product_id int,
+    @location_from int,
+    @location_to int,
+    @lot_id int,
+    @qty decimal(18,4),
+    @reason_id int,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.invent_trans_line (invent_trans_id, product_id, location_from, location_to, lot_id, qty, reason_id, created_by, modified_by)
+    VALUES (@invent_trans_id, @product_id, @location_from, @location_to, @lot_id, ISNULL(@qty, 0), @reason_id, @app_user_id, @app_user_id);
+    SET @output_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateInventTransLine
+    @invent_trans_id int,
+    @invent_trans_line_id int,
+    @product_id int,
+    @location_from int = NULL,
+    @location_to int,
+    @lot_id int,
+    @qty decimal(18,4),
+    @ref_po_line_id int = NULL,
+    @app_user_id int,
+    @output_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE l SET back_order_qty = l.back_order_qty + x.qty - ISNULL(@qty, 0), modified_by = @app_user_id, modified_date = GETDATE()
+    FROM dbo.purchase_order_line l JOIN dbo.invent_trans_line x ON x.purchase_order_line_id = l.purchase_order_line_id
+    WHERE x.invent_trans_line_id = @invent_trans_line_id;
+    UPDATE dbo.invent_trans_line
+    SET invent_trans_id = @invent_trans_id, product_id = @product_id, location_from = ISNULL(@location_from, location_from), location_to = @location_to, lot_id = @lot_id,
+        qty = ISNULL(@qty, 0), purchase_order_line_id = ISNULL(@ref_po_line_id, purchase_order_line_id), modified_by = @app_user_id, modified_date = GETDATE()
+    WHERE invent_trans_line_id = @invent_trans_line_id;
+    SET @output_id = @invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteInventTrans
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.invent_trans_line WHERE invent_trans_id = @invent_trans_id;
+    DELETE FROM dbo.invent_trans WHERE invent_trans_id = @invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteInventTransLine
+    @invent_trans_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.invent_trans_line WHERE invent_trans_line_id = @invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventoryTransByFiltersAndSortOrder
+    @page_number int,
+    @page_row_count int,
+    @transaction_type_id int,
+    @customer_name nvarchar(40),
+    @vendor_name nvarchar(40),
+    @location_from nvarchar(40),
+    @location_to nvarchar(40),
+    @transaction_date_from datetime,
+    @transaction_date_to datetime,
+    @sort_by_transaction_type bit,
+    @sort_by_customer_name bit,
+    @sort_by_vendor_name bit,
+    @sort_by_transaction_date bit,
+    @sort_by_location_from bit,
+    @sort_by_location_to bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT t.invent_trans_id, t.transaction_type_id, ty.code_name AS type_name, t.customer_id, c.customer_name, t.vendor_id, v.vendor_name, f.product_name,
+           t.transaction_date, f.location_from, lf.location_name AS location_from_name, f.location_to, lt.location_name AS location_to_name,
+           ISNULL(t.reason_id, f.reason_id) AS reason_id INTO #rows
+    FROM dbo.invent_trans t
+    OUTER APPLY (SELECT TOP 1 x.location_from, x.location_to, x.reason_id, p.product_name FROM dbo.invent_trans_line x JOIN dbo.product p ON p.product_id = x.product_id
+                 WHERE x.invent_trans_id = t.invent_trans_id ORDER BY x.invent_trans_line_id) f
+    LEFT JOIN dbo.code ty ON ty.code_id = t.transaction_type_id
+    LEFT JOIN dbo.customer c ON c.customer_id = t.customer_id LEFT JOIN dbo.vendor v ON v.vendor_id = t.vendor_id
+    LEFT JOIN dbo.location lf ON lf.location_id = f.location_from LEFT JOIN dbo.location lt ON lt.location_id = f.location_to
+    WHERE (ISNULL(@transaction_type_id, 0) = 0 OR t.transaction_type_id = @transaction_type_id)
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (ISNULL(@vendor_name, N'') = N'' OR v.vendor_name LIKE N'%' + @vendor_name + N'%')
+      AND (ISNULL(@location_from, N'') = N'' OR lf.location_name LIKE N'%' + @location_from + N'%')
+      AND (ISNULL(@location_to, N'') = N'' OR lt.location_name LIKE N'%' + @location_to + N'%')
+      AND (@transaction_date_from IS NULL OR t.transaction_date >= CAST(@transaction_date_from AS date))
+      AND (@transaction_date_to IS NULL OR t.transaction_date < DATEADD(day, 1, CAST(@transaction_date_to AS date)));
+    SELECT invent_trans_id, transaction_type_id, customer_id, vendor_id, product_name, transaction_date, location_from, location_to, reason_id
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_transaction_type = 0 THEN type_name END, CASE WHEN @sort_by_transaction_type = 1 THEN type_name END DESC,
+             CASE WHEN @sort_by_customer_name = 0 THEN customer_name END, CASE WHEN @sort_by_customer_name = 1 THEN customer_name END DESC,
+             CASE WHEN @sort_by_vendor_name = 0 THEN vendor_name END, CASE WHEN @sort_by_vendor_name = 1 THEN vendor_name END DESC,
+             CASE WHEN @sort_by_transaction_date = 0 THEN transaction_date END, CASE WHEN @sort_by_transaction_date = 1 THEN transaction_date END DESC,
+             CASE WHEN @sort_by_location_from = 0 THEN location_from_name END, CASE WHEN @sort_by_location_from = 1 THEN location_from_name END DESC,
+             CASE WHEN @sort_by_location_to = 0 THEN location_to_name END, CASE WHEN @sort_by_location_to = 1 THEN location_to_name END DESC,
+             transaction_date DESC, invent_trans_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.invent_trans) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventTransProductByFiltersAndSortOrder
+    @page_number int,
+    @page_row_count int,
+    @product_id int,
+    @lot_number varchar(100),
+    @transaction_type_id int,
+    @customer_name nvarchar(40),
+    @vendor_name nvarchar(40),
+    @location_from nvarchar(40),
+    @location_to nvarchar(40),
+    @transaction_date_from datetime = NULL,
+    @transaction_date_to datetime = NULL,
+    @sort_by_lot_number bit,
+    @sort_by_transaction_type bit,
+    @sort_by_transaction_date bit,
+    @sort_by_customer_name bit,
+    @sort_by_vendor_name bit,
+    @sort_by_location_from bit,
+    @sort_by_location_to bit,
+    @sort_by_qty bit,
+    @sort_by_reason bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    DECLARE @from_id int = TRY_CAST(@location_from AS int), @to_id int = TRY_CAST(@location_to AS int);
+    SELECT x.product_id, p.product_name, p.product_number, p.uom_id, p.product_type2_id, x.lot_id, l.lot_number, t.transaction_type_id, ty.code_name AS type_name,
+           t.customer_id, c.customer_name, t.vendor_id, v.vendor_name, t.transaction_date, x.location_from, lf.location_name AS location_from_name,
+           x.location_to, lt.location_name AS location_to_name, x.qty, ISNULL(x.reason_id, t.reason_id) AS reason_id, r.code_name AS reason_name, x.invent_trans_line_id INTO #rows
+    FROM dbo.invent_trans_line x JOIN dbo.invent_trans t ON t.invent_trans_id = x.invent_trans_id JOIN dbo.product p ON p.product_id = x.product_id
+    LEFT JOIN dbo.lot l ON l.lot_id = x.lot_id LEFT JOIN dbo.code ty ON ty.code_id = t.transaction_type_id LEFT JOIN dbo.code r ON r.code_id = ISNULL(x.reason_id, t.reason_id)
+    LEFT JOIN dbo.customer c ON c.customer_id = t.customer_id LEFT JOIN dbo.vendor v ON v.vendor_id = t.vendor_id
+    LEFT JOIN dbo.location lf ON lf.location_id = x.location_from LEFT JOIN dbo.location lt ON lt.location_id = x.location_to
+    WHERE x.product_id = @product_id
+      AND (ISNULL(@lot_number, '') = '' OR l.lot_number LIKE N'%' + CAST(@lot_number AS nvarchar(100)) + N'%')
+      AND (ISNULL(@transaction_type_id, 0) = 0 OR t.transaction_type_id = @transaction_type_id)
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (ISNULL(@vendor_name, N'') = N'' OR v.vendor_name LIKE N'%' + @vendor_name + N'%')
+      AND (ISNULL(@from_id, 0) = 0 OR x.location_from = @from_id) AND (ISNULL(@to_id, 0) = 0 OR x.location_to = @to_id)
+      AND (@transaction_date_from IS NULL OR t.transaction_date >= CAST(@transaction_date_from AS date))
+      AND (@transaction_date_to IS NULL OR t.transaction_date < DATEADD(day, 1, CAST(@transaction_date_to AS date)));
+    SELECT product_id, product_name, product_number, uom_id, product_type2_id, lot_id, transaction_type_id, customer_id, vendor_id, transaction_date,
+           location_from, location_to, qty, reason_id
+    FROM #rows
+    ORDER BY CASE WHEN @sort_by_lot_number = 0 THEN lot_number END, CASE WHEN @sort_by_lot_number = 1 THEN lot_number END DESC,
+             CASE WHEN @sort_by_transaction_type = 0 THEN type_name END, CASE WHEN @sort_by_transaction_type = 1 THEN type_name END DESC,
+             CASE WHEN @sort_by_transaction_date = 0 THEN transaction_date END, CASE WHEN @sort_by_transaction_date = 1 THEN transaction_date END DESC,
+             CASE WHEN @sort_by_customer_name = 0 THEN customer_name END, CASE WHEN @sort_by_customer_name = 1 THEN customer_name END DESC,
+             CASE WHEN @sort_by_vendor_name = 0 THEN vendor_name END, CASE WHEN @sort_by_vendor_name = 1 THEN vendor_name END DESC,
+             CASE WHEN @sort_by_location_from = 0 THEN location_from_name END, CASE WHEN @sort_by_location_from = 1 THEN location_from_name END DESC,
+             CASE WHEN @sort_by_location_to = 0 THEN location_to_name END, CASE WHEN @sort_by_location_to = 1 THEN location_to_name END DESC,
+             CASE WHEN @sort_by_qty = 0 THEN qty END, CASE WHEN @sort_by_qty = 1 THEN qty END DESC,
+             CASE WHEN @sort_by_reason = 0 THEN reason_name END, CASE WHEN @sort_by_reason = 1 THEN reason_name END DESC,
+             transaction_date DESC, invent_trans_line_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.invent_trans_line WHERE product_id = @product_id) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventTransListBySalesOrderID
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT invent_trans_id, transaction_type_id, customer_id, transaction_date, modified_by
+    FROM dbo.invent_trans WHERE sales_order_id = @sales_order_id ORDER BY transaction_date, invent_trans_id;
+    SELECT c.customer_id, c.customer_name, c.customer_description FROM dbo.customer c JOIN dbo.sales_order o ON o.customer_id = c.customer_id WHERE o.sales_order_id = @sales_order_id;
+    SELECT u.app_user_id, u.user_account, u.name AS Name FROM dbo.app_user u
+    WHERE u.app_user_id IN (SELECT modified_by FROM dbo.invent_trans WHERE sales_order_id = @sales_order_id);
+END
+GO

@@ -21,7 +21,6 @@ namespace BELTATRO.Tests
         {
             
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "InventTransDAL.cs",
             "PurchaseReceiptDAL.cs",
             "QuotationDAL.cs", "SalesIssueDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
@@ -32,6 +31,7 @@ namespace BELTATRO.Tests
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
             "USP_Distribution_GetPurchaseReceiptToWoodPattern", "USP_Distribution_GetWoodPatternsByWoodPatternTypeID",
             "USP_Distribution_DeletePickingList", "USP_Distribution_GetInventoriesForIntermediateProduct",
+            "USP_Distribution_InsertInventTransLineBySerialForSales", "USP_Distribution_PostInventTransLineForProductionOrder", "USP_Distribution_CreateLot",
             // 008: production DALs that no Distribution job calls.
             "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
             "ProductQualityCheckListDAL.cs", "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
