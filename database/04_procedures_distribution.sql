@@ -3130,3 +3130,49 @@ BEGIN
     WHERE u.app_user_id IN (SELECT modified_by FROM dbo.invent_trans WHERE sales_order_id = @sales_order_id);
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchaseReceiptByPurchaseOrderID
+    @purchase_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT o.purchase_order_id, o.purchase_order_number, o.vendor_id, o.ordered_date, r.invent_trans_id, r.transaction_date
+    FROM dbo.purchase_order o
+    OUTER APPLY (SELECT TOP 1 t.invent_trans_id, t.transaction_date FROM dbo.invent_trans t WHERE t.purchase_order_id = o.purchase_order_id ORDER BY t.invent_trans_id DESC) r
+    WHERE o.purchase_order_id = @purchase_order_id;
+    SELECT l.purchase_order_line_id, l.product_id, p.product_number, p.product_name, p.inventory_controlled, l.uom_id, l.qty AS order_qty, l.unit_price, l.currency_id,
+           l.supply_price, l.vat, l.supply_price + l.vat AS total_price, l.back_order_qty,
+           (SELECT SUM(x.qty) FROM dbo.invent_trans_line x WHERE x.purchase_order_line_id = l.purchase_order_line_id) AS qty
+    FROM dbo.purchase_order_line l JOIN dbo.product p ON p.product_id = l.product_id
+    WHERE l.purchase_order_id = @purchase_order_id ORDER BY l.purchase_order_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchaseReceiptRecord
+    @purchase_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT t.invent_trans_id, t.transaction_date, ISNULL(t.vendor_id, o.vendor_id) AS vendor_id
+    FROM dbo.invent_trans t JOIN dbo.purchase_order o ON o.purchase_order_id = t.purchase_order_id
+    WHERE t.purchase_order_id = @purchase_order_id ORDER BY t.transaction_date, t.invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetPurchaseReceiptLineRecord
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT x.invent_trans_line_id, x.product_id, p.product_number, p.product_name, p.uom_id, x.location_to, x.lot_id, x.qty
+    FROM dbo.invent_trans_line x JOIN dbo.product p ON p.product_id = x.product_id
+    WHERE x.invent_trans_id = @invent_trans_id ORDER BY x.invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetInventTransLineByLineID
+    @invent_trans_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT x.invent_trans_line_id, x.invent_trans_id, x.product_id, p.product_name, p.product_number, p.uom_id, x.location_from, x.location_to, x.lot_id, x.qty
+    FROM dbo.invent_trans_line x JOIN dbo.product p ON p.product_id = x.product_id
+    WHERE x.invent_trans_line_id = @invent_trans_line_id;
+END
+GO
