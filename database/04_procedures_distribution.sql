@@ -3176,3 +3176,73 @@ BEGIN
     WHERE x.invent_trans_line_id = @invent_trans_line_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesIssueBySalesOrderID
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT sales_order_id, sales_order_number, ordered_date, customer_id FROM dbo.sales_order WHERE sales_order_id = @sales_order_id;
+    SELECT l.sales_line_id, l.product_id, p.product_number, p.product_name, p.inventory_controlled, l.uom_id, l.item_type_id, l.qty AS order_qty, l.back_order_qty,
+           (SELECT SUM(x.qty) FROM dbo.invent_trans_line x WHERE x.sales_line_id = l.sales_line_id) AS qty
+    FROM dbo.sales_line l JOIN dbo.product p ON p.product_id = l.product_id
+    WHERE l.sales_order_id = @sales_order_id ORDER BY l.sales_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesIssueRecord
+    @sales_order_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT t.invent_trans_id, t.transaction_date, ISNULL(t.customer_id, o.customer_id) AS customer_id
+    FROM dbo.invent_trans t JOIN dbo.sales_order o ON o.sales_order_id = t.sales_order_id
+    WHERE t.sales_order_id = @sales_order_id ORDER BY t.transaction_date, t.invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetSalesIssueLineRecord
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT x.invent_trans_line_id, x.product_id, p.product_number, p.product_name, p.uom_id, x.lot_id, x.location_from, x.qty
+    FROM dbo.invent_trans_line x JOIN dbo.product p ON p.product_id = x.product_id
+    WHERE x.invent_trans_id = @invent_trans_id ORDER BY x.invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertSalesOrderToInventTrans
+    @sales_order_id int,
+    @invent_trans_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.invent_trans SET sales_order_id = @sales_order_id WHERE invent_trans_id = @invent_trans_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertSalesLineToInventTransLine
+    @sales_line_id int,
+    @invent_trans_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.invent_trans_line SET sales_line_id = @sales_line_id WHERE invent_trans_line_id = @invent_trans_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesOrderBySalesIssue
+    @sales_order_id int,
+    @delivered_date datetime,
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_order SET delivered_date = @delivered_date, modified_by = @app_user_id, modified_date = GETDATE() WHERE sales_order_id = @sales_order_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesLineBySalesIssue
+    @sales_line_id int,
+    @qty decimal(18,4),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.sales_line SET back_order_qty = back_order_qty - ISNULL(@qty, 0), modified_by = @app_user_id, modified_date = GETDATE() WHERE sales_line_id = @sales_line_id;
+END
+GO

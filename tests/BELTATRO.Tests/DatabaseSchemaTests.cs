@@ -21,7 +21,7 @@ namespace BELTATRO.Tests
         {
             
             // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "QuotationDAL.cs", "SalesIssueDAL.cs",
+            "QuotationDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
             "EstimateDAL.cs",
