@@ -3246,3 +3246,194 @@ BEGIN
     UPDATE dbo.sales_line SET back_order_qty = back_order_qty - ISNULL(@qty, 0), modified_by = @app_user_id, modified_date = GETDATE() WHERE sales_line_id = @sales_line_id;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetEstimatesByFilters
+    @page_number int,
+    @page_row_count int,
+    @estimate_id nvarchar(20),
+    @customer_name nvarchar(100),
+    @estimate_date_from datetime,
+    @estimate_date_to datetime,
+    @currency_id int,
+    @estimate_statuses dbo.Codes READONLY,
+    @sort_estimate_id bit,
+    @sort_customer_name bit,
+    @sort_estimate_date bit,
+    @sort_currency bit,
+    @sort_supply_price bit,
+    @sort_vat bit,
+    @sort_total_price bit,
+    @sort_estimate_status bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT e.estimate_id, ISNULL(e.customer_id, 0) AS customer_id, c.customer_name, e.estimate_date, ISNULL(e.currency_id, 0) AS currency_id, e.supply_price, e.vat, e.total_price,
+           ISNULL(e.estimate_status_id, 0) AS estimate_status_id, s.code_name AS status_name INTO #rows
+    FROM dbo.estimate e LEFT JOIN dbo.customer c ON c.customer_id = e.customer_id LEFT JOIN dbo.code s ON s.code_id = e.estimate_status_id
+    WHERE (ISNULL(@estimate_id, N'') = N'' OR CAST(e.estimate_id AS nvarchar(20)) LIKE N'%' + @estimate_id + N'%')
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (@estimate_date_from IS NULL OR e.estimate_date >= CAST(@estimate_date_from AS date))
+      AND (@estimate_date_to IS NULL OR e.estimate_date < DATEADD(day, 1, CAST(@estimate_date_to AS date)))
+      AND (@currency_id IS NULL OR e.currency_id = @currency_id)
+      AND (NOT EXISTS (SELECT 1 FROM @estimate_statuses) OR e.estimate_status_id IN (SELECT ID FROM @estimate_statuses));
+    SELECT estimate_id, customer_id, estimate_date, currency_id, supply_price, vat, total_price, estimate_status_id
+    FROM #rows
+    ORDER BY CASE WHEN @sort_estimate_id = 0 THEN estimate_id END, CASE WHEN @sort_estimate_id = 1 THEN estimate_id END DESC,
+             CASE WHEN @sort_customer_name = 0 THEN customer_name END, CASE WHEN @sort_customer_name = 1 THEN customer_name END DESC,
+             CASE WHEN @sort_estimate_date = 0 THEN estimate_date END, CASE WHEN @sort_estimate_date = 1 THEN estimate_date END DESC,
+             CASE WHEN @sort_currency = 0 THEN currency_id END, CASE WHEN @sort_currency = 1 THEN currency_id END DESC,
+             CASE WHEN @sort_supply_price = 0 THEN supply_price END, CASE WHEN @sort_supply_price = 1 THEN supply_price END DESC,
+             CASE WHEN @sort_vat = 0 THEN vat END, CASE WHEN @sort_vat = 1 THEN vat END DESC,
+             CASE WHEN @sort_total_price = 0 THEN total_price END, CASE WHEN @sort_total_price = 1 THEN total_price END DESC,
+             CASE WHEN @sort_estimate_status = 0 THEN status_name END, CASE WHEN @sort_estimate_status = 1 THEN status_name END DESC,
+             estimate_date DESC, estimate_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.estimate) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetEstimateByID
+    @estimate_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT estimate_id, ISNULL(customer_id, 0) AS customer_id, contactor_id, ISNULL(payment_method_id, 0) AS payment_method_id, ISNULL(payment_terms_id, 0) AS payment_terms_id,
+           estimate_date, ISNULL(currency_id, 0) AS currency_id, supply_price, vat, total_price, ISNULL(estimate_status_id, 0) AS estimate_status_id, modified_date
+    FROM dbo.estimate WHERE estimate_id = @estimate_id;
+    SELECT estimate_line_id, estimate_id, product_name, ISNULL(material_kind_id, 0) AS material_kind_id, ISNULL(coating_type_id, 0) AS coating_type_id, ISNULL(backsheet_type_id, 0) AS backsheet_type_id, backprocess_name, ISNULL(cmyk_id, 0) AS cmyk_id, width, height, qty, unit_price, supply_price, vat, total_price, remark
+    FROM dbo.estimate_line WHERE estimate_id = @estimate_id ORDER BY estimate_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertEstimate
+    @customer_id int,
+    @contactor_id int,
+    @payment_method_id int,
+    @payment_terms_id int,
+    @estimate_date datetime,
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @estimate_status_id int,
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.estimate (customer_id, contactor_id, payment_method_id, payment_terms_id, estimate_date, currency_id, supply_price, vat, total_price, estimate_status_id, created_by, modified_by)
+    VALUES (@customer_id, @contactor_id, @payment_method_id, @payment_terms_id, @estimate_date, @currency_id, ISNULL(@supply_price, 0), ISNULL(@vat, 0), ISNULL(@total_price, 0), @estimate_status_id, @app_user, @app_user);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateEstimate
+    @estimate_id int,
+    @customer_id int,
+    @contactor_id int,
+    @payment_method_id int,
+    @payment_terms_id int,
+    @estimate_date datetime,
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @estimate_status_id int,
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.estimate
+    SET customer_id = @customer_id, contactor_id = @contactor_id, payment_method_id = @payment_method_id, payment_terms_id = @payment_terms_id, estimate_date = @estimate_date, currency_id = @currency_id, supply_price = ISNULL(@supply_price, 0), vat = ISNULL(@vat, 0), total_price = ISNULL(@total_price, 0), estimate_status_id = @estimate_status_id,
+        modified_by = @app_user, modified_date = GETDATE()
+    WHERE estimate_id = @estimate_id;
+    SET @out_id = @estimate_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteEstimate
+    @estimate_id int,
+    @out_val int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.estimate_line WHERE estimate_id = @estimate_id;
+    DELETE FROM dbo.estimate WHERE estimate_id = @estimate_id;
+    SET @out_val = @@ROWCOUNT;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertEstimateLine
+    @estimate_id int,
+    @product_name nvarchar(100),
+    @material_kind_id int,
+    @coating_type_id int,
+    @backsheet_type_id int,
+    @backprocess_name nvarchar(100),
+    @cmyk_id int,
+    @width decimal(18,4),
+    @height decimal(18,4),
+    @qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @remark nvarchar(1000),
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.estimate_line (estimate_id, product_name, material_kind_id, coating_type_id, backsheet_type_id, backprocess_name, cmyk_id, width, height, qty, unit_price, supply_price, vat, total_price, remark, created_by, modified_by)
+    VALUES (@estimate_id, @product_name, @material_kind_id, @coating_type_id, @backsheet_type_id, @backprocess_name, @cmyk_id, ISNULL(@width, 0), ISNULL(@height, 0), ISNULL(@qty, 0), ISNULL(@unit_price, 0), ISNULL(@supply_price, 0), ISNULL(@vat, 0), ISNULL(@total_price, 0), @remark, @app_user, @app_user);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateEstimateLine
+    @estimate_line_id int,
+    @estimate_id int,
+    @product_name nvarchar(100),
+    @material_kind_id int,
+    @coating_type_id int,
+    @backsheet_type_id int,
+    @backprocess_name nvarchar(100),
+    @cmyk_id int,
+    @width decimal(18,4),
+    @height decimal(18,4),
+    @qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @remark nvarchar(1000),
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.estimate_line
+    SET estimate_id = @estimate_id, product_name = @product_name, material_kind_id = @material_kind_id, coating_type_id = @coating_type_id, backsheet_type_id = @backsheet_type_id, backprocess_name = @backprocess_name, cmyk_id = @cmyk_id, width = ISNULL(@width, 0), height = ISNULL(@height, 0), qty = ISNULL(@qty, 0), unit_price = ISNULL(@unit_price, 0), supply_price = ISNULL(@supply_price, 0), vat = ISNULL(@vat, 0), total_price = ISNULL(@total_price, 0), remark = @remark,
+        modified_by = @app_user, modified_date = GETDATE()
+    WHERE estimate_line_id = @estimate_line_id;
+    SET @out_id = @estimate_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteEstimateLine
+    @estimate_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.estimate_line WHERE estimate_line_id = @estimate_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetMaterialPriceForEstimate
+    @material_type_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @estimate_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT TOP 1 price, default_price FROM dbo.material_price
+    WHERE ISNULL(material_type_id, 0) = ISNULL(@material_type_id, 0) AND ISNULL(backsheet_type_id, 0) = ISNULL(@backsheet_type_id, 0)
+      AND ISNULL(adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND apply_date <= ISNULL(@estimate_date, GETDATE())
+    ORDER BY apply_date DESC, material_price_id DESC;
+END
+GO

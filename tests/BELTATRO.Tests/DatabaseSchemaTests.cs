@@ -24,7 +24,6 @@ namespace BELTATRO.Tests
             "QuotationDAL.cs",
             // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
             // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            "EstimateDAL.cs",
             // Procedures of covered DALs that no service calls (the README names them).
             "USP_Distribution_DeleteProductProductAttribute", "USP_Distribution_UpdateProductProductAttributeForNewSalesProduction",
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
