@@ -924,3 +924,47 @@ CREATE TABLE dbo.estimate_line (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.quotation (
+    quotation_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    customer_id int NULL,
+    contactor_id int NULL,
+    contactor_name nvarchar(50) NULL,
+    expiry_date datetime NULL,
+    remark nvarchar(1000) NULL,
+    payment_method_id int NULL,
+    payment_terms_id int NULL,
+    quotation_date datetime NOT NULL,
+    currency_id int NULL,
+    supply_price decimal(18,4) NOT NULL DEFAULT 0,
+    vat decimal(18,4) NOT NULL DEFAULT 0,
+    total_price decimal(18,4) NOT NULL DEFAULT 0,
+    quotation_status_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.quotation_line (
+    quotation_line_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    quotation_id int NOT NULL,
+    product_name nvarchar(100) NULL,
+    material_type_id int NULL,
+    coating_type_id int NULL,
+    backsheet_type_id int NULL,
+    backprocess_name nvarchar(100) NULL,
+    cmyk_id int NULL,
+    width decimal(18,4) NOT NULL DEFAULT 0,
+    height decimal(18,4) NOT NULL DEFAULT 0,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    unit_price decimal(18,4) NOT NULL DEFAULT 0,
+    supply_price decimal(18,4) NOT NULL DEFAULT 0,
+    vat decimal(18,4) NOT NULL DEFAULT 0,
+    total_price decimal(18,4) NOT NULL DEFAULT 0,
+    remark nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO

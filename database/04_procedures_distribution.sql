@@ -3437,3 +3437,209 @@ BEGIN
     ORDER BY apply_date DESC, material_price_id DESC;
 END
 GO
+CREATE PROCEDURE dbo.USP_Distribution_GetQuotationsByFilters
+    @page_number int,
+    @page_row_count int,
+    @quotation_id nvarchar(20),
+    @customer_name nvarchar(100),
+    @quotation_date_from datetime,
+    @quotation_date_to datetime,
+    @quotation_statuses dbo.Codes READONLY,
+    @sort_quotation_id bit,
+    @sort_customer_name bit,
+    @sort_quotation_date bit,
+    @sort_currency bit,
+    @sort_supply_price bit,
+    @sort_vat bit,
+    @sort_total_price bit,
+    @sort_quotation_status bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
+    DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
+    SELECT e.quotation_id, ISNULL(e.customer_id, 0) AS customer_id, c.customer_name, e.quotation_date, ISNULL(e.currency_id, 0) AS currency_id, e.supply_price, e.vat, e.total_price,
+           ISNULL(e.quotation_status_id, 0) AS quotation_status_id, s.code_name AS status_name INTO #rows
+    FROM dbo.quotation e LEFT JOIN dbo.customer c ON c.customer_id = e.customer_id LEFT JOIN dbo.code s ON s.code_id = e.quotation_status_id
+    WHERE (ISNULL(@quotation_id, N'') = N'' OR CAST(e.quotation_id AS nvarchar(20)) LIKE N'%' + @quotation_id + N'%')
+      AND (ISNULL(@customer_name, N'') = N'' OR c.customer_name LIKE N'%' + @customer_name + N'%')
+      AND (@quotation_date_from IS NULL OR e.quotation_date >= CAST(@quotation_date_from AS date))
+      AND (@quotation_date_to IS NULL OR e.quotation_date < DATEADD(day, 1, CAST(@quotation_date_to AS date)))
+      AND (NOT EXISTS (SELECT 1 FROM @quotation_statuses) OR e.quotation_status_id IN (SELECT ID FROM @quotation_statuses));
+    SELECT quotation_id, customer_id, quotation_date, currency_id, supply_price, vat, total_price, quotation_status_id
+    FROM #rows
+    ORDER BY CASE WHEN @sort_quotation_id = 0 THEN quotation_id END, CASE WHEN @sort_quotation_id = 1 THEN quotation_id END DESC,
+             CASE WHEN @sort_customer_name = 0 THEN customer_name END, CASE WHEN @sort_customer_name = 1 THEN customer_name END DESC,
+             CASE WHEN @sort_quotation_date = 0 THEN quotation_date END, CASE WHEN @sort_quotation_date = 1 THEN quotation_date END DESC,
+             CASE WHEN @sort_currency = 0 THEN currency_id END, CASE WHEN @sort_currency = 1 THEN currency_id END DESC,
+             CASE WHEN @sort_supply_price = 0 THEN supply_price END, CASE WHEN @sort_supply_price = 1 THEN supply_price END DESC,
+             CASE WHEN @sort_vat = 0 THEN vat END, CASE WHEN @sort_vat = 1 THEN vat END DESC,
+             CASE WHEN @sort_total_price = 0 THEN total_price END, CASE WHEN @sort_total_price = 1 THEN total_price END DESC,
+             CASE WHEN @sort_quotation_status = 0 THEN status_name END, CASE WHEN @sort_quotation_status = 1 THEN status_name END DESC,
+             quotation_date DESC, quotation_id DESC
+    OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
+    SELECT (SELECT COUNT(*) FROM dbo.quotation) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetQuotationByID
+    @quotation_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT quotation_id, ISNULL(customer_id, 0) AS customer_id, contactor_id, contactor_name, ISNULL(expiry_date, quotation_date) AS expiry_date, remark, ISNULL(payment_method_id, 0) AS payment_method_id, ISNULL(payment_terms_id, 0) AS payment_terms_id,
+           quotation_date, ISNULL(currency_id, 0) AS currency_id, supply_price, vat, total_price, ISNULL(quotation_status_id, 0) AS quotation_status_id, modified_date
+    FROM dbo.quotation WHERE quotation_id = @quotation_id;
+    SELECT quotation_line_id, quotation_id, product_name, ISNULL(material_type_id, 0) AS material_type_id, ISNULL(coating_type_id, 0) AS coating_type_id, ISNULL(backsheet_type_id, 0) AS backsheet_type_id, backprocess_name, ISNULL(cmyk_id, 0) AS cmyk_id, width, height, qty, unit_price, supply_price, vat, total_price, remark
+    FROM dbo.quotation_line WHERE quotation_id = @quotation_id ORDER BY quotation_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertQuotation
+    @customer_id int,
+    @contactor_name nvarchar(50),
+    @payment_method_id int,
+    @payment_terms_id int,
+    @quotation_date datetime,
+    @expiry_date datetime,
+    @remark nvarchar(1000),
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @quotation_status_id int,
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.quotation (customer_id, contactor_name, payment_method_id, payment_terms_id, quotation_date, expiry_date, remark, currency_id, supply_price, vat, total_price, quotation_status_id, created_by, modified_by)
+    VALUES (@customer_id, @contactor_name, @payment_method_id, @payment_terms_id, @quotation_date, @expiry_date, @remark, @currency_id, ISNULL(@supply_price, 0), ISNULL(@vat, 0), ISNULL(@total_price, 0), @quotation_status_id, @app_user, @app_user);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateQuotation
+    @quotation_id int,
+    @customer_id int,
+    @contactor_name nvarchar(50),
+    @payment_method_id int,
+    @payment_terms_id int,
+    @quotation_date datetime,
+    @expiry_date datetime,
+    @remark nvarchar(1000),
+    @currency_id int,
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @quotation_status_id int,
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.quotation
+    SET customer_id = @customer_id, contactor_name = @contactor_name, payment_method_id = @payment_method_id, payment_terms_id = @payment_terms_id, quotation_date = @quotation_date, expiry_date = @expiry_date, remark = @remark, currency_id = @currency_id, supply_price = ISNULL(@supply_price, 0), vat = ISNULL(@vat, 0), total_price = ISNULL(@total_price, 0), quotation_status_id = @quotation_status_id,
+        modified_by = @app_user, modified_date = GETDATE()
+    WHERE quotation_id = @quotation_id;
+    SET @out_id = @quotation_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteQuotation
+    @quotation_id int,
+    @out_val int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.quotation_line WHERE quotation_id = @quotation_id;
+    DELETE FROM dbo.quotation WHERE quotation_id = @quotation_id;
+    SET @out_val = @@ROWCOUNT;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_InsertQuotationLine
+    @quotation_id int,
+    @product_name nvarchar(100),
+    @material_type_id int,
+    @coating_type_id int,
+    @backsheet_type_id int,
+    @backprocess_name nvarchar(100),
+    @cmyk_id int,
+    @width decimal(18,4),
+    @height decimal(18,4),
+    @qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @remark nvarchar(1000),
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.quotation_line (quotation_id, product_name, material_type_id, coating_type_id, backsheet_type_id, backprocess_name, cmyk_id, width, height, qty, unit_price, supply_price, vat, total_price, remark, created_by, modified_by)
+    VALUES (@quotation_id, @product_name, @material_type_id, @coating_type_id, @backsheet_type_id, @backprocess_name, @cmyk_id, ISNULL(@width, 0), ISNULL(@height, 0), ISNULL(@qty, 0), ISNULL(@unit_price, 0), ISNULL(@supply_price, 0), ISNULL(@vat, 0), ISNULL(@total_price, 0), @remark, @app_user, @app_user);
+    SET @out_id = SCOPE_IDENTITY();
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateQuotationLine
+    @quotation_line_id int,
+    @quotation_id int,
+    @product_name nvarchar(100),
+    @material_type_id int,
+    @coating_type_id int,
+    @backsheet_type_id int,
+    @backprocess_name nvarchar(100),
+    @cmyk_id int,
+    @width decimal(18,4),
+    @height decimal(18,4),
+    @qty decimal(18,4),
+    @unit_price decimal(18,4),
+    @supply_price decimal(18,4),
+    @vat decimal(18,4),
+    @total_price decimal(18,4),
+    @remark nvarchar(1000),
+    @app_user int,
+    @out_id int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.quotation_line
+    SET quotation_id = @quotation_id, product_name = @product_name, material_type_id = @material_type_id, coating_type_id = @coating_type_id, backsheet_type_id = @backsheet_type_id, backprocess_name = @backprocess_name, cmyk_id = @cmyk_id, width = ISNULL(@width, 0), height = ISNULL(@height, 0), qty = ISNULL(@qty, 0), unit_price = ISNULL(@unit_price, 0), supply_price = ISNULL(@supply_price, 0), vat = ISNULL(@vat, 0), total_price = ISNULL(@total_price, 0), remark = @remark,
+        modified_by = @app_user, modified_date = GETDATE()
+    WHERE quotation_line_id = @quotation_line_id;
+    SET @out_id = @quotation_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_DeleteQuotationLine
+    @quotation_line_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.quotation_line WHERE quotation_line_id = @quotation_line_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetMaterialPriceForQuotation
+    @material_type_id int,
+    @backsheet_type_id int,
+    @adhesive_type_id int,
+    @quotation_date datetime
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT TOP 1 price, default_price FROM dbo.material_price
+    WHERE ISNULL(material_type_id, 0) = ISNULL(@material_type_id, 0) AND ISNULL(backsheet_type_id, 0) = ISNULL(@backsheet_type_id, 0)
+      AND ISNULL(adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND apply_date <= ISNULL(@quotation_date, GETDATE())
+    ORDER BY apply_date DESC, material_price_id DESC;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_GetQuotationRecords
+    @material_type_id int,
+    @customer_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT ISNULL(l.material_type_id, 0) AS material_type_id, ISNULL(l.backsheet_type_id, 0) AS backsheet_type_id, ISNULL(l.coating_type_id, 0) AS coating_type_id,
+           l.backprocess_name, ISNULL(l.cmyk_id, 0) AS cmyk_id, l.width, l.height, l.qty, l.unit_price, l.supply_price, l.vat, l.total_price, q.quotation_date
+    FROM dbo.quotation_line l JOIN dbo.quotation q ON q.quotation_id = l.quotation_id
+    WHERE q.customer_id = @customer_id AND l.material_type_id = @material_type_id
+    ORDER BY q.quotation_date DESC, l.quotation_line_id DESC;
+END
+GO

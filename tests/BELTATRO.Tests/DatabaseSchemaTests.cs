@@ -19,12 +19,7 @@ namespace BELTATRO.Tests
         /// </summary>
         private static readonly string[] NotYetCovered =
         {
-            
-            // 006 (part 2, issue 16): Distribution DALs whose procedures are not written yet.
-            "QuotationDAL.cs",
-            // DALs still to be written (VendorDAL, LocationDAL, WoodPatternDAL, MaterialPriceDAL, PriceDAL,
-            // WeeklyWorkReportDAL, LotDAL, PickingListDAL, EstimateDAL): part 2 adds their procedures.
-            // Procedures of covered DALs that no service calls (the README names them).
+            // Procedures of covered DALs that no job calls (the README names them).
             "USP_Distribution_DeleteProductProductAttribute", "USP_Distribution_UpdateProductProductAttributeForNewSalesProduction",
             "USP_Distribution_UpdateProductProcessAttributeForNewSalesProduction",
             "USP_Distribution_GetPurchaseReceiptToWoodPattern", "USP_Distribution_GetWoodPatternsByWoodPatternTypeID",
