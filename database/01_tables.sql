@@ -968,3 +968,81 @@ CREATE TABLE dbo.quotation_line (
     modified_date datetime NOT NULL DEFAULT GETDATE()
 );
 GO
+CREATE TABLE dbo.manufacturing_process (
+    manufacturing_process_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    manufacturing_process_name nvarchar(50) NOT NULL,
+    manufacturing_process_description nvarchar(1000) NULL,
+    process_type_id int NULL,
+    color nvarchar(50) NULL,
+    sort_order int NOT NULL DEFAULT 0,
+    is_quality_check_required bit NOT NULL DEFAULT 0,
+    is_optical_inspection_available bit NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.quality_check_list (
+    quality_check_list_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    quality_check_list_name nvarchar(50) NOT NULL,
+    quality_check_list_description nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    deleted_flag bit NOT NULL DEFAULT 0
+);
+GO
+CREATE TABLE dbo.product_manufacturing_process (
+    product_manufacturing_process_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    manufacturing_process_id int NOT NULL,
+    product_id int NOT NULL,
+    unit_production_qty decimal(18,4) NULL,
+    unit_production_uom_id int NULL,
+    is_last_process bit NOT NULL DEFAULT 0,
+    process_order int NOT NULL DEFAULT 0,
+    special_notes nvarchar(1000) NULL,
+    quality_check_list_id int NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.product_manufacturing_process_attribute (
+    product_manufacturing_process_attribute_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    product_manufacturing_process_id int NOT NULL,
+    sub_code_type_id int NOT NULL,
+    process_attribute_value_id int NULL,
+    process_attribute_text_value nvarchar(1000) NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.production_bom_consumption (
+    production_bom_consumption_id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    product_manufacturing_process_id int NOT NULL,
+    production_bom_type_id int NOT NULL,
+    product_id int NOT NULL,
+    qty decimal(18,4) NOT NULL DEFAULT 0,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE()
+);
+GO
+CREATE TABLE dbo.product_quality_check_list (
+    product_id int NOT NULL,
+    quality_check_type_id int NOT NULL,
+    quality_check_list_id int NOT NULL,
+    created_by int NULL,
+    created_date datetime NOT NULL DEFAULT GETDATE(),
+    modified_by int NULL,
+    modified_date datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY (product_id, quality_check_type_id)
+);
+GO

@@ -25,9 +25,10 @@ namespace BELTATRO.Tests
             "USP_Distribution_GetPurchaseReceiptToWoodPattern", "USP_Distribution_GetWoodPatternsByWoodPatternTypeID",
             "USP_Distribution_DeletePickingList", "USP_Distribution_GetInventoriesForIntermediateProduct",
             "USP_Distribution_InsertInventTransLineBySerialForSales", "USP_Distribution_PostInventTransLineForProductionOrder", "USP_Distribution_CreateLot",
+            "USP_Production_YK_GetProductManufacturingProcessesByProductID",
             // 008: production DALs that no Distribution job calls.
-            "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs", "ProductManufacturingProcessDAL.cs",
-            "ProductQualityCheckListDAL.cs", "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
+            "ConformityDAL.cs", "EquipmentDAL.cs", "ManufacturingProcessDAL.cs",
+            "ProductionOrderDAL.cs", "ProductionOrderResultDAL.cs",
             "ProductionQualityCheckResultDAL.cs", "QualityCheckListDAL.cs", "QualityCheckPointDAL.cs", "QualityValueDAL.cs",
             "SalesProductionDAL.cs", "WorkerDAL.cs",
         };
