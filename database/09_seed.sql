@@ -336,8 +336,12 @@ SELECT (SELECT currency_id FROM dbo.currency WHERE currency_code = N'KRW'),
        N'BELTATRO', 1;
 GO
 INSERT INTO dbo.number_sequence (number_type_name, prefix, last_number) VALUES
+    (N'Customer', N'CU', 0),
+    (N'Vendor', N'VE', 0),
+    (N'SalesOrder', N'SO', 0),
+    (N'PurchaseOrder', N'PO', 0),
     (N'Product', N'P', 0),
     (N'IntermediateProduct', N'IP', 0),
     (N'SubsidiaryMaterials', N'SM', 0),
-    (N'Cost', N'C', 0);
+    (N'Cost', N'CO', 0);
 GO
