@@ -127,8 +127,8 @@ BEGIN
       AND (@visible_record = 1 OR l.apply_date = (SELECT MAX(x.apply_date) FROM dbo.laminating_price x
                                                   WHERE x.currency_id = l.currency_id AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
     SELECT laminating_price_id, currency_id, base_price, material_price, apply_date FROM #rows
-    ORDER BY CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, CASE WHEN @sort_by_base_price = 1 THEN base_price END DESC,
-             CASE WHEN @sort_by_material_price = 1 THEN material_price END DESC, CASE WHEN @sort_by_currency = 1 THEN currency_id END,
+    ORDER BY CASE WHEN @sort_by_apply_date = 0 THEN apply_date END, CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, CASE WHEN @sort_by_base_price = 0 THEN base_price END, CASE WHEN @sort_by_base_price = 1 THEN base_price END DESC,
+             CASE WHEN @sort_by_material_price = 0 THEN material_price END, CASE WHEN @sort_by_material_price = 1 THEN material_price END DESC, CASE WHEN @sort_by_currency = 0 THEN currency_id END, CASE WHEN @sort_by_currency = 1 THEN currency_id END DESC,
              apply_date DESC, laminating_price_id DESC
     OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
     SELECT (SELECT COUNT(*) FROM dbo.laminating_price) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
@@ -212,11 +212,11 @@ BEGIN
     SELECT base_calculation_id, material_kind_id, backsheet_type_id, adhesive_type_id, cmyk_id, currency_id,
            price_by_area1, price_by_area2, price_by_area3, apply_date
     FROM #rows
-    ORDER BY CASE WHEN @sort_by_material_kind = 1 THEN material_kind_id END, CASE WHEN @sort_by_backsheet_type = 1 THEN backsheet_type_id END,
-             CASE WHEN @sort_by_adhesive_type = 1 THEN adhesive_type_id END, CASE WHEN @sort_by_cmyk = 1 THEN cmyk_id END,
-             CASE WHEN @sort_by_currency = 1 THEN currency_id END, CASE WHEN @sort_by_price_by_area1 = 1 THEN price_by_area1 END DESC,
-             CASE WHEN @sort_by_price_by_area2 = 1 THEN price_by_area2 END DESC, CASE WHEN @sort_by_price_by_area3 = 1 THEN price_by_area3 END DESC,
-             CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, apply_date DESC, base_calculation_id DESC
+    ORDER BY CASE WHEN @sort_by_material_kind = 0 THEN material_kind_id END, CASE WHEN @sort_by_material_kind = 1 THEN material_kind_id END DESC, CASE WHEN @sort_by_backsheet_type = 0 THEN backsheet_type_id END, CASE WHEN @sort_by_backsheet_type = 1 THEN backsheet_type_id END DESC,
+             CASE WHEN @sort_by_adhesive_type = 0 THEN adhesive_type_id END, CASE WHEN @sort_by_adhesive_type = 1 THEN adhesive_type_id END DESC, CASE WHEN @sort_by_cmyk = 0 THEN cmyk_id END, CASE WHEN @sort_by_cmyk = 1 THEN cmyk_id END DESC,
+             CASE WHEN @sort_by_currency = 0 THEN currency_id END, CASE WHEN @sort_by_currency = 1 THEN currency_id END DESC, CASE WHEN @sort_by_price_by_area1 = 0 THEN price_by_area1 END, CASE WHEN @sort_by_price_by_area1 = 1 THEN price_by_area1 END DESC,
+             CASE WHEN @sort_by_price_by_area2 = 0 THEN price_by_area2 END, CASE WHEN @sort_by_price_by_area2 = 1 THEN price_by_area2 END DESC, CASE WHEN @sort_by_price_by_area3 = 0 THEN price_by_area3 END, CASE WHEN @sort_by_price_by_area3 = 1 THEN price_by_area3 END DESC,
+             CASE WHEN @sort_by_apply_date = 0 THEN apply_date END, CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, apply_date DESC, base_calculation_id DESC
     OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
     SELECT (SELECT COUNT(*) FROM dbo.base_calculation) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
 END
