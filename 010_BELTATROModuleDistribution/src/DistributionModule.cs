@@ -15,7 +15,8 @@ namespace BELTATRO.Module.Distribution
     /// DALs, the code lists its screens use, its views under the names the menu rows, regions and
     /// navigation calls use (the class names), and its dialogs under the names the view models
     /// open them by. The App registers ILocationDAL, ICodeDAL, ICurrencyDAL, Currencies,
-    /// Locations, EnvironmentTypeCodes and OrganizationalUnits.
+    /// Locations, EnvironmentTypeCodes and OrganizationalUnits; InfraModule registers CultureCodes,
+    /// MenuLevelCodes and FileAttachTypeCodes.
     /// </summary>
     public class DistributionModule : IModule
     {
@@ -99,7 +100,6 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<ComboProductType1Codes>();
             containerRegistry.RegisterSingleton<ComboProductType2Codes>();
             containerRegistry.RegisterSingleton<ContactPointTypeCodes>();
-            containerRegistry.RegisterSingleton<CultureCodes>();
             containerRegistry.RegisterSingleton<CustomerTypeCodes>();
             containerRegistry.RegisterSingleton<CuttingTypeCodes>();
             containerRegistry.RegisterSingleton<DeliveryModeCodes>();
@@ -109,7 +109,6 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<EstimateStatusCodes>();
             containerRegistry.RegisterSingleton<ExtraAttributeGroupCodes>();
             containerRegistry.RegisterSingleton<ExtraAttributeValueTypeCodes>();
-            containerRegistry.RegisterSingleton<FileAttachTypeCodes>();
             containerRegistry.RegisterSingleton<FoilTypeCodes>();
             containerRegistry.RegisterSingleton<InventStatusCodes>();
             containerRegistry.RegisterSingleton<InventTransReasonCodes>();
@@ -120,7 +119,6 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<LotTypeCodes>();
             containerRegistry.RegisterSingleton<MaterialKindCodes>();
             containerRegistry.RegisterSingleton<MaterialTypeCodes>();
-            containerRegistry.RegisterSingleton<MenuLevelCodes>();
             containerRegistry.RegisterSingleton<PaperTubeTypeCodes>();
             containerRegistry.RegisterSingleton<PaymentMethodCodes>();
             containerRegistry.RegisterSingleton<PaymentTermsCodes>();
