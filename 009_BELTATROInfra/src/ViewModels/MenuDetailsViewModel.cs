@@ -143,6 +143,7 @@ namespace BELTATRO.Infra.ViewModels
                     this.Entity.MenuLevel = _menuLevelCodes.ListOfCodes.ToList().Find(c => c.CodeName.Equals("1"));
                     this.Entity.HasChild = false;
                     this.Entity.setEventHandler(this._propertyChangedEventHandler);
+                    SelectedPrivilege = null;
 
                     //MenuTranslation
                     this.MenuTranslationCollection = CollectionViewSource.GetDefaultView(this.Entity.MenuTranslationList);
@@ -166,6 +167,7 @@ namespace BELTATRO.Infra.ViewModels
                     this.Entity.ParentMenu = navigationContext.Parameters.GetValue<Menu>("ParentMenu");
                     this.Entity.HasChild = false;
                     this.Entity.setEventHandler(this._propertyChangedEventHandler);
+                    SelectedPrivilege = null;
 
                     //MenuTranslation
                     this.MenuTranslationCollection = CollectionViewSource.GetDefaultView(this.Entity.MenuTranslationList);
