@@ -1416,7 +1416,6 @@ END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetWoodPatternsBySearchText
     @search_text nvarchar(50),
-    @disposed_flag bit,
     @page_number int,
     @page_row_count int
 AS
@@ -1426,8 +1425,7 @@ BEGIN
     DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
     SELECT w.wood_pattern_id, w.wood_pattern_code, w.wood_pattern_description, w.product_id, w.purchase_date, w.disposed_date, w.created_by, w.modified_by, w.created_date, w.modified_date INTO #rows
     FROM dbo.wood_pattern w LEFT JOIN dbo.product p ON p.product_id = w.product_id
-    WHERE (ISNULL(@disposed_flag, 0) = 1 OR w.disposed_date IS NULL)
-      AND (w.wood_pattern_code LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(w.wood_pattern_description, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%'
+    WHERE (w.wood_pattern_code LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(w.wood_pattern_description, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%'
            OR ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%');
     SELECT wood_pattern_id, wood_pattern_code, wood_pattern_description, product_id, purchase_date, disposed_date, created_date, modified_date
     FROM #rows ORDER BY wood_pattern_code OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
@@ -1726,9 +1724,7 @@ BEGIN
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetWeeklyWorkReports
-    @search_text nvarchar(100),
-    @start_date datetime,
-    @end_date datetime
+    @search_text nvarchar(100)
 AS
 BEGIN
     SET NOCOUNT ON;
@@ -1736,8 +1732,6 @@ BEGIN
     FROM dbo.weekly_work_report
     WHERE deleted_flag = 0
       AND (ISNULL(weekly_work_report_title, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(weekly_work_report_body, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%')
-      AND (@start_date IS NULL OR ISNULL(weekly_work_report_date, created_date) >= @start_date)
-      AND (@end_date IS NULL OR ISNULL(weekly_work_report_date, created_date) < DATEADD(day, 1, @end_date))
     ORDER BY weekly_work_report_date DESC, weekly_work_report_id DESC;
 END
 GO
