@@ -261,12 +261,13 @@ namespace BELTATRO.Module.Distribution.ViewModels
         }
 
         /// <summary>
-        /// Places the product lookup below the clicked box and puts the chosen product on the
-        /// selected line with its unit, and the customer's sales price when there is one.
+        /// Places the product lookup below the line's product box and puts the chosen product on
+        /// that line with its unit, and the customer's sales price when there is one.
         /// </summary>
         private void OnProductLookup(object parameter)
         {
-            if (SelectedSalesLine == null)
+            SelectedSalesLine = (parameter as FrameworkElement)?.DataContext as SalesLine ?? SelectedSalesLine;
+            if (SelectedSalesLine == null || Entity.Customer == null)
                 return;
 
             _dialogService.ShowDialog("ProductLookupDialog", LookupPosition(parameter), r =>
