@@ -46,6 +46,7 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.Register<IQuotationOptionService, QuotationOptionService>();
             containerRegistry.Register<IQuotationService, QuotationService>();
             containerRegistry.Register<ISalesIssueService, SalesIssueService>();
+            containerRegistry.Register<ISalesOrderService, SalesOrderService>();
             containerRegistry.Register<IVendorService, VendorService>();
             containerRegistry.Register<IWeeklyWorkReportService, WeeklyWorkReportService>();
             containerRegistry.Register<IWoodPatternService, WoodPatternService>();
@@ -96,6 +97,7 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<BackSheetTypeCodes>();
             containerRegistry.RegisterSingleton<BarcodeTypeCodes>();
             containerRegistry.RegisterSingleton<CMYKCodes>();
+            containerRegistry.RegisterSingleton<CancelReasonCodes>();
             containerRegistry.RegisterSingleton<CoatingTypeCodes>();
             containerRegistry.RegisterSingleton<ComboProductType1Codes>();
             containerRegistry.RegisterSingleton<ComboProductType2Codes>();
@@ -114,6 +116,7 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<InventTransReasonCodes>();
             containerRegistry.RegisterSingleton<InventTransTypeCodes>();
             containerRegistry.RegisterSingleton<InvoiceeTypeCodes>();
+            containerRegistry.RegisterSingleton<InvoiceStatusCodes>();
             containerRegistry.RegisterSingleton<IsPartialAdhesiveCodes>();
             containerRegistry.RegisterSingleton<ItemTypeCodes>();
             containerRegistry.RegisterSingleton<LotTypeCodes>();
@@ -135,6 +138,8 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterSingleton<QuotationOptionKindCodes>();
             containerRegistry.RegisterSingleton<QuotationStatusCodes>();
             containerRegistry.RegisterSingleton<RollTypeCodes>();
+            containerRegistry.RegisterSingleton<SalesStatusCodes>();
+            containerRegistry.RegisterSingleton<SalesTypeCodes>();
             containerRegistry.RegisterSingleton<TransactionTypeCodes>();
             containerRegistry.RegisterSingleton<UOMCodes>();
             #endregion

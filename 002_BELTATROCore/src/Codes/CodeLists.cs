@@ -14,6 +14,9 @@ namespace BELTATRO.Core.Codes
     /// <summary>The CMYK print colour options (code type "CMYK").</summary>
     public class CMYKCodes : Codes { public CMYKCodes(ICodeDAL codeDAL) : base(codeDAL, "CMYK") { } }
 
+    /// <summary>The reasons a sales order is cancelled (code type "CancelReason").</summary>
+    public class CancelReasonCodes : Codes { public CancelReasonCodes(ICodeDAL codeDAL) : base(codeDAL, "CancelReason") { } }
+
     /// <summary>The coating types (code type "CoatingType").</summary>
     public class CoatingTypeCodes : Codes { public CoatingTypeCodes(ICodeDAL codeDAL) : base(codeDAL, "CoatingType") { } }
 
@@ -76,6 +79,9 @@ namespace BELTATRO.Core.Codes
 
     /// <summary>The invoicee types (code type "InvoiceeType").</summary>
     public class InvoiceeTypeCodes : Codes { public InvoiceeTypeCodes(ICodeDAL codeDAL) : base(codeDAL, "InvoiceeType") { } }
+
+    /// <summary>The invoice statuses of sales lines (code type "InvoiceStatus").</summary>
+    public class InvoiceStatusCodes : Codes { public InvoiceStatusCodes(ICodeDAL codeDAL) : base(codeDAL, "InvoiceStatus") { } }
 
     /// <summary>The partial adhesive options (code type "IsPartialAdhesive").</summary>
     public class IsPartialAdhesiveCodes : Codes { public IsPartialAdhesiveCodes(ICodeDAL codeDAL) : base(codeDAL, "IsPartialAdhesive") { } }
@@ -142,6 +148,12 @@ namespace BELTATRO.Core.Codes
 
     /// <summary>The roll types (code type "RollType").</summary>
     public class RollTypeCodes : Codes { public RollTypeCodes(ICodeDAL codeDAL) : base(codeDAL, "RollType") { } }
+
+    /// <summary>The sales order statuses (code type "SalesStatus").</summary>
+    public class SalesStatusCodes : Codes { public SalesStatusCodes(ICodeDAL codeDAL) : base(codeDAL, "SalesStatus") { } }
+
+    /// <summary>The sales order types (code type "SalesType").</summary>
+    public class SalesTypeCodes : Codes { public SalesTypeCodes(ICodeDAL codeDAL) : base(codeDAL, "SalesType") { } }
 
     /// <summary>The transaction types (code type "TransactionType").</summary>
     public class TransactionTypeCodes : Codes { public TransactionTypeCodes(ICodeDAL codeDAL) : base(codeDAL, "TransactionType") { } }
