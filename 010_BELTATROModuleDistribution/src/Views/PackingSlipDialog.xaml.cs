@@ -1,3 +1,6 @@
+using BELTATRO.Module.Distribution.ViewModels;
+using System.Windows;
+
 namespace BELTATRO.Module.Distribution.Views
 {
     /// <summary>
@@ -9,6 +12,14 @@ namespace BELTATRO.Module.Distribution.Views
         {
             // The named grids from the XAML stay null until this call runs.
             this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model loads its data when the view is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((PackingSlipDialogViewModel)DataContext).LoadedCommand.Execute();
         }
     }
 }

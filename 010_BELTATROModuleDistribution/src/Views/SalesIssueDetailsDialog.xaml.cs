@@ -1,3 +1,4 @@
+using BELTATRO.Module.Distribution.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -12,6 +13,14 @@ namespace BELTATRO.Module.Distribution.Views
         {
             // The named grids exist only after InitializeComponent has run.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model loads its data when the view is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((SalesIssueDetailsDialogViewModel)DataContext).LoadedCommand.Execute();
         }
     }
 }

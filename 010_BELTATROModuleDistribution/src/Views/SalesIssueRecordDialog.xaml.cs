@@ -1,4 +1,7 @@
+using BELTATRO.Module.Distribution.ViewModels;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace BELTATRO.Module.Distribution.Views
 {
@@ -12,6 +15,24 @@ namespace BELTATRO.Module.Distribution.Views
             // The grid has the same name as the inventory list dialog's grid, but each class has
             // its own.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model loads its data when the view is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((SalesIssueRecordDialogViewModel)DataContext).LoadedCommand.Execute();
+        }
+
+        private void OnSelectItem(object sender, RoutedEventArgs e)
+        {
+            ((SalesIssueRecordDialogViewModel)DataContext).OnSelectItem(sender, e);
+        }
+
+        private void OnLotNumberChanged(object sender, KeyEventArgs e)
+        {
+            ((SalesIssueRecordDialogViewModel)DataContext).OnLotNumberChanged(sender, e);
         }
     }
 }

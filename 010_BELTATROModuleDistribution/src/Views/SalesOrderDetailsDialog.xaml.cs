@@ -16,6 +16,14 @@ namespace BELTATRO.Module.Distribution.Views
             InitializeComponent();
         }
 
+        /// <summary>
+        /// The view model loads its data when the view is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((SalesOrderDetailsDialogViewModel)DataContext).LoadedCommand.Execute();
+        }
+
         private void UserControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
 

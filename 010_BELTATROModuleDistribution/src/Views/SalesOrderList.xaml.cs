@@ -1,5 +1,6 @@
 using BELTATRO.Core.Controls;
 using BELTATRO.Core.Classes;
+using BELTATRO.Module.Distribution.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -14,6 +15,14 @@ namespace BELTATRO.Module.Distribution.Views
         public SalesOrderList()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The view model loads its data when the view is shown.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((SalesOrderListViewModel)DataContext).LoadedCommand.Execute();
         }
 
         /// <summary>
