@@ -11,7 +11,8 @@ namespace BELTATRO.DAL.Distribution
         // GET LIST.
         public DataSet GetNotics(string searchText)
         {
-            SqlCommand oCommand = GetSqlCommand("USP_Distribution_GetNotics", CommandType.StoredProcedure);   
+            SqlCommand oCommand = GetSqlCommand("USP_Distribution_GetNotics", CommandType.StoredProcedure);
+            AddSqlParameter(oCommand, "@search_text", SqlDbType.NVarChar, 100, searchText);
             return ExecuteDataSet(oCommand);
         }
 

@@ -114,7 +114,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             _contactPointTypeCodes.GetAllCodes("ContactPointType");
             _dialogService = dialogService;
             _customerTypeCodes = customerTypeCodes;
-            _customerTypeCodes.GetAllCodes("CustoemrType");
+            _customerTypeCodes.GetAllCodes("CustomerType");
             _invoiceeTypeCodes = invoiceeTypeCodes;
             _invoiceeTypeCodes.GetAllCodes("InvoiceeType");
             _paymentTermsCodes = paymentTermsCodes;

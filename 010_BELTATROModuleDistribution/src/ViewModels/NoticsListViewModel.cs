@@ -113,11 +113,11 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
                 var dp = new DialogParameters();
                 dp.Add("Message", (String)Application.Current.Resources["Question.DeletionConfirmationForSelections"]);
-                // The isCorrect flag is set only when the answer is No. After that the method
-                // returns either way, so nothing selected is deleted here.
+                // isCorrect turns true only when the answer is Yes (OK); then the selected rows are
+                // deleted and the list is loaded again.
                 _dialogService.ShowDialog("ConfirmationDialog", dp, r =>
                 {
-                    if (r.Result == ButtonResult.No)
+                    if (r.Result == ButtonResult.OK)
                         isCorrect = true;
                 });
 
@@ -125,6 +125,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 {
                     return;
                 }
+                foreach (Notics notics in _entityList.Where(e => e.IsSelected).ToList())
+                    _service.DeleteNotics(notics.NoticsID, _loginUser);
+                OnLoad();
             }
         }
 

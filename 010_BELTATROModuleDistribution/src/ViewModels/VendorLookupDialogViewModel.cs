@@ -47,12 +47,13 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
         /// <summary>
         /// The caller supplies the dialog position as "X" and "Y"; a missing key gives the default
-        /// for double.
+        /// for double. "SearchText" is taken before the first search.
         /// </summary>
         public sealed override void OnDialogOpened(IDialogParameters parameters)
         {
             X = parameters.GetValue<double>("X");
             Y = parameters.GetValue<double>("Y");
+            _searchText = parameters.GetValue<string>("SearchText");
         }
 
         #endregion

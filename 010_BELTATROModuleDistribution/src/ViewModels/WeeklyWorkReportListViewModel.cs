@@ -112,11 +112,11 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
                 var dp = new DialogParameters();
                 dp.Add("Message", (String)Application.Current.Resources["Question.DeletionConfirmationForSelections"]);
-                // isCorrect turns true only when the answer is No. Every path ends without
-                // deleting anything.
+                // isCorrect turns true only when the answer is Yes (OK); then the selected rows are
+                // deleted and the list is loaded again.
                 _dialogService.ShowDialog("ConfirmationDialog", dp, r =>
                 {
-                    if (r.Result == ButtonResult.No)
+                    if (r.Result == ButtonResult.OK)
                         isCorrect = true;
                 });
 
@@ -124,6 +124,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 {
                     return;
                 }
+                foreach (WeeklyWorkReport report in _entityList.Where(e => e.IsSelected).ToList())
+                    _service.DeleteWeeklyWorkReport(report.WeeklyWorkReportID, _loginUser);
+                OnLoad();
             }
         }
 
