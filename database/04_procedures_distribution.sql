@@ -1,9 +1,13 @@
 CREATE PROCEDURE dbo.USP_Distribution_GetNotics
+    @search_text nvarchar(100)
 AS
 BEGIN
     SET NOCOUNT ON;
     SELECT notics_id, notics_title, notics_body, ISNULL(notics_date, created_date) AS notics_date, modified_by
-    FROM dbo.notics WHERE deleted_flag = 0 ORDER BY notics_date DESC, notics_id DESC;
+    FROM dbo.notics
+    WHERE deleted_flag = 0
+      AND (ISNULL(notics_title, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR ISNULL(notics_body, N'') LIKE N'%' + ISNULL(@search_text, N'') + N'%')
+    ORDER BY notics_date DESC, notics_id DESC;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetNoticsByID
