@@ -46,6 +46,21 @@ namespace BELTATRO.DAL.Distribution
             , bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2
             , bool? descOrderProductDescription, bool? descOrderStandard, bool chkDelete, ref uint numberOfTotalRows, ref uint numberOfFilteredRows)
         {
+            return GetProductsByFilter(pageNumber, pageRowCount, productNumberFilter, productNameFilter, tPTF1, tPTF2, productDescriptionFilter, standardFilter,
+                null, null, null, descOrderProductNumber, descOrderProductName, descOrderProductType1, descOrderProductType2, descOrderProductDescription, descOrderStandard,
+                null, null, null, null, chkDelete, ref numberOfTotalRows, ref numberOfFilteredRows);
+        }
+        /// <summary>
+        /// The SYBEVAN list's form; the form above sends its customer, vendor and location filters,
+        /// their sort flags and the search text as null, which the procedure ignores.
+        /// </summary>
+        public DataSet GetProductsByFilter(uint pageNumber, uint pageRowCount, string productNumberFilter, string productNameFilter
+            , DataTable tPTF1, DataTable tPTF2, string productDescriptionFilter, string standardFilter
+            , string productCustomerFilter, string productVendorFilter, string productLocationFilter
+            , bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2
+            , bool? descOrderProductDescription, bool? descOrderStandard, bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation
+            , string searchText, bool chkDelete, ref uint numberOfTotalRows, ref uint numberOfFilteredRows)
+        {
             SqlCommand sqlCommand;
             sqlCommand = base.GetSqlCommand("USP_Distribution_GetProductsByFiltersAndSortOrder", CommandType.StoredProcedure);
             // Page number and page size are sent as Int. Values above int.MaxValue do not fit the
@@ -69,6 +84,13 @@ namespace BELTATRO.DAL.Distribution
             base.AddSqlParameter(sqlCommand, "@sort_by_product_description", SqlDbType.Bit, 1, descOrderProductDescription);
             base.AddSqlParameter(sqlCommand, "@sort_by_standard", SqlDbType.Bit, 1, descOrderStandard);
             base.AddSqlParameter(sqlCommand, "@deleted_flag", SqlDbType.Bit, chkDelete);
+            base.AddSqlParameter(sqlCommand, "@customer_filter", SqlDbType.NVarChar, 100, productCustomerFilter);
+            base.AddSqlParameter(sqlCommand, "@vendor_filter", SqlDbType.NVarChar, 100, productVendorFilter);
+            base.AddSqlParameter(sqlCommand, "@location_filter", SqlDbType.NVarChar, 50, productLocationFilter);
+            base.AddSqlParameter(sqlCommand, "@sort_by_customer", SqlDbType.Bit, 1, descOrderProductCustomer);
+            base.AddSqlParameter(sqlCommand, "@sort_by_vendor", SqlDbType.Bit, 1, descOrderProductVendor);
+            base.AddSqlParameter(sqlCommand, "@sort_by_location", SqlDbType.Bit, 1, descOrderProductLocation);
+            base.AddSqlParameter(sqlCommand, "@search_text", SqlDbType.NVarChar, 50, searchText);
             // The current culture, at most five characters, goes with the request so the procedure
             // can return culture-specific text for the listed rows.
             base.AddSqlParameter(sqlCommand, "@culture", SqlDbType.NVarChar, 5, Culture.culture);
@@ -304,6 +326,30 @@ namespace BELTATRO.DAL.Distribution
             // into a null return rather than a cast failure.
             if (sqlCommand.Parameters["@o_product_image"].Value != DBNull.Value) productImage = (byte[])sqlCommand.Parameters["@o_product_image"].Value;
             return productImage;
+        }
+        /// <summary>
+        /// Writes the picture bytes into the product row that GetProductImage reads.
+        /// </summary>
+        public void UpdateProductImage(int productID, byte[] productImage, int appUserID)
+        {
+            SqlCommand sqlCommand = base.GetSqlCommand("USP_Distribution_UpdateProductImage", CommandType.StoredProcedure);
+            base.AddSqlParameter(sqlCommand, "@product_id", SqlDbType.Int, 4, productID);
+            base.AddSqlParameter(sqlCommand, "@product_image", SqlDbType.VarBinary, -1, productImage);
+            base.AddSqlParameter(sqlCommand, "@app_user_id", SqlDbType.Int, 4, appUserID);
+            base.ExecuteNonQuery(sqlCommand);
+        }
+        /// <summary>
+        /// @o_result is 1 when another product (not productID) has the same name and standard.
+        /// </summary>
+        public bool ChkProduct(int productID, string productName, string standard)
+        {
+            SqlCommand sqlCommand = base.GetSqlCommand("USP_Distribution_ChkProduct", CommandType.StoredProcedure);
+            base.AddSqlParameter(sqlCommand, "@product_id", SqlDbType.Int, 4, productID);
+            base.AddSqlParameter(sqlCommand, "@product_name", SqlDbType.NVarChar, 60, productName);
+            base.AddSqlParameter(sqlCommand, "@standard", SqlDbType.NVarChar, 50, standard);
+            base.AddSqlParameter(sqlCommand, "@o_result", SqlDbType.Bit, 1, false, ParameterDirection.Output);
+            base.ExecuteNonQuery(sqlCommand);
+            return Convert.ToBoolean(sqlCommand.Parameters["@o_result"].Value);
         }
         public DataTable GetProductImageListByProductID(int productID)
         {

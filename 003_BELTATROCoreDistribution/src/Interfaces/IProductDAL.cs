@@ -23,7 +23,24 @@ namespace BELTATRO.Core.Distribution.Interfaces
             bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1,
             bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard, bool chkDelete,
             ref uint numberOfTotalRows, ref uint numberOfFilteredRows);
+        /// <summary>
+        /// The SYBEVAN list's form: adds the customer, vendor and location filters, their sort
+        /// flags and a search text.
+        /// </summary>
+        DataSet GetProductsByFilter(uint pageNumber, uint pageRowCount,
+            String productNumberFilter, String productNameFilter,
+            DataTable tPTF1, DataTable tPTF2, String productDescriptionFilter, String standardFilter,
+            String productCustomerFilter, String productVendorFilter, String productLocationFilter,
+            bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1,
+            bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
+            bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation,
+            String searchText, bool chkDelete,
+            ref uint numberOfTotalRows, ref uint numberOfFilteredRows);
         DataSet GetProductByID(int productID);
+        /// <summary>
+        /// True when another product than productID has the same name and standard.
+        /// </summary>
+        bool ChkProduct(int productID, string productName, string standard);
         /// <summary>
         /// Returns the new product's ID. Nullable IDs are optional references, and appUserID is the
         /// user recorded against the change.
@@ -58,6 +75,7 @@ namespace BELTATRO.Core.Distribution.Interfaces
         /// </summary>
         int InsertProductImage(Product product, FileAttach productImage, int appUserID);
         byte[] GetProductImage(int productID);
+        void UpdateProductImage(int productID, byte[] productImage, int appUserID);
         DataTable GetProductImageListByProductID(int productID);
         /// <summary>
         /// Each material block has ten color slots, so callers pass every slot, null or not.

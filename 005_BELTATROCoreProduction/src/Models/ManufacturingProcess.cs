@@ -6,5 +6,10 @@ namespace BELTATRO.Core.Production.Models
     /// </summary>
     public class ManufacturingProcess : Classes.DomainObject
     {
+        private int _manufacturingProcessID;
+        public int ManufacturingProcessID { get => _manufacturingProcessID; set { _manufacturingProcessID = value; OnPropertyChanged("ManufacturingProcessID"); } }
+
+        private string _manufacturingProcessName;
+        public string ManufacturingProcessName { get => _manufacturingProcessName; set { _manufacturingProcessName = value; OnPropertyChanged("ManufacturingProcessName"); } }
     }
 }

@@ -194,6 +194,27 @@ namespace BELTATRO.Module.Distribution.Services
                                                                 ref uint numberOfTotalRows, 
                                                                 ref uint numberOfFilteredRows)
         {
+            return GetProductsByFilter(pageNumber, pageRowCount, productNumberFilter, productNameFilter, productType1Filter, productType2Filter,
+                                       productDescriptionFilter, standardFilter, null, null, null,
+                                       descOrderProductNumber, descOrderProductName, descOrderProductType1, descOrderProductType2, descOrderProductDescription, descOrderStandard,
+                                       null, null, null, null, chkDelete, ref numberOfTotalRows, ref numberOfFilteredRows);
+        }
+
+        /// <summary>
+        /// The SYBEVAN list's form, which the standard form calls without the customer, vendor and
+        /// location filters, their sort flags and the search text. Each row carries its customer
+        /// (SoldTo) and vendor (BoughtFrom) by ID and name.
+        /// </summary>
+        public ObservableCollection<Product> GetProductsByFilter(uint pageNumber, uint pageRowCount,
+            string productNumberFilter, string productNameFilter,
+            ObservableCollection<Code> productType1Filter, ObservableCollection<Code> productType2Filter,
+            string productDescriptionFilter, string standardFilter,
+            string productCustomerFilter, string productVendorFilter, string productLocationFilter,
+            bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
+            bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation,
+            string searchText, bool chkDelete,
+            ref uint numberOfTotalRows, ref uint numberOfFilteredRows)
+        {
             ObservableCollection<Product> productList = new ObservableCollection<Product>();
 
             // The type filters are passed as one-column "ID" int tables, one row per selected
@@ -210,8 +231,10 @@ namespace BELTATRO.Module.Distribution.Services
                 dtProductType2.Rows.Add(new object[] { code.CodeID });
 
             DataSet ds = _productDAL.GetProductsByFilter(pageNumber, pageRowCount, productNumberFilter, productNameFilter, dtProductType1, dtProductType2,
-                                                        productDescriptionFilter, standardFilter, descOrderProductNumber, descOrderProductName, descOrderProductType1,
-                                                        descOrderProductType2, descOrderProductDescription, descOrderStandard, chkDelete,
+                                                        productDescriptionFilter, standardFilter, productCustomerFilter, productVendorFilter, productLocationFilter,
+                                                        descOrderProductNumber, descOrderProductName, descOrderProductType1,
+                                                        descOrderProductType2, descOrderProductDescription, descOrderStandard,
+                                                        descOrderProductCustomer, descOrderProductVendor, descOrderProductLocation, searchText, chkDelete,
                                                         ref numberOfTotalRows, ref numberOfFilteredRows);
 
             if (ds.Tables.Count > 1)
@@ -228,7 +251,9 @@ namespace BELTATRO.Module.Distribution.Services
                                                        Standard = dr.Field<string>("standard"),
                                                        ProductDescription = dr.Field<string>("product_description"),
                                                        UnitDecimalPoint = dr.Field<int>("unit_decimal_point"),
-                                                       UOM = _uomCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int>("uom_id")),});
+                                                       UOM = _uomCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int>("uom_id")),
+                                                       SoldTo = dr.IsNull("customer_id") ? null : new Customer { CustomerID = dr.Field<int>("customer_id"), CustomerName = dr.Field<string>("customer_name") },
+                                                       BoughtFrom = dr.IsNull("vendor_id") ? null : new Vendor { VendorID = dr.Field<int>("vendor_id"), VendorName = dr.Field<string>("vendor_name") }});
                     }
                     // Stops after ds.Tables[0], so the count table at index 1 is never read as
                     // product rows.
@@ -250,32 +275,6 @@ namespace BELTATRO.Module.Distribution.Services
             return productList;
         }
 
-        #region SYBEVAN 화면 (issue 10 writes these)
-        // Declared so the SYBEVAN view models compile; the products issue writes their bodies
-        // and DAL calls.
-        public ObservableCollection<Product> GetProductsByFilter(uint pageNumber, uint pageRowCount,
-            String productNumberFilter, String productNameFilter,
-            ObservableCollection<Code> productType1Filter, ObservableCollection<Code> productType2Filter,
-            String productDescriptionFilter, String standardFilter,
-            String productCustomerFilter, String productVendorFilter, String productLocationFilter,
-            bool? descOrderProductNumber, bool? descOrderProductName, bool? descOrderProductType1, bool? descOrderProductType2, bool? descOrderProductDescription, bool? descOrderStandard,
-            bool? descOrderProductCustomer, bool? descOrderProductVendor, bool? descOrderProductLocation,
-            String searchText, bool chkDelete,
-            ref uint numberOfTotalRows, ref uint numberOfFilteredRows)
-        {
-            throw new NotImplementedException();
-        }
-
-        public bool ChkProduct(Product product, ILoginUser loginUser)
-        {
-            throw new NotImplementedException();
-        }
-
-        public int SaveProductImage(Product product, byte[] image, ILoginUser loginUser)
-        {
-            throw new NotImplementedException();
-        }
-        #endregion
 
         /// <summary>
         /// Loads one product from a multi-table DataSet. Table 0 is the product, 1 the last
@@ -293,6 +292,9 @@ namespace BELTATRO.Module.Distribution.Services
             List<Vendor> vendorList = new List<Vendor>();
 
             DataSet ds = _productDAL.GetProductByID(productID);
+            // No product row: there is nothing to attach the other tables to.
+            if (ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0)
+                return null;
             if (ds.Tables.Count > 0)
             {
                 // Vendors are read first because BoughtFrom and the two material vendors are
@@ -529,14 +531,26 @@ namespace BELTATRO.Module.Distribution.Services
             product.HasIntermediateProduct = false;
             // HasIntermediateProduct is true as soon as table 7 holds any row. Its column contents
             // are not read.
-            DataTable dt = ds.Tables[7];
-            foreach (DataRow dr in dt.Rows)
+            if (ds.Tables.Count > 7)
             {
-                product.HasIntermediateProduct = true;
-                break;
+                DataTable dt = ds.Tables[7];
+                foreach (DataRow dr in dt.Rows)
+                {
+                    product.HasIntermediateProduct = true;
+                    break;
+                }
             }
 
             return product;
+        }
+
+        /// <summary>
+        /// True when another product has the same name and specification (standard); the product
+        /// itself, by its ID, does not count.
+        /// </summary>
+        public bool ChkProduct(Product product, ILoginUser loginUser)
+        {
+            return _productDAL.ChkProduct(product.ProductID, product.ProductName, product.Standard);
         }
 
         /// <summary>
@@ -650,8 +664,8 @@ namespace BELTATRO.Module.Distribution.Services
                             // NoAction are ignored for a new product.
                             if (productAttribute.Action == ListAction.Insert)
                             {
-                                int productAttributeID = _productDAL.InsertProductAttribute(product.ProductID, productAttribute.ExtraAttribute.ExtraAttributeID,
-                                                                                            productAttribute.ProductAttributeValue?.ExtraAttributeValueID, //nullable
+                                int productAttributeID = _productDAL.InsertProductAttribute(product.ProductID, AttributeID(productAttribute),
+                                                                                            AttributeValueID(productAttribute), //nullable
                                                                                             productAttribute.ProductAttributeTextValue,
                                                                                             productAttribute.ProductAttributeNumericValue,
                                                                                             loginUser.AppUserID);
@@ -881,8 +895,8 @@ namespace BELTATRO.Module.Distribution.Services
                         {
                             if (productAttribute.Action == ListAction.Insert)
                             {
-                                int productAttributeID = _productDAL.InsertProductAttribute(product.ProductID, productAttribute.ExtraAttribute.ExtraAttributeID,
-                                                                                            productAttribute.ProductAttributeValue?.ExtraAttributeValueID, //nullable
+                                int productAttributeID = _productDAL.InsertProductAttribute(product.ProductID, AttributeID(productAttribute),
+                                                                                            AttributeValueID(productAttribute), //nullable
                                                                                             productAttribute.ProductAttributeTextValue,
                                                                                             productAttribute.ProductAttributeNumericValue,
                                                                                             loginUser.AppUserID);
@@ -895,8 +909,8 @@ namespace BELTATRO.Module.Distribution.Services
                             if (productAttribute.Action == ListAction.Update)
                             {
                                 _productDAL.UpdateProductAttribute(productAttribute.ProductAttributeID, product.ProductID, 
-                                                                    productAttribute.ExtraAttribute.ExtraAttributeID,
-                                                                    productAttribute.ProductAttributeValue?.ExtraAttributeValueID, //nullable
+                                                                    AttributeID(productAttribute),
+                                                                    AttributeValueID(productAttribute), //nullable
                                                                     productAttribute.ProductAttributeTextValue,
                                                                     productAttribute.ProductAttributeNumericValue,
                                                                     loginUser.AppUserID);
@@ -1238,6 +1252,34 @@ namespace BELTATRO.Module.Distribution.Services
                 trasactionScope.Complete();
             }
             return resultFileAttachID;
+        }
+
+        /// <summary>
+        /// Stores the picture bytes on the product row itself, where LoadProductImage reads them;
+        /// returns the product's ID.
+        /// </summary>
+        public int SaveProductImage(Product product, byte[] image, ILoginUser loginUser)
+        {
+            _productDAL.UpdateProductImage(product.ProductID, image, loginUser.AppUserID);
+            return product.ProductID;
+        }
+
+        /// <summary>
+        /// The attribute of a row: its extra attribute on the standard screens, its sub code type
+        /// (of the "ProductAttribute" codes) on the SYBEVAN screens.
+        /// </summary>
+        private static int AttributeID(ProductAttribute productAttribute)
+        {
+            return productAttribute.ExtraAttribute?.ExtraAttributeID ?? productAttribute.SubCodeType.CodeTypeID;
+        }
+
+        /// <summary>
+        /// The value of a row: the chosen extra attribute value, or on the SYBEVAN screens the code
+        /// current in the row's list of codes.
+        /// </summary>
+        private static int? AttributeValueID(ProductAttribute productAttribute)
+        {
+            return productAttribute.ProductAttributeValue?.ExtraAttributeValueID ?? (productAttribute.ProductAttributeValues?.CurrentItem as Code)?.CodeID;
         }
 
         /// <summary>
