@@ -28,7 +28,8 @@ namespace BELTATRO.DAL.Distribution
         }
 
         /// <summary>
-        /// Returns the number of rows the procedure deleted (@out_val).
+        /// Returns @out_val: 0 once the pattern is deleted, otherwise the number of records that still
+        /// use it (then it is kept).
         /// </summary>
         public int DeleteWoodPattern(int woodPatternID)
         {

@@ -40,6 +40,8 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.Register<IPickingListService, PickingListService>();
             containerRegistry.Register<IPriceService, PriceService>();
             containerRegistry.Register<IProductService, ProductService>();
+            containerRegistry.Register<IProductManufacturingProcessService, ProductManufacturingProcessService>();
+            containerRegistry.Register<IProductQualityCheckListService, ProductQualityCheckListService>();
             containerRegistry.Register<IPurchaseOrderService, PurchaseOrderService>();
             containerRegistry.Register<IPurchaseReceiptService, PurchaseReceiptService>();
             containerRegistry.Register<IQuotationOptionService, QuotationOptionService>();
@@ -182,6 +184,9 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterDialog<ProductDetailsDialogForSYBEVAN>();
             containerRegistry.RegisterDialog<ProductAttributeDialog>();
             containerRegistry.RegisterDialog<ProductBarcodeDialog>();
+            containerRegistry.RegisterDialog<ProductManufacturingProcessDialog>();
+            containerRegistry.RegisterDialog<ProductQualityCheckListDialog>();
+            containerRegistry.RegisterDialog<ExtraAttributeDialog>();
             containerRegistry.RegisterDialog<NoticsDialog>();
             containerRegistry.RegisterDialog<WeeklyWorkReportDialog>();
             containerRegistry.RegisterDialog<SalesOrderDetailsDialog>();

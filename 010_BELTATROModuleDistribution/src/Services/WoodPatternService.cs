@@ -91,7 +91,7 @@ namespace BELTATRO.Module.Distribution.Services
                     WoodPatternID = dr.Field<int>("wood_pattern_id"),
                     WoodPatternCode = dr.Field<string>("wood_pattern_code"),
                     WoodPatternDescription = dr.Field<string>("wood_pattern_description"),
-                    Product = productList.ToList().Find(prd => prd.ProductID == dr.Field<int>("product_id")),
+                    Product = productList.ToList().Find(prd => prd.ProductID == dr.Field<int?>("product_id")),
                     PurchaseDate = dr.Field<DateTime?>("purchase_date"),
                     DisposedDate = dr.Field<DateTime?>("disposed_date"),
                     CreatedDate = dr.Field<DateTime>("created_date"),

@@ -247,9 +247,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         _entityService.UpdateExtraAttributeValue(_entity, _loginUser);
                         IsReadOnly = true;
                         IsChanged = false;
-                        // Updates are announced through ProcessAttributeUpdatedEvent, while
-                        // inserts use ExtraAttributeValueUpdatedEvent.
-                        _eventAggregator.GetEvent<ProcessAttributeUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.ExtraAttributeValueID, _hashcode));
+                        _eventAggregator.GetEvent<ExtraAttributeValueUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.ExtraAttributeValueID, _hashcode));
                     }
 
                     ExtraAttributeValueTranslationCollection = CollectionViewSource.GetDefaultView(this.Entity.ExtraAttributeValueTranslationList);

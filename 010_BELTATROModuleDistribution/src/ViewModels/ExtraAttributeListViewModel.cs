@@ -259,11 +259,13 @@ namespace BELTATRO.Module.Distribution.ViewModels
         {
             // Open dialog for getting new extra attribute
             IDialogParameters param = new DialogParameters();
-            param.Add("Mode", Mode.New);
+            param.Add("mode", Mode.New);
             param.Add("HashCode", RuntimeHelpers.GetHashCode(this));
 
             _dialogService.ShowDialog("ExtraAttributeDialog", param, r =>
             {
+                if (r.Result == ButtonResult.OK)
+                    OnExtraAttributeUpdate(new EventArgsStrInt("NEW", r.Parameters.GetValue<ExtraAttribute>("ExtraAttribute").ExtraAttributeID, RuntimeHelpers.GetHashCode(this)));
             });
         }
 
@@ -273,12 +275,14 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
             // Open dialog for modifying the extra attribute
             IDialogParameters param = new DialogParameters();
-            param.Add("Mode", Mode.Edit);
+            param.Add("mode", Mode.Edit);
             param.Add("HashCode", RuntimeHelpers.GetHashCode(this));
             param.Add("ExtraAttribute", extraAttribute);
 
             _dialogService.ShowDialog("ExtraAttributeDialog", param, r =>
             {
+                if (r.Result == ButtonResult.OK)
+                    OnExtraAttributeUpdate(new EventArgsStrInt("Update", extraAttribute.ExtraAttributeID, RuntimeHelpers.GetHashCode(this)));
             });
         }
 

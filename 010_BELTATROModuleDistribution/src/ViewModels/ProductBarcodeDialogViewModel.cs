@@ -112,8 +112,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
         public virtual void OnDialogOpened(IDialogParameters parameters)
         {
-            ProductNumber = parameters.GetValue<string>("product_name");
-            ProductName = parameters.GetValue<string>("product_number");
+            ProductNumber = parameters.GetValue<string>("product_number");
+            ProductName = parameters.GetValue<string>("product_name");
             Standard = parameters.GetValue<string>("standard");
             Barcode = parameters.GetValue<string>("barcode");
         }

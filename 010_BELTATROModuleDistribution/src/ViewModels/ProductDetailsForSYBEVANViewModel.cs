@@ -376,6 +376,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
         {
             string command = navigationContext.Parameters.GetValue<string>("Command");
             int parentsHashCode = navigationContext.Parameters.GetValue<int>("HashCode");
+            // OnSave and OnCancel tag their events with the list's hash code too.
+            _hashcode = parentsHashCode;
             
             Product thisEntity = null;
             int productID = -1;

@@ -563,7 +563,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         protected sealed override void OnNew()
         {
             var parameters = new DialogParameters();
-            parameters.Add("mode", Mode.Edit);
+            parameters.Add("mode", Mode.New);
             parameters.Add("HashCode", this.GetHashCode());
             _token = _dialogService.ShowManaged("ProductDetailsDialog", parameters, r =>
             {

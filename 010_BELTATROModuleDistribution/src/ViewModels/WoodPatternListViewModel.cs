@@ -322,6 +322,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 // The whole list is handed over. The service is expected to act on each row's
                 // Action flag.
                 _service.SaveWoodPattern(_entityList, _loginUser);
+                // Saved rows are unchanged again, so a second save does not insert them twice.
+                SetInitialization();
 
                 message = (String)Application.Current.Resources["Information.Saved"];
                 dp = new DialogParameters();
