@@ -151,6 +151,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
         #region 명령구현
         protected override void OnEdit()
         {
+            if (Entity == null)
+                return;
             IsReadOnly = false;
             IsEnabled = true;
         }
