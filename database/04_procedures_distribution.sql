@@ -963,20 +963,36 @@ CREATE PROCEDURE dbo.USP_Distribution_GetProductsByFiltersAndSortOrder
     @sort_by_product_description bit,
     @sort_by_standard bit,
     @deleted_flag bit,
+    @customer_filter nvarchar(100) = NULL,
+    @vendor_filter nvarchar(100) = NULL,
+    @location_filter nvarchar(50) = NULL,
+    @sort_by_customer bit = NULL,
+    @sort_by_vendor bit = NULL,
+    @sort_by_location bit = NULL,
+    @search_text nvarchar(50) = NULL,
     @culture nvarchar(5)
 AS
 BEGIN
     SET NOCOUNT ON;
     DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
     DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
-    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard, t1.code_name AS type1_name, t2.code_name AS type2_name INTO #rows
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard, t1.code_name AS type1_name, t2.code_name AS type2_name,
+           p.customer_id, c.customer_name, p.vendor_id, v.vendor_name,
+           (SELECT MIN(l.location_name) FROM dbo.inventory i JOIN dbo.location l ON l.location_id = i.location_id WHERE i.product_id = p.product_id AND i.qty <> 0) AS location_name INTO #rows
     FROM dbo.product p LEFT JOIN dbo.code t1 ON t1.code_id = p.product_type1_id LEFT JOIN dbo.code t2 ON t2.code_id = p.product_type2_id
+         LEFT JOIN dbo.customer c ON c.customer_id = p.customer_id LEFT JOIN dbo.vendor v ON v.vendor_id = p.vendor_id
     WHERE (@deleted_flag = 1 OR p.deleted_flag = 0)
+      AND ISNULL(c.customer_name, N'') LIKE N'%' + ISNULL(@customer_filter, N'') + N'%' AND ISNULL(v.vendor_name, N'') LIKE N'%' + ISNULL(@vendor_filter, N'') + N'%'
+      AND (ISNULL(@location_filter, N'') = N'' OR EXISTS (SELECT 1 FROM dbo.inventory i JOIN dbo.location l ON l.location_id = i.location_id
+                                                       WHERE i.product_id = p.product_id AND i.qty <> 0 AND l.location_name LIKE N'%' + @location_filter + N'%'))
+      AND (ISNULL(@search_text, N'') = N'' OR ISNULL(p.product_number, N'') LIKE N'%' + @search_text + N'%' OR ISNULL(p.product_name, N'') LIKE N'%' + @search_text + N'%'
+           OR ISNULL(p.standard, N'') LIKE N'%' + @search_text + N'%')
       AND p.product_number LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND p.product_name LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
       AND ISNULL(p.product_description, N'') LIKE N'%' + ISNULL(@product_description_filter, N'') + N'%' AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard_filter, N'') + N'%'
       AND (NOT EXISTS (SELECT 1 FROM @product_type1_filter) OR p.product_type1_id IN (SELECT ID FROM @product_type1_filter))
       AND (NOT EXISTS (SELECT 1 FROM @product_type2_filter) OR p.product_type2_id IN (SELECT ID FROM @product_type2_filter));
-    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard
+    SELECT p.product_id, p.product_number, p.product_name, p.product_type1_id, p.product_type2_id, p.product_description, p.uom_id, p.unit_decimal_point, p.standard,
+           p.customer_id, p.customer_name, p.vendor_id, p.vendor_name
     FROM #rows p
     ORDER BY CASE WHEN @sort_by_product_number = 0 THEN p.product_number END, CASE WHEN @sort_by_product_number = 1 THEN p.product_number END DESC,
              CASE WHEN @sort_by_product_name = 0 THEN p.product_name END, CASE WHEN @sort_by_product_name = 1 THEN p.product_name END DESC,
@@ -984,9 +1000,34 @@ BEGIN
              CASE WHEN @sort_by_product_type2 = 0 THEN p.type2_name END, CASE WHEN @sort_by_product_type2 = 1 THEN p.type2_name END DESC,
              CASE WHEN @sort_by_product_description = 0 THEN p.product_description END, CASE WHEN @sort_by_product_description = 1 THEN p.product_description END DESC,
              CASE WHEN @sort_by_standard = 0 THEN p.standard END, CASE WHEN @sort_by_standard = 1 THEN p.standard END DESC,
+             CASE WHEN @sort_by_customer = 0 THEN p.customer_name END, CASE WHEN @sort_by_customer = 1 THEN p.customer_name END DESC,
+             CASE WHEN @sort_by_vendor = 0 THEN p.vendor_name END, CASE WHEN @sort_by_vendor = 1 THEN p.vendor_name END DESC,
+             CASE WHEN @sort_by_location = 0 THEN p.location_name END, CASE WHEN @sort_by_location = 1 THEN p.location_name END DESC,
              p.product_number
     OFFSET @skip ROWS FETCH NEXT @rows ROWS ONLY;
     SELECT (SELECT COUNT(*) FROM dbo.product WHERE @deleted_flag = 1 OR deleted_flag = 0) AS total_row_count, (SELECT COUNT(*) FROM #rows) AS filtered_row_count;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_UpdateProductImage
+    @product_id int,
+    @product_image varbinary(max),
+    @app_user_id int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    UPDATE dbo.product SET product_image = @product_image, modified_by = @app_user_id, modified_date = GETDATE() WHERE product_id = @product_id;
+END
+GO
+CREATE PROCEDURE dbo.USP_Distribution_ChkProduct
+    @product_id int,
+    @product_name nvarchar(60),
+    @standard nvarchar(50),
+    @o_result bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @o_result = CASE WHEN EXISTS (SELECT 1 FROM dbo.product WHERE deleted_flag = 0 AND product_id <> ISNULL(@product_id, 0)
+                                      AND product_name = @product_name AND ISNULL(standard, N'') = ISNULL(@standard, N'')) THEN 1 ELSE 0 END;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetProductByID
@@ -1479,8 +1520,8 @@ CREATE PROCEDURE dbo.USP_Distribution_DeleteWoodPattern
 AS
 BEGIN
     SET NOCOUNT ON;
-    DELETE FROM dbo.wood_pattern WHERE wood_pattern_id = @wood_pattern_id;
-    SET @out_val = @@ROWCOUNT;
+    SET @out_val = (SELECT COUNT(*) FROM dbo.sales_line_process_attribute WHERE wood_pattern_id = @wood_pattern_id);
+    IF @out_val = 0 DELETE FROM dbo.wood_pattern WHERE wood_pattern_id = @wood_pattern_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_ChkWoodPatternForDuplication
