@@ -13,9 +13,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using BELTATRO.Core.Models;
-using BELTATRO.Core.ValidationRules;
-using BELTATRO.Core.Distribution.Data;
-using Microsoft.Web.WebView2.Core;
 
 
 namespace BELTATRO.Infra.ViewModels
@@ -51,7 +48,7 @@ namespace BELTATRO.Infra.ViewModels
 
             // Clears the search text first so the first load returns unfiltered notices starting
             // at page 1.
-            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, out _numberOfTotalRows, out _numberOfFilteredRows));
+            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, ref _numberOfTotalRows, ref _numberOfFilteredRows));
             // The header shows the total count, not the filtered count, e.g. "(42)".
             NumberOfRows = $"({_numberOfTotalRows.ToString()})";
         }
@@ -87,7 +84,7 @@ namespace BELTATRO.Infra.ViewModels
         #region private functions 
         private void GetNoticeByFilter()
         {
-            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, out _numberOfTotalRows, out _numberOfFilteredRows));
+            EntityList = new ObservableCollection<Notice>(_service.GetNoticesBySearchText(_pageNumber, _pageRowCount, _searchText, null, null, ref _numberOfTotalRows, ref _numberOfFilteredRows));
             NumberOfRows = $"({_numberOfTotalRows.ToString()})";
         }
 
