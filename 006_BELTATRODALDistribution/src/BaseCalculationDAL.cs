@@ -43,8 +43,8 @@ namespace BELTATRO.DAL.Distribution
         }
 
         /// <summary>
-        /// Changes the row named by BaseCalculationID. No apply date is sent, so this call keeps
-        /// the date chosen at insert time; only codes, currency, colour set and prices change.
+        /// Changes the row named by BaseCalculationID: codes, currency, colour set, prices and
+        /// apply date.
         /// </summary>
         public void UpdateBaseCalculation(BaseCalculation baseCalculation, ILoginUser loginUser)
         {
@@ -60,6 +60,7 @@ namespace BELTATRO.DAL.Distribution
             AddSqlParameter(sqlCmd, "@price_by_area1", SqlDbType.Int, baseCalculation?.PriceByArea1);
             AddSqlParameter(sqlCmd, "@price_by_area2", SqlDbType.Int, baseCalculation?.PriceByArea2);
             AddSqlParameter(sqlCmd, "@price_by_area3", SqlDbType.Int, baseCalculation?.PriceByArea3);
+            AddSqlParameter(sqlCmd, "@apply_date", SqlDbType.DateTime, baseCalculation.ApplyDate);
             AddSqlParameter(sqlCmd, "@app_user_id", SqlDbType.Int, loginUser.AppUserID);
             AddSqlParameter(sqlCmd, "@output_id", SqlDbType.Int, 4, 0, ParameterDirection.Output);
             ExecuteNonQuery(sqlCmd);

@@ -155,6 +155,7 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterForNavigation<ExtraAttributeList>();
             containerRegistry.RegisterForNavigation<ExtraAttributeDetails>();
             containerRegistry.RegisterForNavigation<WoodPatternList>();
+            containerRegistry.RegisterForNavigation<BaseCalculationList>();
             containerRegistry.RegisterForNavigation<LaminatingPriceList>();
             containerRegistry.RegisterForNavigation<MaterialPriceList>();
             containerRegistry.RegisterForNavigation<PurchasePriceList>();

@@ -95,6 +95,7 @@ namespace BELTATRO.Module.Distribution.Services
 
         public void DeleteBaseCalculation(int baseCalculationID)
         {
+            _baseCalculationDAL.DeleteBaseCalculation(baseCalculationID);
         }
 
         /// <summary>
@@ -154,9 +155,9 @@ namespace BELTATRO.Module.Distribution.Services
 
                     bc = new BaseCalculation();
                     bc.BaseCalculationID = dr.Field<int>("base_calculation_id");
-                    // Back sheet and adhesive type are not mapped from the row, even though they
-                    // are filter and sort inputs.
                     bc.MaterialKind = _materialKindCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int>("material_kind_id"));
+                    bc.BackSheetType = _backSheetTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int?>("backsheet_type_id"));
+                    bc.AdhesiveType = _adhesiveTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int?>("adhesive_type_id"));
                     bc.CMYK = _cmykCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int>("cmyk_id"));
                     bc.Currency = _currencies.ListOfCurrencies.ToList().Find(c => c.CurrencyID == dr.Field<int>("currency_id"));
                     // getDouble is used because these price columns are read through the untyped

@@ -110,7 +110,8 @@ namespace BELTATRO.Module.Distribution.Services
                                                                       sortCurrency, sortPrice, sortDefaultPrice, ref numberOfTotalRows, ref numberOfFilteredRows);
 
 
-            if (ds.Tables.Count > 0)
+            // A page needs both the row table and the count table.
+            if (ds.Tables.Count > 1)
             {
                 // Table 0 holds the current page of price rows, already filtered, sorted and paged
                 // by the DAL call.

@@ -128,7 +128,7 @@ namespace BELTATRO.Module.Distribution.Services
             vendors = _vendorService.GetVendors("", true);
             users = _appUserService.GetUsers("", true);
 
-            DataSet ds = _priceDAL.GetPricesByFilter(pageNumber, pageRowCount, productName, vendorName, customerName, fromDate, toDate, priceTypeID, ref numberOfTotalRows, ref numberOfFilteredRows);
+            DataSet ds = _priceDAL.GetPricesByFilter(pageNumber, pageRowCount, productName, customerName, vendorName, fromDate, toDate, priceTypeID, ref numberOfTotalRows, ref numberOfFilteredRows);
 
             // The result is read only when it has at least two tables. Otherwise the list comes
             // back empty and the ref counts keep whatever the DAL call set.
@@ -203,8 +203,8 @@ namespace BELTATRO.Module.Distribution.Services
             Price price = new Price();
 
             ObservableCollection<Price> priceList = new ObservableCollection<Price>();
-            ObservableCollection<Product> products = new ObservableCollection<Product>();
-            ObservableCollection<Vendor> vendors = new ObservableCollection<Vendor>();
+            ObservableCollection<Product> products = _productSerice.GetProducts("", true);
+            ObservableCollection<Vendor> vendors = _vendorService.GetVendors("", true);
 
             DataTable table = _priceDAL.GetPurchasePrice(productID, vendorID, applyDate);
             
@@ -233,8 +233,8 @@ namespace BELTATRO.Module.Distribution.Services
             Price price = new Price();
 
             ObservableCollection<Price> priceList = new ObservableCollection<Price>();
-            ObservableCollection<Product> products = new ObservableCollection<Product>();
-            ObservableCollection<Customer> customers = new ObservableCollection<Customer>();
+            ObservableCollection<Product> products = _productSerice.GetProducts("", true);
+            ObservableCollection<Customer> customers = _customerService.GetCustomers("", true);
 
             DataTable table = _priceDAL.GetSalesPrice(productID, customerID, applyDate);
             

@@ -35,7 +35,8 @@ namespace BELTATRO.Module.Distribution.ViewModels {
         private Code _adhesiveTypeFilter;
         private Code _cmykFilter;
         private Currency _currencyFilter;
-        private DateTime _applyDateFilter;
+        // A valid date from the start: the pager may ask for a page before OnLoad runs.
+        private DateTime _applyDateFilter = DateTime.Now;
         // Desc Order
         private bool? _descOrderMaterialKind;
         private bool? _descOrderBackSheetType;

@@ -28,7 +28,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
         private IDialogService _dialogService;
         private Currencies _currencies;
         private LaminatingPrice _selectedEntity;
-        private DateTime _applyDateFilter;
+        // A valid date from the start: the pager may ask for a page before OnLoad runs.
+        private DateTime _applyDateFilter = DateTime.Now;
         private Currency _currencyFilter;
         private bool? _descOrderApplyDate;
         private bool? _descOrderBasePrice;

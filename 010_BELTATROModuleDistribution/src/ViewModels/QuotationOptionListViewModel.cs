@@ -29,7 +29,6 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
 
         public DelegateCommand SaveCommand { get; private set; }
-        public DelegateCommand LoadedCommand { get; private set; }
 
         /// <summary>
         /// 통화
