@@ -56,6 +56,14 @@ namespace BELTATRO.Module.Distribution.Views
         }
 
         /// <summary>
+        /// Showing or hiding the older options reloads the list through the view model's OnChecked.
+        /// </summary>
+        private void VisibilityRecord_Click(object sender, RoutedEventArgs e)
+        {
+            ((ViewModels.QuotationOptionListViewModel)DataContext).OnChecked(sender, e);
+        }
+
+        /// <summary>
         /// Wired from the root's MouseLeftButtonDown. It takes no action, so clicks on the view
         /// change nothing.
         /// </summary>
