@@ -167,7 +167,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     EntityList[i].IsSelected = false;
                 }
             }
-            MaterialPriceCollection.Refresh();
+            MaterialPriceCollection?.Refresh();
         }
 
         /// <summary>
