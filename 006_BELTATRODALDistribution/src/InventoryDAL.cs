@@ -98,7 +98,7 @@ namespace BELTATRO.DAL.Distribution
             this.AddSqlParameter(sqlCommand, "@product_id", SqlDbType.Int, inventory.Product.ProductID);
             this.AddSqlParameter(sqlCommand, "@lot_id", SqlDbType.Int, inventory.Lot?.LotID);
             this.AddSqlParameter(sqlCommand, "@location_id", SqlDbType.Int, inventory.Location?.LocationID);
-            this.AddSqlParameter(sqlCommand, "@qty", SqlDbType.Int, inventory.Qty);
+            this.AddSqlParameter(sqlCommand, "@qty", SqlDbType.Decimal, inventory.Qty);
             this.AddSqlParameter(sqlCommand, "@app_user_id", SqlDbType.Int, loginUser.AppUserID);
             this.AddSqlParameter(sqlCommand, "@output_id", SqlDbType.Int, 4, 0, ParameterDirection.Output);
 

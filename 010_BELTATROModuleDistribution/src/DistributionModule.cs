@@ -193,9 +193,12 @@ namespace BELTATRO.Module.Distribution
             containerRegistry.RegisterDialog<ShowInvoiceDialog>();
             containerRegistry.RegisterDialog<TransactionStatementReportDialog>();
             containerRegistry.RegisterDialog<PurchaseOrderDetailsDialog>();
+            containerRegistry.RegisterDialog<PurchaseOrderReportDialog>();
             containerRegistry.RegisterDialog<PurchaseReceiptDetailsDialog>();
             containerRegistry.RegisterDialog<InventoryTransDetails>();
             containerRegistry.RegisterDialog<InventoryReceiptDetails>();
+            containerRegistry.RegisterDialog<InventoryIssueDetails>();
+            containerRegistry.RegisterDialog<InventoryMovementDetails>();
             containerRegistry.RegisterDialog<InventoryAdjustmentDetails>();
             containerRegistry.RegisterDialog<InventTransListByProductDialog>();
             containerRegistry.RegisterDialog<EstimateDetailsDialog>();

@@ -217,13 +217,14 @@ namespace BELTATRO.Tests
         private static PurchaseOrderService NewPurchaseOrderService(PurchaseOrderDAL dal)
             => new PurchaseOrderService(dal, null, new PurchaseStatusCodes(Codes), null, null, null, null, null, null);
 
-        private static InventoryService NewInventoryService(InventoryDAL dal)
-            => new InventoryService(dal, null, new LocationService(new LocationDAL()), new AppUserService(), new LotService(new LotDAL(), new LotTypeCodes(Codes)),
+        // LotService keeps its DAL in a static field, so every service of a test shares one LotDAL.
+        private static InventoryService NewInventoryService(InventoryDAL dal, LotDAL lotDAL)
+            => new InventoryService(dal, null, new LocationService(new LocationDAL()), new AppUserService(), new LotService(lotDAL, new LotTypeCodes(Codes)),
                                     null, new ProductType2Codes(Codes), new UOMCodes(Codes));
 
         private static InventTransService NewInventTransService(InventTransDAL dal, InventoryDAL inventoryDAL, LotDAL lotDAL)
             => new InventTransService(dal, null, new InventTransTypeCodes(Codes), null, null, new InventTransReasonCodes(Codes), new UOMCodes(Codes), new ProductType2Codes(Codes),
-                                      User, null, null, new LotService(lotDAL, new LotTypeCodes(Codes)), null, null, NewInventoryService(inventoryDAL), null);
+                                      User, null, null, new LotService(lotDAL, new LotTypeCodes(Codes)), null, null, NewInventoryService(inventoryDAL, lotDAL), null);
 
         private static InventTrans Trans(string type, params InventTransLine[] lines)
             => new InventTrans { TransactionType = new InventTransTypeCodes(Codes).ListOfCodes.Single(c => c.CodeName == type), ListOfInventTransLine = new ObservableCollection<InventTransLine>(lines) };
@@ -304,7 +305,7 @@ namespace BELTATRO.Tests
             var dal = new InventoryDAL();
             uint total = 0, filtered = 0;
 
-            var rows = NewInventoryService(dal).GetInventoriesByFilter(2, 20, "Bo", "P-", null, "Sh", "L-", "10", null, null, null, null, null, true, null, ref total, ref filtered);
+            var rows = NewInventoryService(dal, new LotDAL()).GetInventoriesByFilter(2, 20, "Bo", "P-", null, "Sh", "L-", "10", null, null, null, null, null, true, null, ref total, ref filtered);
 
             Assert.Equal(new object[] { 2u, 20u, "Bo", "P-", null, "Sh", "L-", "10", true }, dal.FilterArguments);
             var row = Assert.Single(rows);

@@ -309,7 +309,7 @@ namespace BELTATRO.Module.Distribution.Services
                 inventory.Lot = lot;
                 // Receipts add Qty at LocationTo; issues subtract it at LocationFrom. For example,
                 // Qty 5 on an "InventoryIssue" posts -5 at the source location.
-                if(inventTrans.TransactionType.CodeName == "InventoryReceipt" || inventTrans.TransactionType.CodeName == "PurchaseInventReceipt")
+                if(inventTrans.TransactionType.CodeName == "InventoryReceipt" || inventTrans.TransactionType.CodeName == "PurchaseReceipt")
                 {
                     inventory.Qty = inventTransLine.Qty;
                     inventory.Location = inventTransLine.LocationTo;
@@ -332,7 +332,8 @@ namespace BELTATRO.Module.Distribution.Services
                 }
                 else if(inventTrans.TransactionType.CodeName == "InventoryAdjustment")
                 {
-                    inventory.Qty = inventTransLine.Qty;
+                    // An adjustment sets on-hand at LocationTo to Qty, so the difference is posted.
+                    inventory.Qty = inventTransLine.Qty - _inventoryService.GetInventory(inventTransLine.Product.ProductID, lot?.LotID, inventTransLine.LocationTo?.LocationID).Qty;
                     inventory.Location = inventTransLine.LocationTo;
                     _inventoryService.UpdateInventory(inventory, loginUser);
                 }

@@ -112,7 +112,8 @@ namespace BELTATRO.Module.Distribution.Services
                     Currency = _currencies.ListOfCurrencies.ToList().Find(c => c.CurrencyID == row.Field<int>("currency_id")),
                     SupplyPrice = double.Parse(row["supply_price"].ToString()),
                     Vat = double.Parse(row["vat"].ToString()),
-                    PurchaseStatus = _purchaseStatusCodes.ListOfCodes.ToList().Find(c => c.CodeID == row.Field<int>("purchase_status_id"))
+                    PurchaseStatus = _purchaseStatusCodes.ListOfCodes.ToList().Find(c => c.CodeID == row.Field<int>("purchase_status_id")),
+                    IsInitialized = true
                 };
 
                 purchaseOrder.PurchaseOrderLine.Add(purchaseOrderLine);
@@ -130,7 +131,8 @@ namespace BELTATRO.Module.Distribution.Services
                     PhoneNumber = row.Field<string>("phone_number"),
                     MobileNumber = row.Field<string>("mobile_number"),
                     FaxNumber = row.Field<string>("fax_number"),
-                    Email = row.Field<string>("email")
+                    Email = row.Field<string>("email"),
+                    IsInitialized = true
                 };
                 purchaseOrder.PurchaseContacts.Add(purchaseContact);
             }
@@ -204,6 +206,7 @@ namespace BELTATRO.Module.Distribution.Services
                     }
                 }
 
+                SavePurchaseContacts(purchaseOrder, loginUser);
                 ts.Complete();
                 return purchaseOrderID;
             }
@@ -250,12 +253,34 @@ namespace BELTATRO.Module.Distribution.Services
                             purchaseOrder.PurchaseOrderLine.Remove(item);
                     }
                 }
+                SavePurchaseContacts(purchaseOrder, loginUser);
                 ts.Complete();
             }
 
             // Returns the DAL's result for the header update, or 0 when a line change failed and
             // the whole update was rolled back.
             return purchaseOrderID;
+        }
+
+        /// <summary>
+        /// Writes each contact by its Action under the order's ID (inside the caller's transaction):
+        /// added ones are inserted, changed ones updated, deleted ones deleted and taken off the list.
+        /// </summary>
+        private void SavePurchaseContacts(PurchaseOrder purchaseOrder, ILoginUser loginUser)
+        {
+            foreach (var contact in purchaseOrder.PurchaseContacts.ToList())
+            {
+                if (contact.Action == ListAction.Add)
+                    contact.PurchaseContactID = _purchaseOrderDAL.InsertPurchaseContact(purchaseOrder.PurchaseOrderID, contact, loginUser);
+                else if (contact.Action == ListAction.Update)
+                    _purchaseOrderDAL.UpdatePurchaseContact(contact, loginUser);
+                else if (contact.Action == ListAction.Delete)
+                {
+                    _purchaseOrderDAL.DeletePurchaseContact(contact.PurchaseContactID);
+                    purchaseOrder.PurchaseContacts.Remove(contact);
+                }
+                contact.Action = ListAction.None;
+            }
         }
 
         /// <summary>

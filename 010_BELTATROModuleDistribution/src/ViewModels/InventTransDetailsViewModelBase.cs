@@ -95,8 +95,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
         }
 
         // An issue takes from a location, a receipt or adjustment puts to one, a movement does both.
-        public bool HasLocationFrom => _transactionTypeName == "InventoryIssue" || _transactionTypeName == "InventoryMovement";
-        public bool HasLocationTo => _transactionTypeName != "InventoryIssue";
+        private bool HasLocationFrom => _transactionTypeName == "InventoryIssue" || _transactionTypeName == "InventoryMovement";
+        private bool HasLocationTo => _transactionTypeName != "InventoryIssue";
         #endregion
 
         #region Methods

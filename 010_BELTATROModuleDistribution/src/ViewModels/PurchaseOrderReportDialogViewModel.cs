@@ -1,4 +1,5 @@
 using FastReport;
+using FastReport.Export.Html;
 using FastReport.Export.Image;
 using BELTATRO.Core.Classes;
 using Prism.Commands;
@@ -8,6 +9,9 @@ using Microsoft.Win32;
 using System.Data;
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
 using Prism.Services.Dialogs;
 
 namespace BELTATRO.Module.Distribution.ViewModels
@@ -47,6 +51,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
          : base(purchaseOrderService)
         {
             PrintCommand = new DelegateCommand<object>(OnPrint);
+            Title = (string)System.Windows.Application.Current.Resources["Title.PurchaseOrder"];
         }
         #endregion
         #region Methods
@@ -91,8 +96,39 @@ namespace BELTATRO.Module.Distribution.ViewModels
         public override void OnDialogOpened(IDialogParameters parameters)
         {
             Entity = parameters.GetValue<PurchaseOrder>("PurchaseOrder");
+
+            // The printout is the embedded template filled with the order and its lines (those not
+            // marked for deletion); it is shown as HTML and saved as an image by OnPrint.
+            report.Load(Assembly.GetExecutingAssembly().GetManifestResourceStream("BELTATRO.Module.Distribution.Reports.PurchaseOrder.frx"));
+            report.SetParameterValue("PurchaseOrderNumber", Entity.PurchaseOrderNumber);
+            report.SetParameterValue("OrderedDate", Entity.OrderedDate?.ToShortDateString());
+            report.SetParameterValue("VendorName", Entity.Vendor?.VendorName);
+            report.SetParameterValue("PaymentTerms", Entity.PaymentTerms?.CodeDescription);
+            report.SetParameterValue("PaymentMethod", Entity.PaymentMethod?.CodeDescription);
+            report.SetParameterValue("Bank", string.Join(" ", Entity.BankName, Entity.BankAccount, Entity.Depositor));
+            report.SetParameterValue("Currency", Entity.Currency?.CurrencyCode);
+            report.SetParameterValue("TotalSupplyPrice", Entity.TotalSupplyPrice.ToString("N0"));
+            report.SetParameterValue("TotalVat", Entity.TotalVat.ToString("N0"));
+            report.SetParameterValue("TotalPrice", Entity.TotalPrice.ToString("N0"));
+            report.RegisterData(Entity.PurchaseOrderLine.Where(l => l.Action != ListAction.Delete).Select(l => new
+            {
+                ProductNumber = l.Product?.ProductNumber,
+                ProductName = l.Product?.ProductName,
+                l.Qty,
+                UOM = l.UOM?.CodeDescription,
+                UnitPrice = l.UnitPrice.ToString("N0"),
+                SupplyPrice = l.SupplyPrice.ToString("N0"),
+                Vat = l.Vat.ToString("N0"),
+                TotalPrice = l.TotalPrice.ToString("N0")
+            }).ToList(), "PurchaseOrderLine");
+            report.Prepare();
+
+            using (MemoryStream stream = new MemoryStream())
+            {
+                report.Export(new HTMLExport(), stream);
+                ISource = Encoding.UTF8.GetString(stream.ToArray());
+            }
         }
-        public event Action<IDialogResult> RequestClose;
 
         /// <summary>
         /// Always closes with ButtonResult.None and empty parameters, whatever parameter string is
@@ -104,10 +140,6 @@ namespace BELTATRO.Module.Distribution.ViewModels
             var p = new DialogParameters();
             
             RaiseRequestClose(new DialogResult(result, p));
-        }
-        public override void RaiseRequestClose(IDialogResult dialogResult)
-        {
-            RequestClose?.Invoke(dialogResult);
         }
         #endregion
     }

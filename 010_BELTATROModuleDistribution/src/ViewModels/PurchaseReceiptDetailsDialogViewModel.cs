@@ -147,6 +147,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             Message = parameters.GetValue<string>("message");
             _purchaseOrderID = parameters.GetValue<int>("PurchaseOrderID");
             _mode = parameters.GetValue<Mode>("mode");
+            RaisePropertyChanged(nameof(IsReadOnly));
             Locations = _locationService.GetLocations("", false);
             Lots = _lotService.GetLots("");
             Load();

@@ -1,3 +1,5 @@
+using BELTATRO.Module.Distribution.ViewModels;
+using System.Windows.Input;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
 using System.Windows;
@@ -16,6 +18,16 @@ namespace BELTATRO.Module.Distribution.Views
         public InventTransList()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((InventTransListViewModel)DataContext).LoadedCommand.Execute();
+        }
+
+        private void OnDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            ((InventTransListViewModel)DataContext).OnDoubleClick(sender, e);
         }
 
         /// <summary>

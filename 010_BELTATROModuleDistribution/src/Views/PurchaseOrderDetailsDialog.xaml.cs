@@ -1,3 +1,4 @@
+using BELTATRO.Module.Distribution.ViewModels;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
 using BELTATRO.Core.Interfaces;
@@ -18,17 +19,43 @@ namespace BELTATRO.Module.Distribution.Views
     public partial class PurchaseOrderDetailsDialog : UserControl
     {
         /// <summary>
-        /// Code-behind only loads the XAML. The two handlers below take no action, so anything
-        /// routed to them changes nothing.
+        /// The handlers pass their events on to the view model.
         /// </summary>
         public PurchaseOrderDetailsDialog()
         {
             InitializeComponent();
         }
 
+        private PurchaseOrderDetailsDialogViewModel ViewModel => (PurchaseOrderDetailsDialogViewModel)DataContext;
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ViewModel.LoadedCommand.Execute();
+        }
+
         private void OnPaymentTermRefresh(object sender, RoutedEventArgs e)
         {
+            ViewModel.OnPaymentTermRefresh(sender, e);
+        }
 
+        private void OnPaymentMethodRefresh(object sender, RoutedEventArgs e)
+        {
+            ViewModel.OnPaymentMethodRefresh(sender, e);
+        }
+
+        private void OnPaymentMethodChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ViewModel.OnPaymentMethodChanged(sender, e);
+        }
+
+        private void OnPriceChanged(object sender, RoutedEventArgs e)
+        {
+            ViewModel.OnPriceChanged(sender, e);
+        }
+
+        private void OnClickPurchaseReceipt(object sender, RoutedEventArgs e)
+        {
+            ViewModel.OnClickPurchaseReceipt(sender, e);
         }
 
         private void UserControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

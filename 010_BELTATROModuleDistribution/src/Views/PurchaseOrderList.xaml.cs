@@ -1,3 +1,4 @@
+using BELTATRO.Module.Distribution.ViewModels;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
 using BELTATRO.Core.Interfaces;
@@ -16,6 +17,11 @@ namespace BELTATRO.Module.Distribution.Views
         {
             InitializeComponent();
 
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((PurchaseOrderListViewModel)DataContext).LoadedCommand.Execute();
         }
         /// <summary>
         /// Wired to FilterChanged on every grid column.
