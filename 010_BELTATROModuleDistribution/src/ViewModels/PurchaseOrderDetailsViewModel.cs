@@ -262,7 +262,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         public void OnNavigatedTo(NavigationContext navigationContext)
         {
             var command = navigationContext.Parameters.GetValue<string>("Command");
-            var hashCode = navigationContext.Parameters.GetValue<int>("HashCode");
+            var hashCode = _hashcode = navigationContext.Parameters.GetValue<int>("HashCode");
 
             PurchaseOrder purchaseOrder = null;
             var purchaseOrderID = -1;
