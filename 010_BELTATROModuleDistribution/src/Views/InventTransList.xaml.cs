@@ -20,11 +20,6 @@ namespace BELTATRO.Module.Distribution.Views
             InitializeComponent();
         }
 
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            ((InventTransListViewModel)DataContext).LoadedCommand.Execute();
-        }
-
         private void OnDoubleClick(object sender, MouseButtonEventArgs e)
         {
             ((InventTransListViewModel)DataContext).OnDoubleClick(sender, e);

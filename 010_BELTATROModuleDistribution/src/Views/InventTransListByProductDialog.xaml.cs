@@ -1,4 +1,3 @@
-using BELTATRO.Module.Distribution.ViewModels;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
 using System.Windows;
@@ -17,11 +16,6 @@ namespace BELTATRO.Module.Distribution.Views
         public InventTransListByProductDialog()
         {
             InitializeComponent();
-        }
-
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            ((InventTransListByProductDialogViewModel)DataContext).LoadedCommand.Execute();
         }
 
         /// <summary>

@@ -28,11 +28,6 @@ namespace BELTATRO.Module.Distribution.Views
 
         private PurchaseOrderDetailsDialogViewModel ViewModel => (PurchaseOrderDetailsDialogViewModel)DataContext;
 
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            ViewModel.LoadedCommand.Execute();
-        }
-
         private void OnPaymentTermRefresh(object sender, RoutedEventArgs e)
         {
             ViewModel.OnPaymentTermRefresh(sender, e);

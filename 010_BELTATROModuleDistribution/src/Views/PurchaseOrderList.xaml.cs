@@ -1,4 +1,3 @@
-using BELTATRO.Module.Distribution.ViewModels;
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
 using BELTATRO.Core.Interfaces;
@@ -17,11 +16,6 @@ namespace BELTATRO.Module.Distribution.Views
         {
             InitializeComponent();
 
-        }
-
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
-            ((PurchaseOrderListViewModel)DataContext).LoadedCommand.Execute();
         }
         /// <summary>
         /// Wired to FilterChanged on every grid column.
