@@ -209,9 +209,21 @@ namespace BELTATRO.Tests
             public DataSet GetPurchaseReceiptByPurchaseOrderID(int purchaseOrderID) => throw new NotSupportedException();
             public DataTable GetPurchaseReceiptRecord(int purchaseOrderID) => throw new NotSupportedException();
             public DataTable GetPurchaseReceiptLineRecord(int purchaseOrderID) => throw new NotSupportedException();
-            public int UpdatePurchaseReceipt(PurchaseReceipt purchaseReceipt, ILoginUser loginUser) => throw new NotSupportedException();
+            public int UpdatePurchaseReceipt(PurchaseReceipt purchaseReceipt, ILoginUser loginUser) => 70;
             public int UpdatePurchaseReceiptLine(PurchaseReceiptLine purchaseReceiptLine, ILoginUser loginUser) => throw new NotSupportedException();
             public DataTable GetPurchaseReceiptLineByLineID(int purchaseReceiptLineiD) => throw new NotSupportedException();
+        }
+
+        /// <summary>The order a receipt belongs to: read by ID, and the updated one kept.</summary>
+        private class PurchaseOrders : IPurchaseOrderService
+        {
+            public PurchaseOrder Updated;
+            public PurchaseOrder GetPurchaseOrderByID(int purchaseOrderID) => new PurchaseOrder { PurchaseOrderID = purchaseOrderID };
+            public int UpdatePurchaseOrder(PurchaseOrder purchaseOrder, ILoginUser loginuser) { Updated = purchaseOrder; return purchaseOrder.PurchaseOrderID; }
+            public ObservableCollection<PurchaseOrder> GetPurchaseOrdersByFilter(uint pageNumber, uint pageRowCount, string purchaseOrderNumber, string vendorName, ObservableCollection<Code> purchaseType, ObservableCollection<Code> purchaseStatus, DateTime? orderedDateFrom, DateTime? orderedDateTo, bool? sortByDescPurchaseOrderNumber, bool? sortByDescVendorName, bool? sortByDescPurchaseType, bool? sortByDescPurchaseStatus, bool? sortByDescOrderedDate, ref uint numberOfTotalRows, ref uint numberOfFilteredRows) => throw new NotSupportedException();
+            public int InsertPurchaseOrder(PurchaseOrder purchaseOrder, ILoginUser loginUser) => throw new NotSupportedException();
+            public void DeletePurchaseOrderLine(int purchaseOrderLineID) => throw new NotSupportedException();
+            public int DeletePurchaseOrder(ObservableCollection<PurchaseOrder> purchaseOrders) => throw new NotSupportedException();
         }
 
         private static PurchaseOrderService NewPurchaseOrderService(PurchaseOrderDAL dal)
@@ -297,6 +309,24 @@ namespace BELTATRO.Tests
             NewInventTransService(new InventTransDAL(), inventory, new LotDAL())
                 .InsertInventTrans(Trans("PurchaseReceipt", new InventTransLine { Product = Board, LocationTo = Store, Qty = 4 }), User);
             Assert.Equal(4, inventory[5, null, 1]);
+        }
+
+        [Fact]
+        public void AfterAReceiptTheOrderIsReceivedOnlyWhenEveryLineIsReceivedInFull()
+        {
+            string StatusAfter(double received)
+            {
+                var orders = new PurchaseOrders();
+                var receipt = new PurchaseReceipt { PurchaseOrderID = 8 };
+                receipt.PurchaseReceiptLine.Add(new PurchaseReceiptLine { OrderQty = 10, ReceiptQty = 10 });
+                receipt.PurchaseReceiptLine.Add(new PurchaseReceiptLine { OrderQty = 5, ReceiptQty = received });
+                new PurchaseReceiptService(new PurchaseReceiptDAL(), null, null, null, null, null, orders, null, null, new InventTransTypeCodes(Codes), new PurchaseStatusCodes(Codes))
+                    .UpdatePurchaseReceipt(receipt, User);
+                return orders.Updated.PurchaseStatus.CodeName;
+            }
+
+            Assert.Equal("Receipt", StatusAfter(5));
+            Assert.Equal("NA", StatusAfter(3));
         }
 
         [Fact]
