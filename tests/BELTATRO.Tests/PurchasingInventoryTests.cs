@@ -13,6 +13,10 @@ using System.Data;
 using System.Linq;
 using Xunit;
 
+// Several services (LocationService, LotService, PurchaseOrderService, ...) keep their DAL in a static
+// field, so test classes giving them different DAL doubles must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BELTATRO.Tests
 {
     /// <summary>
