@@ -29,7 +29,6 @@ INSERT INTO dbo.code_type (code_type_name, code_type_description, is_primary, is
     (N'PriceType', N'Price type', 1, 0),
     (N'InvoiceeType', N'Invoicee type', 1, 1),
     (N'CustomerType', N'Customer type', 1, 1),
-    (N'CustoemrType', N'Customer type (as the customer details ask for it)', 1, 1),
     (N'InventTransType', N'Inventory transaction type', 1, 0),
     (N'TransactionType', N'Transaction type', 1, 0),
     (N'InventTransReason', N'Inventory transaction reason', 1, 1),
@@ -46,7 +45,12 @@ INSERT INTO dbo.code_type (code_type_name, code_type_description, is_primary, is
     (N'DotDensity', N'Dot density', 1, 1),
     (N'DeliveryMode', N'Delivery mode', 1, 1),
     (N'ExtraAttributeGroup', N'Extra attribute group', 1, 1),
-    (N'ExtraAttributeValueType', N'Extra attribute value type', 1, 0);
+    (N'ExtraAttributeValueType', N'Extra attribute value type', 1, 0),
+    (N'SalesType', N'Sales order type', 1, 1),
+    (N'SalesStatus', N'Sales order status', 1, 0),
+    (N'CancelReason', N'Sales order cancel reason', 1, 1),
+    (N'InvoiceStatus', N'Invoice status of sales lines', 1, 0),
+    (N'QualityCheckType', N'Quality check type', 1, 0);
 GO
 INSERT INTO dbo.code (code_name, code_description, code_type_id)
 SELECT v.code_name, v.code_description, t.code_type_id
@@ -152,9 +156,6 @@ FROM (VALUES
     (N'CustomerType', N'Domestic', N'Domestic'),
     (N'CustomerType', N'Overseas', N'Overseas'),
     (N'CustomerType', N'Agency', N'Agency'),
-    (N'CustoemrType', N'Domestic', N'Domestic'),
-    (N'CustoemrType', N'Overseas', N'Overseas'),
-    (N'CustoemrType', N'Agency', N'Agency'),
     (N'InventTransType', N'InventoryReceipt', N'Receipt'),
     (N'InventTransType', N'InventoryIssue', N'Issue'),
     (N'InventTransType', N'InventoryMovement', N'Movement'),
@@ -218,7 +219,19 @@ FROM (VALUES
     (N'ExtraAttributeGroup', N'Finishing', N'Finishing'),
     (N'ExtraAttributeValueType', N'Code', N'Code'),
     (N'ExtraAttributeValueType', N'Text', N'Text'),
-    (N'ExtraAttributeValueType', N'Number', N'Number')
+    (N'ExtraAttributeValueType', N'Number', N'Number'),
+    (N'SalesType', N'Domestic', N'Domestic sales'),
+    (N'SalesType', N'Export', N'Export sales'),
+    (N'SalesStatus', N'Open', N'Open'),
+    (N'SalesStatus', N'Invoiced', N'Invoiced'),
+    (N'SalesStatus', N'Cancelled', N'Cancelled'),
+    (N'CancelReason', N'CustomerRequest', N'Customer request'),
+    (N'CancelReason', N'OutOfStock', N'Out of stock'),
+    (N'CancelReason', N'DuplicateOrder', N'Duplicate order'),
+    (N'CancelReason', N'Other', N'Other'),
+    (N'InvoiceStatus', N'NotInvoiced', N'Not invoiced'),
+    (N'InvoiceStatus', N'Invoiced', N'Invoiced'),
+    (N'QualityCheckType', N'Product', N'Product inspection')
 ) AS v (code_type_name, code_name, code_description)
 JOIN dbo.code_type t ON t.code_type_name = v.code_type_name;
 GO
