@@ -437,7 +437,7 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT contactor_id, customer_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax
-    FROM dbo.customer_contactor WHERE customer_id = @customer_id ORDER BY contactor_id;
+    FROM dbo.customer_contactor WHERE @customer_id IS NULL OR customer_id = @customer_id ORDER BY customer_id, contactor_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_InsertCustomerToContactor
