@@ -61,18 +61,13 @@ CREATE PROCEDURE dbo.USP_Production_GetProductManufacturingProcessesByProductID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT p.product_manufacturing_process_id, p.manufacturing_process_id, m.manufacturing_process_name, p.product_id, p.unit_production_qty, p.unit_production_uom_id,
-           p.is_last_process, p.process_order, p.special_notes, p.quality_check_list_id, q.quality_check_list_name, p.modified_date
-    FROM dbo.product_manufacturing_process p JOIN dbo.manufacturing_process m ON m.manufacturing_process_id = p.manufacturing_process_id
+    SELECT m.manufacturing_process_id, m.manufacturing_process_name, p.product_manufacturing_process_id, p.unit_production_qty, p.unit_production_uom_id,
+           p.is_last_process, p.process_order, p.special_notes, p.quality_check_list_id, q.quality_check_list_name
+    FROM dbo.manufacturing_process m
+    LEFT JOIN dbo.product_manufacturing_process p ON p.manufacturing_process_id = m.manufacturing_process_id AND p.product_id = @product_id
     LEFT JOIN dbo.quality_check_list q ON q.quality_check_list_id = p.quality_check_list_id
-    WHERE p.product_id = @product_id ORDER BY p.process_order, p.product_manufacturing_process_id;
-    SELECT a.product_manufacturing_process_attribute_id, a.product_manufacturing_process_id, a.sub_code_type_id, a.process_attribute_value_id, a.process_attribute_text_value
-    FROM dbo.product_manufacturing_process_attribute a JOIN dbo.product_manufacturing_process p ON p.product_manufacturing_process_id = a.product_manufacturing_process_id
-    WHERE p.product_id = @product_id ORDER BY a.product_manufacturing_process_id, a.product_manufacturing_process_attribute_id;
-    SELECT b.production_bom_consumption_id, b.product_manufacturing_process_id, b.production_bom_type_id, b.product_id, r.product_number, r.product_name, r.uom_id, b.qty
-    FROM dbo.production_bom_consumption b JOIN dbo.product_manufacturing_process p ON p.product_manufacturing_process_id = b.product_manufacturing_process_id
-    JOIN dbo.product r ON r.product_id = b.product_id
-    WHERE p.product_id = @product_id ORDER BY b.product_manufacturing_process_id, b.production_bom_consumption_id;
+    WHERE m.deleted_flag = 0 OR p.product_manufacturing_process_id IS NOT NULL
+    ORDER BY CASE WHEN p.product_manufacturing_process_id IS NULL THEN 1 ELSE 0 END, p.process_order, m.sort_order, m.manufacturing_process_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Production_GetProductManufacturingProcessesByID
@@ -243,10 +238,16 @@ CREATE PROCEDURE dbo.USP_Production_GetProductQualityCheckListByProduct
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT p.product_id, p.quality_check_type_id, c.code_name AS quality_check_type_name, p.quality_check_list_id, q.quality_check_list_name, q.quality_check_list_description, p.modified_date
-    FROM dbo.product_quality_check_list p JOIN dbo.code c ON c.code_id = p.quality_check_type_id
-    JOIN dbo.quality_check_list q ON q.quality_check_list_id = p.quality_check_list_id
-    WHERE p.product_id = @product_id AND (ISNULL(@qa_type_name, N'') = N'' OR c.code_name = @qa_type_name);
+    DECLARE @quality_check_type_id int = (SELECT TOP 1 c.code_id FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
+                                          WHERE t.code_type_name = N'QualityCheckType' AND c.code_name = @qa_type_name AND c.deleted_flag = 0);
+    DECLARE @quality_check_list_id int = (SELECT quality_check_list_id FROM dbo.product_quality_check_list
+                                          WHERE product_id = @product_id AND quality_check_type_id = @quality_check_type_id);
+    SELECT c.code_id AS quality_check_type_id, c.code_name AS quality_check_type_name, @quality_check_list_id AS quality_check_list_id
+    FROM dbo.code c WHERE c.code_id = @quality_check_type_id;
+    SELECT quality_check_list_id, quality_check_list_name
+    FROM dbo.quality_check_list
+    WHERE deleted_flag = 0 OR quality_check_list_id = @quality_check_list_id
+    ORDER BY quality_check_list_name, quality_check_list_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Production_InsertProductQualityCheckList

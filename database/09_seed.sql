@@ -358,3 +358,11 @@ INSERT INTO dbo.number_sequence (number_type_name, prefix, last_number) VALUES
     (N'SubsidiaryMaterials', N'SM', 0),
     (N'Cost', N'CO', 0);
 GO
+INSERT INTO dbo.manufacturing_process (manufacturing_process_name, manufacturing_process_description, sort_order) VALUES
+    (N'인쇄', N'Printing', 1),
+    (N'라미네이팅', N'Laminating', 2),
+    (N'슬리팅', N'Slitting', 3),
+    (N'재단', N'Cutting', 4);
+INSERT INTO dbo.quality_check_list (quality_check_list_name, quality_check_list_description) VALUES
+    (N'제품 검사표', N'Product inspection');
+GO
