@@ -706,7 +706,7 @@ CREATE PROCEDURE dbo.USP_Infra_LatestAppConfig
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT TOP 1 app_config_id, currency_id, sales_picking_list, one_step_production_order, auto_invent_trans_production,
+    SELECT TOP 1 app_config_id, ISNULL(currency_id, 0) AS currency_id, sales_picking_list, one_step_production_order, auto_invent_trans_production,
            production_negative, sales_order_negative, purchase_order_negative, customer_order_folder, product_image_folder,
            print_image_folder, sales_issue_report_folder, vision_image_folder, production_order_folder,
            default_location_production, default_location_receipt, is_dev_environement, link_id, secret_key, user_id, test_email,
@@ -814,7 +814,7 @@ CREATE PROCEDURE dbo.USP_Production_GetFileAttachList
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT file_attach_id, reference_table, reference_id, file_attach_type_id, file_path, file_name, extension, file_size
+    SELECT file_attach_id, reference_table, reference_id, file_attach_type_id, file_path, file_name, extension, ISNULL(file_size, 0) AS file_size
     FROM dbo.file_attach
     WHERE reference_id = @reference_id AND reference_table = @reference_table
       AND (@file_attach_type_id IS NULL OR file_attach_type_id = @file_attach_type_id)
@@ -860,7 +860,7 @@ BEGIN
     SET NOCOUNT ON;
     DECLARE @notices TABLE (notice_id int, notice_title nvarchar(200), notice_body nvarchar(max), modified_by int, modified_date datetime);
     INSERT INTO @notices
-    SELECT notice_id, notice_title, notice_body, modified_by, modified_date
+    SELECT notice_id, notice_title, notice_body, ISNULL(modified_by, 0), modified_date
     FROM dbo.notice
     WHERE deleted_flag = 0
       AND (notice_title LIKE N'%' + ISNULL(@search_text, N'') + N'%' OR notice_body LIKE N'%' + ISNULL(@search_text, N'') + N'%')
@@ -882,7 +882,7 @@ CREATE PROCEDURE dbo.USP_Infra_GetNoticeByID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT notice_id, notice_title, notice_body, modified_by, modified_date FROM dbo.notice WHERE notice_id = @notice_id;
+    SELECT notice_id, notice_title, notice_body, ISNULL(modified_by, 0) AS modified_by, modified_date FROM dbo.notice WHERE notice_id = @notice_id;
     SELECT u.app_user_id, u.user_account, u.name, u.employee_number, u.organizational_unit_id, u.modified_date, u.deleted_flag
     FROM dbo.app_user u JOIN dbo.notice n ON n.modified_by = u.app_user_id WHERE n.notice_id = @notice_id;
 END

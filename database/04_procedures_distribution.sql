@@ -15,7 +15,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetNoticsByID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT notics_id, notics_title, notics_body, ISNULL(notics_date, created_date) AS notics_date, modified_by, modified_date
+    SELECT notics_id, notics_title, notics_body, ISNULL(notics_date, created_date) AS notics_date, ISNULL(modified_by, 0) AS modified_by, modified_date
     FROM dbo.notics WHERE notics_id = @notics_id;
 END
 GO
@@ -314,7 +314,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetCustomers
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag
+    SELECT customer_id, customer_account, customer_name, customer_description, ISNULL(customer_type_id, 0) AS customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag
     FROM dbo.customer
     WHERE (customer_name LIKE N'%' + ISNULL(@customer_name, N'') + N'%' OR customer_account LIKE N'%' + ISNULL(@customer_name, N'') + N'%')
       AND (@deleted_flag = 1 OR deleted_flag = 0)
@@ -326,7 +326,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetCustomerByID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT customer_id, customer_account, customer_name, customer_description, customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag, created_date, modified_date
+    SELECT customer_id, customer_account, customer_name, customer_description, ISNULL(customer_type_id, 0) AS customer_type_id, invoicee_type_id, payment_terms_id, payment_method_id, product_prefix, bussiness_number, minor_business_identification_number, bussiness_condition, bussiness_type, representative_name, zipcode, address1, address2, phone, fax, email, manager, position, manager_phone, deleted_flag, created_date, modified_date
     FROM dbo.customer WHERE customer_id = @customer_id;
     SELECT u.app_user_id, u.user_account, u.name, u.email, u.employee_number, u.deleted_flag
     FROM dbo.app_user u JOIN dbo.customer c ON c.modified_by = u.app_user_id WHERE c.customer_id = @customer_id;
@@ -436,7 +436,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetCustomerToContactorByCustomerID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT contactor_id, customer_id, contactor_name, position, contactor_phone, contact_point_type_id, tel, fax
+    SELECT contactor_id, customer_id, contactor_name, position, contactor_phone, ISNULL(contact_point_type_id, 0) AS contact_point_type_id, tel, fax
     FROM dbo.customer_contactor WHERE @customer_id IS NULL OR customer_id = @customer_id ORDER BY customer_id, contactor_id;
 END
 GO
@@ -1043,7 +1043,7 @@ BEGIN
     FROM dbo.product p WHERE p.product_id = @product_id_input;
     SELECT u.app_user_id, u.name FROM dbo.app_user u JOIN dbo.product p ON p.modified_by = u.app_user_id WHERE p.product_id = @product_id_input;
     SELECT c.customer_id, c.customer_name, c.customer_description, c.product_prefix FROM dbo.customer c JOIN dbo.product p ON p.customer_id = c.customer_id WHERE p.product_id = @product_id_input;
-    SELECT f.file_attach_id, f.reference_table, f.reference_id AS product_id, f.file_attach_type_id, c.code_name, c.code_description, f.file_path, f.file_name, f.file_size, f.extension
+    SELECT f.file_attach_id, f.reference_table, f.reference_id AS product_id, f.file_attach_type_id, c.code_name, c.code_description, f.file_path, f.file_name, ISNULL(f.file_size, 0) AS file_size, f.extension
     FROM dbo.file_attach f JOIN dbo.code c ON c.code_id = f.file_attach_type_id
     WHERE f.reference_table = N'Product' AND f.reference_id = @product_id_input ORDER BY f.file_attach_id;
     SELECT TOP 1 product_product_attribute_id, product_id, sales_line_id, material1_type_id, material1_backsheet_type_id, material1_adhesive_type_id, material1_vendor_id, material1_width, material1_height, material1_number_of_colors, material1_material_width, material1_cmyk, material1_color1, material1_color2, material1_color3, material1_color4, material1_color5, material1_color6, material1_color7, material1_color8, material1_color9, material1_color10, material2_type_id, material2_backsheet_type_id, material2_adhesive_type_id, material2_vendor_id, material2_width, material2_height, material2_number_of_colors, material2_material_width, material2_cmyk, material2_color1, material2_color2, material2_color3, material2_color4, material2_color5, material2_color6, material2_color7, material2_color8, material2_color9, material2_color10, partial_adhesive_standard, coating_type_id, coating_others, paper_tube_type_id, foil_standard, number_of_foil
@@ -1218,7 +1218,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetProductImageListByProductID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT file_attach_id, reference_id, reference_table, file_attach_type_id, file_path, file_name, file_size, extension
+    SELECT file_attach_id, reference_id, reference_table, ISNULL(file_attach_type_id, 0) AS file_attach_type_id, file_path, file_name, ISNULL(file_size, 0) AS file_size, extension
     FROM dbo.file_attach WHERE reference_table = N'Product' AND reference_id = @product_id ORDER BY file_attach_id;
 END
 GO
@@ -1631,7 +1631,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetPrices
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT r.price_id, r.product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
+    SELECT r.price_id, ISNULL(r.product_id, 0) AS product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
            r.unit_price, r.from_date, r.to_date, r.modified_by, r.modified_date
     FROM dbo.price r
     LEFT JOIN dbo.product p ON p.product_id = r.product_id
@@ -1660,7 +1660,7 @@ BEGIN
     SET NOCOUNT ON;
     DECLARE @rows int = CASE WHEN ISNULL(@page_row_count, 0) > 0 THEN @page_row_count ELSE 2147483647 END;
     DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
-    SELECT r.price_id, r.product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
+    SELECT r.price_id, ISNULL(r.product_id, 0) AS product_id, p.product_number, p.product_name, p.uom_id, r.vendor_id, r.customer_id, r.price_type_id, r.currency_id,
            r.unit_price, r.from_date, r.to_date, r.modified_by, r.modified_date INTO #rows
     FROM dbo.price r
     LEFT JOIN dbo.product p ON p.product_id = r.product_id
@@ -1785,7 +1785,7 @@ CREATE PROCEDURE dbo.USP_Distribution_GetWeeklyWorkReportByID
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT weekly_work_report_id, weekly_work_report_title, weekly_work_report_body, ISNULL(weekly_work_report_date, created_date) AS weekly_work_report_date, modified_by, modified_date
+    SELECT weekly_work_report_id, weekly_work_report_title, weekly_work_report_body, ISNULL(weekly_work_report_date, created_date) AS weekly_work_report_date, ISNULL(modified_by, 0) AS modified_by, modified_date
     FROM dbo.weekly_work_report WHERE weekly_work_report_id = @weekly_work_report_id;
 END
 GO
