@@ -303,17 +303,23 @@ namespace BELTATRO.Tests
         {
             var dal = new InfraDALDouble();
             dal.Notices = Set(
-                Table("notice_id", 3, "notice_title", "Holiday", "notice_body", "<p>Closed</p>", "modified_by", 5, "modified_date", DateTime.Today),
-                Table("app_user_id", 5, "user_account", "kim", "name", "Kim", "employee_number", "E7", "organizational_unit_id", 1,
-                      "modified_date", DateTime.Today, "deleted_flag", false),
+                Row(Table("notice_id", 3, "notice_title", "Holiday", "notice_body", "<p>Closed</p>", "modified_by", 5, "modified_date", DateTime.Today),
+                    "notice_id", 4, "notice_title", "Stock", "notice_body", "", "modified_by", 6, "modified_date", DateTime.Today),
+                Row(Table("app_user_id", 5, "user_account", "kim", "name", "Kim", "employee_number", "E7", "organizational_unit_id", 1,
+                          "modified_date", DateTime.Today, "deleted_flag", false),
+                    "app_user_id", 6, "user_account", "lee", "name", "Lee", "employee_number", "E8", "organizational_unit_id", DBNull.Value,
+                    "modified_date", DateTime.Today, "deleted_flag", false),
                 Table("total_row_count", 40, "filtered_row_count", 11));
             var service = new NoticeService(dal, null, new OrganizationalUnits(dal));
             uint total = 0, filtered = 0;
 
-            Notice notice = service.GetNoticesBySearchText(2, 10, "Hol", null, null, ref total, ref filtered).Single();
+            var notices = service.GetNoticesBySearchText(2, 10, "Hol", null, null, ref total, ref filtered);
 
             Assert.Equal("GetNotices 2 10 Hol", dal.Calls.Single());
-            Assert.Equal(("Holiday", "Kim", "Sales"), (notice.NoticeTitle, notice.ModifiedBy.Name, notice.ModifiedBy.OrganizationalUnit.OrganizationalUnitName));
+            Assert.Equal(("Holiday", "Kim", "Sales"), (notices[0].NoticeTitle, notices[0].ModifiedBy.Name, notices[0].ModifiedBy.OrganizationalUnit.OrganizationalUnitName));
+            // An editor without a unit is listed too.
+            Assert.Equal("Lee", notices[1].ModifiedBy.Name);
+            Assert.Null(notices[1].ModifiedBy.OrganizationalUnit);
             Assert.Equal((40u, 11u), (total, filtered));
         }
 

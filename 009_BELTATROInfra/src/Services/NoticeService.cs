@@ -41,9 +41,8 @@ namespace BELTATRO.Infra.Services
             DataTable dtProcessing = ds.Tables[1];
             foreach (DataRow dr in dtProcessing.Rows)
             {
-                // Single throws unless exactly one organizational unit matches. A null
-                // organizational_unit_id only matches a unit whose ID is also null.
-                tempAppUserInfo.Add(new AppUser { AppUserID = dr.Field<int>("app_user_id"), UserAccount = dr.Field<string>("user_account"), Name = dr.Field<string>("name"), EmployeeNumber = dr.Field<string>("employee_number"), OrganizationalUnit = _organizationalUnits.ListOfOrganizationalUnits.Single(ou => ou.OrganizationalUnitID == dr.Field<int?>("organizational_unit_id")), ModifiedDate = dr.Field<DateTime>("modified_date"), DeletedFlag = dr.Field<bool>("deleted_flag")});
+                // An editor without an organizational unit gets none.
+                tempAppUserInfo.Add(new AppUser { AppUserID = dr.Field<int>("app_user_id"), UserAccount = dr.Field<string>("user_account"), Name = dr.Field<string>("name"), EmployeeNumber = dr.Field<string>("employee_number"), OrganizationalUnit = _organizationalUnits.ListOfOrganizationalUnits.SingleOrDefault(ou => ou.OrganizationalUnitID == dr.Field<int?>("organizational_unit_id")), ModifiedDate = dr.Field<DateTime>("modified_date"), DeletedFlag = dr.Field<bool>("deleted_flag")});
             }
 
             DataTable dtNotice = ds.Tables[0];
@@ -83,7 +82,7 @@ namespace BELTATRO.Infra.Services
             DataTable dtProcessing = ds.Tables[1];
             foreach (DataRow dr in dtProcessing.Rows)
             {
-                tempAppUserInfo.Add(new AppUser { AppUserID = dr.Field<int>("app_user_id"), UserAccount = dr.Field<string>("user_account"), Name = dr.Field<string>("name"), EmployeeNumber = dr.Field<string>("employee_number"), OrganizationalUnit = _organizationalUnits.ListOfOrganizationalUnits.Single(ou => ou.OrganizationalUnitID == dr.Field<int?>("organizational_unit_id")), ModifiedDate = dr.Field<DateTime>("modified_date"), DeletedFlag = dr.Field<bool>("deleted_flag") });
+                tempAppUserInfo.Add(new AppUser { AppUserID = dr.Field<int>("app_user_id"), UserAccount = dr.Field<string>("user_account"), Name = dr.Field<string>("name"), EmployeeNumber = dr.Field<string>("employee_number"), OrganizationalUnit = _organizationalUnits.ListOfOrganizationalUnits.SingleOrDefault(ou => ou.OrganizationalUnitID == dr.Field<int?>("organizational_unit_id")), ModifiedDate = dr.Field<DateTime>("modified_date"), DeletedFlag = dr.Field<bool>("deleted_flag") });
             }
 
             DataTable dtNotice = ds.Tables[0];

@@ -6,12 +6,15 @@ using System;
 namespace BELTATRO.Infra.ViewModels
 {
     /// <summary>
-    /// Asks the caller's "Message". Yes closes with OK and No with No: callers go ahead unless
-    /// the answer is No, or only when it is OK.
+    /// Asks the caller's "Message". Yes closes with OK and No (or Esc) with No: callers go ahead
+    /// unless the answer is No, or only when it is OK. The window closes only with an answer, as a
+    /// plain close would report None, which half of the callers take for a yes.
     /// </summary>
     public class ConfirmationDialogViewModel : BindableBase, IDialogAware
     {
         public event Action<IDialogResult> RequestClose;
+
+        private bool _answered;
 
         public DelegateCommand<string> CloseDialogCommand { get; private set; }
 
@@ -32,12 +35,13 @@ namespace BELTATRO.Infra.ViewModels
         private void CloseDialog(string parameter)
         {
             ButtonResult result = parameter?.ToLower() == "true" ? ButtonResult.OK : ButtonResult.No;
+            _answered = true;
             RequestClose?.Invoke(new DialogResult(result));
         }
 
         public bool CanCloseDialog()
         {
-            return true;
+            return _answered;
         }
 
         public void OnDialogClosed()

@@ -183,6 +183,11 @@ namespace BELTATRO.Infra.ViewModels
 			// The updated ID and this instance's hash are recorded before the switch runs.
 			_hash = GetHashCode();
 
+			// Only the list whose dialog sent "Reload" or "New" reopens it; a dialog opened from the
+			// dashboard widget carries that widget's hash. "Save" refreshes every list.
+			if (args.HashCode != _hash && _status != "Save")
+				return;
+
 			switch (_status)
 			{
 				case "Reload":
