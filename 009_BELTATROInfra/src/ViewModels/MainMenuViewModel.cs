@@ -139,16 +139,20 @@ namespace BELTATRO.Infra.ViewModels
                     updatedMenu = args.Menu;
                     if (updatedMenu.ParentMenu == null)
                     {
+                        // A group keeps its own items (the user's menus with their privileges; the menu
+                        // list hangs its own items on the same updated object) and takes the new text.
+                        // A menu this user's main menu does not show is skipped.
                         int index = Menu.IndexOf(Menu.Where(m => m.MenuID == updatedMenu.MenuID).FirstOrDefault());
-                        updatedMenu.NextLevelMenus = Menu[index].NextLevelMenus;
+                        if (index < 0) break;
 
-                        Menu[index] = updatedMenu;
+                        Menu[index].MenuTranslation = updatedMenu.MenuTranslation;
                         Menu.OrderBy(m => m.DisplayOrder);
                     }
                     else
                     {
                         int pMenu = Menu.IndexOf(Menu.Where(m => m.MenuID == updatedMenu.ParentMenu.MenuID).FirstOrDefault());
-                        int index = Menu[pMenu].NextLevelMenus.IndexOf(Menu[pMenu].NextLevelMenus.Where(m => m.MenuID == updatedMenu.MenuID).FirstOrDefault());
+                        int index = pMenu < 0 ? -1 : Menu[pMenu].NextLevelMenus.IndexOf(Menu[pMenu].NextLevelMenus.Where(m => m.MenuID == updatedMenu.MenuID).FirstOrDefault());
+                        if (index < 0) break;
 
                         Menu[pMenu].NextLevelMenus[index] = updatedMenu;
                         Menu[pMenu].NextLevelMenus.OrderBy(m => m.DisplayOrder);
