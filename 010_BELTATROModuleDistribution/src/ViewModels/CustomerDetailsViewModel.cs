@@ -135,7 +135,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             switch (Command)
             {
                 case "New":
-                    IsReadOnly = false; IsEnabled = true;
+                    IsReadOnly = false; IsEnabled = true; Nothing = false;
                     Entity = new Customer();
                     // The view wraps the new customer's own contact list, so rows added later in
                     // OnNew appear without rebinding the form.

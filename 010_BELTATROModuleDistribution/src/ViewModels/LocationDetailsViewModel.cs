@@ -72,6 +72,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 // 신규일 경우, _entity를 신규생성함
                 case "New":
                     base.IsReadOnly = false;
+                    base.Nothing = false;
                     base.Entity = new Location();
                     base.Entity.setEventHandler(_propertyChangedEventHandler);
                     base.IsChanged = false;

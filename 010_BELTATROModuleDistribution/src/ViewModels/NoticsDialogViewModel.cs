@@ -220,6 +220,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
                 IsReadOnly = true;
                 IsChanged = false;
+
+                _eventAggregator.GetEvent<NoticsUpdatedEvent>().Publish(new EventArgsStrIntPoint("Save", _entity.NoticsID, _hashcode, new Point(X, Y)));
             }
         }
 

@@ -139,6 +139,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             {
                 case "New":
                     IsReadOnly = false;
+                    Nothing = false;
                     // A new Vendor has VendorID 0, and the "Save" case below treats 0 as an
                     // insert.
                     Entity = new Vendor();  // to display NEW TITLE

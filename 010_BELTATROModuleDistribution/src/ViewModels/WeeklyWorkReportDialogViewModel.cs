@@ -211,6 +211,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 _entityService.UpdateWeeklyWorkReport(_entity, _loginUser);
                 IsReadOnly = true;
                 IsChanged = false;
+                _eventAggregator.GetEvent<WeeklyWorkReportUpdatedEvent>().Publish(new EventArgsStrIntPoint("Save", _entity.WeeklyWorkReportID, _hashcode, new Point(X, Y)));
             }         
         }
 
