@@ -183,7 +183,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             {
                 case "New":
                     IsReadOnly = false;
-                    _entity = new Code();
+                    Entity = new Code();
                     _entity.CodeType = aCodeType;
                     _entity.SubCodeType = aSubCodeType;
                     // The handler is attached before the flags are reset, so IsChanged is false
@@ -205,7 +205,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         aCodeID = navigationContext.Parameters.GetValue<int>("CodeID");
                         aCode = _entityService.GetCodeByID(aCodeID);
 
-                        _entity = aCode;
+                        Entity = aCode;
                         _entity.CodeType = aCodeType;
                         _entity.SubCodeType = aSubCodeType;
                         _entity.setEventHandler(_propertyChangedEventHandler);

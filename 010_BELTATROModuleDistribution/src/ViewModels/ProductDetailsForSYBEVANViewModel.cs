@@ -402,7 +402,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         // handler, so loading does not count as an edit.
                         Entity.SetInitialization();
                         Entity.setEventHandler(_propertyChangedEventHandler);
-
+                        ProductAttributeCollection = CollectionViewSource.GetDefaultView(Entity.ProductAttributeList);
 
                         Nothing = false;
                     }
@@ -480,8 +480,10 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     this._eventAggregator.GetEvent<ProductUpdatedEvent>().Publish(new EventArgsStrInt("NEW", newProductID, this._hashcode));
                 }
             }
-            else if (_entity.Action == ListAction.Update)
+            else if (_entity.ProductID != 0)
             {
+                // A stored product is updated even when only its attribute rows changed; the
+                // service writes the product row itself only when it is marked Update.
                 _entityService.UpdateProduct(_entity, _loginUser);
                 IsReadOnly = true;
                 IsChanged = false;
@@ -540,6 +542,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     // The reloaded product is a new instance, so the change handler must be
                     // attached again or later edits go unnoticed.
                     Entity.setEventHandler(_propertyChangedEventHandler);
+                    ProductAttributeCollection = CollectionViewSource.GetDefaultView(Entity.ProductAttributeList);
                     Nothing = false;
                     IsReadOnly = true;
                     IsChanged = false;
