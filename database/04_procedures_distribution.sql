@@ -127,9 +127,9 @@ BEGIN
     DECLARE @skip int = CASE WHEN ISNULL(@page_number, 1) > 1 AND @rows < 2147483647 THEN (@page_number - 1) * @rows ELSE 0 END;
     SELECT l.* INTO #rows FROM dbo.laminating_price l
     WHERE (@currency_id IS NULL OR l.currency_id = @currency_id)
-      AND (@apply_date IS NULL OR l.apply_date <= @apply_date)
+      AND (@apply_date IS NULL OR l.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))
       AND (@visible_record = 1 OR l.apply_date = (SELECT MAX(x.apply_date) FROM dbo.laminating_price x
-                                                  WHERE x.currency_id = l.currency_id AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+                                                  WHERE x.currency_id = l.currency_id AND (@apply_date IS NULL OR x.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))));
     SELECT laminating_price_id, currency_id, base_price, material_price, apply_date FROM #rows
     ORDER BY CASE WHEN @sort_by_apply_date = 0 THEN apply_date END, CASE WHEN @sort_by_apply_date = 1 THEN apply_date END DESC, CASE WHEN @sort_by_base_price = 0 THEN base_price END, CASE WHEN @sort_by_base_price = 1 THEN base_price END DESC,
              CASE WHEN @sort_by_material_price = 0 THEN material_price END, CASE WHEN @sort_by_material_price = 1 THEN material_price END DESC, CASE WHEN @sort_by_currency = 0 THEN currency_id END, CASE WHEN @sort_by_currency = 1 THEN currency_id END DESC,
@@ -208,11 +208,11 @@ BEGIN
       AND (@adhesive_type_id IS NULL OR b.adhesive_type_id = @adhesive_type_id)
       AND (@cmyk_id IS NULL OR b.cmyk_id = @cmyk_id)
       AND (@currency_id IS NULL OR b.currency_id = @currency_id)
-      AND (@apply_date IS NULL OR b.apply_date <= @apply_date)
+      AND (@apply_date IS NULL OR b.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))
       AND (@visible_record = 1 OR b.apply_date = (SELECT MAX(x.apply_date) FROM dbo.base_calculation x
               WHERE x.material_kind_id = b.material_kind_id AND x.cmyk_id = b.cmyk_id AND x.currency_id = b.currency_id
                 AND ISNULL(x.backsheet_type_id, 0) = ISNULL(b.backsheet_type_id, 0) AND ISNULL(x.adhesive_type_id, 0) = ISNULL(b.adhesive_type_id, 0)
-                AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+                AND (@apply_date IS NULL OR x.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))));
     SELECT base_calculation_id, material_kind_id, backsheet_type_id, adhesive_type_id, cmyk_id, currency_id,
            price_by_area1, price_by_area2, price_by_area3, apply_date
     FROM #rows
@@ -1559,11 +1559,11 @@ BEGIN
       AND (@backsheet_type_id IS NULL OR m.backsheet_type_id = @backsheet_type_id)
       AND (@adhesive_type_id IS NULL OR m.adhesive_type_id = @adhesive_type_id)
       AND (@currency_id IS NULL OR m.currency_id = @currency_id)
-      AND (@apply_date IS NULL OR m.apply_date <= @apply_date)
+      AND (@apply_date IS NULL OR m.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))
       AND (@visible_history = 1 OR m.apply_date = (SELECT MAX(x.apply_date) FROM dbo.material_price x
               WHERE ISNULL(x.material_type_id, 0) = ISNULL(m.material_type_id, 0) AND ISNULL(x.backsheet_type_id, 0) = ISNULL(m.backsheet_type_id, 0)
                 AND ISNULL(x.adhesive_type_id, 0) = ISNULL(m.adhesive_type_id, 0) AND ISNULL(x.currency_id, 0) = ISNULL(m.currency_id, 0)
-                AND (@apply_date IS NULL OR x.apply_date <= @apply_date)));
+                AND (@apply_date IS NULL OR x.apply_date < DATEADD(day, 1, CAST(@apply_date AS date)))));
     SELECT material_price_id, ISNULL(material_type_id, 0) AS material_type_id, ISNULL(backsheet_type_id, 0) AS backsheet_type_id,
            ISNULL(adhesive_type_id, 0) AS adhesive_type_id, ISNULL(currency_id, 0) AS currency_id, price, default_price, apply_date
     FROM #rows

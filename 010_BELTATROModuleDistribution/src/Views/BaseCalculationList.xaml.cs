@@ -1,6 +1,5 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Controls;
-using BELTATRO.Module.Distribution.ViewModels;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -45,11 +44,12 @@ namespace BELTATRO.Module.Distribution.Views
         }
 
         /// <summary>
-        /// Showing or hiding the older prices reloads the list through the view model's OnChecked.
+        /// Showing or hiding the older prices changes the number of rows, so the pager loads page 1
+        /// again and counts the pages anew.
         /// </summary>
         private void VisibilityRecord_Click(object sender, RoutedEventArgs e)
         {
-            ((BaseCalculationListViewModel)DataContext).OnChecked(sender, e);
+            pageControl.RaiseEvent(new RoutedEventArgs(PaggingControl.FilteredRoutedEvent));
         }
 
         private void UserControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
