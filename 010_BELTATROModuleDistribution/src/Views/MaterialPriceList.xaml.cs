@@ -37,7 +37,7 @@ namespace BELTATRO.Module.Distribution.Views
         }
 
         /// <summary>
-        /// Sends the same signal for the StackPanel's TargetUpdated, which fires only for bindings
+        /// Sends the same signal for the DockPanel's TargetUpdated, which fires only for bindings
         /// set with NotifyOnTargetUpdated. Keep both overloads, because XAML binds each event by
         /// its signature.
         /// </summary>

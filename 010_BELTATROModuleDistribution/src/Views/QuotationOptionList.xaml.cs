@@ -45,7 +45,7 @@ namespace BELTATRO.Module.Distribution.Views
         }
 
         /// <summary>
-        /// Handles TargetUpdated on the StackPanel. Here pageControl sits inside that panel, so
+        /// Handles TargetUpdated on the DockPanel. Here pageControl sits inside that panel, so
         /// TargetUpdated from its own bindings also lands here and re-raises FilteredRoutedEvent on
         /// it.
         /// </summary>
