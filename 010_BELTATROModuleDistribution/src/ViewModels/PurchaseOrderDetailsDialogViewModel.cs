@@ -376,7 +376,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
                 if (contact.IsSelected)
                 {
-                    if (contact.Action == ListAction.Nothing)
+                    if (contact.Action == ListAction.Nothing || contact.Action == ListAction.Update)
                     {
                         contact.Action = ListAction.Delete;
                         // Clearing the selection keeps a hidden, flagged contact from being picked

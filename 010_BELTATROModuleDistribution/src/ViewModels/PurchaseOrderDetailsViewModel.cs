@@ -434,7 +434,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     purchaseOrder = _entity;
                     IsReadOnly = true;
                     IsChanged = false; 
-                    _eventAggregator.GetEvent<SalesOrderUpdatedEvent>().Publish(new EventArgsStrInt("NEW", purchaseOrderId, _hashcode));
+                    _eventAggregator.GetEvent<PurchaseOrderUpdatedEvent>().Publish(new EventArgsStrInt("NEW", purchaseOrderId, _hashcode));
                 }
             }
             else
@@ -442,7 +442,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 _entityService.UpdatePurchaseOrder(_entity, _loginUser);
                 IsReadOnly = true;
                 IsChanged = false;
-                _eventAggregator.GetEvent<SalesOrderUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.PurchaseOrderID, _hashcode));
+                _eventAggregator.GetEvent<PurchaseOrderUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.PurchaseOrderID, _hashcode));
             }
             Nothing = false;
 

@@ -76,7 +76,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             _pageNumber = 1;
             _pageRowCount = 2;
 
-            eventAggregator.GetEvent<SalesOrderUpdatedEvent>().Subscribe(OnUpdate);
+            eventAggregator.GetEvent<PurchaseOrderUpdatedEvent>().Subscribe(OnUpdate);
 
             _title = (string)Application.Current.Resources["Title.PurchaseOrder"];
         }

@@ -135,7 +135,10 @@ namespace BELTATRO.Module.Distribution.ViewModels
             }
 
             _entityService.InsertPurchaseReceipt(Entity, Inventories, _loginUser);
+            // The update rewrites the new receipt's header, so it keeps the date it was posted with.
+            var transactionDate = Entity.TransactionDate;
             Load();
+            Entity.TransactionDate = transactionDate;
             _entityService.UpdatePurchaseReceipt(Entity, _loginUser);
 
             parameters.Add("Message", (string)Application.Current.Resources["Information.Saved"]);
