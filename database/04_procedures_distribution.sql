@@ -2398,8 +2398,9 @@ CREATE PROCEDURE dbo.USP_Distribution_UpdateSalesLine
 AS
 BEGIN
     SET NOCOUNT ON;
+    -- A changed quantity moves the back order by the difference; what was issued stays issued.
     UPDATE dbo.sales_line
-    SET sales_status_id = @sales_status_id, product_id = @product_id, item_type_id = @item_type_id, qty = @qty, uom_id = @uom_id, back_order_qty = @back_order_qty,
+    SET sales_status_id = @sales_status_id, product_id = @product_id, item_type_id = @item_type_id, qty = @qty, uom_id = @uom_id, back_order_qty = @back_order_qty + @qty - qty,
         unit_price = @unit_price, currency_id = @currency_id, total_tax = @total_tax, total_price = @total_price, invoice_status_id = @invoice_status_id,
         expected_shipping_date = @expected_shipping_date, shipping_info_id = @shipping_info_id, modified_by = @app_user_id, modified_date = GETDATE()
     WHERE sales_line_id = @sales_line_id;
