@@ -3471,10 +3471,12 @@ CREATE PROCEDURE dbo.USP_Distribution_GetMaterialPriceForEstimate
 AS
 BEGIN
     SET NOCOUNT ON;
-    SELECT TOP 1 price, default_price FROM dbo.material_price
-    WHERE ISNULL(material_type_id, 0) = ISNULL(@material_type_id, 0) AND ISNULL(backsheet_type_id, 0) = ISNULL(@backsheet_type_id, 0)
-      AND ISNULL(adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND apply_date <= ISNULL(@estimate_date, GETDATE())
-    ORDER BY apply_date DESC, material_price_id DESC;
+    -- An estimate line names its material by a MaterialKind code; prices are kept by the MaterialType code of the same name.
+    SELECT TOP 1 p.price, p.default_price FROM dbo.material_price p
+    JOIN dbo.code t ON t.code_id = p.material_type_id JOIN dbo.code k ON k.code_name = t.code_name AND k.code_id = @material_type_id
+    WHERE ISNULL(p.backsheet_type_id, 0) = ISNULL(@backsheet_type_id, 0)
+      AND ISNULL(p.adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND p.apply_date <= ISNULL(@estimate_date, GETDATE())
+    ORDER BY p.apply_date DESC, p.material_price_id DESC;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetQuotationsByFilters
