@@ -8,10 +8,10 @@ using BELTATRO.Module.Distribution.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -23,63 +23,6 @@ namespace BELTATRO.Tests
     public class DistributionMasterDataTests
     {
         #region Doubles
-        /// <summary>A table with the given columns, typed by the first row's values (string where it has none).</summary>
-        private static DataTable Table(string columns, params object[][] rows)
-        {
-            var table = new DataTable();
-            string[] names = columns.Split(',');
-            for (int i = 0; i < names.Length; i++)
-                table.Columns.Add(names[i].Trim(), rows.Length > 0 && i < rows[0].Length && rows[0][i] != null ? rows[0][i].GetType() : typeof(string));
-            foreach (object[] row in rows)
-                table.Rows.Add(row);
-            return table;
-        }
-
-        private static DataSet Set(params DataTable[] tables)
-        {
-            var dataSet = new DataSet();
-            dataSet.Tables.AddRange(tables);
-            return dataSet;
-        }
-
-        private class LoginUserDouble : ILoginUser
-        {
-            public int AppUserID { get; set; } = 5;
-            public string UserAccount { get; set; }
-            public string Name { get; set; }
-            public OrganizationalUnit OrganizationalUnit { get; set; }
-            public string Email { get; set; }
-            public string EmployeeNumber { get; set; }
-            public AppUser CreatedBy { get; set; }
-            public DateTime CreatedDate { get; set; }
-            public AppUser ModifiedBy { get; set; }
-            public DateTime ModifiedDate { get; set; }
-            public bool DeletedFlag { get; set; }
-            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
-            public bool checkPasswordForLoginUser(string userAccount, string password) => throw new NotSupportedException();
-        }
-
-        /// <summary>Every code list holds one code, id 1, named after its code type.</summary>
-        private class CodeDALDouble : ICodeDAL
-        {
-            public DataSet GetAllCodes(string code_type_name, string culture)
-                => Set(Table("code_id, code_name, code_description, code_translation", new object[] { 1, code_type_name }));
-
-            public DataSet GetCodeTypes() => throw new NotSupportedException();
-            public DataSet GetCodes(int codeTypeID, int? subCodeTypeID, string searchText, bool chkDelete) => throw new NotSupportedException();
-            public DataSet GetCodeByID(int codeID) => throw new NotSupportedException();
-            public DataSet GetSubCodeTypes(int codeTypeId) => throw new NotSupportedException();
-            public int InsertCode(string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCodeTranslation(int codeTranslationID) => throw new NotSupportedException();
-            public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public void UpdateCodeTranslation(int codeTranslationID, int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCode(int codeID, int appUserID) => throw new NotSupportedException();
-            public DataSet GetCodeTypeByName(string codeTypeName) => throw new NotSupportedException();
-            public int InsertCodeType(string codeTypeName, string codeTypeDescription, bool isPrimary, bool isEditable, int? codeTypeID, int appUserID) => throw new NotSupportedException();
-            public DataTable GetCodeSubTypes(string codeTypeName) => throw new NotSupportedException();
-        }
-
         private class AppUserServiceDouble : IAppUserService
         {
             public AppUser GetUserByID(int userID) => new AppUser { AppUserID = userID, Name = "user" + userID };
@@ -248,7 +191,8 @@ namespace BELTATRO.Tests
             public void DeleteWeeklyWorkReport(int weeklyWorkReportID, int appUserID) => Calls.Add($"DeleteWeeklyWorkReport {weeklyWorkReportID} {appUserID}");
         }
 
-        private static readonly ICodeDAL Codes = new CodeDALDouble();
+        /// <summary>Every code list holds one code, id 1, named after its code type.</summary>
+        private static readonly ICodeDAL Codes = new CodeDALDouble(type => new[] { new object[] { 1, type } });
 
         private static CustomerService NewCustomerService(ICustomerDAL dal)
             => new CustomerService(dal, new CustomerTypeCodes(Codes), new DeliveryModeCodes(Codes), new ContactPointTypeCodes(Codes),
@@ -266,7 +210,7 @@ namespace BELTATRO.Tests
             customer.CustomerContactor[0].Action = ListAction.Delete;
             customer.CustomerContactor.Add(new CustomerContact { ContactorName = "Han", Action = ListAction.Insert });
 
-            NewCustomerService(dal).UpdateCustomer(customer, new LoginUserDouble());
+            NewCustomerService(dal).UpdateCustomer(customer, new LoginUserDouble(5));
 
             Assert.Equal(new[] { "UpdateCustomer 7 Kim Label", "DeleteCustomerToContactor 71", "UpdateCustomerToContactor 72 Cho",
                                  "InsertCustomerToContactor 7 Han" }, dal.Calls);
@@ -282,7 +226,7 @@ namespace BELTATRO.Tests
             customer.CustomerContactor.Add(new CustomerContact { ContactorName = "Han", Action = ListAction.Insert });
             customer.CustomerContactor.Add(new CustomerContact { ContactorName = "Yoo" });
 
-            Assert.Equal(7, service.InsertCustomer(customer, new LoginUserDouble()));
+            Assert.Equal(7, service.InsertCustomer(customer, new LoginUserDouble(5)));
 
             Assert.Equal(("C0001", 7), (customer.CustomerAccount, customer.CustomerID));
             Assert.Equal(new[] { "InsertCustomer C0001 Kim Label 1 5", "InsertCustomerToContactor 7 Han", "InsertCustomerToContactor 7 Yoo" }, dal.Calls);
@@ -313,7 +257,7 @@ namespace BELTATRO.Tests
             vendor.VendorContactor.Add(new VendorContact { ContactorName = "Han", Phone = "010-1", Action = ListAction.Insert });
 
             new VendorService(dal, new ContactPointTypeCodes(Codes), new PaymentTermsCodes(Codes), new PaymentMethodCodes(Codes))
-                .UpdateVendor(vendor, new LoginUserDouble());
+                .UpdateVendor(vendor, new LoginUserDouble(5));
 
             Assert.Equal(new[] { "UpdateVendor 4 Park Paper Bank Park 100-2", "UpdateVendorToContactor 41 Lee", "DeleteVendorToContactor 42",
                                  "InsertVendorToContactor 4 Han 010-1" }, dal.Calls);
@@ -342,9 +286,9 @@ namespace BELTATRO.Tests
             var shown = service.GetLocationByID(20);
             Assert.Equal((20, "2층 창고", 5, "관리자"), (shown.LocationID, shown.LocationName, shown.ModifiedBy.AppUserID, shown.ModifiedBy.Name));
 
-            Assert.Equal(21, service.InsertLocation(new Location { LocationName = "3층 창고" }, new LoginUserDouble()));
+            Assert.Equal(21, service.InsertLocation(new Location { LocationName = "3층 창고" }, new LoginUserDouble(5)));
             shown.LocationName = "2층 자재 창고";
-            Assert.Equal(20, service.UpdateLocation(shown, new LoginUserDouble()));
+            Assert.Equal(20, service.UpdateLocation(shown, new LoginUserDouble(5)));
             Assert.Equal(new[] { "InsertLocation 3층 창고 5", "UpdateLocation 20 2층 자재 창고" }, dal.Calls);
         }
 
@@ -353,7 +297,7 @@ namespace BELTATRO.Tests
         {
             var dal = new NoticsDALDouble();
             var service = new NoticsService(dal, new AppUserServiceDouble());
-            var user = new LoginUserDouble();
+            var user = new LoginUserDouble(5);
 
             var listed = service.GetNotics("휴무").Single();
             Assert.Equal((2, "휴무 안내", new DateTime(2024, 5, 1)), (listed.NoticsID, listed.NoticsTitle, listed.NoticsDateTime));
@@ -376,7 +320,7 @@ namespace BELTATRO.Tests
         {
             var dal = new WeeklyWorkReportDALDouble();
             var service = new WeeklyWorkReportService(dal, new AppUserServiceDouble());
-            var user = new LoginUserDouble();
+            var user = new LoginUserDouble(5);
 
             var listed = service.GetWeeklyWorkReports("영업").Single();
             Assert.Equal((8, "19주차 영업", new DateTime(2024, 5, 10)), (listed.WeeklyWorkReportID, listed.WeeklyWorkReportTitle, listed.WeeklyWorkReportDateTime));

@@ -6,6 +6,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -18,33 +19,13 @@ namespace BELTATRO.Tests
             public string RequestedLocationName;
             public bool? RequestedChkDelete;
 
-            private static DataSet InDataSet(DataTable table)
-            {
-                var dataSet = new DataSet();
-                dataSet.Tables.Add(table);
-                return dataSet;
-            }
-
-            public DataSet GetAllCurrencies()
-            {
-                var table = new DataTable();
-                table.Columns.Add("currency_id", typeof(int));
-                table.Columns.Add("currency_code", typeof(string));
-                table.Rows.Add(1, "KRW");
-                table.Rows.Add(2, "USD");
-                return InDataSet(table);
-            }
+            public DataSet GetAllCurrencies() => Set(Table("currency_id,currency_code", new object[] { 1, "KRW" }, new object[] { 2, "USD" }));
 
             public DataSet GetLocations(string locationName, bool chkDelete)
             {
                 RequestedLocationName = locationName;
                 RequestedChkDelete = chkDelete;
-                var table = new DataTable();
-                table.Columns.Add("location_id", typeof(int));
-                table.Columns.Add("location_name", typeof(string));
-                table.Columns.Add("deleted_flag", typeof(bool));
-                table.Rows.Add(10, "본사 창고", false);
-                return InDataSet(table);
+                return Set(Table("location_id,location_name,deleted_flag", new object[] { 10, "본사 창고", false }));
             }
 
             public DataSet GetLocationByID(int locationID) => throw new NotSupportedException();

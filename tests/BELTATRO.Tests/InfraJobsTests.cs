@@ -11,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -49,8 +50,8 @@ namespace BELTATRO.Tests
 
             // USP_Infra_GetOrganizationalUnitsByName: id, name, description, type, modified date, deleted flag.
             public DataSet GetOrganizationalUnits(string searchText, bool chkDelete) =>
-                Set(Table("organizational_unit_id", 1, "organizational_unit_name", "Sales", "organizational_unit_description", "",
-                          "organization_type_id", 0, "modified_date", DateTime.Today, "deleted_flag", false));
+                Set(Table("organizational_unit_id,organizational_unit_name,organizational_unit_description,organization_type_id,modified_date,deleted_flag",
+                          new object[] { 1, "Sales", "", 0, DateTime.Today, false }));
             public DataSet GetOrganizationalUnitByID(int privilegeID) => throw new NotSupportedException();
             public int InsertOrganizationalUnit(string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID) => throw new NotSupportedException();
             public void UpdateOrganizationalUnit(int organizationalUnitID, string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID) => throw new NotSupportedException();
@@ -68,10 +69,8 @@ namespace BELTATRO.Tests
             // USP_Infra_GetAllCodes: the cultures are named after the current culture and another one.
             public DataSet GetAllCodes(string code_type_name, string culture) =>
                 code_type_name == "Culture"
-                    ? Set(Row(Table("code_id", 31, "code_name", Culture.culture, "code_description", "", "code_translation", ""),
-                              "code_id", 32, "code_name", "xx-XX", "code_description", "", "code_translation", ""))
-                    : Set(Row(Table("code_id", 21, "code_name", "1", "code_description", "", "code_translation", ""),
-                              "code_id", 22, "code_name", "2", "code_description", "", "code_translation", ""));
+                    ? Set(Table("code_id,code_name,code_description,code_translation", new object[] { 31, Culture.culture, "", "" }, new object[] { 32, "xx-XX", "", "" }))
+                    : Set(Table("code_id,code_name,code_description,code_translation", new object[] { 21, "1", "", "" }, new object[] { 22, "2", "", "" }));
             public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => Log("UpdateCode", codeID);
             public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID)
             {
@@ -118,38 +117,12 @@ namespace BELTATRO.Tests
             public void UpdateMyDashboard(int appUserID, string dashboardString, int modifiedBy) => Log("UpdateMyDashboard", appUserID, dashboardString, modifiedBy);
         }
 
-        /// <summary>A table of one row from column name/value pairs.</summary>
-        private static DataTable Table(params object[] pairs)
-        {
-            var table = new DataTable();
-            for (int i = 0; i < pairs.Length; i += 2)
-                table.Columns.Add((string)pairs[i], pairs[i + 1].GetType());
-            return Row(table, pairs);
-        }
-
-        /// <summary>Adds a row given as the same name/value pairs.</summary>
-        private static DataTable Row(DataTable table, params object[] pairs)
-        {
-            table.Rows.Add(Enumerable.Range(0, pairs.Length / 2).Select(i => pairs[2 * i + 1]).ToArray());
-            return table;
-        }
-
-        private static DataSet Set(params DataTable[] tables)
-        {
-            var dataSet = new DataSet();
-            foreach (DataTable table in tables)
-                dataSet.Tables.Add(table);
-            return dataSet;
-        }
-
         /// <summary>What USP_Infra_GetPassword returns for one account: the user, then the user's unit.</summary>
         private static DataSet PasswordSet(int userID, string hash, string salt) => Set(
-            Table("app_user_id", userID, "user_account", "kim", "password", hash, "salt", salt, "name", "Kim", "email", "kim@example.com",
-                  "employee_number", "E7", "organizational_unit_id", 1, "created_by", 1, "created_date", DateTime.Today,
-                  "modified_by", 1, "modified_date", DateTime.Today, "deleted_flag", false),
-            Table("organizational_unit_id", 1, "organizational_unit_name", "Sales", "organizational_unit_description", "",
-                  "organization_type_id", 0, "created_by", 1, "created_date", DateTime.Today, "modified_by", 1,
-                  "modified_date", DateTime.Today, "deleted_flag", false));
+            Table("app_user_id,user_account,password,salt,name,email,employee_number,organizational_unit_id,created_by,created_date,modified_by,modified_date,deleted_flag",
+                  new object[] { userID, "kim", hash, salt, "Kim", "kim@example.com", "E7", 1, 1, DateTime.Today, 1, DateTime.Today, false }),
+            Table("organizational_unit_id,organizational_unit_name,organizational_unit_description,organization_type_id,created_by,created_date,modified_by,modified_date,deleted_flag",
+                  new object[] { 1, "Sales", "", 0, 1, DateTime.Today, 1, DateTime.Today, false }));
 
         private static LoginUser SignedIn(InfraDALDouble dal)
         {
@@ -282,13 +255,12 @@ namespace BELTATRO.Tests
         public void TheMainMenuHangsTheUsersMenusUnderTheirGroupsWithTheViewTheyOpen()
         {
             var dal = new InfraDALDouble();
-            object[] menuRow(int id, int level, string title, object parent) => new object[]
-                { "menu_id", id, "menu_level_id", level, "menu_title", title, "description", "", "menu_translation", title,
-                  "parent_menu_id", parent, "display_order", 1, "icon_path", "" };
-            DataTable groups = Table(menuRow(1, 21, "System", 0));
-            DataTable menus = Table(menuRow(6, 22, "Users", 1));
-            dal.MyMenus = Set(groups, menus, Table("menu_id", 6, "privilege_id", 9, "privilege_name", "Users",
-                                                    "view_name", "BELTATRO.Infra.Views.UserList, BELTATRO.Infra"));
+            DataTable menuTable(int id, int level, string title, object parent) => Table("menu_id,menu_level_id,menu_title,description,menu_translation,parent_menu_id,display_order,icon_path",
+                new object[] { id, level, title, "", title, parent, 1, "" });
+            DataTable groups = menuTable(1, 21, "System", 0);
+            DataTable menus = menuTable(6, 22, "Users", 1);
+            dal.MyMenus = Set(groups, menus, Table("menu_id,privilege_id,privilege_name,view_name",
+                                                   new object[] { 6, 9, "Users", "BELTATRO.Infra.Views.UserList, BELTATRO.Infra" }));
             LoginUser loginUser = SignedIn(dal);
 
             Menu group = new MenuService(dal, new MenuLevelCodes(dal), new CultureCodes(dal)).GetMyMenus(loginUser).Single();
@@ -303,13 +275,11 @@ namespace BELTATRO.Tests
         {
             var dal = new InfraDALDouble();
             dal.Notices = Set(
-                Row(Table("notice_id", 3, "notice_title", "Holiday", "notice_body", "<p>Closed</p>", "modified_by", 5, "modified_date", DateTime.Today),
-                    "notice_id", 4, "notice_title", "Stock", "notice_body", "", "modified_by", 6, "modified_date", DateTime.Today),
-                Row(Table("app_user_id", 5, "user_account", "kim", "name", "Kim", "employee_number", "E7", "organizational_unit_id", 1,
-                          "modified_date", DateTime.Today, "deleted_flag", false),
-                    "app_user_id", 6, "user_account", "lee", "name", "Lee", "employee_number", "E8", "organizational_unit_id", DBNull.Value,
-                    "modified_date", DateTime.Today, "deleted_flag", false),
-                Table("total_row_count", 40, "filtered_row_count", 11));
+                Table("notice_id,notice_title,notice_body,modified_by,modified_date",
+                      new object[] { 3, "Holiday", "<p>Closed</p>", 5, DateTime.Today }, new object[] { 4, "Stock", "", 6, DateTime.Today }),
+                Table("app_user_id,user_account,name,employee_number,organizational_unit_id,modified_date,deleted_flag",
+                      new object[] { 5, "kim", "Kim", "E7", 1, DateTime.Today, false }, new object[] { 6, "lee", "Lee", "E8", DBNull.Value, DateTime.Today, false }),
+                Table("total_row_count,filtered_row_count", new object[] { 40, 11 }));
             var service = new NoticeService(dal, null, new OrganizationalUnits(dal));
             uint total = 0, filtered = 0;
 
@@ -327,9 +297,9 @@ namespace BELTATRO.Tests
         public void TheDashboardOffersEveryWidgetWithTheUsersChoiceAndStoresTheChoiceForThatUser()
         {
             var dal = new InfraDALDouble();
-            dal.MyDashboard = Set(Row(Table("is_selected", true, "dashboard_id", 1, "dashboard_name", "Notices",
-                                            "view_name", "BELTATRO.Infra.Views.NoticeDashboard, BELTATRO.Infra", "sort_order", 1),
-                                      "is_selected", false, "dashboard_id", 2, "dashboard_name", "Sales", "view_name", "", "sort_order", 999));
+            dal.MyDashboard = Set(Table("is_selected,dashboard_id,dashboard_name,view_name,sort_order",
+                                        new object[] { true, 1, "Notices", "BELTATRO.Infra.Views.NoticeDashboard, BELTATRO.Infra", 1 },
+                                        new object[] { false, 2, "Sales", "", 999 }));
             var service = new DashboardService(dal);
 
             ObservableCollection<MyDashboard> widgets = service.GetMyDashboards(7);

@@ -14,6 +14,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -27,8 +28,8 @@ namespace BELTATRO.Tests
     {
         #region Doubles
         /// <summary>
-        /// An interface the test does not check (code and currency lists, the other services, the
-        /// login user): each call gets the answer given for its method name, or the default value.
+        /// An interface the test does not check (the other services): each call gets the answer given
+        /// for its method name, or the default value.
         /// </summary>
         private class Answering<T> : RealProxy
         {
@@ -132,13 +133,11 @@ namespace BELTATRO.Tests
             public DataSet GetEstimateByID(int estimateID)
             {
                 var e = Stored;
-                var ds = new DataSet();
-                ds.Tables.Add(Table("estimate_id,customer_id,contactor_id,payment_method_id,payment_terms_id,estimate_date,currency_id,supply_price,vat,total_price,estimate_status_id",
-                    new object[] { estimateID, e.Customer.CustomerID, e.CustomerContact?.CustomerContactorID, e.PaymentMethod.CodeID, e.PaymentTerms.CodeID, e.EstimateDate, e.Currency.CurrencyID, (decimal)e.SupplyPrice, (decimal)e.Vat, (decimal)e.TotalPrice, e.EstimateStatus.CodeID }));
-                ds.Tables.Add(Table("estimate_line_id,estimate_id,product_name,material_kind_id,coating_type_id,backsheet_type_id,backprocess_name,cmyk_id,width,height,qty,unit_price,supply_price,vat,total_price,remark",
+                return Set(Table("estimate_id,customer_id,contactor_id,payment_method_id,payment_terms_id,estimate_date,currency_id,supply_price,vat,total_price,estimate_status_id",
+                    new object[] { estimateID, e.Customer.CustomerID, e.CustomerContact?.CustomerContactorID, e.PaymentMethod.CodeID, e.PaymentTerms.CodeID, e.EstimateDate, e.Currency.CurrencyID, (decimal)e.SupplyPrice, (decimal)e.Vat, (decimal)e.TotalPrice, e.EstimateStatus.CodeID }),
+                    Table("estimate_line_id,estimate_id,product_name,material_kind_id,coating_type_id,backsheet_type_id,backprocess_name,cmyk_id,width,height,qty,unit_price,supply_price,vat,total_price,remark",
                     StoredLines.Select((l, i) => new object[] { i + 1, estimateID, l.ProductName, l.MaterialKind.CodeID, l.CoatingType.CodeID, l.BackSheetType.CodeID, l.BackProcessName, l.CMYK.CodeID,
                         (decimal)l.Width, (decimal)l.Height, (decimal)l.Qty, (decimal)l.UnitPrice, (decimal)l.SupplyPrice, (decimal)l.Vat, (decimal)l.TotalPrice, l.Remark }).ToArray()));
-                return ds;
             }
 
             public int InsertEstimate(Estimate estimate, ILoginUser loginUser) { Calls.Add("InsertEstimate"); Stored = estimate; return 7; }
@@ -153,41 +152,14 @@ namespace BELTATRO.Tests
 
         #region Helpers
         private static readonly DateTime Day = new DateTime(2024, 3, 1);
-        private static readonly ILoginUser User = new Answering<ILoginUser>().On("get_AppUserID", a => 1).Object;
-        private static readonly ICodeDAL CodeDAL = new Answering<ICodeDAL>().On("GetAllCodes", a =>
-        {
-            var ds = new DataSet();
-            ds.Tables.Add(Table("code_id,code_name,code_description,code_translation",
-                new object[] { 1, a[0] + "1", null, null }, new object[] { 2, a[0] + "2", null, null }, new object[] { 3, "Sales", null, null }));
-            return ds;
-        }).Object;
-        private static readonly Currencies Currencies = new Currencies(new Answering<ICurrencyDAL>().On("GetAllCurrencies", a =>
-        {
-            var ds = new DataSet();
-            ds.Tables.Add(Table("currency_id,currency_code", new object[] { 1, "KRW" }, new object[] { 2, "USD" }));
-            return ds;
-        }).Object);
-
-        /// <summary>A table with the given columns, typed by the first non-null value of each (null = DBNull).</summary>
-        private static DataTable Table(string columns, params object[][] rows)
-        {
-            var table = new DataTable();
-            string[] names = columns.Split(',');
-            for (int i = 0; i < names.Length; i++)
-                table.Columns.Add(names[i], rows.Select(r => r[i]).FirstOrDefault(v => v != null)?.GetType() ?? typeof(int));
-            foreach (var row in rows)
-                table.Rows.Add(row.Select(v => v ?? DBNull.Value).ToArray());
-            return table;
-        }
+        private static readonly ILoginUser User = new LoginUserDouble(1);
+        private static readonly CodeDALDouble CodeDAL = new CodeDALDouble(type =>
+            new[] { new object[] { 1, type + "1", null, null }, new object[] { 2, type + "2", null, null }, new object[] { 3, "Sales", null, null } },
+            new object[] { 1, "KRW" }, new object[] { 2, "USD" });
+        private static readonly Currencies Currencies = new Currencies(CodeDAL);
 
         /// <summary>A page in table 0 and the count row (12 in all, 2 filtered) in table 1.</summary>
-        private static DataSet Page(DataTable rows)
-        {
-            var ds = new DataSet();
-            ds.Tables.Add(rows);
-            ds.Tables.Add(Table("total_row_count,filtered_row_count", new object[] { 12, 2 }));
-            return ds;
-        }
+        private static DataSet Page(DataTable rows) => Set(rows, Table("total_row_count,filtered_row_count", new object[] { 12, 2 }));
 
         /// <summary>Marks the loaded rows as shown, so later edits mark them Update.</summary>
         private static ObservableCollection<T> Shown<T>(ObservableCollection<T> rows) where T : DomainObject
@@ -277,8 +249,7 @@ namespace BELTATRO.Tests
         [Fact]
         public void AMaterialPriceResultWithoutItsCountTableGivesAnEmptyPage()
         {
-            var ds = new DataSet();
-            ds.Tables.Add(Table("material_price_id", new object[] { 30 }));
+            var ds = Set(Table("material_price_id", new object[] { 30 }));
             var service = new MaterialPriceService(new MaterialPriceDAL { Result = ds }, null, new MaterialTypeCodes(CodeDAL), new BackSheetTypeCodes(CodeDAL), new AdhesiveTypeCodes(CodeDAL), Currencies);
             uint total = 5, filtered = 5;
 
@@ -337,8 +308,7 @@ namespace BELTATRO.Tests
         [Fact]
         public void QuotationOptionsAreReadAndANewAChangedAndADeletedOptionAreSaved()
         {
-            var ds = new DataSet();
-            ds.Tables.Add(Table("quotation_option_id,quotation_option_kind_id,currency_id,price,apply_date",
+            var ds = Set(Table("quotation_option_id,quotation_option_kind_id,currency_id,price,apply_date",
                 new object[] { 60, 2, 1, 1000m, Day }, new object[] { 61, 1, 1, 500m, Day }, new object[] { 62, 1, 2, 7m, Day }));
             var dal = new QuotationOptionDAL { Result = ds };
             var service = new QuotationOptionService(dal, new QuotationOptionKindCodes(CodeDAL), Currencies);

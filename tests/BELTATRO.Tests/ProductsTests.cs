@@ -19,6 +19,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -30,55 +31,23 @@ namespace BELTATRO.Tests
     {
         private static readonly ILoginUser User = new LoginUser(null) { AppUserID = 7 };
 
-        private static DataTable Table(string columns, params object[][] rows)
-        {
-            var table = new DataTable();
-            foreach (string column in columns.Split(','))
-            {
-                string[] nameType = column.Split(':');
-                table.Columns.Add(nameType[0], nameType.Length > 1 ? Type.GetType("System." + nameType[1]) : typeof(string));
-            }
-            foreach (object[] row in rows)
-                table.Rows.Add(row);
-            return table;
-        }
-
-        private static DataSet Set(params DataTable[] tables)
-        {
-            var dataSet = new DataSet();
-            foreach (DataTable table in tables)
-                dataSet.Tables.Add(table);
-            return dataSet;
-        }
-
         /// <summary>ICodeDAL and ICurrencyDAL double: the code lists the services load; InsertCode records its values.</summary>
-        private class CodeDAL : ICodeDAL, ICurrencyDAL
+        private class CodeDAL : CodeDALDouble
         {
+            private static readonly Dictionary<string, object[]> CodeRows = new Dictionary<string, object[]>
+            {
+                ["ProductType2"] = new object[] { 20, "Product", "제품", null },
+                ["UOM"] = new object[] { 30, "EA", "개", null },
+                ["ProductType1"] = new object[] { 10, "Goods", "상품", null },
+                ["Culture"] = new object[] { 1, "en-US", "English", null },
+            };
+
             public List<string> Calls = new List<string>();
 
-            public DataSet GetAllCodes(string code_type_name, string culture)
-            {
-                var table = Table("code_id:Int32,code_name,code_description,code_translation");
-                if (code_type_name == "ProductType2") table.Rows.Add(20, "Product", "제품", null);
-                if (code_type_name == "UOM") table.Rows.Add(30, "EA", "개", null);
-                if (code_type_name == "ProductType1") table.Rows.Add(10, "Goods", "상품", null);
-                if (code_type_name == "Culture") table.Rows.Add(1, "en-US", "English", null);
-                return Set(table);
-            }
-            public DataSet GetAllCurrencies() => Set(Table("currency_id:Int32,currency_code", new object[] { 1, "KRW" }));
-            public int InsertCode(string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) { Calls.Add($"InsertCode {codeName} {codeTypeID} {subCodeTypeID} {appUserID}"); return 55; }
-            public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID) { Calls.Add($"InsertCodeTranslation {codeID} {cultureID} {translation}"); return 1; }
-            public DataSet GetCodeTypes() => throw new NotSupportedException();
-            public DataSet GetCodes(int codeTypeID, int? subCodeTypeID, string searchText, bool chkDelete) => throw new NotSupportedException();
-            public DataSet GetCodeByID(int codeID) => throw new NotSupportedException();
-            public DataSet GetSubCodeTypes(int codeTypeId) => throw new NotSupportedException();
-            public void DeleteCodeTranslation(int codeTranslationID) => throw new NotSupportedException();
-            public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public void UpdateCodeTranslation(int codeTranslationID, int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCode(int codeID, int appUserID) => throw new NotSupportedException();
-            public DataSet GetCodeTypeByName(string codeTypeName) => throw new NotSupportedException();
-            public int InsertCodeType(string codeTypeName, string codeTypeDescription, bool isPrimary, bool isEditable, int? codeTypeID, int appUserID) => throw new NotSupportedException();
-            public DataTable GetCodeSubTypes(string codeTypeName) => throw new NotSupportedException();
+            public CodeDAL() : base(type => CodeRows.TryGetValue(type, out object[] row) ? new[] { row } : new object[0][], new object[] { 1, "KRW" }) { }
+
+            public override int InsertCode(string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) { Calls.Add($"InsertCode {codeName} {codeTypeID} {subCodeTypeID} {appUserID}"); return 55; }
+            public override int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID) { Calls.Add($"InsertCodeTranslation {codeID} {cultureID} {translation}"); return 1; }
         }
 
         /// <summary>IProductDAL double: records the writes, keeps the stored image and answers reads with procedure-shaped tables.</summary>

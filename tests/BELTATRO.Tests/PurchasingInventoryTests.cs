@@ -12,6 +12,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 // Several services (LocationService, LotService, PurchaseOrderService, ...) keep their DAL in a static
 // field, so test classes giving them different DAL doubles must not run at the same time.
@@ -26,55 +27,15 @@ namespace BELTATRO.Tests
     public class PurchasingInventoryTests
     {
         #region Doubles
-        /// <summary>A table whose column types come from the first row (string when there is none).</summary>
-        private static DataTable Table(string columns, params object[][] rows)
-        {
-            var table = new DataTable();
-            string[] names = columns.Split(',');
-            for (int i = 0; i < names.Length; i++)
-            {
-                object sample = rows.Select(r => r[i]).FirstOrDefault(v => v != null && v != DBNull.Value);
-                table.Columns.Add(names[i], sample?.GetType() ?? typeof(string));
-            }
-            foreach (object[] row in rows)
-                table.Rows.Add(row.Select(v => v ?? DBNull.Value).ToArray());
-            return table;
-        }
-
-        private static DataSet Set(params DataTable[] tables)
-        {
-            var set = new DataSet();
-            set.Tables.AddRange(tables);
-            return set;
-        }
-
         /// <summary>USP_Infra_GetAllCodes: the code names of each type, numbered from 1.</summary>
-        private class CodeDAL : ICodeDAL
+        private static readonly Dictionary<string, string[]> CodeNames = new Dictionary<string, string[]>
         {
-            private readonly Dictionary<string, string[]> _codes = new Dictionary<string, string[]>
-            {
-                ["InventTransType"] = new[] { "InventoryReceipt", "InventoryIssue", "InventoryMovement", "InventoryAdjustment", "PurchaseReceipt", "SalesIssue" },
-                ["PurchaseStatus"] = new[] { "NA", "OpenPurchaseOrder", "Receipt", "Cancelled" },
-            };
+            ["InventTransType"] = new[] { "InventoryReceipt", "InventoryIssue", "InventoryMovement", "InventoryAdjustment", "PurchaseReceipt", "SalesIssue" },
+            ["PurchaseStatus"] = new[] { "NA", "OpenPurchaseOrder", "Receipt", "Cancelled" },
+        };
 
-            public DataSet GetAllCodes(string code_type_name, string culture) => Set(Table("code_id,code_name,code_description,code_translation",
-                (_codes.TryGetValue(code_type_name, out string[] names) ? names : new string[0]).Select((n, i) => new object[] { i + 1, n, n, n }).ToArray()));
-            public DataSet GetCodeTypes() => throw new NotSupportedException();
-            public DataSet GetCodes(int codeTypeID, int? subCodeTypeID, string searchText, bool chkDelete) => throw new NotSupportedException();
-            public DataSet GetCodeByID(int codeID) => throw new NotSupportedException();
-            public DataSet GetSubCodeTypes(int codeTypeId) => throw new NotSupportedException();
-            public int InsertCode(string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCodeTranslation(int codeTranslationID) => throw new NotSupportedException();
-            public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public void UpdateCodeTranslation(int codeTranslationID, int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCode(int codeID, int appUserID) => throw new NotSupportedException();
-            public DataSet GetCodeTypeByName(string codeTypeName) => throw new NotSupportedException();
-            public int InsertCodeType(string codeTypeName, string codeTypeDescription, bool isPrimary, bool isEditable, int? codeTypeID, int appUserID) => throw new NotSupportedException();
-            public DataTable GetCodeSubTypes(string codeTypeName) => throw new NotSupportedException();
-        }
-
-        private static readonly CodeDAL Codes = new CodeDAL();
+        private static readonly CodeDALDouble Codes = new CodeDALDouble(type =>
+            (CodeNames.TryGetValue(type, out string[] names) ? names : new string[0]).Select((n, i) => new object[] { i + 1, n, n, n }).ToArray());
         private static readonly LoginUser User = new LoginUser(null) { AppUserID = 7 };
         private static readonly Location Store = new Location { LocationID = 1, LocationName = "Store" };
         private static readonly Location Shop = new Location { LocationID = 2, LocationName = "Shop" };

@@ -9,10 +9,10 @@ using BELTATRO.Module.Distribution.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using Xunit;
+using static BELTATRO.Tests.TestSupport;
 
 namespace BELTATRO.Tests
 {
@@ -23,84 +23,6 @@ namespace BELTATRO.Tests
     public class SalesOrderTests
     {
         #region Doubles
-        private static DataTable Table(params string[] columns)
-        {
-            var table = new DataTable();
-            foreach (var column in columns)
-                table.Columns.Add(column, typeof(object));
-            return table;
-        }
-
-        private static DataSet InDataSet(params DataTable[] tables)
-        {
-            var dataSet = new DataSet();
-            foreach (var table in tables)
-                dataSet.Tables.Add(table);
-            return dataSet;
-        }
-
-        /// <summary>Codes of every code type the services read, answered by type name.</summary>
-        private class CodeDALDouble : ICodeDAL, ICurrencyDAL
-        {
-            private static readonly Dictionary<string, string[]> Codes = new Dictionary<string, string[]>
-            {
-                ["SalesType"] = new[] { "Domestic" },
-                ["SalesStatus"] = new[] { "Open", "Invoiced", "Cancelled" },
-                ["CancelReason"] = new[] { "CustomerRequest" },
-                ["InvoiceStatus"] = new[] { "NotInvoiced", "Invoiced" },
-                ["ItemType"] = new[] { "Product" },
-                ["UOM"] = new[] { "EA" },
-                ["PickingStatus"] = new[] { "New", "Requested", "Completed" }
-            };
-
-            public DataSet GetAllCodes(string code_type_name, string culture)
-            {
-                var table = Table("code_id", "code_name", "code_description", "code_translation");
-                var names = Codes.TryGetValue(code_type_name, out var list) ? list : new string[0];
-                for (int i = 0; i < names.Length; i++)
-                    table.Rows.Add(code_type_name.Length * 100 + i, names[i], names[i], names[i]);
-                return InDataSet(table);
-            }
-
-            public DataSet GetAllCurrencies()
-            {
-                var table = Table("currency_id", "currency_code");
-                table.Rows.Add(1, "KRW");
-                return InDataSet(table);
-            }
-
-            public DataSet GetCodeTypes() => throw new NotSupportedException();
-            public DataSet GetCodes(int codeTypeID, int? subCodeTypeID, string searchText, bool chkDelete) => throw new NotSupportedException();
-            public DataSet GetCodeByID(int codeID) => throw new NotSupportedException();
-            public DataSet GetSubCodeTypes(int codeTypeId) => throw new NotSupportedException();
-            public int InsertCode(string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCodeTranslation(int codeTranslationID) => throw new NotSupportedException();
-            public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public void UpdateCodeTranslation(int codeTranslationID, int codeID, int cultureID, string translation, int appUserID) => throw new NotSupportedException();
-            public void DeleteCode(int codeID, int appUserID) => throw new NotSupportedException();
-            public DataSet GetCodeTypeByName(string codeTypeName) => throw new NotSupportedException();
-            public int InsertCodeType(string codeTypeName, string codeTypeDescription, bool isPrimary, bool isEditable, int? codeTypeID, int appUserID) => throw new NotSupportedException();
-            public DataTable GetCodeSubTypes(string codeTypeName) => throw new NotSupportedException();
-        }
-
-        private class LoginUserDouble : ILoginUser
-        {
-            public int AppUserID { get; set; } = 3;
-            public string UserAccount { get; set; }
-            public string Name { get; set; }
-            public OrganizationalUnit OrganizationalUnit { get; set; }
-            public string Email { get; set; }
-            public string EmployeeNumber { get; set; }
-            public AppUser CreatedBy { get; set; }
-            public DateTime CreatedDate { get; set; }
-            public AppUser ModifiedBy { get; set; }
-            public DateTime ModifiedDate { get; set; }
-            public bool DeletedFlag { get; set; }
-            public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
-            public bool checkPasswordForLoginUser(string userAccount, string password) => throw new NotSupportedException();
-        }
-
         /// <summary>
         /// Sales order tables kept in memory: the writes store rows, the reads answer with tables
         /// shaped like the procedures' results. Every call is logged.
@@ -113,15 +35,15 @@ namespace BELTATRO.Tests
             public int CancelledStatusID;
             private int _nextID = 100;
 
-            private readonly DataTable _orders = Table("sales_order_id", "sales_order_number", "customer_order_number", "original_order_id", "customer_id", "ordered_date",
-                "requested_delivery_date", "sales_type_id", "sales_status_id", "cancel_reason_id", "payment_terms_id", "payment_method_id", "taxable", "total_price",
-                "total_tax", "currency_id", "delivery_method_id", "expected_shipping_date", "delivered_date", "invoice_type", "created_date", "modified_date");
-            private readonly DataTable _lines = Table("sales_line_id", "sales_order_id", "sales_status_id", "product_id", "product_number", "product_name", "standard",
-                "inventory_controlled", "serial_tracked", "item_type_id", "qty", "uom_id", "back_order_qty", "unit_price", "currency_id", "total_tax", "total_price",
-                "shipping_info_id", "invoice_status_id", "expected_shipping_date");
-            private readonly DataTable _contacts = Table("sales_contact_id", "sales_order_id", "contact_person_name", "title", "phone_number", "mobile_number", "fax_number", "email");
-            private readonly DataTable _shippingInfos = Table("shipping_info_id", "sales_order_id", "consignee_name", "postal_code", "shipping_address", "phone_number", "shipping_instruction");
-            private readonly DataTable _attributes = Table("sales_line_process_attribute_id", "sales_order_id", "sales_line_id", "wood_pattern_id", "changeable_label_text", "special_notes", "modified_date");
+            private readonly DataTable _orders = Table("sales_order_id,sales_order_number,customer_order_number,original_order_id,customer_id,ordered_date,"
+                + "requested_delivery_date,sales_type_id,sales_status_id,cancel_reason_id,payment_terms_id,payment_method_id,taxable,total_price,"
+                + "total_tax,currency_id,delivery_method_id,expected_shipping_date,delivered_date,invoice_type,created_date,modified_date");
+            private readonly DataTable _lines = Table("sales_line_id,sales_order_id,sales_status_id,product_id,product_number,product_name,standard,"
+                + "inventory_controlled,serial_tracked,item_type_id,qty,uom_id,back_order_qty,unit_price,currency_id,total_tax,total_price,"
+                + "shipping_info_id,invoice_status_id,expected_shipping_date");
+            private readonly DataTable _contacts = Table("sales_contact_id,sales_order_id,contact_person_name,title,phone_number,mobile_number,fax_number,email");
+            private readonly DataTable _shippingInfos = Table("shipping_info_id,sales_order_id,consignee_name,postal_code,shipping_address,phone_number,shipping_instruction");
+            private readonly DataTable _attributes = Table("sales_line_process_attribute_id,sales_order_id,sales_line_id,wood_pattern_id,changeable_label_text,special_notes,modified_date");
 
             private DataRow Row(DataTable table, string idColumn, int id) => table.Rows.Cast<DataRow>().Single(r => (int)r[idColumn] == id);
 
@@ -147,34 +69,34 @@ namespace BELTATRO.Tests
             {
                 SalesTypeFilter = tSTF;
                 SalesStatusFilter = tSSF;
-                var customers = Table("customer_id", "customer_name", "customer_description");
+                var customers = Table("customer_id,customer_name,customer_description");
                 customers.Rows.Add(7, "ACME", null);
-                var counts = Table("total_row_count", "filtered_row_count");
+                var counts = Table("total_row_count,filtered_row_count");
                 counts.Rows.Add(_orders.Rows.Count + 5, _orders.Rows.Count);
-                return InDataSet(customers, _orders.Copy(), counts);
+                return Set(customers, _orders.Copy(), counts);
             }
 
             public DataSet GetCustomersBySearchText(uint pageNumber, uint pageRowCount, string searchText)
             {
                 Log.Add("GetSalesOrdersBySearchText " + searchText);
-                var orders = Table("sales_order_id", "sales_order_number", "customer_order_number", "customer_id", "customer_name", "ordered_date", "sales_type_id",
-                    "sales_status_id", "total_price", "total_tax", "currency_id", "expected_shipping_date", "modified_date");
+                var orders = Table("sales_order_id,sales_order_number,customer_order_number,customer_id,customer_name,ordered_date,sales_type_id,"
+                    + "sales_status_id,total_price,total_tax,currency_id,expected_shipping_date,modified_date");
                 foreach (DataRow row in _orders.Rows)
                     orders.Rows.Add(row["sales_order_id"], row["sales_order_number"], row["customer_order_number"], row["customer_id"], "ACME", row["ordered_date"],
                         row["sales_type_id"], row["sales_status_id"], row["total_price"], row["total_tax"], row["currency_id"], row["expected_shipping_date"], row["modified_date"]);
-                var counts = Table("total_row_count", "filtered_row_count");
+                var counts = Table("total_row_count,filtered_row_count");
                 counts.Rows.Add(9, orders.Rows.Count);
-                return InDataSet(orders, counts);
+                return Set(orders, counts);
             }
 
             public DataSet GetSalesOrderByID(int salesOrderID)
             {
-                var users = Table("app_user_id", "user_account", "name");
+                var users = Table("app_user_id,user_account,name");
                 users.Rows.Add(3, "admin", "관리자");
-                var customers = Table("customer_id", "customer_account", "customer_name", "customer_description", "product_prefix");
+                var customers = Table("customer_id,customer_account,customer_name,customer_description,product_prefix");
                 customers.Rows.Add(7, "C007", "ACME", null, "AC");
-                var files = Table("file_attach_id", "reference_table", "reference_id", "file_attach_type_id", "file_path", "file_name", "file_size", "extension");
-                return InDataSet(Of(_orders, salesOrderID), users, customers, Of(_lines, salesOrderID), Of(_contacts, salesOrderID), Of(_shippingInfos, salesOrderID), files);
+                var files = Table("file_attach_id,reference_table,reference_id,file_attach_type_id,file_path,file_name,file_size,extension");
+                return Set(Of(_orders, salesOrderID), users, customers, Of(_lines, salesOrderID), Of(_contacts, salesOrderID), Of(_shippingInfos, salesOrderID), files);
             }
 
             public int InsertSalesOrder(string salesOrderNumber, string customerOrderNumber, int? OriginalOrderID, int customerID, DateTime orderedDate, DateTime? requestedDeliveryDate,
@@ -270,13 +192,27 @@ namespace BELTATRO.Tests
 
             public void DeleteSalesLineProcessAttribute(int? salesLineProcessAttributeID) => Log.Add("DeleteSalesLineProcessAttribute " + salesLineProcessAttributeID);
 
-            public DataSet GetSalesLineProcessAttributesBySalesOrderID(int salesOrderID) => InDataSet(Of(_attributes, salesOrderID));
+            public DataSet GetSalesLineProcessAttributesBySalesOrderID(int salesOrderID) => Set(Of(_attributes, salesOrderID));
             public DataSet GetSalesLineProcessAttributesBySalesLineID(int salesLineID) => throw new NotSupportedException();
         }
 
-        private readonly CodeDALDouble _codeDAL = new CodeDALDouble();
+        /// <summary>Codes of every code type the services read, answered by type name.</summary>
+        private static readonly Dictionary<string, string[]> CodeNames = new Dictionary<string, string[]>
+        {
+            ["SalesType"] = new[] { "Domestic" },
+            ["SalesStatus"] = new[] { "Open", "Invoiced", "Cancelled" },
+            ["CancelReason"] = new[] { "CustomerRequest" },
+            ["InvoiceStatus"] = new[] { "NotInvoiced", "Invoiced" },
+            ["ItemType"] = new[] { "Product" },
+            ["UOM"] = new[] { "EA" },
+            ["PickingStatus"] = new[] { "New", "Requested", "Completed" }
+        };
+
+        private readonly CodeDALDouble _codeDAL = new CodeDALDouble(type =>
+            (CodeNames.TryGetValue(type, out var names) ? names : new string[0]).Select((n, i) => new object[] { type.Length * 100 + i, n, n, n }).ToArray(),
+            new object[] { 1, "KRW" });
         private readonly SalesOrderDALDouble _dal = new SalesOrderDALDouble();
-        private readonly LoginUserDouble _user = new LoginUserDouble();
+        private readonly LoginUserDouble _user = new LoginUserDouble(3);
         private readonly SalesStatusCodes _salesStatusCodes;
         private readonly ItemTypeCodes _itemTypeCodes;
         private readonly UOMCodes _uomCodes;
