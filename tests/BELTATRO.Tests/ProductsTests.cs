@@ -5,7 +5,6 @@ using BELTATRO.Core.Distribution.Models;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 using BELTATRO.Core.Production.Interfaces;
-using BELTATRO.Core.Production.Models;
 using BELTATRO.Infra.Models;
 using BELTATRO.Infra.Services;
 using BELTATRO.Module.Distribution.Services;
