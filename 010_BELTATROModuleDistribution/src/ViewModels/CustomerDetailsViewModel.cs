@@ -189,6 +189,15 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         IsReadOnly = true; IsEnabled = false; IsChanged = false;
                         _eventAggregator.GetEvent<CustomerUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.CustomerID, HashCode));
                     }
+                    // After a successful save the customer is read again as in "Show", so the
+                    // contacts carry their stored IDs and a second save does not insert them again.
+                    if (_entity.CustomerID != 0)
+                    {
+                        Entity = _entityService.GetCustomerByID(_entity.CustomerID);
+                        ContactPointCollection = CollectionViewSource.GetDefaultView(Entity.CustomerContactor);
+                        ContactPointCollection.Filter = new Predicate<object>(this.Filter);
+                        Entity.setEventHandler(_propertyChangedEventHandler);
+                    }
                     Nothing = false;
                     return;
                 default:

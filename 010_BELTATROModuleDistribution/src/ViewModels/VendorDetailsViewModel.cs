@@ -198,6 +198,15 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         IsChanged = false;
                         _eventAggregator.GetEvent<VendorUpdatedEvent>().Publish(new EventArgsStrInt("Update", _entity.VendorID, hashCode));
                     }
+                    // After a successful save the vendor is read again as in "Show", so the
+                    // contacts carry their stored IDs and a second save does not insert them again.
+                    if (_entity.VendorID != 0)
+                    {
+                        Entity = _entityService.GetVendorByID(_entity.VendorID);
+                        ContactPointCollection = CollectionViewSource.GetDefaultView(Entity.VendorContactor);
+                        ContactPointCollection.Filter = new Predicate<object>(Filter);
+                        Entity.setEventHandler(this._propertyChangedEventHandler);
+                    }
                     Nothing = false;
                     return;
             }
