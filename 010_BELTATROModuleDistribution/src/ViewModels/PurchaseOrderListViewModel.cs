@@ -338,7 +338,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     VendorName = "";
                     break;
                 case "PurchaseType":
-                    PurchaseType.Clear();
+                    SelectedPurchaseTypeCodes.Clear();
 
                     // The shared code list's flags are reset as well, so the dropdown checkboxes
                     // show as unchecked.
@@ -348,7 +348,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     DisplayTextPurchaseType = "";
                     break;
                 case "PurchaseStatus":
-                    PurchaseStatus.Clear();
+                    SelectedPurchaseStatuses.Clear();
 
                     foreach (var code in PurchaseStatusCodes.ListOfCodes)
                         code.IsSelected = false;
