@@ -835,8 +835,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
         }
         /// <summary>
         /// Returns false at the first new or changed row the price service reports as a duplicate,
-        /// and shows that row's product name. Rows without a product, vendor or currency are
-        /// skipped here and left for validation to catch.
+        /// and shows that row's product name. Each such row gets the Purchase price type first, so
+        /// the check compares it. Rows without a product, vendor or currency are skipped here and
+        /// left for validation to catch.
         /// </summary>
         private bool ChkDuplicate()
         {
@@ -844,6 +845,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             {
                 if (EntityList[i].Action == ListAction.Insert || EntityList[i].Action == ListAction.Update)
                 {
+                    EntityList[i].PriceType = PriceTypeCodes.ListOfCodes.ToList().Find(s => s.CodeName.Equals("Purchase"));
                     if(EntityList[i].Product != null && EntityList[i].Vendor != null && EntityList[i].Currency != null)
                     {
                         if (!_service.ChkPriceDuplicate(EntityList[i]))
@@ -877,9 +879,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
             return isHasErr;
         }
         /// <summary>
-        /// The order matters. The duplicate check runs first and stops at the first conflict.
-        /// Validation runs next, and it also sets PriceType on every row. Nothing is written until
-        /// the user confirms.
+        /// The duplicate check runs first and stops at the first conflict; it sets the Purchase
+        /// price type on each new or changed row itself, before validation sets it on every row.
+        /// Nothing is written until the user confirms.
         /// </summary>
         public void OnSave()
         {
