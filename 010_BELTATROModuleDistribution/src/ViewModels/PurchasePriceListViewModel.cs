@@ -957,11 +957,16 @@ namespace BELTATRO.Module.Distribution.ViewModels
             );
         }
         /// <summary>
-        /// Clears every column filter and sort and returns to page 1 before reloading. Each
-        /// property set along the way also toggles IsRefresh.
+        /// Resets the search fields to their starting values, clears every column filter and sort
+        /// and returns to page 1 before reloading. Each property set along the way also toggles
+        /// IsRefresh or reloads.
         /// </summary>
         protected sealed override void OnRefresh()
         {
+            SearchProductName = "";
+            SearchVendorName = "";
+            SearchFromDate = DateTime.Now.AddDays(-30);
+            SearchToDate = DateTime.Now;
             ProductNameFilter = null;
             VendorNameFilter = null;
             CurrencyFilter = null;
