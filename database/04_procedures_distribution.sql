@@ -3475,7 +3475,7 @@ BEGIN
     SELECT TOP 1 p.price, p.default_price FROM dbo.material_price p
     JOIN dbo.code t ON t.code_id = p.material_type_id JOIN dbo.code k ON k.code_name = t.code_name AND k.code_id = @material_type_id
     WHERE ISNULL(p.backsheet_type_id, 0) = ISNULL(@backsheet_type_id, 0)
-      AND ISNULL(p.adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND p.apply_date <= ISNULL(@estimate_date, GETDATE())
+      AND ISNULL(p.adhesive_type_id, 0) = ISNULL(@adhesive_type_id, 0) AND p.apply_date < DATEADD(day, 1, CAST(ISNULL(@estimate_date, GETDATE()) AS date))
     ORDER BY p.apply_date DESC, p.material_price_id DESC;
 END
 GO
