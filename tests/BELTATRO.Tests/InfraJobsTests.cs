@@ -69,8 +69,8 @@ namespace BELTATRO.Tests
             // USP_Infra_GetAllCodes: the cultures are named after the current culture and another one.
             public DataSet GetAllCodes(string code_type_name, string culture) =>
                 code_type_name == "Culture"
-                    ? Set(Table("code_id,code_name,code_description,code_translation", new object[] { 31, Culture.culture, "", "" }, new object[] { 32, "xx-XX", "", "" }))
-                    : Set(Table("code_id,code_name,code_description,code_translation", new object[] { 21, "1", "", "" }, new object[] { 22, "2", "", "" }));
+                    ? Set(Table("code_id,code_name,code_description,code_translation,code_sub_type_id:Int32,code_sub_type_name:String", new object[] { 31, Culture.culture, "", "" }, new object[] { 32, "xx-XX", "", "" }))
+                    : Set(Table("code_id,code_name,code_description,code_translation,code_sub_type_id:Int32,code_sub_type_name:String", new object[] { 21, "1", "", "" }, new object[] { 22, "2", "", "" }));
             public void UpdateCode(int codeID, string codeName, string codeDescription, int codeTypeID, int? subCodeTypeID, bool deletedFlag, int appUserID) => Log("UpdateCode", codeID);
             public int InsertCodeTranslation(int codeID, int cultureID, string translation, int appUserID)
             {

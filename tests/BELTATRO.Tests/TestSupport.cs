@@ -39,7 +39,7 @@ namespace BELTATRO.Tests
 
         /// <summary>
         /// ICodeDAL and ICurrencyDAL double: GetAllCodes answers with the rows given for the code type
-        /// (code_id, code_name, code_description, code_translation) and keeps the type and culture it was asked for;
+        /// (code_id, code_name, code_description, code_translation[, code_sub_type_id, code_sub_type_name]) and keeps the type and culture it was asked for;
         /// GetAllCurrencies answers with the currency rows given (currency_id, currency_code). The other members throw,
         /// but InsertCode and InsertCodeTranslation can be overridden by a test that saves codes.
         /// </summary>
@@ -59,7 +59,7 @@ namespace BELTATRO.Tests
             {
                 RequestedType = code_type_name;
                 RequestedCulture = culture;
-                return Set(Table("code_id,code_name,code_description,code_translation", _codes(code_type_name)));
+                return Set(Table("code_id,code_name,code_description,code_translation,code_sub_type_id:Int32,code_sub_type_name:String", _codes(code_type_name)));
             }
 
             public DataSet GetAllCurrencies() => Set(Table("currency_id,currency_code", _currencies));

@@ -1,6 +1,8 @@
 using BELTATRO.Core.Interfaces;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Linq;
 
 namespace BELTATRO.Core.Codes
 {
@@ -8,8 +10,9 @@ namespace BELTATRO.Core.Codes
     /// Base of every code list (UOMCodes, PaymentMethodCodes, ...): the codes of one code type in
     /// the current culture. GetAllCodes reads USP_Infra_GetAllCodes, whose first result table holds
     /// one row per code with the columns code_id (int), code_name (nvarchar),
-    /// code_description (nvarchar, null allowed) and code_translation (nvarchar, the name in
-    /// @culture, null allowed).
+    /// code_description (nvarchar, null allowed), code_translation (nvarchar, the name in
+    /// @culture, null allowed), code_sub_type_id (int, null allowed) and code_sub_type_name
+    /// (nvarchar, null allowed).
     /// </summary>
     public abstract class Codes
     {
@@ -27,21 +30,27 @@ namespace BELTATRO.Core.Codes
         public ObservableCollection<Code> ListOfCodes { get; } = new ObservableCollection<Code>();
 
         /// <summary>
-        /// Replaces the list with the codes of the named type.
+        /// Brings the list up to date with the codes of the named type in place: a code already
+        /// listed keeps its object (so the selections of open screens hold), new codes are added
+        /// and codes no longer returned are removed.
         /// </summary>
         public void GetAllCodes(string codeTypeName)
         {
-            ListOfCodes.Clear();
             DataSet dataSet = _codeDAL.GetAllCodes(codeTypeName, Culture.culture);
-            foreach (DataRow dataRow in dataSet.Tables[0].Rows)
+            List<DataRow> rows = dataSet.Tables[0].Rows.Cast<DataRow>().ToList();
+            foreach (Code gone in ListOfCodes.Where(c => !rows.Any(r => (int)r["code_id"] == c.CodeID)).ToList())
+                ListOfCodes.Remove(gone);
+            for (int i = 0; i < rows.Count; i++)
             {
-                ListOfCodes.Add(new Code
-                {
-                    CodeID = (int)dataRow["code_id"],
-                    CodeName = dataRow["code_name"] as string,
-                    CodeDescription = dataRow["code_description"] as string,
-                    CodeTranslation = dataRow["code_translation"] as string
-                });
+                DataRow dataRow = rows[i];
+                Code code = ListOfCodes.FirstOrDefault(c => c.CodeID == (int)dataRow["code_id"]);
+                if (code == null)
+                    ListOfCodes.Insert(i, code = new Code { CodeID = (int)dataRow["code_id"] });
+                code.CodeName = dataRow["code_name"] as string;
+                code.CodeDescription = dataRow["code_description"] as string;
+                code.CodeTranslation = dataRow["code_translation"] as string;
+                code.SubCodeTypeID = dataRow["code_sub_type_id"] as int?;
+                code.SubCodeTypeName = dataRow["code_sub_type_name"] as string;
             }
         }
     }

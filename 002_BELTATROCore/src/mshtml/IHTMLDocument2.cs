@@ -4,12 +4,14 @@ using System.Runtime.InteropServices;
 namespace mshtml
 {
     /// <summary>
-    /// COM interop view of the HTML document, declaring only designMode. The Guid and DispIds must
-    /// match the COM interface exactly, or calls go to the wrong member.
+    /// COM interop view of the HTML document, declaring only designMode. It is reached through
+    /// IDispatch, so the DispId picks the member; the Guid and DispIds must match the COM interface
+    /// exactly, or calls go to the wrong member.
     /// </summary>
     [ComImport]
     [TypeIdentifier]
     [Guid("332C4425-26CB-11D0-B483-00C04FD90119")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface IHTMLDocument2 : IHTMLDocument
     {
         /// <summary>
