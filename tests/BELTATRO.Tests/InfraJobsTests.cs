@@ -1,6 +1,10 @@
 using BELTATRO.Core.Classes;
 using BELTATRO.Core.Codes;
 using BELTATRO.Core.Common.Authentication;
+using BELTATRO.Core.Distribution.Interfaces;
+using BELTATRO.Core.Distribution.Models;
+using BELTATRO.Core.Infra.Interfaces;
+using BELTATRO.Core.Infra.Model;
 using BELTATRO.Core.Interfaces;
 using BELTATRO.Core.Models;
 using BELTATRO.Infra.Models;
@@ -18,17 +22,19 @@ namespace BELTATRO.Tests
     /// <summary>
     /// The Infra jobs through their services (009) with a DAL double answering as the Infra
     /// procedures do: log in, change password, users and their roles, roles and their privileges,
-    /// codes and menus with their translations, the main menu, notices and the dashboard.
+    /// privileges, organisational units, codes and menus with their translations, the main menu,
+    /// notices, the dashboard and the system configuration.
     /// </summary>
     public class InfraJobsTests
     {
         /// <summary>
         /// Records each write as "Name arg arg ..." and answers the reads with the tables set on it.
         /// </summary>
-        private class InfraDALDouble : IAppUserDAL, IOrganizationalUnitDAL, IRoleDAL, ICodeDAL, IMenuDAL, INoticeDAL, IDashboardDAL
+        private class InfraDALDouble : IAppUserDAL, IOrganizationalUnitDAL, IRoleDAL, ICodeDAL, IMenuDAL, INoticeDAL, IDashboardDAL,
+                                       IPrivilegeDAL, IAppConfigDAL, ICurrencyDAL, ILocationDAL
         {
             public readonly List<string> Calls = new List<string>();
-            public DataSet Password, MyMenus, Notices, MyDashboard;
+            public DataSet Password, MyMenus, Notices, MyDashboard, AppConfig;
             public int NewID = 12;
 
             private void Log(params object[] values) => Calls.Add(string.Join(" ", values));
@@ -53,8 +59,12 @@ namespace BELTATRO.Tests
                 Set(Table("organizational_unit_id,organizational_unit_name,organizational_unit_description,organization_type_id,modified_date,deleted_flag",
                           new object[] { 1, "Sales", "", 0, DateTime.Today, false }));
             public DataSet GetOrganizationalUnitByID(int privilegeID) => throw new NotSupportedException();
-            public int InsertOrganizationalUnit(string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID) => throw new NotSupportedException();
-            public void UpdateOrganizationalUnit(int organizationalUnitID, string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID) => throw new NotSupportedException();
+            public int InsertOrganizationalUnit(string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID)
+            {
+                Log("InsertOrganizationalUnit", organizationalUnitName, organizationalUnitDescription, appUserID);
+                return NewID;
+            }
+            public void UpdateOrganizationalUnit(int organizationalUnitID, string organizationalUnitName, string organizationalUnitDescription, bool deletedFlag, int appUserID) => Log("UpdateOrganizationalUnit", organizationalUnitID, organizationalUnitName, appUserID);
             public void DeleteOrganizationalUnit(int organizationalUnitID, int appUserID) => throw new NotSupportedException();
 
             public void UpdateRole(int roleID, string roleName, string roleDescription, bool deletedFlag, int appUserID) => Log("UpdateRole", roleID);
@@ -115,6 +125,32 @@ namespace BELTATRO.Tests
 
             public DataSet GetMyDashboard(int appUserID) => MyDashboard;
             public void UpdateMyDashboard(int appUserID, string dashboardString, int modifiedBy) => Log("UpdateMyDashboard", appUserID, dashboardString, modifiedBy);
+
+            public int InsertPrivilege(string privilegeName, string privilegeDescription, string viewName, bool isUserForFieldAlso, bool deletedFlag, int appUserID)
+            {
+                Log("InsertPrivilege", privilegeName, viewName, appUserID);
+                return NewID;
+            }
+            public void UpdatePrivilege(int privilegeID, string privilegeName, string privilegeDescription, string viewName, bool isUserForFieldAlso, bool deletedFlag, int appUserID) => Log("UpdatePrivilege", privilegeID, viewName, appUserID);
+            public void DeletePrivilege(int privilegeID) => Log("DeletePrivilege", privilegeID);
+            public DataSet GetPrivileges(string searchText) => throw new NotSupportedException();
+            public DataSet GetPrivilegeByID(int privilegeID) => throw new NotSupportedException();
+
+            public DataSet GetLatestAppConfig() => AppConfig;
+            public void UpdateAppConfig(int appConfigID, int currencyID, bool salesPickingList, bool oneStepProuctionOrder, bool autoInventTransProuction, bool productionNegative,
+                bool salesOrderNegative, bool purchaseOrderNegative, string customerOrderFolder, string productImageFolder, string printImageFolder, string salesIssueReportFolder,
+                string visionImageFolder, string productionOrderFolder, Location defaultLocationProduction, Location defaultLocationReceipt, bool isDevEnvironment, string linkID,
+                string secretKey, string userID, string testEmail, string corporateRegistrationNumber, string minorBusinessIdentificationNumber, string corporateName,
+                string representativeName, string address, string typeOfBusiness, string businessCondition, string contactName, string contactEmail, string contactPhoneNumber,
+                string contactMobileNumber, int environmentID, bool active, int appUserID)
+                => Log("UpdateAppConfig", appConfigID, currencyID, salesPickingList, customerOrderFolder, defaultLocationProduction?.LocationID, defaultLocationReceipt?.LocationID, environmentID, corporateName, appUserID);
+            // USP_Infra_GetAllCurrencies and USP_Distribution_GetLocations, for the configuration's lists.
+            public DataSet GetAllCurrencies() => Set(Table("currency_id,currency_code", new object[] { 1, "KRW" }));
+            public DataSet GetLocations(string locationName, bool chkDelete) => Set(Table("location_id,location_name,deleted_flag", new object[] { 2, "Store", false }));
+            public DataSet GetLocationByID(int locationID) => throw new NotSupportedException();
+            public int InsertLocation(Location location, ILoginUser loginUser) => throw new NotSupportedException();
+            public int UpdateLocation(Location location, ILoginUser loginUser) => throw new NotSupportedException();
+            public void DeleteLocation(int locationID, int appUserID) => throw new NotSupportedException();
         }
 
         /// <summary>What USP_Infra_GetPassword returns for one account: the user, then the user's unit.</summary>
@@ -307,6 +343,56 @@ namespace BELTATRO.Tests
 
             Assert.Equal(new[] { (true, true), (false, false) }, widgets.Select(w => (w.IsSelected, w.IsEnabled)));
             Assert.Equal("UpdateMyDashboard 7 2,1 5", dal.Calls.Single());
+        }
+
+        [Fact]
+        public void ANewPrivilegeIsStoredWithItsViewNameAChangedOneUpdatedAndADeletedOneRemoved()
+        {
+            var dal = new InfraDALDouble();
+            var service = new PrivilegeService(dal);
+            LoginUser admin = SignedIn(dal);
+
+            Assert.Equal(12, service.AddPrivilege(new Privilege { PrivilegeName = "Users", ViewName = "BELTATRO.Infra.Views.UserList, BELTATRO.Infra" }, admin));
+            service.UpdatePrivilege(new Privilege { PrivilegeID = 9, PrivilegeName = "Roles", ViewName = "BELTATRO.Infra.Views.RoleList, BELTATRO.Infra" }, admin);
+            service.DeletePrivilege(9);
+
+            Assert.Equal(new[] { "InsertPrivilege Users BELTATRO.Infra.Views.UserList, BELTATRO.Infra 5",
+                                 "UpdatePrivilege 9 BELTATRO.Infra.Views.RoleList, BELTATRO.Infra 5", "DeletePrivilege 9" }, dal.Calls);
+        }
+
+        [Fact]
+        public void ANewOrganizationalUnitIsStoredAndAChangedOneUpdated()
+        {
+            var dal = new InfraDALDouble();
+            var service = new OrganizationalUnitService(dal);
+            LoginUser admin = SignedIn(dal);
+
+            Assert.Equal(12, service.AddOrganizationalUnit(new OrganizationalUnit { OrganizationalUnitName = "Sales", OrganizationalUnitDescription = "Domestic" }, admin));
+            service.UpdateOrganizationalUnit(new OrganizationalUnit { OrganizationalUnitID = 1, OrganizationalUnitName = "Export" }, admin);
+
+            Assert.Equal(new[] { "InsertOrganizationalUnit Sales Domestic 5", "UpdateOrganizationalUnit 1 Export 5" }, dal.Calls);
+        }
+
+        [Fact]
+        public void TheConfigurationRowIsReadWithItsCurrencyLocationAndEnvironmentAndAChangeIsSaved()
+        {
+            var dal = new InfraDALDouble();
+            // USP_Infra_LatestAppConfig: one row, the production location unset.
+            dal.AppConfig = Set(Table("app_config_id,currency_id,sales_picking_list,one_step_production_order,auto_invent_trans_production,production_negative,"
+                + "sales_order_negative,purchase_order_negative,customer_order_folder,product_image_folder,print_image_folder,sales_issue_report_folder,vision_image_folder,"
+                + "production_order_folder,default_location_production,default_location_receipt,is_dev_environement,link_id,secret_key,user_id,test_email,"
+                + "corporate_registration_number,minor_business_identification_number,corporate_name,representative_name,address,type_of_business,business_condition,"
+                + "contact_name,contact_email,contact_phone_number,contact_mobile_number,environment_id,active,created_date,modified_date",
+                new object[] { 1, 1, true, false, false, false, false, false, "/orders/", null, null, null, null, null, null, 2, false, null, null, null, null,
+                               null, null, "BELTATRO", null, null, null, null, null, null, null, null, 22, true, DateTime.Today, DateTime.Today }));
+            var service = new AppConfigService(dal, new Currencies(dal), new Locations(dal), new EnvironmentTypeCodes(dal));
+
+            AppConfig config = service.GetLatestAppConfig();
+            Assert.Equal(("KRW", "Store", "2", "/orders/"), (config.Currency.CurrencyCode, config.DefaultLocationReceipt.LocationName, config.Environment.CodeName, config.CustomerOrderFolder));
+            config.CorporateName = "BELTATRO Ltd";
+            service.UpdateAppConfig(config, SignedIn(dal));
+
+            Assert.Equal("UpdateAppConfig 1 1 True /orders/  2 22 BELTATRO Ltd 5", dal.Calls.Single());
         }
     }
 }

@@ -354,5 +354,31 @@ namespace BELTATRO.Tests
             Assert.True(html.IndexOf("Label 50x30") >= 0 && html.IndexOf("Label 50x30") < html.IndexOf("P-000001"));
             Assert.Contains("8801234567890", html);
         }
+
+        /// <summary>IProductDAL double whose product lookup answers one page of USP_Distribution_GetProductsBySearchText and records what it was asked.</summary>
+        private class ProductLookupDAL : ProductDAL, IProductDAL
+        {
+            DataSet IProductDAL.GetProductsBySearchText(uint pageNumber, uint pageRowCount, string searchText, string productType2Code)
+            {
+                Calls.Add($"GetProductsBySearchText {pageNumber} {pageRowCount} {searchText} {productType2Code}");
+                return Set(Table("product_id,product_number,product_name,product_type1_id,product_type2_id,product_description,standard,uom_id,unit_decimal_point,"
+                                 + "inventory_controlled,serial_tracked,list_price,current_cost,taxable,modified_date",
+                                 new object[] { 5, "P-5", "Label", 10, 20, null, "50x30", 30, 0, true, false, 1200m, 800m, true, DateTime.Today }),
+                           Table("total_row_count,filtered_row_count", new object[] { 40, 11 }));
+            }
+        }
+
+        [Fact]
+        public void TheProductLookupPagesBySearchTextAndProductType2AndReportsTheRowCounts()
+        {
+            var dal = new ProductLookupDAL();
+            uint total = 0, filtered = 0;
+
+            var page = NewProductService(dal).GetEntitesBySearchText(2, 10, "Label", "Product", ref total, ref filtered);
+
+            Assert.Equal("GetProductsBySearchText 2 10 Label Product", dal.Calls.Single());
+            Assert.Equal((5, "Label", "Goods", "Product", "EA", 1200d), page.Select(p => (p.ProductID, p.ProductName, p.ProductType1.CodeName, p.ProductType2.CodeName, p.UOM.CodeName, p.ListPrice)).Single());
+            Assert.Equal((40u, 11u), (total, filtered));
+        }
     }
 }
