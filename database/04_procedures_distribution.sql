@@ -987,7 +987,7 @@ BEGIN
                                                        WHERE i.product_id = p.product_id AND i.qty <> 0 AND l.location_name LIKE N'%' + @location_filter + N'%'))
       AND (ISNULL(@search_text, N'') = N'' OR ISNULL(p.product_number, N'') LIKE N'%' + @search_text + N'%' OR ISNULL(p.product_name, N'') LIKE N'%' + @search_text + N'%'
            OR ISNULL(p.standard, N'') LIKE N'%' + @search_text + N'%')
-      AND p.product_number LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND p.product_name LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
+      AND ISNULL(p.product_number, N'') LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
       AND ISNULL(p.product_description, N'') LIKE N'%' + ISNULL(@product_description_filter, N'') + N'%' AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard_filter, N'') + N'%'
       AND (NOT EXISTS (SELECT 1 FROM @product_type1_filter) OR p.product_type1_id IN (SELECT ID FROM @product_type1_filter))
       AND (NOT EXISTS (SELECT 1 FROM @product_type2_filter) OR p.product_type2_id IN (SELECT ID FROM @product_type2_filter));
