@@ -1459,10 +1459,7 @@ namespace BELTATRO.Module.Distribution.Services
                 {
                     if (fileAttach.IsSelected)
                     {
-                        // FilePath on the caller's object is overwritten with the WebdavUrl prefix
-                        // prepended. Passing the same objects again prepends the prefix a second
-                        // time.
-                        fileAttach.FilePath = ConfigurationManager.AppSettings["WebdavUrl"] + fileAttach.FilePath;
+                        // FilePath already holds WebdavUrl and the folder, as SaveProductImage stored it.
                         _fileService.DeleteFileAttach(fileAttach);
                     }
                 }
