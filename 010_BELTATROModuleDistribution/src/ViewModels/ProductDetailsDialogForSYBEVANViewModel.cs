@@ -434,7 +434,7 @@ namespace BELTATRO.Module.Distribution.ViewModels {
                     Product p1 = null;
 
                     // Read Data
-                    p1 = _entityService.GetProductByID(_productID);
+                    p1 = _entityService.GetProductByID(Entity.ProductID);
 
                     Entity = p1;
                     Entity.setEventHandler(_propertyChangedEventHandler);
