@@ -1052,6 +1052,9 @@ BEGIN
     FROM dbo.product_process_attribute WHERE product_id = @product_id_input AND sales_line_id IS NULL ORDER BY product_process_attribute_id DESC;
     SELECT vendor_id, vendor_name, vendor_description FROM dbo.vendor ORDER BY vendor_name;
     SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM dbo.product WHERE end_product_id = @product_id_input AND deleted_flag = 0 ORDER BY product_id;
+    SELECT pa.product_attribute_id, pa.extra_attribute_id, t.code_type_name, t.code_type_description, pa.product_attribute_value_id, pa.product_attribute_text_value, pa.product_attribute_numeric_value
+    FROM dbo.product_attribute pa LEFT JOIN dbo.code_type t ON t.code_type_id = pa.extra_attribute_id
+    WHERE pa.product_id = @product_id_input AND pa.deleted_flag = 0 ORDER BY pa.product_attribute_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_InsertProduct

@@ -39,6 +39,10 @@ namespace BELTATRO.Tests
                 ["UOM"] = new object[] { 30, "EA", "개", null },
                 ["ProductType1"] = new object[] { 10, "Goods", "상품", null },
                 ["Culture"] = new object[] { 1, "en-US", "English", null },
+                ["MaterialType"] = new object[] { 40, "Paper", "종이", null },
+                ["ProductCategory2"] = new object[] { 50, "Sticker", "스티커", null },
+                ["BarcodeType"] = new object[] { 60, "EAN13", "EAN-13", null },
+                ["ProductAttribute"] = new object[] { 71, "Gloss", "유광", null },
             };
 
             public List<string> Calls = new List<string>();
@@ -100,7 +104,7 @@ namespace BELTATRO.Tests
                 new ProductCategory2Codes(codes), new BarcodeTypeCodes(codes), new Currencies(codes), new FileAttachTypeCodes(codes), new MaterialTypeCodes(codes),
                 new BackSheetTypeCodes(codes), new AdhesiveTypeCodes(codes), new CoatingTypeCodes(codes), new IsPartialAdhesiveCodes(codes), new PaperTubeTypeCodes(codes),
                 new FoilTypeCodes(codes), new EquipmentTypeCodes(codes), new RollTypeCodes(codes), new CuttingTypeCodes(codes), new EngravingTypeCodes(codes),
-                new PrintingResolutionCodes(codes), new DotDensityCodes(codes), null, null);
+                new PrintingResolutionCodes(codes), new DotDensityCodes(codes), new ProductAttributeCodes(codes), null, null);
         }
 
         [Fact]
@@ -132,17 +136,28 @@ namespace BELTATRO.Tests
         }
 
         [Fact]
-        public void AProductIsReadWithoutTheLaterTablesAndAMissingOneIsNull()
+        public void AProductIsReadWithItsSavedFieldsAndAttributesAndAMissingOneIsNull()
         {
             var dal = new ProductDAL();
             var service = NewProductService(dal);
-            dal.ProductByID = Set(Table("product_id:Int32,product_number,product_name,product_type1_id:Int32,product_type2_id:Int32,product_description,uom_id:Int32,unit_decimal_point:Int32,standard,inventory_controlled:Boolean,serial_tracked:Boolean,list_price:Decimal,current_cost:Decimal,currency_id:Int32,taxable:Boolean,product_category1_id:Int32,product_category2_id:Int32,product_category3_id:Int32,product_category4_id:Int32,height:Decimal,width:Decimal,depth:Decimal,weight:Decimal,barcode,barcode_type_id:Int32,vendor_id:Int32,serial_barcode_size_from:Int32,serial_barcode_size_to:Int32,lot_managed:Boolean,created_date:DateTime,modified_date:DateTime",
-                new object[] { 5, "P-5", "라벨", 10, 20, null, 30, 0, "50x30", true, false, 1.5m, 1m, 1, true, null, null, null, null, 0m, 0m, 0m, 0m, "B5", null, null, 0, 0, false, DateTime.Today, DateTime.Today }));
+            dal.ProductByID = Set(Table("product_id:Int32,product_number,product_name,product_type1_id:Int32,product_type2_id:Int32,product_description,uom_id:Int32,unit_decimal_point:Int32,standard,inventory_controlled:Boolean,serial_tracked:Boolean,list_price:Decimal,current_cost:Decimal,currency_id:Int32,taxable:Boolean,product_category1_id:Int32,product_category2_id:Int32,product_category3_id:Int32,product_category4_id:Int32,height:Decimal,width:Decimal,depth:Decimal,weight:Decimal,barcode,barcode_type_id:Int32,manufacturer_barcode,manufacturer_barcode_type_id:Int32,vendor_id:Int32,end_product_id:Int32,serial_barcode_size_from:Int32,serial_barcode_size_to:Int32,lot_managed:Boolean,created_date:DateTime,modified_date:DateTime",
+                new object[] { 5, "P-5", "라벨", 10, 20, null, 30, 0, "50x30", true, false, 1.5m, 1m, 1, true, null, 40, null, null, 0m, 0m, 0m, 0m, "B5", null, "M5", 60, null, 9, 0, 0, false, DateTime.Today, DateTime.Today }));
 
             Product product = service.GetProductByID(5);
             Assert.Equal("P-5", product.ProductNumber);
             Assert.Equal("Product", product.ProductType2.CodeName);
             Assert.False(product.HasIntermediateProduct);
+            Assert.Equal((40, "M5", 60, 9), (product.ProductCategory2.CodeID, product.ManufacturerBarcode, product.ManufacturerBarcodeType.CodeID, product.EndProduct.ProductID));
+
+            // The SYBEVAN form: category 2 from its own list, and the stored attribute rows after the seven other tables.
+            dal.ProductByID.Tables[0].Rows[0]["product_category2_id"] = 50;
+            dal.ProductByID.Tables.AddRange(Enumerable.Range(1, 7).Select(i => new DataTable()).ToArray());
+            dal.ProductByID.Tables.Add(Table("product_attribute_id:Int32,extra_attribute_id:Int32,code_type_name,code_type_description,product_attribute_value_id:Int32,product_attribute_text_value,product_attribute_numeric_value:Decimal",
+                new object[] { 208, 8, "Finish", "마감", 71, "광택", null }));
+            product = service.GetProductByID(5);
+            ProductAttribute attribute = product.ProductAttributeList.Single();
+            Assert.Equal((50, 208, 8, "광택", 71, ListAction.Normal), (product.ProductCategory2.CodeID, attribute.ProductAttributeID, attribute.SubCodeType.CodeTypeID,
+                attribute.ProductAttributeTextValue, ((Code)attribute.ProductAttributeValues.CurrentItem).CodeID, attribute.Action));
 
             dal.ProductByID.Tables[0].Rows.Clear();
             Assert.Null(service.GetProductByID(5));

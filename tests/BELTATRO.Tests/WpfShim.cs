@@ -1,8 +1,15 @@
 // Test-only stand-in for WPF's PresentationFramework assembly, which Mono does not have.
 // DomainObject keeps its validation errors as System.Windows.Controls.ValidationResult, so any model
-// fails to load without it. This file declares that one class, and a module initializer answers the
-// runtime's request for "PresentationFramework" with this test assembly.
+// fails to load without it, and ProductService gives each product attribute row a view of its value
+// codes through System.Windows.Data.CollectionViewSource. This file declares those two classes, and a
+// module initializer answers the runtime's request for "PresentationFramework" with this test assembly.
 using System;
+using System.Collections;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
 using System.Reflection;
 
 namespace System.Windows.Controls
@@ -18,6 +25,55 @@ namespace System.Windows.Controls
 
         public bool IsValid { get; }
         public object ErrorContent { get; }
+    }
+}
+
+namespace System.Windows.Data
+{
+    /// <summary>
+    /// Stands in for WPF's CollectionViewSource: View keeps its Filter and holds as current the item of Source last
+    /// moved to (none at first). Members the code does not call throw.
+    /// </summary>
+    public class CollectionViewSource
+    {
+        private ICollectionView _view;
+
+        public object Source { get; set; }
+        public ICollectionView View => _view ?? (_view = new ListView((IEnumerable)Source));
+
+        private class ListView : ICollectionView
+        {
+            public ListView(IEnumerable source) => SourceCollection = source;
+
+            public IEnumerable SourceCollection { get; }
+            public Predicate<object> Filter { get; set; }
+            public object CurrentItem { get; private set; }
+            public bool MoveCurrentTo(object item) => (CurrentItem = SourceCollection.Cast<object>().Contains(item) ? item : null) != null;
+
+            public IEnumerator GetEnumerator() => throw new NotSupportedException();
+            public bool CanFilter => throw new NotSupportedException();
+            public bool CanGroup => throw new NotSupportedException();
+            public bool CanSort => throw new NotSupportedException();
+            public CultureInfo Culture { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+            public int CurrentPosition => throw new NotSupportedException();
+            public ObservableCollection<GroupDescription> GroupDescriptions => throw new NotSupportedException();
+            public ReadOnlyObservableCollection<object> Groups => throw new NotSupportedException();
+            public bool IsCurrentAfterLast => throw new NotSupportedException();
+            public bool IsCurrentBeforeFirst => throw new NotSupportedException();
+            public bool IsEmpty => throw new NotSupportedException();
+            public SortDescriptionCollection SortDescriptions => throw new NotSupportedException();
+            public event EventHandler CurrentChanged { add { } remove { } }
+            public event CurrentChangingEventHandler CurrentChanging { add { } remove { } }
+            public event NotifyCollectionChangedEventHandler CollectionChanged { add { } remove { } }
+            public bool Contains(object item) => throw new NotSupportedException();
+            public IDisposable DeferRefresh() => throw new NotSupportedException();
+            public bool MoveCurrentToFirst() => throw new NotSupportedException();
+            public bool MoveCurrentToLast() => throw new NotSupportedException();
+            public bool MoveCurrentToNext() => throw new NotSupportedException();
+            public bool MoveCurrentToPosition(int position) => throw new NotSupportedException();
+            public bool MoveCurrentToPrevious() => throw new NotSupportedException();
+            public void Refresh() => throw new NotSupportedException();
+        }
     }
 }
 

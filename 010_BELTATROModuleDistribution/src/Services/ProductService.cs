@@ -5,6 +5,7 @@ using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Transactions;
+using System.Windows.Data;
 using BELTATRO.Core.Codes;
 using System.ComponentModel;
 using BELTATRO.Core.Distribution.Interfaces;
@@ -47,6 +48,7 @@ namespace BELTATRO.Module.Distribution.Services
         EngravingTypeCodes _engravingTypeCodes;
         PrintingResolutionCodes _printingResolutionCodes;
         DotDensityCodes _dotDensityCodes;
+        ProductAttributeCodes _productAttributeCodes;
 
         IFileService _fileService;
         AppConfig _appConfig;
@@ -81,6 +83,7 @@ namespace BELTATRO.Module.Distribution.Services
                               EngravingTypeCodes engravingTypeCodes,
                               PrintingResolutionCodes printingResolutionCodes,
                               DotDensityCodes dotDensityCodes,
+                              ProductAttributeCodes productAttributeCodes,
                               IFileService fileService,
                               AppConfig appConfig)
         {
@@ -93,6 +96,7 @@ namespace BELTATRO.Module.Distribution.Services
             _barcodeTypeCodes = barcodeTypeCodes;
             _currencies = currencies;
             _fileAttachTypeCodes = fileAttachTypeCodes;
+            _productAttributeCodes = productAttributeCodes;
 
             // GetAllCodes fills the shared list that every later lookup on this instance searches.
             // A category name that does not match leaves the lookups returning null.
@@ -279,8 +283,8 @@ namespace BELTATRO.Module.Distribution.Services
         /// <summary>
         /// Loads one product from a multi-table DataSet. Table 0 is the product, 1 the last
         /// modifying user, 2 the customer, 3 the attached files, 4 the material attributes, 5 the
-        /// process attributes, 6 the vendors and 7 the intermediate products. Everything after
-        /// table 0 is attached to the product built from table 0's first row.
+        /// process attributes, 6 the vendors, 7 the intermediate products and 8 the attribute
+        /// rows. Everything after table 0 is attached to the product built from table 0's first row.
         /// </summary>
         public Product GetProductByID(int productID)
         {
@@ -340,10 +344,11 @@ namespace BELTATRO.Module.Distribution.Services
                     product.Currency = _currencies.ListOfCurrencies.ToList().Find(c => c.CurrencyID == drProduct.Field<int>("currency_id"));
                     product.Taxable = drProduct.Field<bool>("taxable");
                     product.ProductCategory1 = _productCategory1Codes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category1_id"));
-                    // Categories 2, 3 and 4 are resolved against the material, backsheet and
-                    // adhesive type lists, not against a category code list. Only category 1 uses
-                    // _productCategory1Codes.
-                    product.ProductCategory2 = _materialTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category2_id"));
+                    // Categories 3 and 4 are resolved against the backsheet and adhesive type
+                    // lists. Category 2 is a material type on the standard screens and a
+                    // ProductCategory2 code on the SYBEVAN screens, so both lists are searched.
+                    product.ProductCategory2 = _materialTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category2_id"))
+                                               ?? _productCategory2Codes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category2_id"));
                     product.ProductCategory3 = _backsheetTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category3_id"));
                     product.ProductCategory4 = _adhesiveTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("product_category4_id"));
                     product.Height = double.Parse(drProduct["height"].ToString());
@@ -357,6 +362,10 @@ namespace BELTATRO.Module.Distribution.Services
                     if (!Convert.IsDBNull(drProduct["barcode_type_id"]))
                         barcodTypeID = drProduct.Field<int>("barcode_type_id");
                     product.BarcodeType = _barcodeTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == barcodTypeID);
+                    product.ManufacturerBarcode = drProduct.Field<string>("manufacturer_barcode");
+                    product.ManufacturerBarcodeType = _barcodeTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == drProduct.Field<int?>("manufacturer_barcode_type_id"));
+                    // The end product is carried by its ID, which is all UpdateProduct writes back.
+                    product.EndProduct = drProduct.IsNull("end_product_id") ? null : new Product { ProductID = drProduct.Field<int>("end_product_id") };
                     product.BoughtFrom = vendorList.Find(v => v.VendorID == drProduct.Field<int?>("vendor_id"));
                     product.SerialBarcodeSizeFrom = drProduct.Field<int>("serial_barcode_size_from");
                     product.SerialBarcodeSizeTo = drProduct.Field<int>("serial_barcode_size_to");
@@ -524,6 +533,26 @@ namespace BELTATRO.Module.Distribution.Services
                         PrintingResolution = _printingResolutionCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int?>("printing_resolution_id")),
                         DotDensity = _dotDensityCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int?>("dot_density_id")),
                     };
+                }
+            }
+
+            // Table 8 holds the stored attribute rows, built as the SYBEVAN screens build a new
+            // row: the sub code type and a view over its value codes, the stored value current.
+            if (ds.Tables.Count > 8)
+            {
+                foreach (DataRow dr in ds.Tables[8].Rows)
+                {
+                    ProductAttribute productAttribute = new ProductAttribute
+                    {
+                        ProductAttributeID = dr.Field<int>("product_attribute_id"),
+                        SubCodeType = new CodeType { CodeTypeID = dr.Field<int>("extra_attribute_id"), CodeTypeName = dr.Field<string>("code_type_name"), CodeTypeDescription = dr.Field<string>("code_type_description") },
+                        ProductAttributeTextValue = dr.Field<string>("product_attribute_text_value"),
+                        ProductAttributeNumericValue = (double?)dr.Field<decimal?>("product_attribute_numeric_value"),
+                        ProductAttributeValues = new CollectionViewSource() { Source = _productAttributeCodes.ListOfCodes }.View
+                    };
+                    productAttribute.ProductAttributeValues.Filter = productAttribute.Filter;
+                    productAttribute.ProductAttributeValues.MoveCurrentTo(_productAttributeCodes.ListOfCodes.FirstOrDefault(c => c.CodeID == dr.Field<int?>("product_attribute_value_id")));
+                    product.ProductAttributeList.Add(productAttribute);
                 }
             }
 

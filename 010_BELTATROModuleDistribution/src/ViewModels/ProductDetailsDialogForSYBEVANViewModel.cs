@@ -397,6 +397,7 @@ namespace BELTATRO.Module.Distribution.ViewModels {
                     // Runs after IsChanged is cleared, so the freshly loaded entity starts as Read
                     // and initialized.
                     SetInitialization();
+                    ProductAttributeCollection = new CollectionViewSource { Source = Entity.ProductAttributeList }.View;
                     break;
             }
         }
