@@ -987,7 +987,7 @@ BEGIN
                                                        WHERE i.product_id = p.product_id AND i.qty <> 0 AND l.location_name LIKE N'%' + @location_filter + N'%'))
       AND (ISNULL(@search_text, N'') = N'' OR ISNULL(p.product_number, N'') LIKE N'%' + @search_text + N'%' OR ISNULL(p.product_name, N'') LIKE N'%' + @search_text + N'%'
            OR ISNULL(p.standard, N'') LIKE N'%' + @search_text + N'%')
-      AND p.product_number LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND p.product_name LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
+      AND ISNULL(p.product_number, N'') LIKE N'%' + ISNULL(@product_number_filter, N'') + N'%' AND ISNULL(p.product_name, N'') LIKE N'%' + ISNULL(@product_name_filter, N'') + N'%'
       AND ISNULL(p.product_description, N'') LIKE N'%' + ISNULL(@product_description_filter, N'') + N'%' AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard_filter, N'') + N'%'
       AND (NOT EXISTS (SELECT 1 FROM @product_type1_filter) OR p.product_type1_id IN (SELECT ID FROM @product_type1_filter))
       AND (NOT EXISTS (SELECT 1 FROM @product_type2_filter) OR p.product_type2_id IN (SELECT ID FROM @product_type2_filter));
@@ -1052,6 +1052,9 @@ BEGIN
     FROM dbo.product_process_attribute WHERE product_id = @product_id_input AND sales_line_id IS NULL ORDER BY product_process_attribute_id DESC;
     SELECT vendor_id, vendor_name, vendor_description FROM dbo.vendor ORDER BY vendor_name;
     SELECT product_id, product_number, product_name, product_type1_id, product_type2_id, product_description, standard, uom_id, unit_decimal_point, inventory_controlled, serial_tracked, list_price, current_cost, taxable, modified_date FROM dbo.product WHERE end_product_id = @product_id_input AND deleted_flag = 0 ORDER BY product_id;
+    SELECT pa.product_attribute_id, pa.extra_attribute_id, t.code_type_name, t.code_type_description, pa.product_attribute_value_id, pa.product_attribute_text_value, pa.product_attribute_numeric_value
+    FROM dbo.product_attribute pa LEFT JOIN dbo.code_type t ON t.code_type_id = pa.extra_attribute_id
+    WHERE pa.product_id = @product_id_input AND pa.deleted_flag = 0 ORDER BY pa.product_attribute_id;
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_InsertProduct

@@ -397,6 +397,7 @@ namespace BELTATRO.Module.Distribution.ViewModels {
                     // Runs after IsChanged is cleared, so the freshly loaded entity starts as Read
                     // and initialized.
                     SetInitialization();
+                    ProductAttributeCollection = new CollectionViewSource { Source = Entity.ProductAttributeList }.View;
                     break;
             }
         }
@@ -434,7 +435,7 @@ namespace BELTATRO.Module.Distribution.ViewModels {
                     Product p1 = null;
 
                     // Read Data
-                    p1 = _entityService.GetProductByID(_productID);
+                    p1 = _entityService.GetProductByID(Entity.ProductID);
 
                     Entity = p1;
                     Entity.setEventHandler(_propertyChangedEventHandler);
