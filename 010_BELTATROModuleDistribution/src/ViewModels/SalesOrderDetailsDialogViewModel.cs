@@ -19,6 +19,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
     /// Dialog for one sales order, new (mode New) or read by "SalesOrderID" (mode Edit). Besides
     /// what the details pane shows, it picks the customer, keeps the order's contacts and shipping
     /// infos, and gives each line a wood pattern, label text and notes (its process attribute).
+    /// A saved order opens its picking list, packing slip and sales issue dialogs.
     /// </summary>
     public class SalesOrderDetailsDialogViewModel : SalesOrderDetailsViewModel, IDialogAware
     {
@@ -33,6 +34,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
         private string _searchWoodPatternText = "";
         private WoodPattern _selectedWoodPattern;
         private SalesLineProcessAttribute _selectedProcessAttribute;
+        private WindowToken _token;
         #endregion
 
         #region 생성자
@@ -55,6 +57,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
             AddShippingInfoCommand = new DelegateCommand(() => AddTo(Entity.ShippingInfos, new ShippingInfo { Action = ListAction.Add }, ShippingInfoCollection));
             DeleteShippingInfoCommand = new DelegateCommand(() => DeleteFrom(Entity.ShippingInfos, ShippingInfoCollection));
             SearchWoodPatternsCommand = new DelegateCommand(SearchWoodPatterns);
+            PickingListCommand = new DelegateCommand(() => ShowOrderDialog("PickingListDialog", new DialogParameters { { "transaction", Transaction.Load }, { "SalesOrder", Entity } }));
+            PackingSlipCommand = new DelegateCommand(() => ShowOrderDialog("PackingSlipDialog", new DialogParameters { { "SalesOrder", Entity } }));
+            SalesIssueCommand = new DelegateCommand(() => ShowOrderDialog("SalesIssueDetailsDialog", new DialogParameters { { "SalesOrderID", Entity.SalesOrderID } }));
             Title = (string)Application.Current.Resources["Title.SalesOrder"];
         }
         #endregion
@@ -68,6 +73,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
         public DelegateCommand AddShippingInfoCommand { get; private set; }
         public DelegateCommand DeleteShippingInfoCommand { get; private set; }
         public DelegateCommand SearchWoodPatternsCommand { get; private set; }
+        public DelegateCommand PickingListCommand { get; private set; }
+        public DelegateCommand PackingSlipCommand { get; private set; }
+        public DelegateCommand SalesIssueCommand { get; private set; }
         #endregion
 
         #region 프로퍼티
@@ -199,6 +207,18 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 IsChanged = true;
             }
             view.Refresh();
+        }
+
+        /// <summary>
+        /// Opens a dialog of the saved order (picking list, packing slip, sales issue); when it
+        /// closes the order is read again, so that its status and back orders show what was posted.
+        /// </summary>
+        private void ShowOrderDialog(string name, DialogParameters parameters)
+        {
+            if (Entity.SalesOrderID == 0)
+                return;
+            _token = _dialogService.ShowManaged(name, parameters, r => ShowSalesOrder(Entity.SalesOrderID), "CustomDialogWindow");
+            _dialogService.Activate(_token);
         }
 
         protected override void OnSave()
