@@ -430,7 +430,6 @@ namespace BELTATRO.Tests
 
             // Saved lines are loaded: a changed quantity is updated, a deleted line deleted and dropped.
             dal.Log.Clear();
-            pickingList.Status = statuses.ListOfCodes.Single(c => c.CodeName == "Requested");
             pickingList.ListOfPickingListLines[0].RequestedQty = 1;
             pickingList.ListOfPickingListLines[1].Action = ListAction.Delete;
             service.UpdatePickingList(pickingList, _user);

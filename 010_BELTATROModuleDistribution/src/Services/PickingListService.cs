@@ -111,7 +111,7 @@ namespace BELTATRO.Module.Distribution.Services
         }
         /// <summary>
         /// Saves a new list with status "Requested" and the given user, writes its Insert lines,
-        /// and returns the new PickingListID, which is also stored on the entity.
+        /// and returns the new PickingListID, which is also stored on the entity with the status.
         /// </summary>
         public int AddPickingList(PickingList pickingList, ILoginUser loginUser)
         {
@@ -121,10 +121,11 @@ namespace BELTATRO.Module.Distribution.Services
                 // IsInitialized is cleared while ids and lines are assigned and set back once the
                 // save is done.
                 pickingList.IsInitialized = false;
+                pickingList.Status = _pickingStatusCodes.ListOfCodes.ToList().Find(sc => sc.CodeName.Equals("Requested"));
                 pickingListID = _pickingListDAL.InsertPickingList(
                   pickingList.SalesOrder.SalesOrderID,
                   pickingList.TransactionDate,
-                  _pickingStatusCodes.ListOfCodes.ToList().Find(sc => sc.CodeName.Equals("Requested")).CodeID,
+                  pickingList.Status.CodeID,
                   loginUser.AppUserID);
                 pickingList.PickingListID = pickingListID;
 
