@@ -2745,6 +2745,7 @@ BEGIN
     SELECT inventory_id, product_id, lot_id, location_id, qty FROM #rows ORDER BY product_id, location_id, lot_id;
     SELECT product_id, product_number, product_name, product_description FROM dbo.product WHERE product_id IN (SELECT product_id FROM #rows);
     SELECT location_id, location_name, deleted_flag FROM dbo.location WHERE location_id IN (SELECT location_id FROM #rows);
+    SELECT lot_id, lot_number FROM dbo.lot WHERE lot_id IN (SELECT lot_id FROM #rows);
 END
 GO
 CREATE PROCEDURE dbo.USP_Distribution_GetInventoriesByProduct

@@ -185,6 +185,16 @@ namespace BELTATRO.Module.Distribution.Services
                     DeletedFlag = row.Field<bool>("deleted_flag")
                 });
             }
+            // Lot정보 가져오기
+            table = ds.Tables[3];
+            foreach (DataRow row in table.Rows)
+            {
+                lots.Add(new BELTATRO.Core.Distribution.Models.Lot
+                {
+                    LotID = row.Field<int>("lot_id"),
+                    LotNumber = row.Field<string>("lot_number")
+                });
+            }
             
             
             // Inventory 조회
@@ -195,9 +205,7 @@ namespace BELTATRO.Module.Distribution.Services
                 i.InventoryID = row.Field<int>("inventory_id");
                 // A product_id absent from Tables[1] leaves Product null.
                 i.Product = products.Find(c => c.ProductID == row.Field<int>("product_id"));
-                // No lot table is read here, so lots stays empty. Find returns null for every row
-                // without calling the lambda, so a null lot_id does not throw and Lot is always
-                // null.
+                // Stock without a lot (lot_id 0) matches no lot and keeps Lot null.
                 i.Lot = lots.Find(c => c.LotID == row.Field<int>("lot_id"));
                 i.Location = locations.Find(c => c.LocationID == row.Field<int>("location_id"));
                 
