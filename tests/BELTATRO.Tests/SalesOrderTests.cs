@@ -205,7 +205,8 @@ namespace BELTATRO.Tests
             ["InvoiceStatus"] = new[] { "NotInvoiced", "Invoiced" },
             ["ItemType"] = new[] { "Product" },
             ["UOM"] = new[] { "EA" },
-            ["PickingStatus"] = new[] { "New", "Requested", "Completed" }
+            ["PickingStatus"] = new[] { "New", "Requested", "Completed" },
+            ["InventTransReason"] = new[] { "NA" }
         };
 
         private readonly CodeDALDouble _codeDAL = new CodeDALDouble(type =>
@@ -471,10 +472,25 @@ namespace BELTATRO.Tests
                 return 1;
             }
 
-            public int InsertInventTransForSales(string transactionTypeName, DateTime transactionDate, int customerID, int salesOrderID, int? pickingListID, int transactionReasonID, int appUserID) => throw new NotSupportedException();
-            public QueryResult InsertInventTransLineForSales(int inventTransID, int productID, int locationFromID, int locationToID, int? lotID, int salesLineID, int? pickingListLineID, double qty, int appUserID) => throw new NotSupportedException();
+            public int InsertInventTransForSales(string transactionTypeName, DateTime transactionDate, int customerID, int salesOrderID, int? pickingListID, int transactionReasonID, int appUserID)
+            {
+                Log.Add($"InsertInventTransForSales {transactionTypeName} {transactionDate:yyyy-MM-dd} {customerID} {salesOrderID} {pickingListID}");
+                return _nextID++;
+            }
+
+            public QueryResult InsertInventTransLineForSales(int inventTransID, int productID, int locationFromID, int locationToID, int? lotID, int salesLineID, int? pickingListLineID, double qty, int appUserID)
+            {
+                Log.Add($"InsertInventTransLineForSales {inventTransID} {productID} {locationFromID} {lotID} {salesLineID} {qty}");
+                return QueryResult.Success;
+            }
+
+            public QueryResult InsertInventTransLineOnlyForSales(int inventTransID, int productID, int salesLineID, int? pickingListLineID, double qty, int appUserID)
+            {
+                Log.Add($"InsertInventTransLineOnlyForSales {inventTransID} {productID} {salesLineID} {pickingListLineID} {qty}");
+                return QueryResult.Success;
+            }
+
             public QueryResult InsertInventTransLineBySerialForSales(string serialNumber, int inventTransID, int appUserID) => throw new NotSupportedException();
-            public QueryResult InsertInventTransLineOnlyForSales(int inventTransID, int productID, int salesLineID, int? pickingListLineID, double qty, int appUserID) => throw new NotSupportedException();
             public DataTable GetInventTransLineByInventTransID(int inventTransID) => throw new NotSupportedException();
             public DataTable GetInventTransByID(int inventTransID) => throw new NotSupportedException();
             public int UpdateInventTrans(InventTrans inventTrans, ILoginUser loginUser) => throw new NotSupportedException();
@@ -530,6 +546,39 @@ namespace BELTATRO.Tests
                 "InsertInventTrans SalesIssue 7 2026-03-05", "InsertSalesOrderToInventTrans 40 700", "UpdateSalesOrderBySalesIssue 40 2026-03-05",
                 "InsertInventTransLine 700 5 2 9 4", "InsertSalesLineToInventTransLine 41 701", "UpdateSalesLineBySalesIssue 41 4", "UpdateInventory 80 -4"
             }, dal.Log);
+        }
+
+        [Fact]
+        public void APackingSlipIssuesALineOutsideInventoryControlWholeAndAControlledLineFromItsStock()
+        {
+            var dal = new SalesIssueDALDouble();
+            var pickingListDAL = new PickingListDALDouble();
+            var statuses = new PickingStatusCodes(_codeDAL);
+            var service = new InventTransService(dal, pickingListDAL, null, null, statuses, new InventTransReasonCodes(_codeDAL), null, null, null, null, null, null, null, null, null, null);
+            var loose = new SalesLine { SalesLineID = 41, Item = new Product { ProductID = 5 } };
+            var controlled = new SalesLine { SalesLineID = 42, Item = new Product { ProductID = 6, InventoryControlled = true } };
+            var store = new Location { LocationID = 2 };
+            var lines = new ObservableCollection<PackingSlipLine>
+            {
+                new PackingSlipLine { SalesLine = loose, PickingListLine = new PickingListLine { PickingListLineID = 51 }, Qty = 3 },
+                new PackingSlipLine { SalesLine = controlled, Qty = 4, ListOfInventTransLine =
+                    { new InventTransLine { Product = controlled.Item, LocationFrom = store, LocationTo = store, Lot = new Lot { LotID = 9 }, SalesLine = controlled, Qty = 4 } } }
+            };
+            var inventTrans = new InventTrans
+            {
+                RefSalesOrder = new SalesOrder { SalesOrderID = 40, Customer = new Customer { CustomerID = 7 } },
+                RefPickingList = new PickingList { PickingListID = 50 }, TransactionDate = new DateTime(2026, 3, 5)
+            };
+            var err = "";
+
+            Assert.Equal(700, service.IssueInventTransForSalePackingSlip(inventTrans, lines, _user, ref err));
+
+            // The line outside inventory control is issued whole, the controlled one from the stock chosen for it; the picking list is completed.
+            Assert.Equal(new[]
+            {
+                "InsertInventTransForSales SalesIssue 2026-03-05 7 40 50", "InsertInventTransLineOnlyForSales 700 5 41 51 3", "InsertInventTransLineForSales 700 6 2 9 42 4"
+            }, dal.Log);
+            Assert.Equal(new[] { $"UpdatePickingList 50 {statuses.ListOfCodes.Single(c => c.CodeName == "Completed").CodeID}" }, pickingListDAL.Log);
         }
         #endregion
     }

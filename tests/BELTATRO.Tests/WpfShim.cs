@@ -1,7 +1,8 @@
 // Test-only stand-in for WPF's PresentationFramework assembly, which Mono does not have.
 // DomainObject keeps its validation errors as System.Windows.Controls.ValidationResult, so any model
-// fails to load without it. This file declares that one class, and a module initializer answers the
-// runtime's request for "PresentationFramework" with this test assembly.
+// fails to load without it, and a service method that reads a message from Application.Current.Resources
+// cannot be JIT-compiled without Application and ResourceDictionary. This file declares those classes, and a
+// module initializer answers the runtime's request for "PresentationFramework" with this test assembly.
 using System;
 using System.Reflection;
 
@@ -18,6 +19,22 @@ namespace System.Windows.Controls
 
         public bool IsValid { get; }
         public object ErrorContent { get; }
+    }
+}
+
+namespace System.Windows
+{
+    /// <summary>Stands in for WPF's Application: there is no running application, so Current is null.</summary>
+    public class Application
+    {
+        public static Application Current => null;
+        public ResourceDictionary Resources => null;
+    }
+
+    /// <summary>Stands in for WPF's ResourceDictionary, read by key.</summary>
+    public class ResourceDictionary
+    {
+        public object this[object key] => null;
     }
 }
 
