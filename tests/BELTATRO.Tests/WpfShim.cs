@@ -1,8 +1,9 @@
 // Test-only stand-in for WPF's PresentationFramework assembly, which Mono does not have.
 // DomainObject keeps its validation errors as System.Windows.Controls.ValidationResult, so any model
-// fails to load without it, and ProductService gives each product attribute row a view of its value
-// codes through System.Windows.Data.CollectionViewSource. This file declares those two classes, and a
-// module initializer answers the runtime's request for "PresentationFramework" with this test assembly.
+// fails to load without it; ProductService gives each product attribute row a view of its value codes
+// through System.Windows.Data.CollectionViewSource; and a service method that reads a message from
+// Application.Current.Resources cannot be JIT-compiled without Application and ResourceDictionary. This
+// file declares those classes, and a module initializer answers the runtime's request for "PresentationFramework" with this test assembly.
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
@@ -74,6 +75,22 @@ namespace System.Windows.Data
             public bool MoveCurrentToPrevious() => throw new NotSupportedException();
             public void Refresh() => throw new NotSupportedException();
         }
+    }
+}
+
+namespace System.Windows
+{
+    /// <summary>Stands in for WPF's Application: there is no running application, so Current is null.</summary>
+    public class Application
+    {
+        public static Application Current => null;
+        public ResourceDictionary Resources => null;
+    }
+
+    /// <summary>Stands in for WPF's ResourceDictionary, read by key.</summary>
+    public class ResourceDictionary
+    {
+        public object this[object key] => null;
     }
 }
 
