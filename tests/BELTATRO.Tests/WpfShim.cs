@@ -3,7 +3,8 @@
 // fails to load without it; ProductService gives each product attribute row a view of its value codes
 // through System.Windows.Data.CollectionViewSource; and a service method that reads a message from
 // Application.Current.Resources cannot be JIT-compiled without Application and ResourceDictionary. This
-// file declares those classes, and a module initializer answers the runtime's request for "PresentationFramework" with this test assembly.
+// file declares those classes, and a module initializer answers the runtime's request for
+// "PresentationFramework" with this test assembly.
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
