@@ -2703,7 +2703,7 @@ BEGIN
     FROM dbo.inventory i JOIN dbo.product p ON p.product_id = i.product_id LEFT JOIN dbo.code t ON t.code_id = p.product_type2_id
     LEFT JOIN dbo.lot l ON l.lot_id = i.lot_id LEFT JOIN dbo.location c ON c.location_id = i.location_id
     WHERE i.qty <> 0
-      AND p.product_name LIKE N'%' + ISNULL(@product_name, N'') + N'%' AND p.product_number LIKE N'%' + ISNULL(@product_number, N'') + N'%'
+      AND p.product_name LIKE N'%' + ISNULL(@product_name, N'') + N'%' AND ISNULL(p.product_number, N'') LIKE N'%' + ISNULL(@product_number, N'') + N'%'
       AND (@product_type2_id IS NULL OR p.product_type2_id = @product_type2_id)
       AND ISNULL(c.location_name, N'') LIKE N'%' + ISNULL(@location_name, N'') + N'%' AND ISNULL(l.lot_number, N'') LIKE N'%' + ISNULL(@lot_number, N'') + N'%'
       AND ISNULL(p.standard, N'') LIKE N'%' + ISNULL(@standard, N'') + N'%';

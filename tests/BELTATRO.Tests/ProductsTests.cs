@@ -158,6 +158,10 @@ namespace BELTATRO.Tests
             ProductAttribute attribute = product.ProductAttributeList.Single();
             Assert.Equal((50, 208, 8, "광택", 71, ListAction.Normal), (product.ProductCategory2.CodeID, attribute.ProductAttributeID, attribute.SubCodeType.CodeTypeID,
                 attribute.ProductAttributeTextValue, ((Code)attribute.ProductAttributeValues.CurrentItem).CodeID, attribute.Action));
+            // Once the screen has initialised the product, choosing another value marks the stored row for the update.
+            product.SetInitialization();
+            attribute.ProductAttributeValues.MoveCurrentTo(null);
+            Assert.Equal(ListAction.Modified, attribute.Action);
 
             dal.ProductByID.Tables[0].Rows.Clear();
             Assert.Null(service.GetProductByID(5));

@@ -34,7 +34,7 @@ namespace System.Windows.Data
 {
     /// <summary>
     /// Stands in for WPF's CollectionViewSource: View keeps its Filter and holds as current the item of Source last
-    /// moved to (none at first). Members the code does not call throw.
+    /// moved to (none at first), raising CurrentChanged. Members the code does not call throw.
     /// </summary>
     public class CollectionViewSource
     {
@@ -50,7 +50,12 @@ namespace System.Windows.Data
             public IEnumerable SourceCollection { get; }
             public Predicate<object> Filter { get; set; }
             public object CurrentItem { get; private set; }
-            public bool MoveCurrentTo(object item) => (CurrentItem = SourceCollection.Cast<object>().Contains(item) ? item : null) != null;
+            public bool MoveCurrentTo(object item)
+            {
+                CurrentItem = SourceCollection.Cast<object>().Contains(item) ? item : null;
+                CurrentChanged?.Invoke(this, EventArgs.Empty);
+                return CurrentItem != null;
+            }
 
             public IEnumerator GetEnumerator() => throw new NotSupportedException();
             public bool CanFilter => throw new NotSupportedException();
@@ -64,7 +69,7 @@ namespace System.Windows.Data
             public bool IsCurrentBeforeFirst => throw new NotSupportedException();
             public bool IsEmpty => throw new NotSupportedException();
             public SortDescriptionCollection SortDescriptions => throw new NotSupportedException();
-            public event EventHandler CurrentChanged { add { } remove { } }
+            public event EventHandler CurrentChanged;
             public event CurrentChangingEventHandler CurrentChanging { add { } remove { } }
             public event NotifyCollectionChangedEventHandler CollectionChanged { add { } remove { } }
             public bool Contains(object item) => throw new NotSupportedException();

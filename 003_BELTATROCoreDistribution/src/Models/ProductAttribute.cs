@@ -30,7 +30,20 @@ namespace BELTATRO.Core.Distribution.Models
         public CodeType SubCodeType { get => _subCodeType; set { _subCodeType = value; OnPropertyChanged("SubCodeType"); } }
 
         private ICollectionView _productAttributeValues;
-        public ICollectionView ProductAttributeValues { get => _productAttributeValues; set { _productAttributeValues = value; OnPropertyChanged("ProductAttributeValues"); } }
+        /// <summary>
+        /// The value codes; the current item is the chosen value. Moving it counts as a change of
+        /// this row, as a property change does.
+        /// </summary>
+        public ICollectionView ProductAttributeValues
+        {
+            get => _productAttributeValues;
+            set
+            {
+                _productAttributeValues = value;
+                if (value != null) value.CurrentChanged += (s, e) => OnPropertyChanged("ProductAttributeValues");
+                OnPropertyChanged("ProductAttributeValues");
+            }
+        }
 
         /// <summary>
         /// Filter of ProductAttributeValues: keeps the codes that belong to this attribute's sub

@@ -197,12 +197,16 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         {
                             // Walk backwards so that RemoveAt does not shift the lines not yet
                             // visited; a forward loop would skip the line right after each removed
-                            // one.
+                            // one. A stored line of a saved list is marked Delete so that the
+                            // service deletes it; a line never stored is only removed.
                             for (int ii = Entity.ListOfPickingListLines.Count - 1; ii >= 0; ii--)
                             {
                                 if (Entity.ListOfPickingListLines[ii].RequestedQty == 0)
                                 {
-                                    Entity.ListOfPickingListLines.RemoveAt(ii);
+                                    if (Entity.PickingListID != 0 && Entity.ListOfPickingListLines[ii].PickingListLineID != 0)
+                                        Entity.ListOfPickingListLines[ii].Action = ListAction.Delete;
+                                    else
+                                        Entity.ListOfPickingListLines.RemoveAt(ii);
                                 }
                             }
                         }

@@ -616,9 +616,10 @@ namespace BELTATRO.Module.Distribution.ViewModels {
 
         private void SetInitialization()
         {
-            // Marks the entity as freshly read, so later edits count as changes from this point.
+            // Marks the entity and its attribute rows as freshly read, so later edits count as
+            // changes from this point.
             Entity.Action = ListAction.Read;
-            Entity.IsInitialized = true;
+            Entity.SetInitialization();
         }
 
         #region IDialogAware
