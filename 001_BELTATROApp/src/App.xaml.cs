@@ -82,6 +82,7 @@ namespace BELTATRO.App
             else
             {
                 Application.Current.Shutdown();
+                return;
             }
             IRegionManager regionManager = Container.Resolve<IRegionManager>();
 
