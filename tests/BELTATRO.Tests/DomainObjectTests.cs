@@ -33,7 +33,7 @@ namespace BELTATRO.Tests
             Assert.True(code.ValidateProperties());   // true = errors remain
             Assert.NotEmpty(code.GetErrors(nameof(Code.CodeName)).Cast<string>());
 
-            // Setting the value revalidates that property in the background.
+            // Setting the value revalidates that property and reports it through ErrorsChanged.
             using (var cleared = new ManualResetEventSlim())
             {
                 code.ErrorsChanged += (s, e) => { if (!code.GetErrors(nameof(Code.CodeName)).Cast<object>().Any()) cleared.Set(); };

@@ -9,7 +9,6 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading.Tasks;
 using System.Windows.Controls;
 using ValidationResult = System.Windows.Controls.ValidationResult;
 
@@ -66,8 +65,8 @@ namespace BELTATRO.Core.Classes
         }
 
         /// <summary>
-        /// Validation runs on a thread-pool task, so an unknown name's ArgumentException stays
-        /// inside that task and ErrorsChanged may fire off the UI thread.
+        /// Validation runs on the calling thread; an unknown name's ArgumentException is ignored
+        /// and ErrorsChanged fires on the same thread as PropertyChanged.
         /// </summary>
         public  void OnPropertyChanged([CallerMemberName] string name = null)
         {
@@ -76,7 +75,7 @@ namespace BELTATRO.Core.Classes
             // Modified. name must be non-null here once IsInitialized is true.
             if (Action != ListAction.Added) if (IsInitialized && !name.Equals("IsInitialized")) Action = ListAction.Modified; // this will make sure that disable inserted data
             // Validate Property
-            Task.Run(() => ValidateProperty(name));
+            try { ValidateProperty(name); } catch (ArgumentException) { }
         }
 
         #region Error Handling
