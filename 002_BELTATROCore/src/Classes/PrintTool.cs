@@ -51,7 +51,7 @@ namespace BELTATRO.Core.Classes
                 if (isExportImg == true)
                 {
                     ImageExport imageExport = new ImageExport();
-                    imageExport.ImageFormat = ImageExportFormat.Tiff;
+                    imageExport.ImageFormat = GetImageFormat(dialog.FileName);
                     // With SeparateFiles set to false, the whole report is written to the one
                     // chosen file rather than one file per page.
                     imageExport.SeparateFiles = false;
@@ -59,6 +59,17 @@ namespace BELTATRO.Core.Classes
                 }
 
                 dialog = null;
+            }
+        }
+
+        private static ImageExportFormat GetImageFormat(string fileName)
+        {
+            switch (System.IO.Path.GetExtension(fileName).ToLowerInvariant())
+            {
+                case ".png": return ImageExportFormat.Png;
+                case ".gif": return ImageExportFormat.Gif;
+                case ".bmp": return ImageExportFormat.Bmp;
+                default: return ImageExportFormat.Jpeg;
             }
         }
     }
