@@ -147,7 +147,7 @@ namespace BELTATRO.Core.Common.Helpers
         {
             dynamic c = d.Document;
             if (c != null)
-                c.execCommand("Paste", false, System.Environment.NewLine);
+                c.execCommand("InsertParagraph", false, null);
         }
 
         private static void OnHtmlChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs e)
