@@ -192,9 +192,8 @@ namespace BELTATRO.DAL.Distribution
             AddSqlParameter(command, "@transaction_date", SqlDbType.DateTime, inventTrans.TransactionDate);
             AddSqlParameter(command, "@customer_id", SqlDbType.Int, inventTrans.Customer?.CustomerID);
             AddSqlParameter(command, "@vendor_id", SqlDbType.Int, inventTrans.Vendor?.VendorID);
-            // Unlike the insert, InventReason is dereferenced without a null check, so it must be
-            // set before calling this method.
-            AddSqlParameter(command, "@reason_id", SqlDbType.Int, inventTrans.InventReason.CodeID);
+            // As in the insert, a missing InventReason is sent as null.
+            AddSqlParameter(command, "@reason_id", SqlDbType.Int, inventTrans.InventReason?.CodeID);
             AddSqlParameter(command, "@description", SqlDbType.NVarChar, inventTrans.Description);
             AddSqlParameter(command, "@app_user_id", SqlDbType.Int, loginUser.AppUserID);
             AddSqlParameter(command, "@output_id", SqlDbType.Int, 4, 0, ParameterDirection.Output);
