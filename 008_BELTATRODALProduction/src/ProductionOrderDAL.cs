@@ -156,7 +156,7 @@ namespace BELTATRO.DAL.Production
         }
         public void CompleteProductionOrderResult(int productionOrderResultID, DateTime endDate, double? qty, string notes, int appUserID)
         {
-            SqlCommand cmmd = base.GetSqlCommand("USP_Production_UpdateProductionOrderResult", CommandType.StoredProcedure);
+            SqlCommand cmmd = base.GetSqlCommand("USP_Production_CompleteProductionOrderResult", CommandType.StoredProcedure);
             base.AddSqlParameter(cmmd, "@production_order_result_id", SqlDbType.Int, 4, productionOrderResultID);
             base.AddSqlParameter(cmmd, "@end_date", SqlDbType.DateTime, 4, endDate);
             base.AddSqlParameter(cmmd, "@qty", SqlDbType.Decimal, 18, 4, qty, ParameterDirection.Input);
