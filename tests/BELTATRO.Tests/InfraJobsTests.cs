@@ -258,10 +258,11 @@ namespace BELTATRO.Tests
             var dal = new InfraDALDouble();
             var cultures = new CultureCodes(dal);
             var code = new Code { CodeID = 4, CodeType = new CodeType { CodeTypeID = 1 } };
+            var added = new CodeTranslation { Culture = cultures.ListOfCodes[0], Translation = "개", Action = ListAction.Insert };
             var edited = new CodeTranslation { CodeTranslationID = 40, Culture = cultures.ListOfCodes[1], Translation = "old" };
             edited.IsInitialized = true;
             edited.Translation = "each";
-            code.CodeTranslationList.Add(new CodeTranslation { Culture = cultures.ListOfCodes[0], Translation = "개", Action = ListAction.Insert });
+            code.CodeTranslationList.Add(added);
             code.CodeTranslationList.Add(edited);
             code.CodeTranslationList.Add(new CodeTranslation { CodeTranslationID = 41, Culture = cultures.ListOfCodes[1], Action = ListAction.Destroy });
 
@@ -269,6 +270,7 @@ namespace BELTATRO.Tests
 
             Assert.Equal(new[] { "UpdateCode 4", "InsertCodeTranslation 4 31 개", "UpdateCodeTranslation 40 each", "DeleteCodeTranslation 41" }, dal.Calls);
             Assert.Equal(2, code.CodeTranslationList.Count);
+            Assert.Equal(dal.NewID, added.CodeTranslationID);   // a later edit or delete reaches the stored row
         }
 
         [Fact]

@@ -197,7 +197,9 @@ namespace BELTATRO.Infra.Services {
                     // Each translation is written according to its Action; None items are skipped.
                     foreach (var item in entity.CodeTranslationList) {
                         if (item.Action == BELTATRO.Core.Classes.ListAction.Add) {
-                            _codeDAL.InsertCodeTranslation(entity.CodeID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            int codeTranslation = _codeDAL.InsertCodeTranslation(entity.CodeID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            if (codeTranslation != 0)
+                                item.CodeTranslationID = codeTranslation;
 
                         }
                         else if (item.Action == BELTATRO.Core.Classes.ListAction.Update) {
