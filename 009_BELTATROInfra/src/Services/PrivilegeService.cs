@@ -9,10 +9,9 @@ namespace BELTATRO.Infra.Services
     public class PrivilegeService : IPrivilegeService
     {
         /// <summary>
-        /// This field is static, so each new instance replaces the data access object used by every
-        /// instance of this service.
+        /// Each instance keeps the data access object it was given.
         /// </summary>
-        private static IPrivilegeDAL _privilegeDAL;
+        private IPrivilegeDAL _privilegeDAL;
 
         /// <summary>The property changed event handler</summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
