@@ -15,10 +15,9 @@ namespace BELTATRO.Infra.Services
     public class RoleService : IRoleService
     {
         /// <summary>
-        /// This field is static, so each new instance replaces the data access object used by every
-        /// instance of this service.
+        /// The data access object used by this instance of the service.
         /// </summary>
-        private static IRoleDAL _roleDAL;
+        private IRoleDAL _roleDAL;
 
         /// <summary>The property changed event handler</summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
