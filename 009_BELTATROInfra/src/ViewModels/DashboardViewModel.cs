@@ -77,6 +77,8 @@ namespace BELTATRO.Infra.ViewModels
                 {
                     if (!rmlAttribute.KeepAlive)
                         dashboardRegion.Deactivate(view);
+                    else
+                        dashboardRegion.Remove(view);
                 }
                 else if (view is IRegionMemberLifetime instance && !instance.KeepAlive)
                 {
