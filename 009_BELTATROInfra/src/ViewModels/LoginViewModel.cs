@@ -66,8 +66,18 @@ namespace BELTATRO.Infra.ViewModels
         {
 
             // System.Net.WebClient를 사용해서 ip주소확인.
-            WebClient wc = new WebClient();
-            string ip = wc.DownloadString("https://ipinfo.io/ip").Trim();
+            string ip = "";
+            try
+            {
+                using (WebClient wc = new WebClient())
+                {
+                    ip = wc.DownloadString("https://ipinfo.io/ip").Trim();
+                }
+            }
+            catch (WebException)
+            {
+                return;
+            }
 
             // 내부 ip 주소 검색
 
