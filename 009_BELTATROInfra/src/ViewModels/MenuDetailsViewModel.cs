@@ -357,7 +357,7 @@ namespace BELTATRO.Infra.ViewModels
                 });
             }
 
-            if(doCancel)
+            if(doCancel && this.Entity != null)
             {
                 // Cancelling an unsaved menu drops it entirely and publishes "Cancel" with a null
                 // entity, because Entity is cleared before Publish.
