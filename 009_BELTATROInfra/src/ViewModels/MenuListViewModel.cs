@@ -237,10 +237,10 @@ namespace BELTATRO.Infra.ViewModels
                 }
                 else
                 {
-                    // Single requires exactly one top-level entry with the parent's ID and throws
-                    // otherwise.
-                    Menu parentMenu = Menu.Single(m => m.MenuID == menu.ParentMenuID.GetValueOrDefault());
-                    parentMenu.NextLevelMenus.Remove(menu);
+                    // Only top-level entries are searched; a deeper parent is left to the reload
+                    // below.
+                    Menu parentMenu = Menu.FirstOrDefault(m => m.MenuID == menu.ParentMenuID.GetValueOrDefault());
+                    parentMenu?.NextLevelMenus.Remove(menu);
                 }
             }
 
