@@ -116,6 +116,7 @@ namespace BELTATRO.Infra.ViewModels
                     break;
                 case Mode.Copy:
                     Notice notice = _entityService.GetNoticeByID(_noticeID);
+                    notice.NoticeID = 0;
                     Entity = notice;
 
                     HtmlMain = ConvertHtml(Entity.NoticeBody);
@@ -193,7 +194,7 @@ namespace BELTATRO.Infra.ViewModels
 
             _entity.NoticeBody = HtmlBody;
             // A NoticeID of zero marks a notice that was never stored, so it is added rather than
-            // updated. Copy mode keeps the source ID, so a copy goes to UpdateNotice.
+            // updated. Copy mode clears the source ID on load, so a copy goes to AddNotice.
             if (_entity.NoticeID == 0) 
             {
                 _noticeID = _entityService.AddNotice(_entity, _loginUser);
