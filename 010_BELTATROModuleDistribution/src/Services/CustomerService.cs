@@ -355,8 +355,8 @@ namespace BELTATRO.Module.Distribution.Services
             
             foreach (DataRow dr in dtCustomer.Rows)
             {
-                // contact_point_type_id is read as a non-nullable int here, so a DBNull throws.
-                // GetCustomerByID reads the same column as int? and leaves the type null instead.
+                // contact_point_type_id is read as int? here, so a DBNull leaves the type null,
+                // as GetCustomerByID does for the same column.
                 customs.Add(
                     new CustomerContact()
                     {
@@ -364,7 +364,7 @@ namespace BELTATRO.Module.Distribution.Services
                         ContactorName = dr.Field<string>("contactor_name"),
                         Position = dr.Field<string>("position"),
                         Phone = dr.Field<string>("contactor_phone"),
-                        ContactPointType = _contactPointTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int>("contact_point_type_id")),
+                        ContactPointType = _contactPointTypeCodes.ListOfCodes.ToList().Find(c => c.CodeID == dr.Field<int?>("contact_point_type_id")),
                         Tel = dr.Field<string>("tel"),
                         Fax = dr.Field<string>("fax")
 
