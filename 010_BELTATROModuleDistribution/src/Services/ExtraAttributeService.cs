@@ -313,7 +313,9 @@ namespace BELTATRO.Module.Distribution.Services
                     {
                         if (item.Action == ListAction.INSERT)
                         {
-                            _extraAttributeDAL.InsertExtraAttributeValueTranslation(entity.ExtraAttributeValueID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            int newTranslationID = _extraAttributeDAL.InsertExtraAttributeValueTranslation(entity.ExtraAttributeValueID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            if (newTranslationID != 0)
+                                item.ExtraAttributeValueTranslationID = newTranslationID;
                         }
                         else if (item.Action == ListAction.UPDATE)
                         {
@@ -415,7 +417,9 @@ namespace BELTATRO.Module.Distribution.Services
                     {
                         if (item.Action == ListAction.INSERT)
                         {
-                            _extraAttributeDAL.InsertExtraAttributeTranslation(extraAttribute.ExtraAttributeID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            int newTranslationID = _extraAttributeDAL.InsertExtraAttributeTranslation(extraAttribute.ExtraAttributeID, item.Culture.CodeID, item.Translation, loginUser.AppUserID);
+                            if (newTranslationID != 0)
+                                item.ExtraAttributeTranslationID = newTranslationID;
                         }
                         else if (item.Action == ListAction.UPDATE)
                         {
