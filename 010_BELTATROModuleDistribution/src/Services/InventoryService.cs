@@ -302,9 +302,9 @@ namespace BELTATRO.Module.Distribution.Services
                 Inventory i = new Inventory();
                 i.InventoryID = row.Field<int>("inventory_id");
                 i.Product = product;
-                // lot_id and location_id are read as int, so a null in either throws
-                // InvalidCastException once the matching list is non-empty.
-                i.Lot = lots.Find(c => c.LotID == row.Field<int>("lot_id"));
+                // lot_id is compared as int?, so a row without a lot gets a null Lot. location_id
+                // is read as int, so a null throws InvalidCastException once the list is non-empty.
+                i.Lot = lots.Find(c => c.LotID == row.Field<int?>("lot_id"));
                 i.Location = locations.Find(c => c.LocationID == row.Field<int>("location_id"));
                 
                 i.Qty = double.Parse(row["qty"].ToString());
