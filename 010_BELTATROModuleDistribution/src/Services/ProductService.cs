@@ -1044,6 +1044,9 @@ namespace BELTATRO.Module.Distribution.Services
                             product.ProductProductAttribute?.NumberOfFoil,
                             loginUser.AppUserID
                             );
+
+                        product.ProductProductAttribute.ProductID = product.ProductID;
+                        _productDAL.UpdateProductForProductProductAttribute(product.ProductID, productPrductAttrID, loginUser.AppUserID);
                     }
                     else if (product.ProductProductAttribute.Action == ListAction.Update)
                     {
