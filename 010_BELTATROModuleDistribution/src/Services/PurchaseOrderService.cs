@@ -107,7 +107,7 @@ namespace BELTATRO.Module.Distribution.Services
                     PurchaseOrderID = row.Field<int>("purchase_order_id"),
                     Product = product,
                     Qty = double.Parse(row["qty"].ToString()),
-                    UOM = _uomCodes.ListOfCodes.ToList().Find(c => c.CodeID == row.Field<int>("uom_id")),
+                    UOM = _uomCodes.ListOfCodes.ToList().Find(c => c.CodeID == row.Field<int?>("uom_id")),
                     UnitPrice = double.Parse(row["unit_price"].ToString()),
                     Currency = _currencies.ListOfCurrencies.ToList().Find(c => c.CurrencyID == row.Field<int>("currency_id")),
                     SupplyPrice = double.Parse(row["supply_price"].ToString()),
