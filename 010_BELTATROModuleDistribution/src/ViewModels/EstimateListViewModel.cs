@@ -343,9 +343,13 @@ namespace BELTATRO.Module.Distribution.ViewModels
             (EstimateDateFrom, EstimateDateTo) = (DateTime.Now.AddDays(-7), DateTime.Now);
             Currency = null;
             // Assigning null here drops the selected status list; the getter hands back a fresh
-            // empty collection afterwards. The IsSelected flags on EstimateStatusCodes are not
-            // touched.
+            // empty collection afterwards. The IsSelected flags on EstimateStatusCodes are
+            // cleared as well.
             EstimateStatuses = null;
+            foreach (var c in EstimateStatusCodes.ListOfCodes)
+            {
+                c.IsSelected = false;
+            }
             DisplayTextEstimateStatus = null;
             (SortEstimateID, SortCustomerName, SortEstimateDate, SortCurrency, SortSupplyPrice, SortVat, SortTotalPrice, SortEstimateStatus) = (null, null, null, null, null, null, null, null);
             PageNumber = 1;
