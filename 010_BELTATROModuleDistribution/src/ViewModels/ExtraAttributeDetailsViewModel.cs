@@ -253,7 +253,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     ExtraAttributeValueTranslationCollection = CollectionViewSource.GetDefaultView(this.Entity.ExtraAttributeValueTranslationList);
                     // Pending actions are cleared only after the service calls, so the save still
                     // receives the Add, Modify and Delete tags.
-                    SetInitialization();
+                    if (_entity.ExtraAttributeValueID != 0) SetInitialization();
                     Nothing = false;
                     break;
             }
