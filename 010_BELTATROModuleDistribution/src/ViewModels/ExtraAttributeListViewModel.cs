@@ -123,7 +123,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
                 // If the old index is now out of range, or the attribute was not found (index -1),
                 // the first attribute is selected instead.
-                if (ExtraAttributes.Count > 0 && Index < ExtraAttributes.Count)
+                if (ExtraAttributes.Count > 0 && Index >= 0 && Index < ExtraAttributes.Count)
                     SelectedExtraAttribute = ExtraAttributes[Index];
                 else
                     if (ExtraAttributes.Count > 0) SelectedExtraAttribute = ExtraAttributes[0];
@@ -167,8 +167,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
             NavigationParameters param = new NavigationParameters();
             param.Add("Command", "Show");
 
-            // The EntityCount of 0 added here is overwritten with 1 a few lines below. The details
-            // pane then reads it as 1 and looks up ID 0 when nothing is selected.
+            // An EntityCount of 0 is sent when the list is empty, and 1 otherwise.
             if (this._entityList.Count == 0) param.Add("EntityCount", 0);
             else
             {
@@ -183,7 +182,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
             param.Add("ExtraAttributeValueID", _selectedEntity != null ? _selectedEntity.ExtraAttributeValueID : 0);
             param.Add("ExtraAttribute", _selectedExtraAttribute);
-            param.Add("EntityCount", 1);
+            if (this._entityList.Count != 0) param.Add("EntityCount", 1);
             param.Add("HashCode", RuntimeHelpers.GetHashCode(this));
             _regionManager.RequestNavigate("ExtraAttributeDetails", "ExtraAttributeDetails", selectionNavigationCallback, param);
         }
@@ -306,8 +305,9 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 int Index = ExtraAttributes.IndexOf(_selectedExtraAttribute);
                 ExtraAttributes.Remove(_selectedExtraAttribute);
                     
-                // When the deleted attribute was first in the list, the selection is not changed.
+                // When the deleted attribute was first in the list, the new first attribute is selected.
                 if (Index != 0) SelectedExtraAttribute = ExtraAttributes[Index - 1];
+                else SelectedExtraAttribute = ExtraAttributes.Count > 0 ? ExtraAttributes[0] : null;
             }
         }
 
