@@ -539,13 +539,20 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 // derived or chosen by the user, later fetches leave the range alone.
                 if (TransactionDateFrom.Equals(defaultTransactionDateFrom))
                 {
-                    // The range is the earliest and latest date on the current page only, not over
-                    // all matching rows. For example, page dates of the 3rd, the 1st and the 5th
+                    // The range is the earliest and latest date over all matching rows, not only
+                    // the current page. For example, matching dates of the 3rd, the 1st and the 5th
                     // give From = the 1st and To = the 5th. Because each of the two assignments
                     // below flips IsRefresh, deriving the range counts as a refresh trigger too.
+                    var allTotalRows = _numberOfTotalRows;
+                    var allFilteredRows = _numberOfFilteredRows;
+                    var allMatchingRows = _service.GetInventTransProductByFiltersAndSortOrder(1, _numberOfFilteredRows,
+                        Product.ProductID,
+                        _lotNumber, _transactionType, _customerName, _vendorName, _locationFrom, _locationTo, _transactionDateFrom, _transactionDateTo,
+                        null, null, null, null, null, null, null, null, null,
+                        ref allTotalRows, ref allFilteredRows);
                     defaultTransactionDateFrom = EntityList[0].TransactionDate;
                     defaultTransactionDateTo = EntityList[0].TransactionDate;
-                    foreach (InventTransProduct data in EntityList)
+                    foreach (InventTransProduct data in allMatchingRows)
                     {
                         if (data.TransactionDate < defaultTransactionDateFrom)
                         {
