@@ -104,7 +104,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
 
         /// <summary>
         /// Deletes the selected translations in two passes. Rows that were never saved (INSERT) are
-        /// removed outright. Stored rows (NORMAL) are only marked DELETE and deselected, so they
+        /// removed outright. Stored rows (NORMAL or UPDATE) are only marked DELETE and deselected, so they
         /// are hidden rather than lost.
         /// </summary>
         protected sealed override void OnDelete()
@@ -129,12 +129,12 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 }
             }
             // By this point every selected INSERT row is gone. Any selected row left is either
-            // NORMAL, which gets marked, or UPDATE, which stays selected and unchanged.
+            // NORMAL or UPDATE, and both get marked.
             foreach (CodeTranslation codeTrans in _entity.CodeTranslationList)
             {
                 if (codeTrans.IsSelected)
                 {
-                    if (codeTrans.Action == ListAction.NORMAL)
+                    if (codeTrans.Action == ListAction.NORMAL || codeTrans.Action == ListAction.UPDATE)
                     {
                         codeTrans.Action = ListAction.DELETE;
                         codeTrans.IsSelected = false;
