@@ -691,6 +691,10 @@ namespace BELTATRO.Module.Distribution.ViewModels
             ProductNameFilter = null;
             ProductType1Filter = null;
             ProductType2Filter = null;
+            foreach (var item in FirstProductTypes.ListOfCodes)
+                item.IsSelected = false;
+            foreach (var item in SecondProductTypes.ListOfCodes)
+                item.IsSelected = false;
             ProductDescriptionFilter = null;
             StandardFilter = null;
             ProductCustomerFilter = null;
