@@ -631,12 +631,17 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 if (p.IsSelected) _service.DeleteProduct(p, _loginUser);
             }
             GetEntitiesByName();
-            // Picks the first row of the reloaded list. If every listed product was deleted and
-            // the reload comes back empty, this index throws.
-            SelectedEntity = _entityList[0];
+            // Picks the first row of the reloaded list. If the reload comes back empty, the
+            // details view is told there is nothing to show.
             var parms = new NavigationParameters();
             parms.Add("Command", "Show");
-            parms.Add("ProductID", _selectedEntity.ProductID);
+            if (_entityList.Count == 0)
+                parms.Add("EntityCount", 0);
+            else
+            {
+                SelectedEntity = _entityList[0];
+                parms.Add("ProductID", _selectedEntity.ProductID);
+            }
             parms.Add("HashCode", this.GetHashCode());
             _regionManager.RequestNavigate("ProductDetails", "ProductDetails", selectionNavigationCallback, parms);
         }
