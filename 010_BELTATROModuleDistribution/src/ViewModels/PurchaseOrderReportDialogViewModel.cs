@@ -74,7 +74,11 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 if (saveFileDialog.ShowDialog() == true)
                 {
                     ImageExport imageExport = new ImageExport();
-                    imageExport.ImageFormat = ImageExportFormat.Tiff;
+                    string extension = Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant();
+                    imageExport.ImageFormat = extension == ".png" ? ImageExportFormat.Png
+                        : extension == ".gif" ? ImageExportFormat.Gif
+                        : extension == ".bmp" ? ImageExportFormat.Bmp
+                        : ImageExportFormat.Jpeg;
                     // Writes all report pages into the one chosen file instead of one file per
                     // page.
                     imageExport.SeparateFiles = false;
