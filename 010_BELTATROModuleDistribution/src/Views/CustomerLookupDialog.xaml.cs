@@ -41,6 +41,7 @@ namespace BELTATRO.Module.Distribution.Views
             if (window != null)
             {
                 window.Deactivated += Window_Deactivated;
+                window.Closing += (s, args) => window.Deactivated -= Window_Deactivated;
             }
         }
 
@@ -50,6 +51,7 @@ namespace BELTATRO.Module.Distribution.Views
         /// </summary>
         private void Window_Deactivated(object sender, EventArgs e)
         {
+            window.Deactivated -= Window_Deactivated;
             window.Hide();
             window.Close();
         } 
