@@ -605,6 +605,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
             // access, so the query never receives null code lists.
             SelectedPurchaseTypeCodes = null;
             SelectedPurchaseStatuses = null;
+            foreach (var code in PurchaseTypeCodes.ListOfCodes.Concat(PurchaseStatusCodes.ListOfCodes))
+                code.IsSelected = false;
 
             PurchaseType = null;
             PurchaseStatus = null;
