@@ -33,6 +33,7 @@ namespace BELTATRO.Module.Distribution.Views
             if (window != null)
             {
                 window.Deactivated += Window_Deactivated;
+                window.Closing += (s, args) => window.Deactivated -= Window_Deactivated;
             }
         }
         /// <summary>

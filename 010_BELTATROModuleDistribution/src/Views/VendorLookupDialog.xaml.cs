@@ -32,6 +32,7 @@ namespace BELTATRO.Module.Distribution.Views
             if (window != null)
             {
                 window.Deactivated += Window_Deactivated;
+                window.Closing += (s, args) => window.Deactivated -= Window_Deactivated;
             }
         }
         private void Window_Deactivated(object sender, EventArgs e)
