@@ -118,11 +118,11 @@ namespace BELTATRO.Infra.ViewModels
             foreach (CodeTranslation codeTranslation in _entity.CodeTranslationList)
             {
 
-                // Only stored rows (Unchanged) become Destroy. Rows already Update or Destroy keep
+                // Stored rows (Unchanged or Update) become Destroy. Rows already Destroy keep
                 // their state, and their tick stays set.
                 if (codeTranslation.IsSelected == true)
                 {
-                    if (codeTranslation.Action == ListAction.Unchanged)
+                    if (codeTranslation.Action == ListAction.Unchanged || codeTranslation.Action == ListAction.Update)
                     {
                         codeTranslation.Action = ListAction.Destroy;
                         codeTranslation.IsSelected = false;

@@ -462,13 +462,13 @@ namespace BELTATRO.Infra.ViewModels
                     }
                 }
 
-                // Stored rows are only marked Deleting and deselected, so the save can remove
-                // them; rows in any other state stay as they are.
+                // Stored rows, changed or not, are only marked Deleting and deselected, so the
+                // save can remove them.
                 foreach (var mtrans in this.Entity.MenuTranslationList)
                 {
                     if (mtrans.IsSelected == true)
                     {
-                        if (mtrans.Action == ListAction.Initialized)
+                        if (mtrans.Action == ListAction.Initialized || mtrans.Action == ListAction.Updating)
                         {
                             mtrans.Action = ListAction.Deleting;
                             mtrans.IsSelected = false;

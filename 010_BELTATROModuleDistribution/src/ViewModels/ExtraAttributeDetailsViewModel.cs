@@ -124,9 +124,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 {
                     if (ecc.IsSelected == true)
                     {
-                        // Rows already tagged Modify are left as they are, even when they are
-                        // selected.
-                        if (ecc.Action == ListAction.None)
+                        // Stored rows, changed or not, are tagged Delete.
+                        if (ecc.Action == ListAction.None || ecc.Action == ListAction.Modify)
                         {
                             ecc.Action = ListAction.Delete;
                             // The row is unselected so a later delete does not pick up a row that
