@@ -21,7 +21,7 @@ namespace BELTATRO.Infra.Services
     public class AppConfigService : IAppConfigService, INotifyPropertyChanged
     {
         /// <summary>앱 설정 데이터 액세스 객체</summary>
-        private static IAppConfigDAL _appConfigDAL;
+        private IAppConfigDAL _appConfigDAL;
         
         /// <summary>통화 코드 관리</summary>
         private Currencies _currencies;
@@ -44,8 +44,6 @@ namespace BELTATRO.Infra.Services
         /// <param name="environmentTypeCodes">환경 타입 코드 관리</param>
         public AppConfigService(IAppConfigDAL appConfigDAL, Currencies currencies, Locations locations, EnvironmentTypeCodes environmentTypeCodes)
         {
-            // The DAL field is static, so each new instance replaces the DAL used by every
-            // existing instance of this service.
             _appConfigDAL = appConfigDAL;
             _currencies = currencies;
             _locations = locations;

@@ -31,7 +31,7 @@ namespace BELTATRO.Infra.Services
     public class AppUserService : IAppUserService
     {
         /// <summary>앱 사용자 데이터 액세스 객체</summary>
-        private static IAppUserDAL _userDAL;
+        private IAppUserDAL _userDAL;
         
         /// <summary>조직 단위 관리</summary>
         private OrganizationalUnits _organizationalUnits;
@@ -44,7 +44,6 @@ namespace BELTATRO.Infra.Services
         /// </summary>
         public AppUserService(IAppUserDAL userDAL, OrganizationalUnits organizationalUnits)
         {
-            // This field is static, so each new instance replaces the DAL shared by all instances.
             _userDAL = userDAL;
             _organizationalUnits = organizationalUnits;
         }

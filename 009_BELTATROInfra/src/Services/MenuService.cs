@@ -20,17 +20,17 @@ namespace BELTATRO.Infra.Services
         /// <summary>
         /// 메뉴 DAL 객체
         /// </summary>
-        private static IMenuDAL _menuDAL;
+        private IMenuDAL _menuDAL;
 
         /// <summary>
         /// 메뉴수준 코드
         /// </summary>
-        private static MenuLevelCodes _menuLevelCodes;
+        private MenuLevelCodes _menuLevelCodes;
 
         /// <summary>
         /// 문화권 코드
         /// </summary>
-        private static CultureCodes _cultureCodes;
+        private CultureCodes _cultureCodes;
 
         /// <summary>
         /// 필드값 속성 변경 Event Handler
@@ -50,8 +50,6 @@ namespace BELTATRO.Infra.Services
                          , CultureCodes cultureCodes
                          )
         {
-            // These fields are static, so every new MenuService replaces the DAL and code lists
-            // for all existing instances as well. The last constructor call wins.
             _menuDAL = menuDAL;
             _menuLevelCodes = menuLevelCodes;
             _cultureCodes = cultureCodes;

@@ -13,12 +13,11 @@ using BELTATRO.Core.Models;
 namespace BELTATRO.Infra.Services
 {
     /// <summary>
-    /// The static DAL field is reassigned by every constructor call, so all instances share the
-    /// most recently injected DAL.
+    /// Each instance keeps the DAL it was given.
     /// </summary>
     public class NoticeService : ServiceBase, INoticeService
     {
-        private static INoticeDAL _noticeDAL;
+        private INoticeDAL _noticeDAL;
         private IAppUserService _appUserService;
         private OrganizationalUnits _organizationalUnits;
         public NoticeService(INoticeDAL noticeDAL, IAppUserService appUserService, OrganizationalUnits organizationalUnits)

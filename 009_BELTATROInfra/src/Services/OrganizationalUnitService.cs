@@ -13,10 +13,9 @@ namespace BELTATRO.Infra.Services
     public class OrganizationalUnitService : IOrganizationalUnitService
     {
         /// <summary>
-        /// This field is static, so each new instance replaces the data access object used by every
-        /// instance of this service.
+        /// Each instance keeps the data access object it was given.
         /// </summary>
-        private static IOrganizationalUnitDAL _organizatinalUnitDAL;
+        private IOrganizationalUnitDAL _organizatinalUnitDAL;
 
         /// <summary>The property changed event handler</summary>
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;

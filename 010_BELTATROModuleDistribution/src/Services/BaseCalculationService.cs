@@ -22,8 +22,8 @@ namespace BELTATRO.Module.Distribution.Services
         /// Static, so every instance shares the DAL passed to the most recently constructed
         /// service.
         /// </summary>
-        private static IBaseCalculationDAL _baseCalculationDAL;
-        private static IAppUserService _appUserService;
+        private IBaseCalculationDAL _baseCalculationDAL;
+        private IAppUserService _appUserService;
         private MaterialKindCodes _materialKindCodes;
         private BackSheetTypeCodes _backSheetTypeCodes;
         private AdhesiveTypeCodes _adhesiveTypeCodes;

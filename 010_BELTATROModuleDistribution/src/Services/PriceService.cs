@@ -22,16 +22,16 @@ namespace BELTATRO.Module.Distribution.Services
     /// </summary>
     public class PriceService : IPriceService
     {
-        private static IPriceDAL _priceDAL;
-        private static IProductService _productSerice;
-        private static IVendorService _vendorService;
-        private static ICustomerService _customerService;
-        private static IAppUserService _appUserService;
+        private IPriceDAL _priceDAL;
+        private IProductService _productSerice;
+        private IVendorService _vendorService;
+        private ICustomerService _customerService;
+        private IAppUserService _appUserService;
 
         private PriceTypeCodes _priceTypeCodes;
         private UOMCodes _uomCodes;
 
-        private static ICurrencyDAL _currecyDAL;
+        private ICurrencyDAL _currecyDAL;
         
         private Currencies _currencies;
 

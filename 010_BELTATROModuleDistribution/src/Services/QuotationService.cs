@@ -21,16 +21,16 @@ namespace BELTATRO.Module.Distribution.Services
     {
         #region Constructors
 
-        private static IQuotationDAL _quotationDAL;
-        private static ICustomerService _customerService;
-        private static Currencies _currencies;
-        private static QuotationStatusCodes _quotationStatusCodes;
-        private static PaymentMethodCodes _paymentMethodCodes;
-        private static PaymentTermsCodes _paymentTermsCodes;
-        private static MaterialTypeCodes _materialTypeCodes;
-        private static CoatingTypeCodes _coatingTypeCodes;
-        private static BackSheetTypeCodes _backSheetTypeCodes;
-        private static CMYKCodes _cmykCodes;
+        private IQuotationDAL _quotationDAL;
+        private ICustomerService _customerService;
+        private Currencies _currencies;
+        private QuotationStatusCodes _quotationStatusCodes;
+        private PaymentMethodCodes _paymentMethodCodes;
+        private PaymentTermsCodes _paymentTermsCodes;
+        private MaterialTypeCodes _materialTypeCodes;
+        private CoatingTypeCodes _coatingTypeCodes;
+        private BackSheetTypeCodes _backSheetTypeCodes;
+        private CMYKCodes _cmykCodes;
 
         public QuotationService(IQuotationDAL quotationDAL, ICustomerService customerService, Currencies currencies, QuotationStatusCodes quotationStatusCodes
             , PaymentMethodCodes paymentMethodCodes, MaterialTypeCodes materialTypeCodes, PaymentTermsCodes paymentTermsCodes
