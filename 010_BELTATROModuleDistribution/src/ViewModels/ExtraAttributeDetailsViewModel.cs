@@ -124,9 +124,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 {
                     if (ecc.IsSelected == true)
                     {
-                        // Rows already tagged Modify are left as they are, even when they are
-                        // selected.
-                        if (ecc.Action == ListAction.None)
+                        // Stored rows, changed or not, are tagged Delete.
+                        if (ecc.Action == ListAction.None || ecc.Action == ListAction.Modify)
                         {
                             ecc.Action = ListAction.Delete;
                             // The row is unselected so a later delete does not pick up a row that
@@ -253,7 +252,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     ExtraAttributeValueTranslationCollection = CollectionViewSource.GetDefaultView(this.Entity.ExtraAttributeValueTranslationList);
                     // Pending actions are cleared only after the service calls, so the save still
                     // receives the Add, Modify and Delete tags.
-                    SetInitialization();
+                    if (_entity.ExtraAttributeValueID != 0) SetInitialization();
                     Nothing = false;
                     break;
             }
