@@ -46,8 +46,8 @@ namespace BELTATRO.Module.Distribution.ViewModels
             }
             else if (command.Equals("Save"))
             {
-                // A save request that passes validation stops navigation here, and one that fails
-                // validation lets it go ahead.
+                // ValidateProperties returns true while errors remain, so a save request that fails
+                // validation stops navigation here, and one that passes lets it go ahead.
                 if (_entity.ValidateProperties())
                 {
                     doContinue = false;
