@@ -80,8 +80,8 @@ namespace BELTATRO.Tests
             var command = new Regex(@"(\w+)\s*=\s*(?:this\.|base\.|\(\(DALBase\.DALBase\)this\)\.)?GetSqlCommand\(\s*""(\w+)""");
             var parameter = new Regex(@"AddSqlParameter\(\s*(\w+)\s*,\s*""(@\w+)""([^;]*);");
             string root = RepoRoot();
-            var dalFiles = new[] { "006_BELTATRODALDistribution", "007_BELTATRODALInfra", "008_BELTATRODALProduction" }
-                .SelectMany(d => Directory.GetFiles(Path.Combine(root, d, "src"), "*.cs"));
+            var dalFiles = new[] { "BELTATRO.DAL.Distribution", "BELTATRO.DAL.Infra", "BELTATRO.DAL.Production" }
+                .SelectMany(d => Directory.GetFiles(Path.Combine(root, d), "*.cs"));
             foreach (string file in dalFiles)
             {
                 string name = Path.GetFileName(file);
