@@ -17,7 +17,7 @@ namespace BELTATRO.DAL.Infra
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_GetMyDashboard", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@user_id", SqlDbType.Int, 4, appUserID);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
         

@@ -22,7 +22,7 @@ namespace BELTATRO.DAL.Infra
             this.AddSqlParameter(command, "@culture", SqlDbType.NVarChar, 50, Culture.culture);
             // The empty string array passes no table names, so the returned tables carry the
             // default names the data set assigns.
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 
@@ -33,17 +33,17 @@ namespace BELTATRO.DAL.Infra
             // checked here.
             this.AddSqlParameter(command, "@app_user_id", SqlDbType.Int, 4, appUserID);
             this.AddSqlParameter(command, "@culture", SqlDbType.NVarChar, 50, Culture.culture);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 
         public DataSet GetMenuByID(int menuID)
         {
-            SqlCommand command = ((DALBase.DALBase)this).GetSqlCommand("USP_Infra_GetMenuByID", CommandType.StoredProcedure);
+            SqlCommand command = this.GetSqlCommand("USP_Infra_GetMenuByID", CommandType.StoredProcedure);
             // The procedure takes "@menu_id_input" rather than "@menu_id", unlike the write
             // procedures in this class.
             this.AddSqlParameter(command, "@menu_id_input", SqlDbType.Int, 4, menuID);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 

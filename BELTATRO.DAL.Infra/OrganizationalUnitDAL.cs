@@ -21,7 +21,7 @@ namespace BELTATRO.DAL.Infra
             this.AddSqlParameter(command, "@organizational_unit_name", SqlDbType.NVarChar, 50, searchText);
             // This overload has no size, unlike the write methods, which pass 1 for the bit.
             this.AddSqlParameter(command, "@deleted_flag", SqlDbType.Bit, chkDelete);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 
@@ -29,7 +29,7 @@ namespace BELTATRO.DAL.Infra
         {
             SqlCommand command = this.GetSqlCommand("USP_Infra_GetOrganizationalUnitByID", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@organizational_unit_id_input", SqlDbType.Int, 4, privilegeID);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 

@@ -18,7 +18,7 @@ namespace BELTATRO.DAL.Infra
             // and update.
             SqlCommand command = this.GetSqlCommand("USP_Infra_GetPrivilegesByName", CommandType.StoredProcedure);
             this.AddSqlParameter(command, "@privilege_name", SqlDbType.NVarChar, 50, searchText);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 
@@ -28,7 +28,7 @@ namespace BELTATRO.DAL.Infra
             // The read procedure takes "@privilege_id_input", while the update and delete
             // procedures take "@privilege_id".
             this.AddSqlParameter(command, "@privilege_id_input", SqlDbType.Int, 4, privilegeID);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 

@@ -18,7 +18,7 @@ namespace BELTATRO.DAL.Infra
             this.AddSqlParameter(command, "@role_name", SqlDbType.NVarChar, 50, searchText);
             // The deleted flag is passed through to the procedure, which decides how it filters.
             this.AddSqlParameter(command, "@deleted_flag", SqlDbType.Bit, chkDelete);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 
@@ -28,7 +28,7 @@ namespace BELTATRO.DAL.Infra
             // The read procedure takes "@role_id_input", while the write procedures take
             // "@role_id".
             this.AddSqlParameter(command, "@role_id_input", SqlDbType.Int, 4, roleID);
-            DataSet ds = ((DALBase.DALBase)this).ExecuteDataSet(command, new string[0]);
+            DataSet ds = this.ExecuteDataSet(command, new string[0]);
             return ds;
         }
 

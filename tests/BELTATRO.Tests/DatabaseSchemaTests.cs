@@ -77,7 +77,7 @@ namespace BELTATRO.Tests
             var failures = new List<string>();
             Dictionary<string, Procedure> procedures = ParseDatabase(failures);
 
-            var command = new Regex(@"(\w+)\s*=\s*(?:this\.|base\.|\(\(DALBase\.DALBase\)this\)\.)?GetSqlCommand\(\s*""(\w+)""");
+            var command = new Regex(@"(\w+)\s*=\s*(?:this\.|base\.)?GetSqlCommand\(\s*""(\w+)""");
             var parameter = new Regex(@"AddSqlParameter\(\s*(\w+)\s*,\s*""(@\w+)""([^;]*);");
             string root = RepoRoot();
             var dalFiles = new[] { "BELTATRO.DAL.Distribution", "BELTATRO.DAL.Infra", "BELTATRO.DAL.Production" }
