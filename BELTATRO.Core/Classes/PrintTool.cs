@@ -27,7 +27,7 @@ namespace BELTATRO.Core.Classes
                 if (isExportPdf == true)
                 {
                     PDFSimpleExport pdfExport = new PDFSimpleExport();
-                    report.Export(pdfExport, dialog.FileName.ToString());
+                    report.Export(pdfExport, dialog.FileName);
                 }
 
                 dialog = null;
@@ -55,7 +55,7 @@ namespace BELTATRO.Core.Classes
                     // With SeparateFiles set to false, the whole report is written to the one
                     // chosen file rather than one file per page.
                     imageExport.SeparateFiles = false;
-                    report.Export(imageExport, dialog.FileName.ToString());
+                    report.Export(imageExport, dialog.FileName);
                 }
 
                 dialog = null;

@@ -82,7 +82,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     // Writes all report pages into the one chosen file instead of one file per
                     // page.
                     imageExport.SeparateFiles = false;
-                    report.Export(imageExport, saveFileDialog.FileName.ToString());
+                    report.Export(imageExport, saveFileDialog.FileName);
                 }
 
                 saveFileDialog = null;
