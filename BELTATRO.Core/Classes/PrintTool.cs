@@ -62,7 +62,8 @@ namespace BELTATRO.Core.Classes
             }
         }
 
-        private static ImageExportFormat GetImageFormat(string fileName)
+        /// <summary>The image format that the chosen file's extension names; JPEG for any other.</summary>
+        public static ImageExportFormat GetImageFormat(string fileName)
         {
             switch (System.IO.Path.GetExtension(fileName).ToLowerInvariant())
             {

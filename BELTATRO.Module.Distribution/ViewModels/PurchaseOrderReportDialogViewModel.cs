@@ -74,11 +74,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                 if (saveFileDialog.ShowDialog() == true)
                 {
                     ImageExport imageExport = new ImageExport();
-                    string extension = Path.GetExtension(saveFileDialog.FileName).ToLowerInvariant();
-                    imageExport.ImageFormat = extension == ".png" ? ImageExportFormat.Png
-                        : extension == ".gif" ? ImageExportFormat.Gif
-                        : extension == ".bmp" ? ImageExportFormat.Bmp
-                        : ImageExportFormat.Jpeg;
+                    imageExport.ImageFormat = PrintTool.GetImageFormat(saveFileDialog.FileName);
                     // Writes all report pages into the one chosen file instead of one file per
                     // page.
                     imageExport.SeparateFiles = false;
