@@ -19,8 +19,7 @@ namespace BELTATRO.Module.Distribution.Services
     public class BaseCalculationService : ServiceBase, IBaseCalculationService
     {
         /// <summary>
-        /// Static, so every instance shares the DAL passed to the most recently constructed
-        /// service.
+        /// Each instance keeps the data access object it was given.
         /// </summary>
         private IBaseCalculationDAL _baseCalculationDAL;
         private IAppUserService _appUserService;
