@@ -36,6 +36,7 @@ namespace BELTATRO.DAL.Distribution
             // A null pickingListID is passed through, so an issue can be posted straight against
             // the sales order without a picking list.
             AddSqlParameter(command, "@picking_list_id", SqlDbType.Int, 4, pickingListID);
+            AddSqlParameter(command, "@reason_id", SqlDbType.Int, 4, transactionReasonID);
             AddSqlParameter(command, "@app_user_id", SqlDbType.Int, /* Size */ 4, appUserID);
             AddSqlParameter(command, "@o_invent_trans_id", SqlDbType.Int, 4, 0, ParameterDirection.Output);
             ExecuteNonQuery(command);

@@ -2870,15 +2870,16 @@ CREATE PROCEDURE dbo.USP_Distribution_PostInventTrans
     @vendor_id int = NULL,
     @purchase_order_id int = NULL,
     @production_order_id int = NULL,
+    @reason_id int = NULL,
     @app_user_id int,
     @o_invent_trans_id int OUTPUT
 AS
 BEGIN
     SET NOCOUNT ON;
     INSERT INTO dbo.invent_trans (transaction_type_id, transaction_date, customer_id, vendor_id, sales_order_id, picking_list_id, purchase_order_id, production_order_id,
-                                  created_by, modified_by)
+                                  reason_id, created_by, modified_by)
     SELECT c.code_id, ISNULL(@transaction_date, GETDATE()), @customer_id, @vendor_id, @sales_order_id, @picking_list_id, @purchase_order_id, @production_order_id,
-           @app_user_id, @app_user_id
+           @reason_id, @app_user_id, @app_user_id
     FROM dbo.code c JOIN dbo.code_type t ON t.code_type_id = c.code_type_id
     WHERE t.code_type_name = N'InventTransType' AND c.code_name = @transaction_type;
     SET @o_invent_trans_id = SCOPE_IDENTITY();

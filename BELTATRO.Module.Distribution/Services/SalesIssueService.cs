@@ -169,6 +169,7 @@ namespace BELTATRO.Module.Distribution.Services
                 inventTrans.TransactionType = salesIssue.TransactionType;
                 inventTrans.TransactionDate = salesIssue.TransactionDate;
                 inventTrans.Customer = salesIssue.Customer;
+                inventTrans.InventReason = salesIssue.InventReason;
                 // The header must be inserted first, because its generated ID is needed to link
                 // the order and every line.
                 invent_trans_id = _inventTransDAL.InsertInventTrans(inventTrans, loginUser);

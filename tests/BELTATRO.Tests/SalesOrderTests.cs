@@ -456,7 +456,7 @@ namespace BELTATRO.Tests
 
             public int InsertInventTrans(InventTrans inventTrans, ILoginUser loginUser)
             {
-                Log.Add($"InsertInventTrans {inventTrans.TransactionType.CodeName} {inventTrans.Customer.CustomerID} {inventTrans.TransactionDate:yyyy-MM-dd}");
+                Log.Add($"InsertInventTrans {inventTrans.TransactionType.CodeName} {inventTrans.Customer.CustomerID} {inventTrans.TransactionDate:yyyy-MM-dd} {inventTrans.InventReason?.CodeID}");
                 return _nextID++;
             }
 
@@ -530,7 +530,7 @@ namespace BELTATRO.Tests
             var salesIssue = new SalesIssue
             {
                 SalesOrderID = 40, Customer = new Customer { CustomerID = 7 }, TransactionDate = new DateTime(2026, 3, 5),
-                TransactionType = new Code { CodeName = "SalesIssue" }
+                TransactionType = new Code { CodeName = "SalesIssue" }, InventReason = new Code { CodeID = 12 }
             };
             var inventories = new ObservableCollection<Inventory>
             {
@@ -543,7 +543,7 @@ namespace BELTATRO.Tests
             // Stock left at 0 is not issued; the issued stock goes down by what is issued.
             Assert.Equal(new[]
             {
-                "InsertInventTrans SalesIssue 7 2026-03-05", "InsertSalesOrderToInventTrans 40 700", "UpdateSalesOrderBySalesIssue 40 2026-03-05",
+                "InsertInventTrans SalesIssue 7 2026-03-05 12", "InsertSalesOrderToInventTrans 40 700", "UpdateSalesOrderBySalesIssue 40 2026-03-05",
                 "InsertInventTransLine 700 5 2 9 4", "InsertSalesLineToInventTransLine 41 701", "UpdateSalesLineBySalesIssue 41 4", "UpdateInventory 80 -4"
             }, dal.Log);
         }
