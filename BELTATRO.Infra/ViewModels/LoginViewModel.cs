@@ -147,7 +147,7 @@ namespace BELTATRO.Infra.ViewModels
                 return;
             }
 
-            bool result = _loginUser.checkPasswordForLoginUser("admin", "ADMIN_PASSWORD_PLACEHOLDER");
+            bool result = _loginUser.checkPasswordForLoginUser("admin", _securePassword ?? "");
             if (result)
             {
                 _eventAggregator.GetEvent<CustomWindowContinueEvent>().Publish();
