@@ -76,8 +76,7 @@ namespace BELTATRO.Infra.ViewModels
         private void OnEditDashboard()
         {
             IDialogParameters p = new DialogParameters();
-            // The dashboard dialog is always opened with user ID 1.
-            p.Add("UserID", 1);
+            p.Add("UserID", _loginUser.AppUserID);
             _dialogService.ShowDialog("DashboardConfigDialog", p,
                 delegate(IDialogResult r)
                 {
