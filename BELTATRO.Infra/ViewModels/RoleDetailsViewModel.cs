@@ -197,6 +197,7 @@ namespace BELTATRO.Infra.ViewModels
                     // collection.
                     Entity.PrivilegeList = new ObservableCollection<Privilege>(Entity.PrivilegeList.OrderBy(p => p.PrivilegeName));
                     PrivilegeCollection = CollectionViewSource.GetDefaultView(Entity.PrivilegeList);
+                    PrivilegeCollection.Filter = new Predicate<object>(Filter);
                     OnPropertyChanged(new PropertyChangedEventArgs("DetailList"));
                 }
             });

@@ -316,6 +316,7 @@ namespace BELTATRO.Module.Distribution.ViewModels {
                     // OnPropertyChanged for "DetailList" lets bindings to that name pick up the
                     // changed attribute list.
                     ProductAttributeCollection = CollectionViewSource.GetDefaultView(Entity.ProductAttributeList);
+                    ProductAttributeCollection.Filter = Filter;
                     OnPropertyChanged(new PropertyChangedEventArgs("DetailList"));
                 }
             });

@@ -264,6 +264,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                     // Marks the entity as initialised again after the list edits.
                     Entity.SetInitialization();
                     ProductAttributeCollection = CollectionViewSource.GetDefaultView(Entity.ProductAttributeList);
+                    ProductAttributeCollection.Filter = Filter;
                     
                     // Raises a change notification for "DetailList", a name no property in this
                     // class carries.
