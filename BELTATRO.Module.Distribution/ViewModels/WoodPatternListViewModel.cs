@@ -234,7 +234,7 @@ namespace BELTATRO.Module.Distribution.ViewModels
                         {
                             var dp = new DialogParameters();
 
-                            message = string.Format((String)Application.Current.Resources["Question.SaveConfirmation"], EntityList[i].WoodPatternCode);
+                            message = string.Format((String)Application.Current.Resources["Information.DuplicatedCode"], EntityList[i].WoodPatternCode);
                             dp.Add("Message", message);
                             _dialogService.ShowDialog("InformationDialog", dp, null);
                             return true;
