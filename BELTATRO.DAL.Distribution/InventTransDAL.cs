@@ -27,7 +27,7 @@ namespace BELTATRO.DAL.Distribution
             int result = 0;
 
             // The same procedure is shared with PostInventTransForProduction; the two callers
-            // differ only in which of the customer/order or production order parameters they send.
+            // differ only in which of the customer/order/reason or production order parameters they send.
             SqlCommand command = GetSqlCommand("USP_Distribution_PostInventTrans", CommandType.StoredProcedure);
             AddSqlParameter(command, "@transaction_type", SqlDbType.VarChar, /*size*/ 50, transactionTypeName);
             AddSqlParameter(command, "@transaction_date", SqlDbType.DateTime, transactionDate);
